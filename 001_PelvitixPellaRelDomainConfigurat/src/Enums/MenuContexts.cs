@@ -1,0 +1,16 @@
+using System;
+
+namespace Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums
+{
+    [Flags]
+    public enum MenuContexts
+    {
+        /// <summary>
+        /// Values are powers of two so they can be combined with bitwise OR. A new context needs
+        /// the next free bit, here 8.
+        /// </summary>
+        Unauthorized = 1,
+        AuthorizedWaiting = 2,
+        AuthorizedFull = 4,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid
+{
+    public enum AndroidScannerStatus
+    {
+        NotReady,
+        Initialized,
+        Scanning
+    }
+}

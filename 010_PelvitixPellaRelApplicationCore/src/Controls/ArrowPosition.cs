@@ -1,0 +1,23 @@
+namespace Pelvitix.PellaRel.Application.Core.Controls
+{
+    /// <summary>
+    /// ArrowPosition
+    /// </summary>
+    public enum ArrowPosition
+    {
+        /// <summary>
+        /// The none
+        /// </summary>
+        NONE,
+
+        /// <summary>
+        /// The top
+        /// </summary>
+        TOP,
+
+        /// <summary>
+        /// The bottom
+        /// </summary>
+        BOTTOM
+    }
+}

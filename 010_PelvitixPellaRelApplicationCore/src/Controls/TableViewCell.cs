@@ -1,0 +1,6 @@
+namespace Pelvitix.PellaRel.Application.Core.Controls
+{
+    public class TableViewCell : ViewCell
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
+{
+    public enum LoadingServiceState
+    {
+        NotStarted,
+        Completed,
+        Running
+    }
+}

@@ -1,0 +1,15 @@
+namespace Pelvitix.PellaRel.Application.Core.Services.Loading;
+
+/// <summary>
+/// Outcome of startup checks; the PassedSoFar states mean the chain keeps going.
+/// </summary>
+public enum LoadingEvaluationStatus
+{
+    PassedSoFar,
+    PassedSoFarWithError,
+    AllowedlistCheckFailed,
+    AllowedlistUndetermined,
+    PlatformOSVersionTooHigh,
+    AppVersionTooLow,
+    CompletedAndPassed
+}

@@ -1,0 +1,36 @@
+using System.Threading.Tasks;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+
+namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
+{
+    public partial class MyVitalsMainPageViewModel : ViewModelBase
+    {
+        /// <summary>
+        /// Refresh Vitals
+        /// </summary>
+        public async void RefreshVitals()
+        {
+            // Callers get control back at the first await and cannot await this refresh, since the
+            // method returns void.
+            await RefreshVitalsAsync();
+        }
+
+        /// <summary>
+        /// WeightOnClick
+        /// </summary>
+        public async Task OnTappedWeightCommand()
+        {
+            // Passes this screen's current navigationParameters on to the weight entry screen.
+            await v_NavigationService.NavigateToAsync<WeightManualEntryViewModel>(navigationParameters, false, true);
+        }
+
+        /// <summary>
+        /// BPOnClick
+        /// </summary>
+        public async Task OnTappedBpCommand()
+        {
+            // Passes the same navigationParameters and flags as the weight entry navigation.
+            await v_NavigationService.NavigateToAsync<BloodPressureManualEntryViewModel>(navigationParameters, false, true);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Reactive;
+using System.Windows.Input;
+using Pelvitix.PellaRel.Application.Core.Resources;
+using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
+using Pelvitix.PellaRel.Infrastructure.Common.Enums;
+using Pelvitix.PellaRel.Infrastructure.Repository;
+using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
+using Microsoft.Maui.Controls;
+using Serilog;
+
+namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.Notification
+{
+    /// <summary>
+    /// NotificationPermissionOffSettingPopUpViewModel
+    /// </summary>
+    public class NotificationPermissionOffSettingPopUpViewModel : ViewModelBase
+    {
+        public ICommand NotificationPermissionPopUpSettingsCommand => new Command(
+            () =>
+            {
+                var launcherService = Pelvitix.PellaRel.Application.Core.ViewModels.Common.ViewModelLocator.Resolve<IDependencyService>().Get<ILaunchHelper>();
+                if(launcherService != null)
+                {
+                    launcherService.LaunchSettings();
+                }
+                v_PopUpService.ClosePopUp();
+                PopupButtonHandler?.Invoke(PopupButtonId.PopupButtonSetting);
+
+            });
+
+        public ICommand ClosePopUpCommand => new Command(
+            () =>
+            {
+                v_PopUpService.ClosePopUp();
+                PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
+            });
+
+        public ICommand HelpCommand => new Command(
+            () =>
+            {
+                HelpCommandExecute();
+
+            });
+
+        private void HelpCommandExecute()
+        {
+            v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(Resource.HelpPageAndroidHelpUrl);
+        }
+
+    }
+}

@@ -1,0 +1,43 @@
+using Pelvitix.PellaRel.Application.Core.Constants;
+using Pelvitix.PellaRel.Application.Core.Views.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
+using Microsoft.Maui.Layouts;
+using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.Messages;
+
+public partial class MessagesInboxOnBoardingView : ContentPage
+{
+    public MessagesInboxOnBoardingView()
+    {
+        InitializeComponent();
+        // Runs after InitializeComponent, once the page's controls exist.
+        InitializeOnBoardingGuide();
+    }
+
+    #region : On Boarding Guide Animations
+
+    /// <summary>
+    /// Returns the button's screen rectangle for the walkthrough highlight, using screen
+    /// coordinates from the onboarding guide service.
+    /// </summary>
+    public Microsoft.Maui.Graphics.Rect GetSendTransmissionButtonArea(int index)
+    {
+        Microsoft.Maui.Graphics.Point absolutePosition = ViewModelLocator.Resolve<IOnBoardingGuideService>().GetScreenCoordinates(this, SendTransmissionButton);
+        double height = SendTransmissionButton.Height;
+        double y = absolutePosition.Y;
+
+        var isIos = DeviceInfo.Platform.Equals(DevicePlatform.iOS);
+        if (!isIos)
+        {
+            // Outside iOS only height and y are scaled; X and width stay as measured, so a 40-high
+            // button at y 100 yields height 640 at y 800.
+            height *= 16;
+            y *= 8;
+        }
+        return new Microsoft.Maui.Graphics.Rect(absolutePosition.X, y, SendTransmissionButton.Width, height);
+    }
+
+    #endregion
+}

@@ -1,0 +1,23 @@
+using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
+using Pelvitix.PellaRel.Application.Core.Views.Common;
+using CommunityToolkit.Maui.Core;
+using Serilog;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.Notifications;
+
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class NotificationCardViewBase : CustomPageSheet
+{
+    public NotificationCardViewBase()
+    {
+        this.InitializeComponent();
+    }
+
+    public static readonly BindableProperty ImageSizeProperty = BindableProperty.Create(nameof(ImageSize), typeof(Size), typeof(NotificationCardViewBase));
+
+    public Size ImageSize
+    {
+        get => (Size)this.GetValue(ImageSizeProperty);
+        set => this.SetValue(ImageSizeProperty, value);
+    }
+}

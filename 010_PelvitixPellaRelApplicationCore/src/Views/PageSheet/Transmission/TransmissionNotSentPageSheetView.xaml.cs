@@ -1,0 +1,15 @@
+using Pelvitix.PellaRel.Application.Core.Controls;
+using Pelvitix.PellaRel.Application.Core.Views.Common;
+using Microsoft.Maui.Controls;
+using iOSModalPresentationStyle = Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.UIModalPresentationStyle;
+using iOSPage = Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.PageSheet.Transmission;
+
+public partial class TransmissionNotSentPageSheetView : CustomPageSheet
+{
+    public TransmissionNotSentPageSheetView(object viewModel)
+    {
+        InitializeComponent();
+    }
+}

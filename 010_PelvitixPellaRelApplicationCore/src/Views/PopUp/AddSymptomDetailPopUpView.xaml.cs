@@ -1,0 +1,28 @@
+using Pelvitix.PellaRel.Application.Core.Localization;
+using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.PopUp;
+public partial class AddSymptomDetailPopUpView : PopUpBase
+{
+	static CommonPopUp GetCommonPopup()
+	{
+        var popupImage = new PopUpImage(AppResources.SymptomMarking_Popup_Heading_Icon, AppResources.SymptomMarking_Popup_Heading_Icon);
+
+        var popuplabel = new PopUpLabel(AppResources.SymptomMarking_Popup_Warning_Description, false, AppResources.SymptomMarking_Popup_Warning_Description,labelType: TextType.MonserratRegular);
+
+        var button = new PopUpButton(AppResources.SymptomMarking_Popup_Warning_OkButton,AppResources.SymptomMarking_Popup_Warning_OkButton);
+
+        return CommonPopUp.GetSingleButtonPopup(popupImage, popuplabel, button);
+    }
+
+    static CommonPopUp GetCommonPopup(int position)
+    {
+        var popupImage = new PopUpImage(AppResources.SymptomMarking_Popup_Heading_Icon, AppResources.SymptomMarking_Popup_Heading_Icon);
+
+        var popuplabel = new PopUpLabel(AppResources.SymptomMarking_Popup_Warning_Description, true, AppResources.SymptomMarking_Popup_Warning_Description, labelType: TextType.MonserratRegular, hasspacebetween: true, position: 2);
+
+        var button = new PopUpButton(AppResources.SymptomMarking_Popup_Warning_OkButton, AppResources.SymptomMarking_Popup_Warning_OkButton);
+
+        return CommonPopUp.GetSingleButtonPopup(popupImage, popuplabel, button);
+    }
+}

@@ -1,0 +1,28 @@
+using CommonPopUp = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.CommonPopUp;
+using PopUpImage = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.PopUpImage;
+using PopUpLabel = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.PopUpLabel;
+using PopUpButton = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.PopUpButton;
+using Pelvitix.PellaRel.Application.Core.Services.Common;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.SignUp
+{
+    public class SignUpDeviceSerialNumberInvalidPopUpView : PopUpBase
+    {
+        #region Commmon PopUp
+        private static CommonPopUp GetCommonPopup(object param = null)
+        {
+            PopUpImage popupImage = new PopUpImage(AppResources.OopsImage, AppResources.OopsImage);
+            PopUpLabel heading = new PopUpLabel(AppResources.InvalidDeviceSerialNumberText, false, AppResources.InvalidDeviceSerialNumberText);
+            PopUpLabel descriptionText = new PopUpLabel(AppResources.InvalidDeviceSerialNumberTextDesription, false, AppResources.InvalidDeviceSerialNumberTextDesription);
+            PopUpButton popupButton = new PopUpButton(AppResources.Ok, AppResources.Ok, AppResources.InvalidDSNOkayButtonText);
+            PopUpLabel descriptionErrorText = null;
+
+            if (param is ErrorCodeContainer errorCodeContainer)
+            {
+                descriptionErrorText = new PopUpLabel(AppResources.ErrorCodeConstant, false, AppResources.ErrorCodeConstant, null, Microsoft.Maui.TextType.Text, false, false, (int)errorCodeContainer?.ErrorCode);
+            }
+            return CommonPopUp.GetSingleButtonPopupWithDescription(popupImage, heading, descriptionText, popupButton,descriptionErrorText);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+using Pelvitix.PellaRel.Application.Core.Views.SignUpSignIn;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.SignUpSignIn;
+
+/// <summary>
+/// View to display while the user waits for enrollment
+/// </summary>
+public partial class SignUpWaitingForEnrollmentView : ContentPage
+{
+}

@@ -1,0 +1,22 @@
+namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal;
+
+/// <summary>
+/// SymptomSummaryView
+/// </summary>
+public partial class SymptomSummaryView : ContentPage
+{
+    /// <summary>
+    /// PrimaryButtonCommandProperty
+    /// </summary>
+    public static readonly BindableProperty PrimaryButtonCommandProperty = BindableProperty.Create(
+        nameof(PrimaryButtonCommand),
+        typeof(Command),
+        typeof(SelectSymptomsView),
+        null,
+        BindingMode.TwoWay);
+
+    /// <summary>
+    /// PrimaryButtonTextProperty
+    /// </summary>
+    public static readonly BindableProperty PrimaryButtonTextProperty = BindableProperty.Create(nameof(PrimaryButtonText), typeof(string), typeof(SelectSymptomsView), null, BindingMode.TwoWay);
+}

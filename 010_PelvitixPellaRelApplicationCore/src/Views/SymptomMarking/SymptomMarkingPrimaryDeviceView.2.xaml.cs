@@ -1,0 +1,11 @@
+using Pelvitix.PellaRel.Application.Core.Controls;
+using Pelvitix.PellaRel.Application.Core.Converters;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
+{
+    [ExcludeFromCodeCoverage]
+    public partial class SymptomMarkingPrimaryDeviceView
+    {
+    }
+}

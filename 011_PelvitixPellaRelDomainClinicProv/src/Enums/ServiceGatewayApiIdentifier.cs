@@ -1,0 +1,7 @@
+namespace Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia.Enums
+{
+    public enum ServiceGatewayApiIdentifier
+    {
+        GetAllowedListDevices = 0
+    }
+}

@@ -1,0 +1,10 @@
+namespace Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Enums
+{
+    public enum TriggerEventSource
+    {
+        AppMovedToForeground,
+        NavigateToMessageTile,
+        LanguageChange,
+        AppIsInBackground
+    }
+}
