@@ -126,7 +126,7 @@ namespace Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox
                 if (!patientMessage.Body.Contains(paragraphStartTag) || !patientMessage.Body.Contains(paragraphEndTag))
                 {
                     _logger.Error("Body does not contain a paragraph element. {Body}", patientMessage.Body);
-                    patientMessage.Preview = new TranslatableString(string.Empty, rtlRequired: false);
+                    patientMessage.Preview = new TranslatableString(string.Empty, needTranslation: false);
                     return patientMessage;
                 }
 
@@ -136,7 +136,7 @@ namespace Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox
                 // with "<p>Hi</p>" the start is 3, the end 5, giving "Hi".
                 var length = Math.Min(255, endIndex - startIndex);
                 var bodyPreview = patientMessage.Body.Substring(startIndex, length);
-                patientMessage.Preview = new TranslatableString(bodyPreview, rtlRequired: false);
+                patientMessage.Preview = new TranslatableString(bodyPreview, needTranslation: false);
             }
 
             // List entries carry only the preview; the full body comes from GetMessageDetail.
@@ -151,7 +151,7 @@ namespace Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox
                 return null;
             }
 
-            return new PatientMessage(message.Id.ToString(), new TranslatableString(message.Title, false), new TranslatableString(string.Empty, rtlRequired: false), message.Body, message.Status, message.UrgencyType, message.Date, DateTime.MinValue, DateTime.MaxValue, this, new TranslatableString(message.From, false))
+            return new PatientMessage(message.Id.ToString(), new TranslatableString(message.Title, false), new TranslatableString(string.Empty, needTranslation: false), message.Body, message.Status, message.UrgencyType, message.Date, DateTime.MinValue, DateTime.MaxValue, this, new TranslatableString(message.From, false))
             {
                 UrgencyToString = message.Urgency,
                 AdditionalProperties = !string.IsNullOrWhiteSpace(message.DslValues) ? JsonConvert.DeserializeObject<List<KeyValuePair<string, string>>>(message.DslValues).ToDictionary(x => x.Key, x => x.Value) : new Dictionary<string, string>(),

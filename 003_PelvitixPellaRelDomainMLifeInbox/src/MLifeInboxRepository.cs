@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Pelvitix.PellaRel.Domain.MLifeInbox.Interfaces;
+using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox.Interfaces;
 using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox.Model;
 using Pelvitix.PellaRel.Infrastructure.Common;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
@@ -67,7 +67,7 @@ namespace Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox
                 {
                     // A status already known locally, such as READ set on the device, is not
                     // overwritten by the cloud copy; only UNKNOWN takes the incoming value.
-                    if (existingMessage.Status == Domain.PatientMessageProvider.PatientMessaging.Model.MessageStatus.UNKNOWN)
+                    if (existingMessage.Status == Domain.PatientMessageProvider.PatientMessaging.Model.MessageStatus.Unknown)
                     {
                         existingMessage.Status = incomingMessage.Status;
                     }
@@ -105,7 +105,7 @@ namespace Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox
             try
             {
                 var message = _repository.GetEntry<MLifeMessage>(messageId);
-                if (message.Status == Domain.PatientMessageProvider.PatientMessaging.Model.MessageStatus.READ)
+                if (message.Status == Domain.PatientMessageProvider.PatientMessaging.Model.MessageStatus.Read)
                 {
                     // Marking a message read twice does nothing, so the read event is reported
                     // only once.
@@ -113,7 +113,7 @@ namespace Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox
                 }
 
                 _logger.Information("Updating Message ID {MessageId} to read", messageId);
-                message.Status = Domain.PatientMessageProvider.PatientMessaging.Model.MessageStatus.READ;
+                message.Status = Domain.PatientMessageProvider.PatientMessaging.Model.MessageStatus.Read;
                 message.ReadTime = DateTime.UtcNow;
                 message.ModifyTime = DateTime.UtcNow;
                 // IsDirty marks the local change to read.

@@ -40,7 +40,7 @@ namespace Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing
         /// The source context is set to the name of PatientHealthDataService, not this class, so
         /// log entries from here appear under that name.
         /// </summary>
-        private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(PatientHealthDataService));
+        private static ILogger Logger => Log.Logger.ForContext("SourceContext", "PatientHealthDataService");
         #endregion        
 
         public PatientHealthDataProvider (CareLinkIdentity carelinkIdentity, PdsConfiguration pDSConfiguration)

@@ -4,8 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Infrastructure.Common;
-using Xamarin.Essentials;
-using Plugin.Connectivity;
+using System.Net.Sockets;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 
 namespace Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService
@@ -397,12 +396,20 @@ namespace Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService
         /// <inheritdoc/>
         public Task<bool> IsRemoteReachable(string host, int port, int timeout)
         {
-            var remoteReachable = new TaskCompletionSource<bool>();
-            Task.Run(async () =>
+            return Task.Run(async () =>
             {
-                remoteReachable.SetResult(await CrossConnectivity.Current.IsRemoteReachable(host, port, timeout));
+                // A TCP connection that opens within the timeout (milliseconds) counts as reachable.
+                using var client = new TcpClient();
+                try
+                {
+                    await client.ConnectAsync(host, port).WaitAsync(TimeSpan.FromMilliseconds(timeout));
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
             });
-            return remoteReachable.Task;
         }
 
         /// <inheritdoc/>

@@ -126,9 +126,9 @@ namespace Pelvitix.PellaRel.Domain.NotificationProvider.Messenger
             UserAccountState userAccountState,
             CancellationToken token)
         {
-            if (triggerEventSource == TriggerEventSource.Foreground || triggerEventSource == TriggerEventSource.Background)
+            if (triggerEventSource == TriggerEventSource.AppMovedToForeground || triggerEventSource == TriggerEventSource.AppIsInBackground)
             {
-                string message = triggerEventSource == TriggerEventSource.Foreground
+                string message = triggerEventSource == TriggerEventSource.AppMovedToForeground
                                     ? "Application moved to Foreground, fetching app notifications for messages"
                                     : "Application is in background, fetching app notifications for messages";
                 _logger.LogVTInfo(message);
@@ -199,7 +199,7 @@ namespace Pelvitix.PellaRel.Domain.NotificationProvider.Messenger
             // written back onto the message.
             if (message.Urgency == null)
             {
-                message.Urgency = message.IsUrgent ? MessageUrgency.High : MessageUrgency.Low;
+                message.Urgency = message.IsUrgent ? MessageUrgency.Urgent : MessageUrgency.Informational;
             }
 
             return new PatientMessage(

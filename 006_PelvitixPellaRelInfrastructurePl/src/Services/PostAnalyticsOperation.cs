@@ -1,3 +1,4 @@
+using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Infrastructure.Network;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Constants;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Model;
@@ -18,7 +19,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services
     public class PostAnalyticsOperation : IPostAnalyticsOperation
     {
         private readonly INetworkService v_NetworkService;
-        private readonly string AppCenterURL = "https://in.appcenter.ms/";
+        private readonly string AppCenterURL = PellaRelEnvironmentConfig.Current.AppCenterBaseUrl;
         private readonly string AppCenterURI = "logs?api-version=1.0.0";
         private readonly string GZIP = "gzip";
         /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Pelvitix.PellaRel.Infrastructure.Common;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model
 {

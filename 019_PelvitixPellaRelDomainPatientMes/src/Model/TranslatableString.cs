@@ -2,7 +2,7 @@ namespace Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model
 {
     public class TranslatableString
     {
-        public TranslatableString(string value, bool needTranslation)
+        public TranslatableString(string value, bool needTranslation = false)
         {
             Value = value;
             NeedTranslation = needTranslation;

@@ -55,7 +55,7 @@ namespace Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHisto
                 return;
             // Other trigger sources do nothing, and only Navigation is limited to one fetch per 24
             // hours by the service.
-            if (triggerEventSource == TriggerEventSource.AppLaunched || triggerEventSource == TriggerEventSource.Navigation)
+            if (triggerEventSource == TriggerEventSource.AppMovedToForeground || triggerEventSource == TriggerEventSource.NavigateToMessageTile)
             {
                 _logger.LogVTInfo("Application is either moved to foreground or navigated to Messages tile, fetching transmission history for messages.");
                 // A failed fetch is logged and swallowed so that a messages refresh never fails

@@ -38,7 +38,7 @@ namespace Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHisto
             }
             // Only Navigation is rate limited; AppLaunched and other sources always fetch. Inside
             // the window the count is still republished so subscribers get the stored value.
-            if (triggerEventSource == TriggerEventSource.Navigation && !IsWaitingPeriodOver())
+            if (triggerEventSource == TriggerEventSource.NavigateToMessageTile && !IsWaitingPeriodOver())
             {
                 UpdateUnreadTransmissionCount();
                 // Hours of the remaining TimeSpan, truncated: with 5 h 50 min left this logs 5.

@@ -1,0 +1,14 @@
+namespace Pelvitix.PellaRel.Infrastructure.Common.Enums
+{
+    public enum MobilePlatform
+    {
+        Android,
+        iOS,
+    }
+
+    public enum MobileDeviceType
+    {
+        Phone,
+        Tablet,
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Net.Http;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
+using Pelvitix.PellaRel.Domain.ClinicProvider.Core.Common;
+using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
+using Pelvitix.PellaRel.Infrastructure.Network;
+
+namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
+{
+    /// <summary>
+    /// The patient gateway over the network service: each call goes to the patient's resources
+    /// with the patient's token.
+    /// </summary>
+    public class CareLinkGateways : ProviderBase, ICareLinkGateways
+    {
+        public CareLinkGateways(INetworkService networkService) : base(networkService)
+        {
+        }
+
+        public IObservable<ApiResult<HeartRateResponse>> GetHeartRateData(CareLinkIdentity identity, string startDate, string endDate)
+        {
+            return Observable.FromAsync(() => GetAsync<HeartRateResponse>(identity, $"heartrate?startDate={startDate}&endDate={endDate}"));
+        }
+
+        public IObservable<ApiResult<LinqIIActiveMovementResponse>> GetLinqIIActivityData(CareLinkIdentity identity, string startDate, string endDate)
+        {
+            return Observable.FromAsync(() => GetAsync<LinqIIActiveMovementResponse>(identity, $"activity?startDate={startDate}&endDate={endDate}"));
+        }
+
+        public IObservable<ApiResult<TransmissionsLogResponse>> GetTransmissionsLog(CareLinkIdentity identity, string startDate, string endDate)
+        {
+            return Observable.FromAsync(() => GetAsync<TransmissionsLogResponse>(identity, $"transmissionslog?startDate={startDate}&endDate={endDate}"));
+        }
+
+        public Task<ApiResult<Transmissions>> GetTransmissions(CareLinkIdentity identity)
+        {
+            return GetAsync<Transmissions>(identity, "transmissions");
+        }
+
+        private async Task<ApiResult<T>> GetAsync<T>(CareLinkIdentity identity, string resource)
+        {
+            var info = new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty, identity.AccessToken, (int)ProviderAccessType.System, null, true);
+            var response = await _networkService.ExecuteRequest(info, HttpMethod.Get, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, $"patients/{Uri.EscapeDataString(identity.PatientId)}/{resource}");
+            return ApiResult<T>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Threading.Tasks;
+using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
+
+namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
+{
+    /// <summary>
+    /// The calls of the patient gateway. Dates are "yyyy-MM-dd".
+    /// </summary>
+    public interface ICareLinkGateways
+    {
+        IObservable<ApiResult<HeartRateResponse>> GetHeartRateData(CareLinkIdentity identity, string startDate, string endDate);
+
+        IObservable<ApiResult<LinqIIActiveMovementResponse>> GetLinqIIActivityData(CareLinkIdentity identity, string startDate, string endDate);
+
+        IObservable<ApiResult<TransmissionsLogResponse>> GetTransmissionsLog(CareLinkIdentity identity, string startDate, string endDate);
+
+        Task<ApiResult<Transmissions>> GetTransmissions(CareLinkIdentity identity);
+    }
+}
