@@ -1,59 +1,24 @@
+using System.Collections.Generic;
 using System.Reactive.Subjects;
+using Serilog;
 
 namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
 {
     /// <summary>
-    /// Events of the phone and of the app's life cycle.
+    /// Publishes the platform events to the app through an Rx subject.
     /// </summary>
-    public enum PlatformEvents
+    public class PlatformStateEvents : IPlatformStateEvents
     {
-        AppForeGround,
-        AppBackGround,
-    }
+        private static ILogger v_Logger => Log.Logger.ForContext("SourceContext", nameof(PlatformStateEvents));
 
-    /// <summary>
-    /// Publishes the platform events to the app.
-    /// </summary>
-    public interface IPlatformStateEvents
-    {
-        Subject<PlatformEvents> PlatformEvents { get; }
-    }
+        public Subject<PlatformEvents> PlatformEvents { get; } = new Subject<PlatformEvents>();
 
-    public enum PlatfomStatuses
-    {
-        Initial,
-        Enabled,
-        Disabled,
-    }
+        public IEnumerable<object> VisiblePushNotifications { get; set; }
 
-    /// <summary>
-    /// The state of the phone settings that the app depends on.
-    /// </summary>
-    public class PlatformStatus
-    {
-        public PlatfomStatuses IsInLowPowerMode { get; set; }
-
-        public PlatfomStatuses IsGlobalLocationEnabled { get; set; }
-
-        public PlatfomStatuses IsLocationPermissionEnabled { get; set; }
-
-        public PlatfomStatuses IsBatteryOptimizationIgnoreEnabled { get; set; }
-    }
-
-    /// <summary>
-    /// Reads the state of the phone settings.
-    /// </summary>
-    public interface IPlatformStateService
-    {
-        PlatformStatus PlatformState { get; }
-
-        bool IsPhoneInIdleMode();
-    }
-
-    /// <summary>
-    /// The outcome of registering for remote notifications.
-    /// </summary>
-    public class RegisterRemoteNotificationsResult
-    {
+        public void HandlePlatformEvents(PlatformEvents platformEvent)
+        {
+            v_Logger.Information("Platform event {PlatformEvent}", platformEvent);
+            PlatformEvents.OnNext(platformEvent);
+        }
     }
 }

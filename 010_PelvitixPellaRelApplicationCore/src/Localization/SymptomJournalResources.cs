@@ -2,7 +2,7 @@ using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
 
 namespace Pelvitix.PellaRel.Application.Core.Localization
 {
-    public static class SymptomJournalResources
+    public static partial class SymptomJournalResources
     {
         public const int SymptomTimeMaxCount = 8;
 

@@ -79,7 +79,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
     /// <summary>
     /// Represents the static class for view models registration
     /// </summary>
-    public static class ViewModelLocator
+    public static partial class ViewModelLocator
     {
         /// <summary>
         /// This is a property, not a field, so every use builds a logger from whatever Log.Logger
@@ -118,101 +118,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         /// </summary>
         public static void RegisterViewModels()
         {
-            // Factories that pass null give these view models no injected dependencies. Anything
-            // the constructor would otherwise receive has to be obtained some other way.
-            ApplicationContainer.RegisterType(() => new AddSymptomDetailViewModel(null, null), typeof(AddSymptomDetailViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
-            ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
-            ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
-            ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
-            ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
             ApplicationContainer.RegisterType(() => new BeforeYouBeginViewModel(), typeof(BeforeYouBeginViewModel));
-            ApplicationContainer.RegisterType(() => new EnterNameViewModel(), typeof(EnterNameViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpViewModel(), typeof(SignUpViewModel));
             ApplicationContainer.RegisterType(() => new DeviceSerialNumberViewModel(), typeof(DeviceSerialNumberViewModel));
-            ApplicationContainer.RegisterType(() => new RegisteredCheckEmailViewModel(), typeof(RegisteredCheckEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ChangeEmailViewModel(), typeof(ChangeEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ChangeEmailCheckYourEmailViewModel(), typeof(ChangeEmailCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpWaitingForEnrollmentViewModel(), typeof(SignUpWaitingForEnrollmentViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
-            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
             ApplicationContainer.RegisterType(() => new SignUpSignInViewModel(), typeof(SignUpSignInViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpProgressViewModel(), typeof(SignUpProgressViewModel));
-            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
             ApplicationContainer.RegisterType(() => new SignInClinicLocationViewModel(), typeof(SignInClinicLocationViewModel));
-            ApplicationContainer.RegisterType(() => new DashboardPageViewModel(), typeof(DashboardPageViewModel));
-            ApplicationContainer.RegisterType(() => new MainTabbedPageViewModel(), typeof(MainTabbedPageViewModel));
-            ApplicationContainer.RegisterType(() => new HomePageViewModel(), typeof(HomePageViewModel));
-            ApplicationContainer.RegisterType(() => new MainTabbedPageOnboardingViewModel(), typeof(MainTabbedPageOnboardingViewModel));
-            ApplicationContainer.RegisterType(() => new DashboardPageOnboardingViewModel(), typeof(DashboardPageOnboardingViewModel));
-            ApplicationContainer.RegisterType(() => new OnboardingViewModel(), typeof(OnboardingViewModel));
             ApplicationContainer.RegisterType(() => new SplashScreenViewModel(), typeof(SplashScreenViewModel));
-            ApplicationContainer.RegisterType(() => new TermsOfUseViewModel(), typeof(TermsOfUseViewModel));
-            ApplicationContainer.RegisterType(() => new PrivacyStatementViewModel(), typeof(PrivacyStatementViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
-            ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
-            ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));
-            ApplicationContainer.RegisterType(() => new MyProfileViewModel(), typeof(MyProfileViewModel));
-            ApplicationContainer.RegisterType(() => new EditProfileViewModel(), typeof(EditProfileViewModel));
-            ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
             ApplicationContainer.RegisterType(() => new MasterMenuViewModel(), typeof(MasterMenuViewModel));
-            ApplicationContainer.RegisterType(() => new MyPaceMakerViewModel(), typeof(MyPaceMakerViewModel));
-            ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
-            ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
-            ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
-            ApplicationContainer.RegisterType(() => new EducationCategoryViewModel(), typeof(EducationCategoryViewModel));
-            ApplicationContainer.RegisterType(() => new EducationDetailViewModel(), typeof(EducationDetailViewModel));
-            ApplicationContainer.RegisterType(() => new EducationArticleListViewModel(), typeof(EducationArticleListViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingViewModel(), typeof(SymptomMarkingViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingProgressViewModel(), typeof(SymptomMarkingProgressViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomRecordingConfirmationViewModel(), typeof(SymptomRecordingConfirmationViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingPrimaryDeviceViewModel(), typeof(SymptomMarkingPrimaryDeviceViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingNotPrimaryDeviceViewModel(), typeof(SymptomMarkingNotPrimaryDeviceViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomChooseOneAnswerViewModel(), typeof(SymptomChooseOneAnswerViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomSubmitViewModel(), typeof(SymptomSubmitViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkSummaryViewModel(), typeof(SymptomMarkSummaryViewModel));
-            ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new DismissibleNotificationCardViewModel(), typeof(DismissibleNotificationCardViewModel));
-            ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
-            ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new EducationOnBoardingViewModel(), typeof(EducationOnBoardingViewModel));
-            // The Resolve call sits inside the lambda, so the aggregate service is fetched each
-            // time this view model is created, not when it is registered. That is why it can be
-            // registered later, in RegisterServices.
-            ApplicationContainer.RegisterType(() => new MessagesInboxViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxViewModel));
-            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new StayCloseToTransmissionPageSheetViewModel(), typeof(StayCloseToTransmissionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionCannotBeSentPageSheetViewModel(), typeof(TransmissionCannotBeSentPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
-            ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
-            // The false argument is fixed for every instance this factory produces.
-            ApplicationContainer.RegisterType(() => new HeartRatePdsViewModel(null, false), typeof(HeartRatePdsViewModel));
-            ApplicationContainer.RegisterType(() => new DataSummaryViewModel(null), typeof(DataSummaryViewModel));
-            ApplicationContainer.RegisterType(() => new HealthDataInfoViewModel(), typeof(HealthDataInfoViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionsLogViewModel(null), typeof(TransmissionsLogViewModel));
-            ApplicationContainer.RegisterType(() => new DataSummaryOnBoardingViewModel(), typeof(DataSummaryOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new ActiveMovementPdsOnBoardingViewModel(), typeof(ActiveMovementPdsOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new HeartRatePdsOnBoardingViewModel(), typeof(HeartRatePdsOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionsLogOnBoardingViewModel(), typeof(TransmissionsLogOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new AcknowledgementViewModel(), typeof(AcknowledgementViewModel));
-            ApplicationContainer.RegisterType(() => new ActiveMovementPdsViewModel(null, false), typeof(ActiveMovementPdsViewModel));
-            ApplicationContainer.RegisterType(() => new UnenrollViewModel(), typeof(UnenrollViewModel));
         }
 
         /// <summary>
@@ -223,7 +135,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         private static void RegisterServices()
         {
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new DependencyService(), typeof(IDependencyService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SecureStorage(), typeof(ISecureStorage));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new NavigationService(), typeof(INavigationService));
             // Both gateways share whatever INetworkService the container returns when each gateway
             // is first created.
@@ -241,16 +152,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new Repository(), typeof(IRepository));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PellaRelUser(), typeof(IPellaRelUser));
 
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
-
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PopUpService(), typeof(IPopUpService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new OnBoardingGuideService(), typeof(IOnBoardingGuideService));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PlatformService(), typeof(IPlatformService));
 
@@ -258,30 +162,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PlatformStateEvents(), typeof(IPlatformStateEvents));
 
+            // Resolved by the services and view models, and registered by nothing else.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new NetworkService(), typeof(INetworkService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PlatformStateService(), typeof(IPlatformStateService));
+
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new ApplicationService(null, null, null, null), typeof(IApplicationService));
 
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomQuestionnaireDataService(), typeof(ISymptomQuestionnaireDataService));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingDataService(null), typeof(ISymptomMarkingDataService));
-
-            // This base view model is held as one shared instance under its concrete type, unlike
-            // the screen view models, which are registered through RegisterType.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingBaseViewModel(), typeof(SymptomMarkingBaseViewModel));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BroadNotificationHelperService(), typeof(IBroadNotificationHelperService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingCommon(), typeof(ISymptomMarkingCommon));
-
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new KeyValueStorage(), typeof(IKeyValueStorage));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new FileWrapper(), typeof(IFileWrapper));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConnectionStatusService(), typeof(IConnectionStatusService));
-
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConfigurationDataService(), typeof(IConfigurationDataService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new CloudProvider(), typeof(IConfigurationDataProvider));
 
@@ -305,7 +192,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new EducationHelper(), typeof(IEducationHelper));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new JwtDecoderHelper(), typeof(IJwtDecoderHelper));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CertificateTrustManager(), typeof(ICertificateTrustManager));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BluetoothAnalyticsDataServices(), typeof(IBluetoothAnalyticsDataServices));
 
@@ -313,15 +199,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PellaRelPreferences(), typeof(IPellaRelPreferences));
 
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new LogUploader(), typeof(ILogUploader));
-
             // The loading service is not a single instance, so each resolve produces a new
             // StrategicLoadingService.
             ApplicationContainer.RegisterType(() => new StrategicLoadingService(), typeof(ILoadingService));
-
-            // This factory resolves the same key-value storage and user as the other
-            // single-instance consumers of IKeyValueStorage and IPellaRelUser.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PushNotificationRegistrationHelper(ApplicationContainer.Resolve<IKeyValueStorage>(), ApplicationContainer.Resolve<IPellaRelUser>()), typeof(IPushNotificationRegistrationHelper));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PerformanceTransaction(ApplicationContainer.Resolve<IRepositoryFactory>().GetRepository(RepositoryContext.PerformanceTransaction)), typeof(IPerformanceTransaction));
 
@@ -354,13 +234,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PatientHealthDataRepository(null, null), typeof(IPatientHealthDataRepository));
 
-            // Home.Test is registered under its concrete type and takes four services that are
-            // resolved when it is first created.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new Home.Test(ApplicationContainer.Resolve<IPellaRelUser>(),
-                                                                  ApplicationContainer.Resolve<IPopUpService>(),
-                                                                  ApplicationContainer.Resolve<INavigationService>(),
-                                                                  ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(Home.Test));
-
             // The Pendo service comes from its plugin factory and not a constructor, and that
             // factory is called only when IPendoService is first resolved.
             ApplicationContainer.RegisterTypeAsSingleInstance(() => PendoServiceFactory.CreatePendoService(), typeof(IPendoService));
@@ -371,8 +244,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         /// </summary>
         public static void RegisterOtherTypes()
         {
-            // BufferBuilder is registered per resolve, so each caller gets its own builder.
-            ApplicationContainer.RegisterType(() => new BufferBuilder(), typeof(IBufferBuilder));
         }
         
         /// <summary>

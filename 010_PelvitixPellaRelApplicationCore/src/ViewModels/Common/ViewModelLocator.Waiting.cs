@@ -1,0 +1,216 @@
+using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
+using Pelvitix.PellaRel.Application.Core.Services.BroadNotificationHelperService;
+using Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService;
+using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
+using Pelvitix.PellaRel.Application.Core.Services.Loading;
+using Pelvitix.PellaRel.Application.Core.Services.Navigation;
+using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
+using Pelvitix.PellaRel.Application.Core.Services.Preferences;
+using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
+using Pelvitix.PellaRel.Application.Core.ViewModels.About;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyPaceMaker;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Help;
+using Pelvitix.PellaRel.Application.Core.ViewModels.ForceQuit;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Home;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
+using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
+using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
+using Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia;
+using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
+using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Services;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.GalaxyDeviceBase;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.PromiscuousScan;
+using Pelvitix.PellaRel.Domain.EducationProvider.Education;
+using Pelvitix.PellaRel.Domain.EducationProvider.Education.Interfaces;
+using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox;
+using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox.Interfaces;
+using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger;
+using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
+using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
+using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
+using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
+using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
+using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
+using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
+using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging;
+using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
+using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory;
+using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory.Interfaces;
+using Pelvitix.PellaRel.Domain.UserManagement;
+using Pelvitix.PellaRel.Infrastructure.Network;
+using Pelvitix.PellaRel.Infrastructure.Network.CertificateTrust;
+using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services;
+using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Pelvitix.PellaRel.Infrastructure.Repository;
+using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
+using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
+using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
+using Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSink;
+using Serilog;
+using JWTDecoder;
+using JWTDecoder.Interfaces;
+using LorbeVexPlugin;
+using PerformanceDataTracker;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext;
+
+namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
+{
+    /// <summary>
+    /// Registrations whose classes are not in the build yet. This piece is left out of the build;
+    /// each registration moves back into ViewModelLocator.cs when its class builds.
+    /// </summary>
+    public static partial class ViewModelLocator
+    {
+        public static void RegisterViewModels()
+        {
+            // Factories that pass null give these view models no injected dependencies. Anything
+            // the constructor would otherwise receive has to be obtained some other way.
+            ApplicationContainer.RegisterType(() => new AddSymptomDetailViewModel(null, null), typeof(AddSymptomDetailViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
+            ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
+            ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
+            ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
+            ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
+            ApplicationContainer.RegisterType(() => new EnterNameViewModel(), typeof(EnterNameViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpViewModel(), typeof(SignUpViewModel));
+            ApplicationContainer.RegisterType(() => new RegisteredCheckEmailViewModel(), typeof(RegisteredCheckEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ChangeEmailViewModel(), typeof(ChangeEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ChangeEmailCheckYourEmailViewModel(), typeof(ChangeEmailCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpWaitingForEnrollmentViewModel(), typeof(SignUpWaitingForEnrollmentViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
+            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpProgressViewModel(), typeof(SignUpProgressViewModel));
+            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
+            ApplicationContainer.RegisterType(() => new DashboardPageViewModel(), typeof(DashboardPageViewModel));
+            ApplicationContainer.RegisterType(() => new MainTabbedPageViewModel(), typeof(MainTabbedPageViewModel));
+            ApplicationContainer.RegisterType(() => new HomePageViewModel(), typeof(HomePageViewModel));
+            ApplicationContainer.RegisterType(() => new MainTabbedPageOnboardingViewModel(), typeof(MainTabbedPageOnboardingViewModel));
+            ApplicationContainer.RegisterType(() => new DashboardPageOnboardingViewModel(), typeof(DashboardPageOnboardingViewModel));
+            ApplicationContainer.RegisterType(() => new OnboardingViewModel(), typeof(OnboardingViewModel));
+            ApplicationContainer.RegisterType(() => new TermsOfUseViewModel(), typeof(TermsOfUseViewModel));
+            ApplicationContainer.RegisterType(() => new PrivacyStatementViewModel(), typeof(PrivacyStatementViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new MyProfileViewModel(), typeof(MyProfileViewModel));
+            ApplicationContainer.RegisterType(() => new EditProfileViewModel(), typeof(EditProfileViewModel));
+            ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
+            ApplicationContainer.RegisterType(() => new MyPaceMakerViewModel(), typeof(MyPaceMakerViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
+            ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
+            ApplicationContainer.RegisterType(() => new EducationCategoryViewModel(), typeof(EducationCategoryViewModel));
+            ApplicationContainer.RegisterType(() => new EducationDetailViewModel(), typeof(EducationDetailViewModel));
+            ApplicationContainer.RegisterType(() => new EducationArticleListViewModel(), typeof(EducationArticleListViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingViewModel(), typeof(SymptomMarkingViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingProgressViewModel(), typeof(SymptomMarkingProgressViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomRecordingConfirmationViewModel(), typeof(SymptomRecordingConfirmationViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingPrimaryDeviceViewModel(), typeof(SymptomMarkingPrimaryDeviceViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingNotPrimaryDeviceViewModel(), typeof(SymptomMarkingNotPrimaryDeviceViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomChooseOneAnswerViewModel(), typeof(SymptomChooseOneAnswerViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomSubmitViewModel(), typeof(SymptomSubmitViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkSummaryViewModel(), typeof(SymptomMarkSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new DismissibleNotificationCardViewModel(), typeof(DismissibleNotificationCardViewModel));
+            ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new EducationOnBoardingViewModel(), typeof(EducationOnBoardingViewModel));
+            // The Resolve call sits inside the lambda, so the aggregate service is fetched each
+            // time this view model is created, not when it is registered. That is why it can be
+            // registered later, in RegisterServices.
+            ApplicationContainer.RegisterType(() => new MessagesInboxViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxViewModel));
+            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new StayCloseToTransmissionPageSheetViewModel(), typeof(StayCloseToTransmissionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionCannotBeSentPageSheetViewModel(), typeof(TransmissionCannotBeSentPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
+            ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
+            // The false argument is fixed for every instance this factory produces.
+            ApplicationContainer.RegisterType(() => new HeartRatePdsViewModel(null, false), typeof(HeartRatePdsViewModel));
+            ApplicationContainer.RegisterType(() => new DataSummaryViewModel(null), typeof(DataSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new HealthDataInfoViewModel(), typeof(HealthDataInfoViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionsLogViewModel(null), typeof(TransmissionsLogViewModel));
+            ApplicationContainer.RegisterType(() => new DataSummaryOnBoardingViewModel(), typeof(DataSummaryOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new ActiveMovementPdsOnBoardingViewModel(), typeof(ActiveMovementPdsOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new HeartRatePdsOnBoardingViewModel(), typeof(HeartRatePdsOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionsLogOnBoardingViewModel(), typeof(TransmissionsLogOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new AcknowledgementViewModel(), typeof(AcknowledgementViewModel));
+            ApplicationContainer.RegisterType(() => new ActiveMovementPdsViewModel(null, false), typeof(ActiveMovementPdsViewModel));
+            ApplicationContainer.RegisterType(() => new UnenrollViewModel(), typeof(UnenrollViewModel));
+        }
+
+        private static void RegisterServices()
+        {
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SecureStorage(), typeof(ISecureStorage));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomQuestionnaireDataService(), typeof(ISymptomQuestionnaireDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingDataService(null), typeof(ISymptomMarkingDataService));
+            // This base view model is held as one shared instance under its concrete type, unlike
+            // the screen view models, which are registered through RegisterType.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingBaseViewModel(), typeof(SymptomMarkingBaseViewModel));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BroadNotificationHelperService(), typeof(IBroadNotificationHelperService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingCommon(), typeof(ISymptomMarkingCommon));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new FileWrapper(), typeof(IFileWrapper));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConnectionStatusService(), typeof(IConnectionStatusService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConfigurationDataService(), typeof(IConfigurationDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CertificateTrustManager(), typeof(ICertificateTrustManager));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new LogUploader(), typeof(ILogUploader));
+            // This factory resolves the same key-value storage and user as the other
+            // single-instance consumers of IKeyValueStorage and IPellaRelUser.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PushNotificationRegistrationHelper(ApplicationContainer.Resolve<IKeyValueStorage>(), ApplicationContainer.Resolve<IPellaRelUser>()), typeof(IPushNotificationRegistrationHelper));
+            // Home.Test is registered under its concrete type and takes four services that are
+            // resolved when it is first created.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new Home.Test(ApplicationContainer.Resolve<IPellaRelUser>(),
+                                                                  ApplicationContainer.Resolve<IPopUpService>(),
+                                                                  ApplicationContainer.Resolve<INavigationService>(),
+                                                                  ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(Home.Test));
+        }
+
+        public static void RegisterOtherTypes()
+        {
+            // BufferBuilder is registered per resolve, so each caller gets its own builder.
+            ApplicationContainer.RegisterType(() => new BufferBuilder(), typeof(IBufferBuilder));
+        }
+    }
+}

@@ -1,0 +1,38 @@
+// Stand-in for CommunityToolkit.Maui: the tint colour of an icon. Tinting is done by a phone's image
+// view, so this behavior keeps the colour it is given and does nothing more.
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Graphics;
+
+namespace CommunityToolkit.Maui.Behaviors
+{
+    public class IconTintColorBehavior : Behavior<View>
+    {
+        public static readonly BindableProperty TintColorProperty =
+            BindableProperty.Create(nameof(TintColor), typeof(Color), typeof(IconTintColorBehavior), null);
+
+        private readonly AttachedBindingContext _bindingContext;
+
+        public IconTintColorBehavior()
+        {
+            _bindingContext = new AttachedBindingContext(this);
+        }
+
+        public Color TintColor
+        {
+            get => (Color)GetValue(TintColorProperty);
+            set => SetValue(TintColorProperty, value);
+        }
+
+        protected override void OnAttachedTo(View bindable)
+        {
+            base.OnAttachedTo(bindable);
+            _bindingContext.Attach(bindable);
+        }
+
+        protected override void OnDetachingFrom(View bindable)
+        {
+            _bindingContext.Detach(bindable);
+            base.OnDetachingFrom(bindable);
+        }
+    }
+}
