@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Models;
+using MenuItem = Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Models.MenuItem;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Models;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;

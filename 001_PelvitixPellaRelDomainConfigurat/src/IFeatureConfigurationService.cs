@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Models;
+using MenuItem = Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Models.MenuItem;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Models;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;

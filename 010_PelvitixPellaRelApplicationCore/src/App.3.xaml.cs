@@ -3,7 +3,6 @@ using System.Globalization;
 using CommunityToolkit.Maui.Core.Extensions;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
-using Pelvitix.PellaRel.Application.Core.Services.HomeSchedulerService;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Strategy;
@@ -28,20 +27,16 @@ using Microsoft.Maui.Devices;
 using Serilog;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext;
-using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
 using Pelvitix.PellaRel.Domain.EducationProvider.Education;
 using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox;
 using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Model;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing;
-using IAppGatewaySessionProvider = Pelvitix.PellaRel.Application.Core.Services.GatewaySession.IAppGatewaySessionProvider;
 using System.Reactive.Subjects;
-using CommunityToolkit.Maui.Core.Platform;
 using CommunityToolkit.Maui.Views;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
-using Pelvitix.PellaRel.Infrastructure.Utilities.JWTDecoder;
 #if ANDROID
 using Microsoft.Maui.Handlers;
 #endif
@@ -51,7 +46,6 @@ using UIKit;
 using ObjCRuntime;
 #endif
 using Pelvitix.PellaRel.Application.Core.Services.Common;
-using Pelvitix.PellaRel.Application.Core.Services.HomeScreenService;
 
 namespace Pelvitix.PellaRel.Application.Core
 {

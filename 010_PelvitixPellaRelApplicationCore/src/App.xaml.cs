@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Onboarding;
-using Pelvitix.PellaRel.Application.Core.ViewModels.UrgentNotificationModal;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Serilog;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace Pelvitix.PellaRel.Application.Core
 {
-    [XamlFilePath("ArabicLanguageStyles.xaml")]
     public partial class ArabicLanguageStyles : ResourceDictionary
     {
         /// <summary>

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace Pelvitix.PellaRel.Application.Core;
 
-[XamlFilePath("KoreanLanguageStyles.xaml")]
 public partial class KoreanLanguageStyles : ResourceDictionary
 {
     /// <summary>

@@ -26,6 +26,8 @@ namespace Pelvitix.PellaRel.Domain.Configuration.AppConfiguration
                 PatientGatewayBaseUrl = serverUrl,
                 ConfigurationBaseUrl = serverUrl,
                 AppCenterBaseUrl = serverUrl,
+                MLifeBaseUrl = serverUrl,
+                DeviceGatewayBaseUrl = serverUrl,
             };
         }
 
@@ -49,6 +51,16 @@ namespace Pelvitix.PellaRel.Domain.Configuration.AppConfiguration
         public string ConfigurationBaseUrl { get; private set; }
 
         public string AppCenterBaseUrl { get; private set; }
+
+        /// <summary>
+        /// The mLife inbox of the patients of every clinic region.
+        /// </summary>
+        public string MLifeBaseUrl { get; private set; }
+
+        /// <summary>
+        /// The device gateway of every clinic region.
+        /// </summary>
+        public string DeviceGatewayBaseUrl { get; private set; }
     }
 
     /// <summary>

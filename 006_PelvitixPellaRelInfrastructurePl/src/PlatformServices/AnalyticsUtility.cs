@@ -1,10 +1,12 @@
+using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
+using Prisatix.MAUI;
 using Serilog;
 
 namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
 {
     /// <summary>
-    /// Starts and updates the analytics SDKs (Pendo, Prisatix). Those SDKs are not available to
-    /// this build, so each call is only logged.
+    /// Starts and updates the analytics SDKs (Pendo, Prisatix). Pendo is not available to this
+    /// build, so its calls are only logged; Prisatix is the in-memory stand-in in stubs/Prisatix.
     /// </summary>
     public static class AnalyticsUtility
     {
@@ -17,7 +19,9 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
 
         public static void StartPrisatix()
         {
-            v_Logger.Information("Prisatix analytics is not available; StartPrisatix does nothing");
+            var agent = new PrisatixAgent();
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => agent, typeof(IPrisatix));
+            v_Logger.Information("Prisatix agent started");
         }
 
         /// <summary>

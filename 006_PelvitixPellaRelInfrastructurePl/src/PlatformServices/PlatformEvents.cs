@@ -91,5 +91,23 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         /// The patient's consents were updated.
         /// </summary>
         OnConsentsUpdatedInConsentManagement,
+
+        /// <summary>
+        /// Events that only some pages raise or handle, each with its own meaning.
+        /// </summary>
+        ReturnToForeground,
+        BackButtonPressedSignin,
+        NetworkError,
+        LogOutFlow,
+        SignUpFlow,
+        VersionCheck,
+        VitalSignRedirection,
+        Tapped,
+        ConfigurationChanged,
+        PageAppeared,
+        LocaleChanged,
+        OnScreenLocked,
+        OnSymptomSaveSuccessfully,
+        OnSymptomSaveFailed,
     }
 }

@@ -1,9 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls.Shapes;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
-using Pelvitix.PellaRel.Infrastructure.Utilities.Extension;
-using static Pelvitix.PellaRel.Infrastructure.Utilities.Constants.AppRes.Common;
-using static Microsoft.Maui.LayoutAlignment;
 using System.Windows.Input;
 namespace Pelvitix.PellaRel.Application.Core.Controls;
 

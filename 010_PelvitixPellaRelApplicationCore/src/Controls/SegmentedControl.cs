@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Pelvitix.PellaRel.Application.Core.Effects;
 
 namespace Pelvitix.PellaRel.Application.Core.Controls
 {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 
 namespace Pelvitix.PellaRel.Application.Core.Converters

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.Maui;
 using Microsoft.Maui.Graphics;
 

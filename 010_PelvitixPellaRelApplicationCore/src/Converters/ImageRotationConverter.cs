@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.Maui.Graphics;
 
 namespace Pelvitix.PellaRel.Application.Core.Converters

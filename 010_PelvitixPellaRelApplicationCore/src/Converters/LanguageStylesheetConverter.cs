@@ -1,3 +1,4 @@
+using System.Globalization;
 namespace Pelvitix.PellaRel.Application.Core.Converters
 {
     public class LanguageStylesheetConverter : IValueConverter

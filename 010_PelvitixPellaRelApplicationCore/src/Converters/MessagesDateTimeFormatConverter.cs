@@ -1,3 +1,4 @@
+using System.Globalization;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 
 namespace Pelvitix.PellaRel.Application.Core.Converters

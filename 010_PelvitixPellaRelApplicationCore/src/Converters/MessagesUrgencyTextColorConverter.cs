@@ -1,3 +1,4 @@
+using System.Globalization;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
 
 namespace Pelvitix.PellaRel.Application.Core.Converters

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Model;
 
 namespace Pelvitix.PellaRel.Application.Core.Converters

@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Concurrent;
 using System.Threading.Tasks;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Pelvitix.PellaRel.Infrastructure.Repository;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 
@@ -6,38 +12,112 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 {
     /// <summary>
     /// What the app knows of the signed-in patient's account. Each value is kept in the key-value
-    /// storage, so it outlives the app.
+    /// storage, so it outlives the app; values read once are held in memory until
+    /// InitializeUserAccountState reads them again.
     /// </summary>
     public class UserAccountState
     {
-        private const string MessageBoxIdKey = "UserAccountState.MessageBoxId";
-        private const string TenantIdKey = "UserAccountState.TenantId";
+        private const string KeyPrefix = "UserAccountState.";
         private readonly IKeyValueStorage _keyValueStorage;
+        private readonly ConcurrentDictionary<string, object> _values = new ConcurrentDictionary<string, object>();
 
         /// <summary>
         /// Null takes the key-value storage of the application container.
         /// </summary>
         public UserAccountState(IKeyValueStorage keyValueStorage)
         {
-            _keyValueStorage = keyValueStorage ?? ApplicationContainer.Resolve<IKeyValueStorage>();
+            _keyValueStorage = keyValueStorage;
         }
+
+        private IKeyValueStorage Storage => _keyValueStorage ?? ApplicationContainer.Resolve<IKeyValueStorage>();
 
         /// <summary>
         /// The patient's mLife message box.
         /// </summary>
-        public string MessageBoxId => _keyValueStorage.GetSecureValue<string>(MessageBoxIdKey);
+        public string MessageBoxId => Get<string>(nameof(MessageBoxId));
 
-        public string TenantId => _keyValueStorage.GetSecureValue<string>(TenantIdKey);
+        public string TenantId => Get<string>(nameof(TenantId));
 
-        public Task UpdateMessageBoxID(string messageBoxId)
+        /// <summary>
+        /// The app version that last ran; empty before the first start.
+        /// </summary>
+        public string AppVersion => Get<string>(nameof(AppVersion)) ?? string.Empty;
+
+        public string TermsOfServiceAgreedVersion => Get<string>(nameof(TermsOfServiceAgreedVersion)) ?? string.Empty;
+
+        public string PrivacyStatementAgreedVersion => Get<string>(nameof(PrivacyStatementAgreedVersion)) ?? string.Empty;
+
+        /// <summary>
+        /// The app version whose start checked the phone against the allowed-device list.
+        /// </summary>
+        public string AllowedlistCheckedVersion => Get<string>(nameof(AllowedlistCheckedVersion)) ?? string.Empty;
+
+        public bool PushPermissionRequested => Get<bool>(nameof(PushPermissionRequested));
+
+        public bool IsAppLaunchedAfterAppUpdate => Get<bool>(nameof(IsAppLaunchedAfterAppUpdate));
+
+        public bool IsPatientDataUnenrolled => Get<bool>(nameof(IsPatientDataUnenrolled));
+
+        public bool IsPatientEnrolled => Get<bool>(nameof(IsPatientEnrolled));
+
+        public bool IsFirstTransmissionDone => Get<bool>(nameof(IsFirstTransmissionDone));
+
+        public bool IsPushNotificationRegistered => Get<bool>(nameof(IsPushNotificationRegistered));
+
+        public bool UserCompletedOnboarding => Get<bool>(nameof(UserCompletedOnboarding));
+
+        public Guid MobileAppRegistrationId => Get<Guid>(nameof(MobileAppRegistrationId));
+
+        public ClinicLocations ClinicLocation => Get<ClinicLocations>(nameof(ClinicLocation));
+
+        public SymptomMarkingStatus SymptomMarking => Get<SymptomMarkingStatus>(nameof(SymptomMarking));
+
+        public DeviceCommunicationStatus DeviceCommunicationStatus => Get<DeviceCommunicationStatus>(nameof(DeviceCommunicationStatus));
+
+        /// <summary>
+        /// The outcome of the database migration of this start.
+        /// </summary>
+        public DatabaseMigrationStatus AppUpdateMigrationStatus { get; set; }
+
+        /// <summary>
+        /// Drops the values held in memory, so that they are read from the storage again.
+        /// </summary>
+        public void InitializeUserAccountState()
         {
-            _keyValueStorage.PutSecureValue(messageBoxId, MessageBoxIdKey);
-            return Task.CompletedTask;
+            _values.Clear();
         }
 
-        public Task UpdateTenantID(string tenantId)
+        public Task UpdateMessageBoxID(string messageBoxId) => Put(nameof(MessageBoxId), messageBoxId);
+
+        public Task UpdateTenantID(string tenantId) => Put(nameof(TenantId), tenantId);
+
+        public Task UpdateAppVersion(string appVersion) => Put(nameof(AppVersion), appVersion);
+
+        public Task UpdateTermsOfServiceAgreedVersion(string version) => Put(nameof(TermsOfServiceAgreedVersion), version);
+
+        public Task UpdatePrivacyStatementAgreedVersion(string version) => Put(nameof(PrivacyStatementAgreedVersion), version);
+
+        public Task UpdateAllowedlistCheckedVersion(string version) => Put(nameof(AllowedlistCheckedVersion), version);
+
+        public Task UpdatePushPermissionRequested(bool requested) => Put(nameof(PushPermissionRequested), requested);
+
+        public Task UpdateIsAppLaunchedAfterAppUpdate(bool launchedAfterUpdate) => Put(nameof(IsAppLaunchedAfterAppUpdate), launchedAfterUpdate);
+
+        public Task UpdateMobileAppRegistrationId(Guid registrationId) => Put(nameof(MobileAppRegistrationId), registrationId);
+
+        public Task UpdateClinicLocation(ClinicLocations clinicLocation) => Put(nameof(ClinicLocation), clinicLocation);
+
+        public Task UpdateDeviceCommunicationStatus(DeviceCommunicationStatus status) => Put(nameof(DeviceCommunicationStatus), status);
+
+        private T Get<T>(string name)
         {
-            _keyValueStorage.PutSecureValue(tenantId, TenantIdKey);
+            return (T)_values.GetOrAdd(name, key => Storage.GetSecureValue<T>(KeyPrefix + key));
+        }
+
+        private Task Put<T>(string name, T value)
+        {
+            Storage.PutSecureValue(value, KeyPrefix + name);
+            _values[name] = value;
             return Task.CompletedTask;
         }
     }

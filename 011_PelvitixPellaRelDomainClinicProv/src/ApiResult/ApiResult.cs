@@ -42,6 +42,16 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult
         /// Minutes until the server is available again, when it said so.
         /// </summary>
         public int? AvailableIn { get; set; }
+
+        /// <summary>
+        /// The server ended the user's session.
+        /// </summary>
+        public bool LogoutOccured { get; set; }
+
+        /// <summary>
+        /// The patient's device was changed for another one.
+        /// </summary>
+        public bool DeviceChangeOutOccured { get; set; }
     }
 
     /// <summary>

@@ -41,6 +41,17 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
             return GetAsync<Transmissions>(identity, "transmissions");
         }
 
+        public Task<ApiResult<DeviceCommunicationStatus>> GetDeviceCommunicationStatus(CareLinkIdentity identity)
+        {
+            return GetAsync<DeviceCommunicationStatus>(identity, "devicecommunicationstatus");
+        }
+
+        public async Task<ApiResult<AppVersionRequirements>> GetAppVersionRequirements(string platform)
+        {
+            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Get, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, $"versions/{platform}");
+            return ApiResult<AppVersionRequirements>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+        }
+
         private async Task<ApiResult<T>> GetAsync<T>(CareLinkIdentity identity, string resource)
         {
             var info = new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty, identity.AccessToken, (int)ProviderAccessType.System, null, true);

@@ -18,5 +18,12 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         IObservable<ApiResult<TransmissionsLogResponse>> GetTransmissionsLog(CareLinkIdentity identity, string startDate, string endDate);
 
         Task<ApiResult<Transmissions>> GetTransmissions(CareLinkIdentity identity);
+
+        Task<ApiResult<DeviceCommunicationStatus>> GetDeviceCommunicationStatus(CareLinkIdentity identity);
+
+        /// <summary>
+        /// What the service accepts on a platform ("Android" or "iOS"); needs no identity.
+        /// </summary>
+        Task<ApiResult<AppVersionRequirements>> GetAppVersionRequirements(string platform);
     }
 }

@@ -6,7 +6,6 @@ using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Layouts;
 using NamedSize = Pelvitix.PellaRel.Infrastructure.Common.Enums.NamedSize;
-using TransmissionHistoryState = Pelvitix.PellaRel.Infrastructure.Common.Enums.TransmissionHistoryState;
 
 namespace Pelvitix.PellaRel.Application.Core.Controls.CalendarControl
 {

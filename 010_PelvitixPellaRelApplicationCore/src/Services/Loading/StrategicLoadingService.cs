@@ -1,4 +1,3 @@
-using Pelvitix.PellaRel.Application.Core.Models.Common;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Strategy;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;

@@ -12,4 +12,11 @@ using Microsoft.Maui.Controls.Shapes;
 
 namespace Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide
 {
+    /// <summary>
+    /// One step of an onboarding tour: the area of the screen it highlights.
+    /// </summary>
+    public class OnBoardingViewConfiguration
+    {
+        public Rect HighlightedViewBound { get; set; }
+    }
 }

@@ -5,15 +5,11 @@ using System.Threading.Tasks;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Linq;
 using Pelvitix.PellaRel.Application.Core.Properties;
-using Pelvitix.PellaRel.Application.Core.Services.ApplicationManager;
+using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
-using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration.Interfaces;
-using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration.Models;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services.Interfaces;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.UserManagement;
@@ -23,11 +19,8 @@ using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Microsoft.Maui.Storage;
 using Serilog;
-using AppTheme = Pelvitix.PellaRel.Application.Core.Services.Common.AppTheme;
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums.ApplicationStateEnums;
-using Pelvitix.PellaRel.Application.Core.Services.Network;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 {
@@ -37,11 +30,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             get
             {
-                return ytgddj5a72ow930_blf_o67j;
+                return selectedLanguage;
             }
             set
             {
-                SetProperty(ref ytgddj5a72ow930_blf_o67j, value);
+                SetProperty(ref selectedLanguage, value);
             }
         }
 
@@ -73,7 +66,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             if (IsPushNotificationOff())
             {
-                eri4kv.Information(Resources.LOG_PUSH_ENABLED_REQUEST_SHOWN);
+                logger.Information(Resources.LOG_PUSH_ENABLED_REQUEST_SHOWN);
                 isNotificationsChecked = await ExecuteNotificationsRequiredPopupAction();
             }
 
@@ -163,7 +156,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             isPlatformCheckFinish = false;
             HandleFailedPlatformStatusList(appNotification, action: action =>
                 {
-                    dl_4qpjw_1ip6slsz03csv?.Invoke(action);
+                    platformStateCheckAction?.Invoke(action);
                 }, new List<PlatformCheckStatus>(), true);
         }
 
@@ -202,7 +195,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             {
                 if (action != null)
                 {
-                    dl_4qpjw_1ip6slsz03csv = action;
+                    platformStateCheckAction = action;
                 }
 
                 PerformPlatformStatusCheckAsync(action, excludedPlatformCheckList, isResume);
@@ -216,14 +209,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         protected async Task<bool> ExecuteNotificationsRequiredPopupAction()
         {
-            v_PopUpService.GeneratePopUp(PopUpNames.PlatformStatusCheckPopup3, PlatformCheckStatus.PUSH_NOTIFICATION_PERMISSIONS_NOT_SET);
+            v_PopUpService.GeneratePopUp(PopUpNames.NotificationsRequiredPopup, PlatformCheckStatus.PLATFORM_CHECK_STATUS_NOTIFICATIONS_DISABLED);
             bool isPushClicked = await v_PlatformStateService.WaitTillPushNotificationDenied();
             return isPushClicked;
         }
 
         public virtual Task InitializeAsync(object navigationData)
         {
-            w1x_mjw10nrjvyrkxgetsnm9m = navigationData;
+            currentVMNavigationData = navigationData;
             return Task.FromResult(false);
         }
 
@@ -250,7 +243,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         [ExcludeFromCodeCoverage]
         public virtual void HandleApplicationLogoutEvent(ApplicationEvents applicationLogoutEvent)
         {
-            eri4kv.Information($" HandleApplicationLogoutEvent Prev:{v_ApplicationService.IsLogoutEventRaised} Cur: {applicationLogoutEvent}");
+            logger.Information($" HandleApplicationLogoutEvent Prev:{v_ApplicationService.IsLogoutEventRaised} Cur: {applicationLogoutEvent}");
 
             if (v_PellaRelUser.HasUserLoggedIn())
             {
@@ -301,7 +294,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         public void HandleReceivedPushNotificationError(Exception exception)
         {
-            eri4kv.Error(exception, @"Application failed to receive push notification");
+            logger.Error(exception, @"Application failed to receive push notification");
         }
 
         public async Task PerformPlatformStatusCheckAsync(Action<PlatformCheckStatus> platformStatusCheckAction, List<PlatformCheckStatus> excludePlatformCheckList, bool isResume = false)
@@ -328,13 +321,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     case PlatformCheckStatus.BLUETOOTH_PERMISSIONS_NOT_REQUESTED:
                         isHandled = RequestForBluetoothPermission(excludedPlatformCheckList, isResume);
                         break;
-                    case PlatformCheckStatus.BLUETOOTH_PERMISSIONS_REJECTED:
+                    case PlatformCheckStatus.PLATFORM_CHECK_STATUS_BLUETOOTH_PERMISSION_DENIED:
                         isHandled = HandleBluetoothPermissionRejected(platformStatusCheckAction, excludedPlatformCheckList, isResume, popUpName);
                         break;
                     case PlatformCheckStatus.BLUETOOTH_PERMISSIONS_NOT_SET:
                         isHandled = HandlePermissionNotSet(excludedPlatformCheckList, isResume);
                         break;
-                    case PlatformCheckStatus.BLUETOOTH_OFF:
+                    case PlatformCheckStatus.PLATFORM_CHECK_STATUS_BLUETOOTH_DISABLED:
                         isHandled = HandleBluetoothPermissionOff(excludedPlatformCheckList, isResume, popUpName);
                         break;
                     case PlatformCheckStatus.BATTERY_OPTIMIZATION_ENABLED:
@@ -348,7 +341,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                 return;
             }
 
-            if (v_PlatformStatusCheck == PlatformCheckStatus.PLATFORM_CHECK_OK)
+            if (v_PlatformStatusCheck == PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS)
             {
                 CompletePlatformStatusCheck(v_PlatformStatusCheck, false);
                 return;
@@ -393,7 +386,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             {
                 v_CrossPlatformService.InvokeOnMainThread(() =>
                 {
-                    ShowPopupForPlatformStatusCheck(PopUpNames.PlatformStatusCheckPopup, action: action =>
+                    ShowPopupForPlatformStatusCheck(PopUpNames.AndroidSAndHigherBluetoothPermissionPopUp, action: action =>
                     {
                         ExecutePlatformStatusCheckPopupAction(action, v_PlatformStatusCheck);
                     });

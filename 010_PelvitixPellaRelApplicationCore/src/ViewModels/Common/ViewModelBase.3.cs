@@ -24,34 +24,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
     public partial class ViewModelBase : NotifyPropertyChangedBase, IDisposable
     {
         /// <summary>
-        /// Checks if patient is unenrolled from Pds Feature using the Pds FeatureId
-        /// </summary>
-        internal bool IsPatientUnEnrolled()
-        {
-          bool isNegative = false;
-          // Any other device type, or a null feature list, returns false without reading the
-          // features.
-          if (GetDeviceType() == DeviceType.TandemServer && v_PellaRelUser.UserAccountState.UserFeatures != null)
-          {
-            List<PdsFeature> listOfFeatures = v_PellaRelUser.UserAccountState.UserFeatures
-              .Where(item => item.Key == PdsFeatureId.RemoteBolus || item.Key == PdsFeatureId.ControlIQ || item.Key == PdsFeatureId.RemoteCorrectionBolus).ToList();
-
-            if (listOfFeatures.Count == 3)
-            {
-              // The three-item count check only rules out a missing feature; duplicate keys could
-              // also reach three. The result is true only when every one of the filtered entries
-              // has a value of true.
-              if (listOfFeatures.TrueForAll(obj => (obj.Value == true)))
-              {
-                isNegative = true;
-              }
-            }
-          }
-
-          return isNegative;
-        }
-
-        /// <summary>
         /// Checking weather PDS feature is turned off or not while app is on foreground
         /// </summary>
         /// <param name="pdsFeatureId">PDS feature Id</param>
@@ -174,7 +146,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             // Specific requirement - iOS Setting won't be showed if initial state is not-determined.
             // The user may proceeds with launch experience after the select action.
             // The second permission triggering checks from Notification Settings.
-            else if (v_CrossPlatformService.GetMobilePlatform() == MobilePlatform.Ios)
+            else if (v_CrossPlatformService.GetMobilePlatform() == MobilePlatform.iOS)
             {
                  await VerifyPushNotificationPermissionOff();
             }
@@ -190,7 +162,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             v_PopUpService.GeneratePopUp(PopUpNames.AndroidQAndHigherAppLocationPermissionSettingsPopUp, null, (buttonId) =>
             {
-                v_PlatformStatusCheck = PlatformCheckStatus.LocationPermissionRequest;
+                v_PlatformStatusCheck = PlatformCheckStatus.PLATFORM_CHECK_STATUS_LOCATION_PERMISSION_DENIED;
                 // Any button other than Settings falls back to the permission-off handling.
                 // Settings clears the stored field and ends the platform check, so the check stays
                 // finished while the user is in system settings.
@@ -198,7 +170,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     PermissionOffPopupSettingsActions(v_PlatformStatusCheck, false);
                 else
                 {
-                    dl_4qpjw_1ip6slsz03csv = null;
+                    platformStateCheckAction = null;
                     isPlatformCheckFinish = true;
                 }
             });
@@ -210,12 +182,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             {
                 // The status is set before branching so that the fallback handler receives the
                 // Bluetooth request state.
-                v_PlatformStatusCheck = PlatformCheckStatus.BluetoothPermissionRequest;
+                v_PlatformStatusCheck = PlatformCheckStatus.PLATFORM_CHECK_STATUS_BLUETOOTH_PERMISSION_DENIED;
                 if (buttonId != PopupButtonId.PopupButtonSetting)
                     PermissionOffPopupSettingsActions(v_PlatformStatusCheck, false);
                 else
                 {
-                    dl_4qpjw_1ip6slsz03csv = null;
+                    platformStateCheckAction = null;
                     isPlatformCheckFinish = true;
                 }
             });
@@ -224,36 +196,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             // The page-appeared logic runs again after a 500 ms delay.
             return WaitAndExecute(TimeSpan.FromMilliseconds(500), OnPageAppeared);
-        }
-
-        /// <summary>
-        /// Check if the app can reach the remote server
-        /// </summary>
-        /// <returns>true if app can reach server. false otherwise</returns>
-        public async Task<bool> IsRemoteNetworkReachable(bool showConnectivityPopup, CancellationToken token, int reserved)
-        {
-            // The result starts as a failure, so any exception path, including a cancellation,
-            // returns false.
-            var remoteErrorOccurred = true;
-            try
-            {
-                await v_NetworkService.IsRemoteNetworkReachable(token);
-                // The connectivity popup is removed only once the server has been confirmed
-                // reachable.
-                await RemoveConnectivityPopup();
-                remoteErrorOccurred = false;
-            }
-            catch (WebException e) when (e.Status == WebExceptionStatus.RequestCanceled)
-            {
-                // Do not show the connectivity popup if the network request is canceled
-            }
-            catch (Exception e)
-            {
-                // Only errors that are not cancellations reach the connectivity handler, which
-                // receives the caller's request to show the popup.
-                await ConnectivityIssuesHandler(showConnectivityPopup, e);
-            }
-            return !remoteErrorOccurred;
         }
     }
 }

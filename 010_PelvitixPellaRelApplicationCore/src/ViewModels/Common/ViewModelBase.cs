@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using Microsoft.Maui.Controls;
 using Serilog;
@@ -13,17 +12,13 @@ using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing;
-using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.SymptomLogData;
 using Pelvitix.PellaRel.Domain.UserManagement;
-using Pelvitix.PellaRel.Infrastructure.Controls;
-using Pelvitix.PellaRel.Infrastructure.Image;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
-using Pelvitix.PellaRel.Infrastructure.Repository.Common;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
-using Pelvitix.PellaRel.Infrastructure.Utilities.JWTDecoder;
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 {
     public partial class ViewModelBase : NotifyPropertyChangedBase, IDisposable
@@ -157,11 +152,16 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             bool internetConnection = await IsReachableAsync(token);
             if (!internetConnection && showConnectivityPopup)
             {
-                PopUpName = PopUpNames.NoInternetConnection;
+                PopUpName = PopUpNames.NetworkConnectivityPopUp;
             }
             return internetConnection;
         }
-        internal async Task<bool> IsReachableAsync(CancellationToken token = default) => await v_CrossPlatformService.IsReachableAsync("https://www.google.com", default, TimeSpan.FromSeconds(45), token);
+        internal async Task<bool> IsReachableAsync(CancellationToken token = default)
+        {
+            // The probe is the patient gateway named by the app's settings.
+            Uri probe = new Uri(PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl);
+            return await v_CrossPlatformService.IsRemoteReachable(probe.Host, probe.Port, (int)TimeSpan.FromSeconds(45).TotalMilliseconds);
+        }
 
         public void ToggleScreenLockSettings(bool screenlock)
         {

@@ -1,6 +1,5 @@
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.Services.BroadNotificationHelperService;
-using Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
@@ -8,35 +7,16 @@ using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
-using Pelvitix.PellaRel.Application.Core.ViewModels.About;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
-using Pelvitix.PellaRel.Application.Core.ViewModels.MyPaceMaker;
-using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
-using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Help;
-using Pelvitix.PellaRel.Application.Core.ViewModels.ForceQuit;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Home;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
-using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
-using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
-using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
-using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Services;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy;
-using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.GalaxyDeviceBase;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
-using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.PromiscuousScan;
 using Pelvitix.PellaRel.Domain.EducationProvider.Education;
 using Pelvitix.PellaRel.Domain.EducationProvider.Education.Interfaces;
 using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox;
@@ -45,17 +25,13 @@ using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger;
 using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
-using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
-using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory;
 using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory.Interfaces;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Network;
-using Pelvitix.PellaRel.Infrastructure.Network.CertificateTrust;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Repository;
@@ -63,16 +39,13 @@ using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
-using Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSink;
 using Serilog;
 using JWTDecoder;
 using JWTDecoder.Interfaces;
-using LorbeVexPlugin;
 using PerformanceDataTracker;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 {
@@ -120,11 +93,28 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             ApplicationContainer.RegisterType(() => new BeforeYouBeginViewModel(), typeof(BeforeYouBeginViewModel));
             ApplicationContainer.RegisterType(() => new DeviceSerialNumberViewModel(), typeof(DeviceSerialNumberViewModel));
+            ApplicationContainer.RegisterType(() => new RegisteredCheckEmailViewModel(), typeof(RegisteredCheckEmailViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpWaitingForEnrollmentViewModel(), typeof(SignUpWaitingForEnrollmentViewModel));
             ApplicationContainer.RegisterType(() => new SignUpSignInViewModel(), typeof(SignUpSignInViewModel));
             ApplicationContainer.RegisterType(() => new SignInClinicLocationViewModel(), typeof(SignInClinicLocationViewModel));
+            ApplicationContainer.RegisterType(() => new MainTabbedPageViewModel(), typeof(MainTabbedPageViewModel));
+            ApplicationContainer.RegisterType(() => new OnboardingViewModel(), typeof(OnboardingViewModel));
             ApplicationContainer.RegisterType(() => new SplashScreenViewModel(), typeof(SplashScreenViewModel));
+            ApplicationContainer.RegisterType(() => new TermsOfUseViewModel(), typeof(TermsOfUseViewModel));
+            ApplicationContainer.RegisterType(() => new PrivacyStatementViewModel(), typeof(PrivacyStatementViewModel));
             ApplicationContainer.RegisterType(() => new MasterMenuViewModel(), typeof(MasterMenuViewModel));
+            ApplicationContainer.RegisterType(() => new DismissibleNotificationCardViewModel(), typeof(DismissibleNotificationCardViewModel));
+            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new StayCloseToTransmissionPageSheetViewModel(), typeof(StayCloseToTransmissionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionCannotBeSentPageSheetViewModel(), typeof(TransmissionCannotBeSentPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
         }
 
         /// <summary>
@@ -134,7 +124,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         /// </summary>
         private static void RegisterServices()
         {
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new DependencyService(), typeof(IDependencyService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new Infrastructure.Utilities.DependencyService.DependencyService(), typeof(IDependencyService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new NavigationService(), typeof(INavigationService));
             // Both gateways share whatever INetworkService the container returns when each gateway
             // is first created.
@@ -167,6 +157,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PlatformStateService(), typeof(IPlatformStateService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new ApplicationService(null, null, null, null), typeof(IApplicationService));
+
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingCommon(), typeof(ISymptomMarkingCommon));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new KeyValueStorage(), typeof(IKeyValueStorage));
 

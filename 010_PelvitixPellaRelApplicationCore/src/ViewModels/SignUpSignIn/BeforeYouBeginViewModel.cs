@@ -4,7 +4,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
     using System.Collections.Generic;
     using System.Windows.Input;
     using Prisatix.MAUI;
-    using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
     using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
     using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
     using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -80,7 +79,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         private async void OnPlatformCheckCompleted(PlatformCheckStatus status)
         {
-            if (status is PlatformCheckStatus.Success or PlatformCheckStatus.Offline)
+            if (status is PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS or PlatformCheckStatus.Offline)
             {
                 Logger.Information("SignUpClinicLocationViewModel redirection starts");
 

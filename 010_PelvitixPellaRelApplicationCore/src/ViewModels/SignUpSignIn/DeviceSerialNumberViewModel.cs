@@ -1013,7 +1013,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
         /// <param name="platformEvent">The received platform event</param>
         public override void HandleAppPlatformEvent(PlatformEvents platformEvent)
         {
-            if (platformEvent == PlatformEvents.LoggedOff)
+            if (platformEvent == PlatformEvents.LogOutFlow)
             {
                 ResetEntryBox();
             }

@@ -185,7 +185,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                 }
             }
 
-            if (events != PlatformEvents.OnBackPressed)
+            if (events != PlatformEvents.AndroidBackButton)
             {
                 base.HandlePlatformEvent(events);
             }

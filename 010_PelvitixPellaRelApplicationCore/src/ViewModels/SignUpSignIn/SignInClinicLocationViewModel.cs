@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CommunityToolkit.Mvvm.Input;
-using Pelvitix.PellaRel.Application.Core.Resx;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators;
@@ -207,7 +206,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         public override void HandleAppPlatformEvent(PlatformEvents platformEvent)
         {
-            if (platformEvent == PlatformEvents.OnResume)
+            if (platformEvent == PlatformEvents.AppForeGround)
             {
                 GetPlatformStatusCheckAsync((_) => SetInitialPage(_)).ConfigureAwait(false);
             }

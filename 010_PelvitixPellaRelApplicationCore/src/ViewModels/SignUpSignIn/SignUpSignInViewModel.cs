@@ -1,40 +1,17 @@
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.Services.ButtonService;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
-using Pelvitix.PellaRel.Application.Core.Services.DashboardWidget;
-using Pelvitix.PellaRel.Application.Core.Services.FaqCacheService;
-using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
-using Pelvitix.PellaRel.Application.Core.Services.PairingStatus;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
-using Pelvitix.PellaRel.Application.Core.Services.SignInFirstTimeUserManager;
-using Pelvitix.PellaRel.Application.Core.Services.SignUpSignInFirstTimeUatAdapter;
-using Pelvitix.PellaRel.Application.Core.Services.VersionService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PellaRelQuestionaryType;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PersonalSymptomLibrary;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Software.AddNewSymptom;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Software.OnboardingProvider;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Software.OnboardingProvider.ValidDecision;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
-using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Dtos;
-using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Enums;
 using Pelvitix.PellaRel.Domain.EducationProvider.Education;
 using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox;
 using Pelvitix.PellaRel.Domain.OnboardingProvider;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Dtos;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Dtos.MySymptoms;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Enums;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.PropertyContainer;
-using Pelvitix.PellaRel.Domain.PatientEngagement.CentralBoardContext;
-using Pelvitix.PellaRel.Domain.PatientEngagement.MobileNotifications.Dtos;
-using Pelvitix.PellaRel.Domain.PatientEngagement.Tir;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Platform;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
-using Pelvitix.PellaRel.Infrastructure.Utilities.JWTDecoder;
 using Microsoft.Maui.Controls;
 using Serilog;
 
@@ -58,7 +35,7 @@ public class SignUpSignInViewModel : ViewModelBase
     public SignUpSignInViewModel()
     {
         _popUpName = PopUpNames.None;
-        LoadMenu(MenuContexts.Regular);
+        LoadMenu(MenuContexts.Unauthorized);
         RegisterMoveAppToBackgroundOnBackButton();
     }
 

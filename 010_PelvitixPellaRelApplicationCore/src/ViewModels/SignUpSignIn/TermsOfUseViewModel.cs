@@ -159,7 +159,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                 IsPageLoaded = DateTime.UtcNow.AddMilliseconds(5000) >= appearedTimestamp;
             }
 
-            if (events != PlatformEvents.BackButtonPressedHome)
+            if (events != PlatformEvents.AndroidBackButton)
             {
                 base.HandlePlatformEvent(events);
             }
@@ -178,7 +178,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                 IsPageLoaded = referenceTime.AddMilliseconds(5000) >= appearedTimestamp;
             }
 
-            if (events == PlatformEvents.BackButtonPressedHome)
+            if (events == PlatformEvents.AndroidBackButton)
             {
                 base.HandlePlatformEvent(events);
             }

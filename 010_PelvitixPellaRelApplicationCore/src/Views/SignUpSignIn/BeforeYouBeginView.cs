@@ -1,19 +1,7 @@
-using Pelvitix.PellaRel.Application.Core.HelperMethods;
-using Pelvitix.PellaRel.Application.Core.CoreHelpers;
 using CommunityToolkit.Maui.Behaviors;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.CareLinkOptOut.Contracts;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.CareLinkOptOut.ResponseModels;
-using Pelvitix.PellaRel.Domain.UserManagement.Authentication.Contracts;
-using Pelvitix.PellaRel.Domain.UserManagement.Authentication.Models;
-using Pelvitix.PellaRel.Domain.UserManagement.SignIn.Contracts;
-using Pelvitix.PellaRel.Domain.UserManagement.SignIn.Models;
-using Pelvitix.PellaRel.Domain.UserManagement.Registration.Models;
-using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices.Abstracts;
 using Pelvitix.PellaRel.Infrastructure.Utilities;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
-using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService.EventArgs;
-using LogLevel = Pelvitix.PellaRel.Infrastructure.Utilities.LogLevel;
 using Microsoft.Maui.Media;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 

@@ -3,6 +3,7 @@ using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Maui.Core;
 using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Localization;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -13,6 +14,14 @@ using Microsoft.Maui.Graphics;
 namespace Pelvitix.PellaRel.Application.Core.Views.SignUpSignIn;
 public partial class SignUpSignInView : ContentPage
 {
+	private SignUpSignInView Login;
+	private Grid RootGrid;
+
+	public SignUpSignInView()
+	{
+		InitializeComponent();
+	}
+
 	[MemberNotNull(nameof(Login), nameof(RootGrid))]
 	private void InitializeComponent()
 	{
@@ -43,7 +52,7 @@ public partial class SignUpSignInView : ContentPage
 
 		var NavigationBar = new NavigationBarButton();
 		NavigationBar.SetValue(NavigationBarButton.NavigationAutomationIdProperty, "");
-		NavigationBar.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(""));
+		NavigationBar.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(nameof(SignUpSignInViewModel.OpenSettingsCommand)));
 		NavigationBar.SetValue(NavigationBarButton.IsMenuButtonProperty, true);
 		NavigationBar.MenuButtonColor = (Color)GetResource("")!;
 		NavigationBar.Margin = new Thickness(0d, 16d, 0d, 0d);
@@ -97,7 +106,7 @@ public partial class SignUpSignInView : ContentPage
 		ButtonStack.Spacing = 0d;
 
 		var LogInButton = new Button();
-		LogInButton.SetBinding(Button.CommandProperty, new Binding(""));
+		LogInButton.SetBinding(Button.CommandProperty, new Binding(nameof(SignUpSignInViewModel.NavigateToClinicLocation)));
 		LogInButton.AutomationId = "";
 		LogInButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)GetResource("")!, converterParameter: ""));
 		LogInButton.BackgroundColor = (Color)GetResource("")!;
@@ -106,7 +115,7 @@ public partial class SignUpSignInView : ContentPage
 		ButtonStack.Children.Add(LogInButton);
 
 		var SignUpButton = new Button();
-		SignUpButton.SetBinding(Button.CommandProperty, new Binding(""));
+		SignUpButton.SetBinding(Button.CommandProperty, new Binding(nameof(SignUpSignInViewModel.NavigateToBeforeYouBegin)));
 		SignUpButton.AutomationId = "";
 		SignUpButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)GetResource("")!, converterParameter: ""));
 		SignUpButton.Text = Translate("");

@@ -28,7 +28,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
                 return successor.EvaluateStatus(evaluationResult, isLaunchNotResume);
             }
 
-            LoadingEvaluationResultExtended loadingEvaluationResultExtended = new LoadingEvaluationResultExtended(evaluationResult, MessageType.NonDismissable, new List<Message> { nonDismissableMessage });
+            LoadingEvaluationResultExtended loadingEvaluationResultExtended = new LoadingEvaluationResultExtended(evaluationResult, MessageType.NonDismissibleCard, new List<Message> { nonDismissableMessage });
 
             Logger.Information("NonDismissibleNotificationCardEvaluator : Found message and then checking next evaluator");
             return successor.EvaluateStatus(loadingEvaluationResultExtended, isLaunchNotResume);

@@ -33,7 +33,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
             }
             else
             {
-                evaluationResult.NavigationAction = NavigationAction.OnBoarding;
+                evaluationResult.NavigationAction = NavigationAction.Onboarding;
             }
             return successor.EvaluateStatus(evaluationResult, isLaunchNotResume);
         }

@@ -37,7 +37,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
 
             var applicationService = ViewModelLocator.Resolve<IApplicationService>();
 
-            if (platformStatus.IsPushNotificationEnabled == PlatfomStatuses.No)
+            if (platformStatus.IsPushNotificationEnabled == PlatfomStatuses.Disabled)
             {
                 Logger.Information("Push Notification is disabled");
                 applicationService.IsPushEnabled = false;
@@ -49,17 +49,17 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
 
             Logger.Information("Push Notification Status Check Completed");
 
-            if (platformStatus.IsBackgroundFecthEnabled == PlatfomStatuses.No)
+            if (platformStatus.IsBackgroundFecthEnabled == PlatfomStatuses.Disabled)
             {
                 Logger.Information("Background refresh is disabled. Current application state = {State}");
             }
 
             var isFirstInstallOrAppUpdate = v_CrossPlatformService.GetMobilePlatform() == MobilePlatform.Android && evaluationResult.NavigationAction != NavigationAction.Idle
-                                            && !v_PellaRelUser.UserAccountState.PushPermissionRequested && platformStatus.IsPushNotificationEnabled == PlatfomStatuses.No;
+                                            && !v_PellaRelUser.UserAccountState.PushPermissionRequested && platformStatus.IsPushNotificationEnabled == PlatfomStatuses.Disabled;
 
             // Handling the scenario where the user denies permission, but later proceeds to re-enable the push permission
             if (!v_PellaRelUser.UserAccountState.PushPermissionRequested &&
-                platformStatus.IsPushNotificationEnabled == PlatfomStatuses.Yes)
+                platformStatus.IsPushNotificationEnabled == PlatfomStatuses.Enabled)
             {
                 await v_PellaRelUser.UserAccountState.UpdatePushPermissionRequested(true);
             }

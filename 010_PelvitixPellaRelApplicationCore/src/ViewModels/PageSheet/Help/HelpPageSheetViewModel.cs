@@ -117,7 +117,7 @@ public class HelpPageSheetViewModel : PageSheetViewModelBase
 
     public override void HandleAppPlatformEvent(PlatformEvents platformEvent)
     {
-        if (platformEvent == PlatformEvents.AndroidBackExecuted)
+        if (platformEvent == PlatformEvents.AndroidBackButton)
         {
             if (ShowModalHelp)
             {

@@ -49,7 +49,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission
 
         public override void HandlePlatformEvent(PlatformEvents events)
         {
-            if (events == PlatformEvents.PLATFORM_EVENTS_RESUMED)
+            if (events == PlatformEvents.AppForeGround)
             {
                 v_ApplicationService.IsMissedTransmissionDisplayed = false;
                 _ = v_NavigationService.CloseModalAsync();

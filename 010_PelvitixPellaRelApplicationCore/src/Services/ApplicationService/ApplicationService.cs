@@ -1,0 +1,222 @@
+using System;
+using System.Collections.Concurrent;
+using System.Reactive.Subjects;
+using System.Threading;
+using System.Threading.Tasks;
+using Pelvitix.PellaRel.Application.Core.Services.BackgroundTask;
+using Pelvitix.PellaRel.Application.Core.Services.Loading;
+using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
+using Pelvitix.PellaRel.Application.Core.Services.Loading.Strategy;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Domain.ClinicProvider;
+using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
+using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
+using Pelvitix.PellaRel.Domain.UserManagement;
+using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Serilog;
+
+namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
+{
+    /// <summary>
+    /// The app's running state: the loading process and its result, the signed-in patient's
+    /// device, the flags the screens share, and the background work.
+    /// </summary>
+    public class ApplicationService : IApplicationService
+    {
+        private readonly ILoadingService _loadingService;
+        private readonly IPellaRelUser _pellaRelUser;
+        private readonly IPlatformStateEvents _platformStateEvents;
+        private readonly IBackgroundTaskSchedulerService _backgroundTaskSchedulerService;
+        private readonly ConcurrentDictionary<Guid, IDeviceMonitor> _deviceMonitors = new ConcurrentDictionary<Guid, IDeviceMonitor>();
+        private readonly ConcurrentDictionary<TouchEventWorkflow, DateTime> _tapStartTimes = new ConcurrentDictionary<TouchEventWorkflow, DateTime>();
+        private LoadingServiceState _loadingServiceState = LoadingServiceState.NotStarted;
+        private Guid _deviceCommunicationId;
+
+        private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(ApplicationService));
+
+        /// <summary>
+        /// Services that are null are taken from the application container when used.
+        /// </summary>
+        public ApplicationService(ILoadingService loadingService, IPellaRelUser pellaRelUser, IPlatformStateEvents platformStateEvents, IBackgroundTaskSchedulerService backgroundTaskSchedulerService)
+        {
+            _loadingService = loadingService;
+            _pellaRelUser = pellaRelUser;
+            _platformStateEvents = platformStateEvents;
+            _backgroundTaskSchedulerService = backgroundTaskSchedulerService;
+        }
+
+        private IPellaRelUser PellaRelUser => _pellaRelUser ?? ViewModelLocator.Resolve<IPellaRelUser>();
+
+        public Subject<UserAccountStateEvent> UserAccountChangeEvent { get; } = new Subject<UserAccountStateEvent>();
+
+        public Subject<CartridgeEvent> DeviceTypeChangeEvent { get; } = new Subject<CartridgeEvent>();
+
+        public Subject<LoadingEvaluationResult> LoadingProcessCompleted { get; } = new Subject<LoadingEvaluationResult>();
+
+        public Subject<PlatformEvents> PlatformEventsHandler { get; set; } = new Subject<PlatformEvents>();
+
+        /// <summary>
+        /// The device of the signed-in patient: set by the screens, else the saved cartridge's.
+        /// </summary>
+        public Guid DeviceCommunicationId
+        {
+            get => _deviceCommunicationId != Guid.Empty ? _deviceCommunicationId : PellaRelUser.CheckAndNotifyIfUserHasAnySavedCartridge()?.DeviceCommunicationId ?? Guid.Empty;
+            set => _deviceCommunicationId = value;
+        }
+
+        public bool IsMissedTransmission { get; set; }
+
+        public bool IsMissedTransmissionDisplayed { get; set; }
+
+        public MessageFilter MessageFilters { get; set; } = new MessageFilter();
+
+        public DateTime PromiscuousScanStartTime { get; private set; }
+
+        public bool IsPushEnabled { get; set; }
+
+        public bool IsLogoutEventRaised { get; set; }
+
+        /// <summary>
+        /// The identity of the saved cartridge when it is the given device's, else null.
+        /// </summary>
+        public ProviderIdentity GetProviderIdentity(Guid deviceCommunicationId)
+        {
+            var cartridge = PellaRelUser.CheckAndNotifyIfUserHasAnySavedCartridge();
+            return cartridge != null && cartridge.DeviceCommunicationId == deviceCommunicationId ? cartridge.CareLinkIdentity : null;
+        }
+
+        public IDeviceMonitor GetDeviceMotitorByDeviceCommunicationId(Guid deviceCommunicationId)
+        {
+            return _deviceMonitors.TryGetValue(deviceCommunicationId, out var monitor) ? monitor : null;
+        }
+
+        /// <summary>
+        /// Forgets the signed-in patient: the saved cartridge and the flags of the session.
+        /// </summary>
+        public void ClearDataForLogoutEvent()
+        {
+            CartridgeRepository.SaveCarelinkCartridgeToRepository(null);
+            _deviceMonitors.Clear();
+            _deviceCommunicationId = Guid.Empty;
+            IsMissedTransmission = false;
+            IsMissedTransmissionDisplayed = false;
+            IsLogoutEventRaised = false;
+        }
+
+        public void SetPromiscuousScanStartTime()
+        {
+            PromiscuousScanStartTime = DateTime.UtcNow;
+        }
+
+        public PopUpNames HandleGenericError(BasicApiResult apiResult)
+        {
+            return apiResult?.Status switch
+            {
+                ApiCallStatus.NetworkException => PopUpNames.NetworkConnectivityPopUp,
+                ApiCallStatus.ServerError => PopUpNames.CareLinkServerDownPopUp,
+                _ => PopUpNames.SystemTemporarilyUnavailablePopUp,
+            };
+        }
+
+        /// <summary>
+        /// Runs the loading evaluation, the full one at launch and the background one on resume,
+        /// and publishes the result on LoadingProcessCompleted.
+        /// </summary>
+        public async Task PerformQuickLoadingProcess(bool isAppLaunched)
+        {
+            _loadingServiceState = LoadingServiceState.Running;
+            ILoadingStrategy strategy = isAppLaunched ? new FullLoadingStrategy() : new BackgroundLoadingStrategy();
+            LoadingEvaluationResult result;
+            try
+            {
+                var loadingService = _loadingService ?? ViewModelLocator.Resolve<ILoadingService>();
+                result = await loadingService.EvaluateAppStatus(strategy, isAppLaunched);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex, "The loading process failed");
+                result = new LoadingEvaluationResult
+                {
+                    LoadingEvaluationStatus = LoadingEvaluationStatus.PassedSoFarWithError,
+                    IsLaunchNotResume = isAppLaunched,
+                    ApiCallResult = new BasicApiResult { Status = ApiCallStatus.ServiceException, ErrorMessage = ex.Message },
+                };
+            }
+
+            _loadingServiceState = LoadingServiceState.Completed;
+            Logger.Information("Loading completed: {Status}, {NavigationAction}", result.LoadingEvaluationStatus, result.NavigationAction);
+            LoadingProcessCompleted.OnNext(result);
+        }
+
+        /// <summary>
+        /// Device monitoring runs where the monitor's Bluetooth stack runs; until a monitor is
+        /// added for the patient's device, the request is logged.
+        /// </summary>
+        public void StartDeviceMonitor(LoadingEvaluationResult result)
+        {
+            Logger.Information("Device monitoring requested for {DeviceCommunicationId}", result.CareLinkCartridge?.DeviceCommunicationId);
+        }
+
+        public bool IsAppInLaunchProcess()
+        {
+            return _loadingServiceState == LoadingServiceState.Running;
+        }
+
+        public void AppLaunchProcessCompleted(bool isAppLaunched)
+        {
+            _loadingServiceState = LoadingServiceState.Completed;
+        }
+
+        public void ScheduleBackgroundExecutionWorkers()
+        {
+            var scheduler = _backgroundTaskSchedulerService ?? ViewModelLocator.Resolve<IBackgroundTaskSchedulerService>();
+            if (scheduler == null)
+            {
+                Logger.Information("No background task scheduler on this platform");
+                return;
+            }
+
+            var now = DateTime.Now;
+            scheduler.ScheduleMessagesDownloadTask(now, false, done => Logger.Debug("Messages download scheduled: {Done}", done));
+            scheduler.ScheduleLogUploadTask(now, false, done => Logger.Debug("Log upload scheduled: {Done}", done));
+            scheduler.ScheduleFlexDownloadTask(now, false, done => Logger.Debug("Feature configuration download scheduled: {Done}", done));
+            scheduler.ScheduleBackgroundFetchTask(now, false, done => Logger.Debug("Background fetch scheduled: {Done}", done));
+        }
+
+        public void CancelBackgroundExecutionWorkers()
+        {
+            (_backgroundTaskSchedulerService ?? ViewModelLocator.Resolve<IBackgroundTaskSchedulerService>())?.CancelAllScheduledTask();
+        }
+
+        /// <summary>
+        /// Log upload needs the log uploader; without one there is nothing to send.
+        /// </summary>
+        public Task<bool> TriggerLogUpload(CancellationToken cancellationToken)
+        {
+            Logger.Information("No log uploader is available");
+            return Task.FromResult(false);
+        }
+
+        public void TapStartTimer(TouchEventWorkflow touchEventWorkflow)
+        {
+            _tapStartTimes[touchEventWorkflow] = DateTime.UtcNow;
+        }
+
+        public void TapStopTimerAndCalculate(TouchEventWorkflow touchEventWorkflow, bool transmissionSuccess = true)
+        {
+            if (_tapStartTimes.TryRemove(touchEventWorkflow, out var start))
+            {
+                Logger.Information("{Workflow} took {Milliseconds} ms, success {Success}", touchEventWorkflow, (DateTime.UtcNow - start).TotalMilliseconds, transmissionSuccess);
+            }
+        }
+
+        public void Dispose()
+        {
+            LoadingProcessCompleted.Dispose();
+            UserAccountChangeEvent.Dispose();
+            DeviceTypeChangeEvent.Dispose();
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System.Threading.Tasks;
+using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.UserManagement.Model;
+
+namespace Pelvitix.PellaRel.Domain.UserManagement
+{
+    /// <summary>
+    /// The patient using the app: the saved sign-in, the account state, and the account being set up.
+    /// </summary>
+    public interface IPellaRelUser
+    {
+        UserAccountState UserAccountState { get; }
+
+        /// <summary>
+        /// The sign-up data gathered while the patient sets up the account.
+        /// </summary>
+        AccountSetupRequest AccountSetupRequest { get; }
+
+        ClinicLocations ClinicLocation { get; }
+
+        bool HasUserLoggedIn();
+
+        /// <summary>
+        /// The saved cartridge of the signed-in patient, or null when nobody is signed in.
+        /// </summary>
+        CareLinkCartridge CheckAndNotifyIfUserHasAnySavedCartridge();
+
+        NavigationAction DetermineNavigationAction(UserAccountState userAccountState, bool isLaunchNotResume);
+
+        Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(bool isLaunchNotResume);
+
+        void StartAccountCreation();
+
+        void UpdateClinicLocation(ClinicLocations clinicLocation);
+
+        string GetMlifeBaseUrlForCurrentRegion(ClinicLocations clinicLocation);
+
+        string GetDeviceGatewaysUrlByRegion(ClinicLocations clinicLocation);
+
+        string GetDeviceSerialNumber();
+
+        string GetUserName();
+    }
+
+    /// <summary>
+    /// The answer of the device communication status check, with where the app should go.
+    /// </summary>
+    public class DeviceCommunicationStatusCheckResult
+    {
+        public BasicApiResult ApiCallResult { get; set; }
+
+        public DeviceCommunicationStatus DeviceCommunicationStatus { get; set; }
+
+        public NavigationAction NavigationAction { get; set; }
+    }
+
+    /// <summary>
+    /// The account being set up: the device serial number in its entry parts and the clinic region.
+    /// </summary>
+    public class AccountSetupRequest
+    {
+        public string[] DSNTextArray { get; set; }
+
+        public string DeviceSerialNumber { get; set; }
+
+        public ClinicLocations ClinicLocation { get; set; }
+    }
+}

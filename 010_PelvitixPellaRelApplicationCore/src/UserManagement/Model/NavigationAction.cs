@@ -1,0 +1,27 @@
+namespace Pelvitix.PellaRel.Domain.UserManagement.Model
+{
+    /// <summary>
+    /// Where the app goes after the loading evaluation.
+    /// </summary>
+    public enum NavigationAction
+    {
+        None,
+        Unknown,
+        Idle,
+        Welcome,
+        LogIn,
+        GoToAppDashboard,
+        TOSProvision,
+        PrivacyProvision,
+        Onboarding,
+        CheckMyEmail,
+        SplashScreen,
+        SignUpInProgress,
+        PendingSignUp,
+        TermsOfUse,
+        Privacy,
+        UserDeletedAccount,
+        LoggedOut,
+        RestoreScreen,
+    }
+}

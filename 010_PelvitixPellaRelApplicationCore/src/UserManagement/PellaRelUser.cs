@@ -1,0 +1,101 @@
+using System.Net;
+using System.Threading.Tasks;
+using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
+using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
+using Pelvitix.PellaRel.Domain.UserManagement.Model;
+using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
+using Serilog;
+
+namespace Pelvitix.PellaRel.Domain.UserManagement
+{
+    /// <summary>
+    /// The patient using the app. A patient is signed in while a CareLink cartridge is saved.
+    /// </summary>
+    public class PellaRelUser : IPellaRelUser
+    {
+        private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(PellaRelUser));
+
+        public UserAccountState UserAccountState => ApplicationContainer.Resolve<UserAccountState>();
+
+        public AccountSetupRequest AccountSetupRequest { get; private set; } = new AccountSetupRequest();
+
+        public ClinicLocations ClinicLocation => UserAccountState.ClinicLocation;
+
+        public bool HasUserLoggedIn()
+        {
+            return CheckAndNotifyIfUserHasAnySavedCartridge() != null;
+        }
+
+        public CareLinkCartridge CheckAndNotifyIfUserHasAnySavedCartridge()
+        {
+            return CartridgeRepository.GetCarelinkCartridgeFromRepository();
+        }
+
+        /// <summary>
+        /// A patient who is not signed in goes to sign-up or sign-in; a signed-in patient goes on
+        /// from the splash screen to the main screen.
+        /// </summary>
+        public NavigationAction DetermineNavigationAction(UserAccountState userAccountState, bool isLaunchNotResume)
+        {
+            return HasUserLoggedIn() ? NavigationAction.SplashScreen : NavigationAction.LoggedOut;
+        }
+
+        /// <summary>
+        /// Asks the patient gateway how the signed-in patient's monitor is communicating. Without a
+        /// signed-in patient there is nothing to ask and the check passes.
+        /// </summary>
+        public async Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(bool isLaunchNotResume)
+        {
+            var cartridge = CheckAndNotifyIfUserHasAnySavedCartridge();
+            if (cartridge == null)
+            {
+                return new DeviceCommunicationStatusCheckResult
+                {
+                    ApiCallResult = new BasicApiResult { Status = ApiCallStatus.Success, HttpStatusCode = HttpStatusCode.OK },
+                    NavigationAction = DetermineNavigationAction(UserAccountState, isLaunchNotResume),
+                };
+            }
+
+            var result = await ApplicationContainer.Resolve<ICareLinkGateways>().GetDeviceCommunicationStatus(cartridge.CareLinkIdentity);
+            Logger.Information("Device communication status check answered {Status}", result.Status);
+            return new DeviceCommunicationStatusCheckResult
+            {
+                ApiCallResult = result,
+                DeviceCommunicationStatus = result.ResultData,
+                NavigationAction = DetermineNavigationAction(UserAccountState, isLaunchNotResume),
+            };
+        }
+
+        public void StartAccountCreation()
+        {
+            AccountSetupRequest = new AccountSetupRequest();
+        }
+
+        public void UpdateClinicLocation(ClinicLocations clinicLocation)
+        {
+            UserAccountState.UpdateClinicLocation(clinicLocation);
+        }
+
+        public string GetMlifeBaseUrlForCurrentRegion(ClinicLocations clinicLocation)
+        {
+            return PellaRelEnvironmentConfig.Current.MLifeBaseUrl;
+        }
+
+        public string GetDeviceGatewaysUrlByRegion(ClinicLocations clinicLocation)
+        {
+            return PellaRelEnvironmentConfig.Current.DeviceGatewayBaseUrl;
+        }
+
+        public string GetDeviceSerialNumber()
+        {
+            return CheckAndNotifyIfUserHasAnySavedCartridge()?.DeviceSerialNumber;
+        }
+
+        public string GetUserName()
+        {
+            return CheckAndNotifyIfUserHasAnySavedCartridge()?.UserName;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums
+{
+    /// <summary>
+    /// Where the patient's symptom marking with the monitor stands.
+    /// </summary>
+    public enum SymptomMarkingStatus
+    {
+        No,
+        Pending,
+        Active,
+        JustFixed,
+    }
+}

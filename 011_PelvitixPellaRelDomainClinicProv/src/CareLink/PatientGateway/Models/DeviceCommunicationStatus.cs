@@ -1,0 +1,23 @@
+namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models
+{
+    /// <summary>
+    /// How the patient's monitor is communicating with the clinic.
+    /// </summary>
+    public class DeviceCommunicationStatus
+    {
+        /// <summary>
+        /// A scheduled transmission did not arrive.
+        /// </summary>
+        public bool MissedTransmission { get; set; }
+    }
+
+    /// <summary>
+    /// The app version and phone OS versions the clinic service accepts on a platform.
+    /// </summary>
+    public class AppVersionRequirements
+    {
+        public string MinimumAppVersion { get; set; }
+
+        public string MaximumOSVersion { get; set; }
+    }
+}
