@@ -31,6 +31,9 @@ namespace Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider
         Pds_TransmissionLog,
 
         /// <summary>The Messages onboarding.</summary>
-        Messages
+        Messages,
+
+        /// <summary>The upload guide onboarding.</summary>
+        UploadGuide
     }
 }

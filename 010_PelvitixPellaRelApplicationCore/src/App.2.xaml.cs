@@ -1,3 +1,4 @@
+using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Strategy;
@@ -44,20 +45,68 @@ namespace Pelvitix.PellaRel.Application.Core
                 return;
             }
 
-            var navigationStack = JsonConvert.DeserializeObject<List<PageData>>(pellaRelPreferences.Get(PreferenceConstants.NavigationStackKey, string.Empty));
+            var navigationStack = JsonConvert.DeserializeObject<List<PageData>>((string)pellaRelPreferences.Get(PreferenceConstants.NavigationStackKey, string.Empty));
 
-            if (u53z_yosb != null)
+            if (this.navigationStack != null)
             {
                 return;
             }
 
-            if (!LoadingEvaluationResult.IsLaunchNotResume && (LoadingEvaluationResult.NavigationAction == NavigationAction.TransmitterStatus || LoadingEvaluationResult.NavigationAction == NavigationAction.CarelinkAPIStatus))
+            if (!LoadingEvaluationResult.IsLaunchNotResume && LoadingEvaluationResult.NavigationAction == NavigationAction.SplashScreen)
             {
-                LoadingEvaluationResult.NavigationAction = NavigationAction.CheckGalaxyAgain;
+                LoadingEvaluationResult.NavigationAction = NavigationAction.RestoreScreen;
                 LoadingEvaluationResult.LastNavigationStack = navigationStack;
                 pellaRelPreferences.Remove(PreferenceConstants.NavigationStackKey);
-                u53z_yosb = null;
+                this.navigationStack = null;
             }
+        }
+
+        /// <summary>
+        /// The loading process has finished: its result decides the screen and the popups.
+        /// </summary>
+        private Task OnMainPageContentLoaded(LoadingEvaluationResult evaluationResult)
+        {
+            return Dispatcher.DispatchAsync(() => HandleLoadingEvaluationResultAsync(evaluationResult));
+        }
+
+        /// <summary>
+        /// Applies the result before its navigation action is handled: the saved screens to restore,
+        /// then the popups and the current page's share of the result.
+        /// </summary>
+        private static Task ProcessEvaluationResultAsync(LoadingEvaluationResult evaluationResult)
+        {
+            var app = (App)Current;
+            app.HandleNavigationStackRestore(evaluationResult);
+            app.UpdateUIForLaunchNotResume(evaluationResult);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A result whose messages are not shown as a card is handled as a plain result.
+        /// </summary>
+        private static Task ProcessExtendedEvaluationResultAsync(LoadingEvaluationResultExtended response)
+        {
+            return HandleLoadingEvaluationResultAsync(response);
+        }
+
+        /// <summary>
+        /// The screens find the signed-in patient's device through the application service.
+        /// </summary>
+        private static void UpdateCareLinkCartridgeStateResult(LoadingEvaluationResult evaluationResult, IPellaRelUser pellaRelUser)
+        {
+            if (evaluationResult.CareLinkCartridge != null && pellaRelUser.HasUserLoggedIn())
+            {
+                ViewModelLocator.Resolve<IApplicationService>().DeviceCommunicationId = evaluationResult.CareLinkCartridge.DeviceCommunicationId;
+            }
+        }
+
+        /// <summary>
+        /// The allowed-device list could not be had: a signed-in patient goes on, a new user is told
+        /// that the system is not available.
+        /// </summary>
+        private static PopUpNames GetAllowedlistUpdatePopup(LoadingEvaluationResult evaluationResult)
+        {
+            return evaluationResult.CareLinkCartridge == null ? PopUpNames.SystemTemporarilyUnavailablePopUp : PopUpNames.None;
         }
 
         private async void UpdateUIForLaunchNotResume(LoadingEvaluationResult evaluationResult)
@@ -97,14 +146,14 @@ namespace Pelvitix.PellaRel.Application.Core
 
         private static async Task UpdateUIForLoadingError(LoadingEvaluationResult evaluationResult, IPopUpService popUpService)
         {
-            if (evaluationResult.CareLinkCartridge == null || evaluationResult.ApiCallResult?.Status == ApiCallStatus.NoConnection)
+            if (evaluationResult.CareLinkCartridge == null || evaluationResult.ApiCallResult?.Status == ApiCallStatus.NetworkException)
             {
-                logger.Error("Restauro app while careLink cartridge failed");
+                Logger.Error("Restauro app while careLink cartridge failed");
 
                 var currentPageViewModel = ViewModelLocator.Resolve<INavigationService>().CurrentPageViewModel;
                 if (currentPageViewModel is MainTabbedPageViewModel)
                 {
-                    logger.Error("Restauro app while platform failed ");
+                    Logger.Error("Restauro app while platform failed ");
                 }
                 else
                 {
@@ -116,7 +165,7 @@ namespace Pelvitix.PellaRel.Application.Core
             }
             else
             {
-                logger.Error("UpdateUIForLoadingError evaluationResult.ApiCallResult.Status: {Status}", evaluationResult.ApiCallResult?.Status);
+                Logger.Error("UpdateUIForLoadingError evaluationResult.ApiCallResult.Status: {Status}", evaluationResult.ApiCallResult?.Status);
 
                 if (evaluationResult.AppNotification.PlatformStatusCheckResult != null)
                 {
@@ -163,7 +212,7 @@ namespace Pelvitix.PellaRel.Application.Core
 
         private static async Task UpdateAppForApiStatusAsync(LoadingEvaluationResult evaluationResult, IPopUpService popUpService)
         {
-            if (evaluationResult.ApiCallResult?.Status == ApiCallStatus.Retry)
+            if (evaluationResult.ApiCallResult?.Status == ApiCallStatus.ServerError)
             {
                 var key = new Dictionary<PopUpNames, object>();
                 key.Add(PopUpNames.CareLinkServerDownPopUp, evaluationResult.ApiCallResult.AvailableIn);
@@ -174,7 +223,7 @@ namespace Pelvitix.PellaRel.Application.Core
                 }
                 else
                 {
-                    logger.Error($"UpdateAppForApiStatus got passes retry, but evaluationResult.AppNotification is null, weird. setting to null");
+                    Logger.Error($"UpdateAppForApiStatus got passes retry, but evaluationResult.AppNotification is null, weird. setting to null");
                 }
             }
             else if (evaluationResult.ApiCallResult?.HttpStatusCode == System.Net.HttpStatusCode.Unauthorized)

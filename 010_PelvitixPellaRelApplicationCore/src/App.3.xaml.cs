@@ -106,7 +106,7 @@ namespace Pelvitix.PellaRel.Application.Core
         [SuppressMessage("Usage", "CC0031:Check for null before calling a delegate", Justification = "we don't support appcenter anymore and all app center code needs to be refactored in future")]                
         protected override async void OnStart()
         {
-            _ = InitializeApplicationAsync();
+            await InitializeApplicationAsync();
             Logger.Information("On Start Called - App Icon Badge Count is set to '0'");
             
             if (IsFromBackgroundTask)
@@ -161,8 +161,8 @@ namespace Pelvitix.PellaRel.Application.Core
                 List<Message> messages = response.Messages;
                 switch (response.NotificationCardType)
                 {
-                    case MessageType.AppHealthMessage:
-                    case MessageType.CGMReEnablement:
+                    case MessageType.DismissibleCard:
+                    case MessageType.NonDismissibleCard:
                         if (ViewModelLocator.Resolve<IPellaRelUser>().HasUserLoggedIn())
                         {
                             await Evaluator.DisplayNotificationCardAsync(messages, response.NotificationCardType);
@@ -228,7 +228,7 @@ namespace Pelvitix.PellaRel.Application.Core
                         await navigationService.ReInitializeAsync<TermsOfUseViewModel>();
                         break;
                     case NavigationAction.UserDeletedAccount:
-                        await navigationService.ReInitializeAsync<PrivacyStatementViewModel>(stackCleanup: true);
+                        await navigationService.ReInitializeAsync<PrivacyStatementViewModel>();
                         break;
                     case NavigationAction.LoggedOut:
                         await navigationService.ReInitializeAsync<SignUpSignInViewModel>();

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Infrastructure.Network;
 using Pelvitix.PellaRel.Infrastructure.Repository;

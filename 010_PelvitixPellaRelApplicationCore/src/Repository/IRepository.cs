@@ -9,6 +9,8 @@ namespace Pelvitix.PellaRel.Infrastructure.Repository
     {
         void CreateDatabaseTable<T>() where T : new();
 
+        void Reinitialize();
+
         List<T> GetAllEntries<T>() where T : new();
 
         /// <summary>

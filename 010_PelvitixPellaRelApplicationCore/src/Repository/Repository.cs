@@ -12,7 +12,8 @@ namespace Pelvitix.PellaRel.Infrastructure.Repository
     /// </summary>
     public class Repository : IRepository
     {
-        private readonly SQLiteConnection _connection;
+        private readonly string _databasePath;
+        private SQLiteConnection _connection;
         private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(Repository));
 
         /// <summary>
@@ -24,7 +25,22 @@ namespace Pelvitix.PellaRel.Infrastructure.Repository
 
         public Repository(string databasePath)
         {
-            _connection = new SQLiteConnection(databasePath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex);
+            _databasePath = databasePath;
+            _connection = Open(databasePath);
+        }
+
+        /// <summary>
+        /// Opens the database file again, after a migration changed it.
+        /// </summary>
+        public void Reinitialize()
+        {
+            _connection.Close();
+            _connection = Open(_databasePath);
+        }
+
+        private static SQLiteConnection Open(string databasePath)
+        {
+            return new SQLiteConnection(databasePath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex);
         }
 
         public void CreateDatabaseTable<T>() where T : new() => _connection.CreateTable<T>();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;

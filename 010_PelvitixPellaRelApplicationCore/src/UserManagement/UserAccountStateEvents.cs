@@ -3,7 +3,7 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
     /// <summary>
     /// Published when the user's account state changes.
     /// </summary>
-    public class UserAccountStateEvent
+    public class UserAccountStateChangeEvent
     {
     }
 

@@ -15,7 +15,7 @@ using MenuItem = Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Mod
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels
 {
-    public class MasterMenuViewModel : ViewModelBase
+    public partial class MasterMenuViewModel : ViewModelBase
     {
         private ObservableCollection<NavigationDrawerItem> _navigationItemCollection;
         private bool _isNetworkReachable = false;
@@ -249,22 +249,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels
                 v_NavigationService.HideMenu(true);
                 switch (navigationItem.MenuViewId)
                 {
-                    case FeatureIdentifier.MyProfile:
-                        await v_NavigationService.NavigateToAsync<ViewModels.MyProfile.MyProfileViewModel>();
-                        break;
-
-                    case FeatureIdentifier.SettingsView:
-                        await v_NavigationService.NavigateToAsync<ViewModels.Settings.SettingsViewModel>(navigationItem.MenuViewId);
-                        break;
-
-                    case FeatureIdentifier.AboutView:
-                        await v_NavigationService.NavigateToAsync<ViewModels.About.AboutViewModel>();                         
-                        break;
-
-                    case FeatureIdentifier.HelpView:
-                        await v_NavigationService.NavigateToAsync<ViewModels.Help.HelpViewModel>();
-                        break;
-
                     case FeatureIdentifier.HomeView:
                         v_NavigationService.SelectTabItem(Pelvitix.PellaRel.Application.Core.ViewModels.Tabs.MainTabbedPageTab.Home);
                         break;

@@ -49,7 +49,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
 
         private IPellaRelUser PellaRelUser => _pellaRelUser ?? ViewModelLocator.Resolve<IPellaRelUser>();
 
-        public Subject<UserAccountStateEvent> UserAccountChangeEvent { get; } = new Subject<UserAccountStateEvent>();
+        public Subject<UserAccountStateChangeEvent> UserAccountChangeEvent { get; } = new Subject<UserAccountStateChangeEvent>();
 
         public Subject<CartridgeEvent> DeviceTypeChangeEvent { get; } = new Subject<CartridgeEvent>();
 

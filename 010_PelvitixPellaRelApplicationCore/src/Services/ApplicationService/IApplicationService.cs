@@ -26,7 +26,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
         /// <value>
         /// The user account change event.
         /// </value>
-        Subject<UserAccountStateEvent> UserAccountChangeEvent { get; }
+        Subject<UserAccountStateChangeEvent> UserAccountChangeEvent { get; }
 
         /// <summary>
         /// Gets the device type change event.

@@ -32,7 +32,7 @@ public interface INavigationService
     /// <summary>
     /// sendAnalytics can be turned off for navigation that is not initiated by the user.
     /// </summary>
-    Task NavigateToAsync<TViewModel>(object parameter, bool isModal = false, bool sendAnalytics = true) 
+    Task NavigateToAsync<TViewModel>(object parameter = null, bool isModal = false, bool sendAnalytics = true) 
         where TViewModel : ViewModelBase;
     Task RemoveFromStackAsync();
     Task RemoveAllExceptRootFromStackAsync();
@@ -40,7 +40,7 @@ public interface INavigationService
     /// Pops pages until TViewModel's page is on top.
     /// </summary>
     Task RemoveUpToAsync<TViewModel>() where TViewModel : ViewModelBase;
-    Task ReInitializeAsync<TViewModel>(object parameter) where TViewModel : ViewModelBase;
+    Task ReInitializeAsync<TViewModel>(object parameter = null) where TViewModel : ViewModelBase;
     void HideMenu(bool val);
     Page GetCurrentPage();
     /// <summary>

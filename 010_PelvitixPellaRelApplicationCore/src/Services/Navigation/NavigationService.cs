@@ -5,6 +5,7 @@ using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.ViewModels;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Application.Core.Views;
 using Serilog;

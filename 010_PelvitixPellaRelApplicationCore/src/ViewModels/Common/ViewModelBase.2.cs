@@ -9,7 +9,6 @@ using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.UserManagement;
@@ -56,7 +55,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             v_CrossPlatformService.InvokeOnMainThread(() =>
             {
-                ProcessInfoOrWarningPopups(result.FeatureNotification.Popups);
+                ProcessInfoOrWarningPopups(result.AppNotification?.PopUpsToBeShown);
             });
         }
 
@@ -66,7 +65,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             if (IsPushNotificationOff())
             {
-                logger.Information(Resources.LOG_PUSH_ENABLED_REQUEST_SHOWN);
+                logger.Information(Properties.Resources.LOG_PUSH_ENABLED_REQUEST_SHOWN);
                 isNotificationsChecked = await ExecuteNotificationsRequiredPopupAction();
             }
 
@@ -299,6 +298,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         public async Task PerformPlatformStatusCheckAsync(Action<PlatformCheckStatus> platformStatusCheckAction, List<PlatformCheckStatus> excludePlatformCheckList, bool isResume = false)
         {
+            if (platformStatusCheckAction != null)
+            {
+                platformStateCheckAction = platformStatusCheckAction;
+            }
+
             PlatformCheckStatus platformCheckStatus = await v_PlatformStateService.UpdatePlatformStatusAsync(excludePlatformCheckList);
             HandlePlatformStatusCheckResult(platformCheckStatus, platformStatusCheckAction, excludePlatformCheckList, isResume);
         }

@@ -27,7 +27,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         /// Checking weather PDS feature is turned off or not while app is on foreground
         /// </summary>
         /// <param name="pdsFeatureId">PDS feature Id</param>
-        public async Task DisplayPDSUnenrollmentScreenAndCleanup(PdsFeatureId? pdsFeatureId)
+        public async Task DisplayPDSUnenrollmentScreenAndCleanup(PdsFeatureId? pdsFeatureId = null)
         {
             // A sheet already on the modal stack means this call does nothing, so repeated
             // unenrollment signals show at most one sheet.
@@ -51,7 +51,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             // Closing this sheet runs the onboarding close command, unlike the missed-transmission
             // path, which runs its own closed handler.
-            await v_NavigationService.NavigateToModalAsync<TransmissionMissedPageSheetViewModel>(null, OnBoardingCloseCommandExecute);
+            await v_NavigationService.NavigateToModalAsync<TransmissionMissedPageSheetViewModel>(null, _ => CloseOnBoardingGuide());
         }
 
         private void CloseOnBoardingGuide()

@@ -94,15 +94,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
             ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
             ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
-            ApplicationContainer.RegisterType(() => new EnterNameViewModel(), typeof(EnterNameViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpViewModel(), typeof(SignUpViewModel));
             ApplicationContainer.RegisterType(() => new ChangeEmailViewModel(), typeof(ChangeEmailViewModel));
             ApplicationContainer.RegisterType(() => new ChangeEmailCheckYourEmailViewModel(), typeof(ChangeEmailCheckYourEmailViewModel));
             ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
             ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
-            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
             ApplicationContainer.RegisterType(() => new SignUpProgressViewModel(), typeof(SignUpProgressViewModel));
-            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
             ApplicationContainer.RegisterType(() => new DashboardPageViewModel(), typeof(DashboardPageViewModel));
             ApplicationContainer.RegisterType(() => new HomePageViewModel(), typeof(HomePageViewModel));
             ApplicationContainer.RegisterType(() => new MainTabbedPageOnboardingViewModel(), typeof(MainTabbedPageOnboardingViewModel));
@@ -139,7 +135,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             // time this view model is created, not when it is registered. That is why it can be
             // registered later, in RegisterServices.
             ApplicationContainer.RegisterType(() => new MessagesInboxViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxViewModel));
-            ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
             ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
             ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
@@ -187,12 +189,25 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                                                                   ApplicationContainer.Resolve<IPopUpService>(),
                                                                   ApplicationContainer.Resolve<INavigationService>(),
                                                                   ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(Home.Test));
+            // The Pendo service comes from its plugin factory and not a constructor, and that
+            // factory is called only when IPendoService is first resolved.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => PendoServiceFactory.CreatePendoService(), typeof(IPendoService));
         }
 
         public static void RegisterOtherTypes()
         {
             // BufferBuilder is registered per resolve, so each caller gets its own builder.
             ApplicationContainer.RegisterType(() => new BufferBuilder(), typeof(IBufferBuilder));
+        }
+
+        public static void ResolveServices()
+        {
+                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
         }
     }
 }

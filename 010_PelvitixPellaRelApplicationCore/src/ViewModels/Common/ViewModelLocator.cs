@@ -8,7 +8,7 @@ using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
@@ -92,10 +92,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         public static void RegisterViewModels()
         {
             ApplicationContainer.RegisterType(() => new BeforeYouBeginViewModel(), typeof(BeforeYouBeginViewModel));
+            ApplicationContainer.RegisterType(() => new EnterNameViewModel(), typeof(EnterNameViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpViewModel(), typeof(SignUpViewModel));
             ApplicationContainer.RegisterType(() => new DeviceSerialNumberViewModel(), typeof(DeviceSerialNumberViewModel));
             ApplicationContainer.RegisterType(() => new RegisteredCheckEmailViewModel(), typeof(RegisteredCheckEmailViewModel));
             ApplicationContainer.RegisterType(() => new SignUpWaitingForEnrollmentViewModel(), typeof(SignUpWaitingForEnrollmentViewModel));
+            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
             ApplicationContainer.RegisterType(() => new SignUpSignInViewModel(), typeof(SignUpSignInViewModel));
+            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
             ApplicationContainer.RegisterType(() => new SignInClinicLocationViewModel(), typeof(SignInClinicLocationViewModel));
             ApplicationContainer.RegisterType(() => new MainTabbedPageViewModel(), typeof(MainTabbedPageViewModel));
             ApplicationContainer.RegisterType(() => new OnboardingViewModel(), typeof(OnboardingViewModel));
@@ -104,17 +108,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new PrivacyStatementViewModel(), typeof(PrivacyStatementViewModel));
             ApplicationContainer.RegisterType(() => new MasterMenuViewModel(), typeof(MasterMenuViewModel));
             ApplicationContainer.RegisterType(() => new DismissibleNotificationCardViewModel(), typeof(DismissibleNotificationCardViewModel));
-            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new StayCloseToTransmissionPageSheetViewModel(), typeof(StayCloseToTransmissionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionCannotBeSentPageSheetViewModel(), typeof(TransmissionCannotBeSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
         }
 
         /// <summary>
@@ -226,9 +224,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PatientHealthDataRepository(null, null), typeof(IPatientHealthDataRepository));
 
-            // The Pendo service comes from its plugin factory and not a constructor, and that
-            // factory is called only when IPendoService is first resolved.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => PendoServiceFactory.CreatePendoService(), typeof(IPendoService));
         }
 
         /// <summary>
@@ -254,12 +249,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     // Each data service resolved here is created at this moment, on the worker
                     // thread, if nothing has resolved it yet. If any step throws, the steps after
                     // it are skipped and the whole start-up counts as failed.
-                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
                     // Resolving without using the result still runs the factory, so the
                     // health-data repository is built here on the background thread and not later
                     // on the first screen that asks for it.

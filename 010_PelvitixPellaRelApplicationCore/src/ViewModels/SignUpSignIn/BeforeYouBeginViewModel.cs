@@ -79,7 +79,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         private async void OnPlatformCheckCompleted(PlatformCheckStatus status)
         {
-            if (status is PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS or PlatformCheckStatus.Offline)
+            if (status is PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS or PlatformCheckStatus.PLATFORM_CHECK_STATUS_USER_FEEDBACK_PRESENT)
             {
                 Logger.Information("SignUpClinicLocationViewModel redirection starts");
 

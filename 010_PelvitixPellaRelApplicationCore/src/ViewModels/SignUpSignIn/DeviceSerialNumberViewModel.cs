@@ -1021,7 +1021,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             {
                 _ = this.GetPlatformStatusCheckAsync(platformCheckStatusListOnComplete: platformResults =>
                 {
-                    if (platformResults[0] != PlatformCheckStatus.NonBlocking)
+                    if (platformResults[0] != PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS)
                     {
                         //If platform checks fail, return to the sign-in page.
                         Dsn1 = string.Empty;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Prisatix.MAUI;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.SignUp;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
@@ -158,14 +157,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         private void NavigateToCareLinkClinicLocationPage()
         {
-            this._NavigationService.NavigateToAsync<SignInClinicLocationViewModel>(true, false, true);
+            this.v_NavigationService.NavigateToAsync<SignInClinicLocationViewModel>(true, false, true);
         }
 
         private async void NavigateToSignUpCommandExecute()
         {
-            this._PellaRelUser.AccountSetupRequest.FirstName = FirstNameText;
-            this._PellaRelUser.AccountSetupRequest.LastName = LastNameText;
-            await this._NavigationService.NavigateToAsync<SignUpViewModel>(null, false, true);
+            this.v_PellaRelUser.AccountSetupRequest.FirstName = FirstNameText;
+            this.v_PellaRelUser.AccountSetupRequest.LastName = LastNameText;
+            await this.v_NavigationService.NavigateToAsync<SignUpViewModel>(null, false, true);
         }
 
         /// <summary>
@@ -257,9 +256,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             {
                 this.GetPlatformStatusCheckAsync(statuses =>
                 {
-                    if (statuses[0] != PlatformCheckStatus.Ok)
+                    if (statuses[0] != PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS)
                     {
-                        _NavigationService.ReInitializeAsync<SignUpSignInViewModel>(null);
+                        v_NavigationService.ReInitializeAsync<SignUpSignInViewModel>(null);
                     }
                 }).ConfigureAwait(false);
             }

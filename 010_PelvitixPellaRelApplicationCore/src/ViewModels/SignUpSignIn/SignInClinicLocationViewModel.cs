@@ -220,7 +220,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         private void SetInitialPage(List<PlatformCheckStatus> _platformCheckStatuses)
         {
-            if (_platformCheckStatuses[0] != PlatformCheckStatus.OnBoarded)
+            if (_platformCheckStatuses[0] != PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS)
             {
                 _ = v_NavigationService.ReInitializeAsync<SignUpSignInViewModel>(null);
             }
@@ -280,10 +280,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                 case LoadingEvaluationStatus.PassedSoFarWithError:
                     switch (resultOfVersionCheck.ApiCallResult.Status)
                     {
-                        case ApiCallStatus.ErrorServer:
+                        case ApiCallStatus.ServerError:
                             LaunchPopupByLoadingAction(PopUpNames.CareLinkServerDownPopUp, resultOfVersionCheck.ApiCallResult.AvailableIn);
                             break;
-                        case ApiCallStatus.ErrorNetwork:
+                        case ApiCallStatus.NetworkException:
                             LaunchPopupByLoadingAction(PopUpNames.NetworkConnectivityPopUp, this);
                             break;
                         default:

@@ -2,11 +2,9 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Prisatix.MAUI;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
-using Pelvitix.PellaRel.Application.Core.ViewModels.AboutMe;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
@@ -46,7 +44,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
         private PopUpNames _tileToBeClosed = PopUpNames.None;
         private ClinicLocations clinicLocation;
         private readonly DevicePlatformInfo devicePlatformInfo;
-        private readonly BorderFocusColor notFocused = BorderFocusColor.NotFocused;
+        private readonly BorderFocusColor notFocused = BorderFocusColor.UnFocused;
         private readonly BorderFocusColor _borderFocusedSelelected = BorderFocusColor.Focused;
         private readonly BorderFocusColor _borderFocusedError = BorderFocusColor.Error;
         private bool _isEmailValid;
@@ -305,7 +303,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
             switch (signInResult.Status)
             {
-                case ApiCallStatus.Error:
+                case ApiCallStatus.MeaningfulError:
                     switch (signInResult.HttpStatusCode)
                     {
                         case HttpStatusCode.Unauthorized:
@@ -324,11 +322,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                             break;
                     }
                     break;
-                case ApiCallStatus.NetworkFailure:
+                case ApiCallStatus.NetworkException:
                     this.v_PopUpService.GeneratePopUp(PopUpNames.NetworkConnectivityPopUp, this);
                     this._tileToBeClosed = PopUpNames.NetworkConnectivityPopUp;
                     break;
-                case ApiCallStatus.ServiceUnavailable:
+                case ApiCallStatus.ServerError:
                     this.v_PopUpService.GeneratePopUp(PopUpNames.CareLinkServerDownPopUp, signInResult.AvailableIn);
                     this._tileToBeClosed = PopUpNames.CareLinkServerDownPopUp;
                     break;
@@ -633,7 +631,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         private void HandleAppPlatformEvents(List<PlatformCheckStatus> statuses)
         {
-            if (statuses[0] != PlatformCheckStatus.Success)
+            if (statuses[0] != PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS)
             {
                 this.EmailText = string.Empty;
                 this.PasswordText = string.Empty;

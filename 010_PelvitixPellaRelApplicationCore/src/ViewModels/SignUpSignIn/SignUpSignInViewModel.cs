@@ -78,7 +78,7 @@ public class SignUpSignInViewModel : ViewModelBase
     /// </summary>
     private async void OnNavigateToCLM(PlatformCheckStatus status)
     {
-        if (status == PlatformCheckStatus.TrueLocationOff || status == PlatformCheckStatus.TrueBluetoothOff)
+        if (status == PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS || status == PlatformCheckStatus.PLATFORM_CHECK_STATUS_USER_FEEDBACK_PRESENT)
         {
             _log.Information($"{nameof(OnNavigateToCLM)} Native platform check success");
             //handled composite signup/in flow, where all tasks for sign-up/in done.

@@ -219,7 +219,7 @@ public class SignUpViewModel : ViewModelBase
 
     public override void HandleAppPlatformEvent(PlatformEvents platformEvent)
     {
-        if (platformEvent == PlatformEvents.PageOrientationChanged)
+        if (platformEvent == PlatformEvents.ConfigurationChanged)
         {
             PasswordText = string.Empty;
         }
@@ -227,7 +227,7 @@ public class SignUpViewModel : ViewModelBase
         {
             GetPlatformStatusCheckAsync((status) =>
             {
-                if (status[(int)PlatformStatus.StatusType.Mobileservice] != PlatformCheckStatus.Success)
+                if (status[(int)PlatformStatus.StatusType.Mobileservice] != PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS)
                 {
                     v_NavigationService.ReInitializeAsync<SignUpSignInViewModel>();
                 }

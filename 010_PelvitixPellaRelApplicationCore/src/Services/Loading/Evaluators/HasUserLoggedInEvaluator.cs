@@ -37,7 +37,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
                         Logger.Information("Worker and Syncer Started successfully");
                 }
 
-                if (evaluationResult.NavigationAction == NavigationAction.GoToAppDashboard)
+                if (evaluationResult.NavigationAction == NavigationAction.SplashScreen)
                 {
                     if (v_PellaRelUser.UserAccountState.MobileAppRegistrationId == Guid.Empty)
                         await v_PellaRelUser.UserAccountState.UpdateMobileAppRegistrationId(careLinkCartridge.MobileAppRegistrationId);
@@ -53,7 +53,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
 
             if (evaluationResult.NavigationAction == NavigationAction.Welcome && isLaunchNotResume)
             {
-                evaluationResult.NavigationAction = NavigationAction.LogIn;
+                evaluationResult.NavigationAction = NavigationAction.LoggedOut;
             }
 
 

@@ -16,19 +16,19 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
         {
             bool isUserUpdatedTC = false;
             bool isUserUpdatedPN = false;
-            var currentAppVersion = _crossPlatformService.GetAppVersionInfo();
-            isUserUpdatedTC = _pellaRelUser.UserAccountState.TermsOfServiceAgreedVersion!=currentAppVersion;
-            isUserUpdatedPN = _pellaRelUser.UserAccountState.PrivacyStatementAgreedVersion!=currentAppVersion;
+            var currentAppVersion = v_CrossPlatformService.GetAppVersionInfo();
+            isUserUpdatedTC = v_PellaRelUser.UserAccountState.TermsOfServiceAgreedVersion!=currentAppVersion;
+            isUserUpdatedPN = v_PellaRelUser.UserAccountState.PrivacyStatementAgreedVersion!=currentAppVersion;
             //if user has signed In, then check the TC and PP acceptance status
-            if (_pellaRelUser.UserAccountState.UserCompletedOnboarding)
+            if (v_PellaRelUser.UserAccountState.UserCompletedOnboarding)
             {
-                if (_pellaRelUser.UserAccountState.TermsOfServiceAgreedVersion == string.Empty || isUserUpdatedTC)
+                if (v_PellaRelUser.UserAccountState.TermsOfServiceAgreedVersion == string.Empty || isUserUpdatedTC)
                 {
-                    evaluationResult.NavigationAction = NavigationAction.TOSProvision;
+                    evaluationResult.NavigationAction = NavigationAction.TermsOfUse;
                 }
-                else if (_pellaRelUser.UserAccountState.PrivacyStatementAgreedVersion == string.Empty || isUserUpdatedPN)
+                else if (v_PellaRelUser.UserAccountState.PrivacyStatementAgreedVersion == string.Empty || isUserUpdatedPN)
                 {
-                    evaluationResult.NavigationAction = NavigationAction.PrivacyProvision;
+                    evaluationResult.NavigationAction = NavigationAction.Privacy;
                 }
             }
             else

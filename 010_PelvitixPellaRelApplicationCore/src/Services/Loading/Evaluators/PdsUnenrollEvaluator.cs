@@ -17,10 +17,10 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading.Evaluators
 
             Logger.Information("PDS Unenroll Evaluator - Start evaluating");
 
-            if (_pellaRelUser.UserAccountState.IsPatientDataUnenrolled)
+            if (v_PellaRelUser.UserAccountState.IsPatientDataUnenrolled)
             {
                 Logger.Information("User is PDA unenrolled");
-                evaluationResult.IsPDSUnenrolled = _pellaRelUser.UserAccountState.IsPatientDataUnenrolled;
+                evaluationResult.IsPDSUnenrolled = v_PellaRelUser.UserAccountState.IsPatientDataUnenrolled;
             }
             else
             {

@@ -43,7 +43,7 @@ public class BackgroundLoadingStrategy : ILoadingStrategy
     public Task<LoadingEvaluationResult> ProcessResult(LoadingEvaluationResult result)
     {
         result.LoadingStrategyType = LoadingStrategyType.Background;
-        if (result.CareLinkCartridge == null || result.LoadingEvaluationStatus != LoadingEvaluationStatus.Passed)
+        if (result.CareLinkCartridge == null || result.LoadingEvaluationStatus != LoadingEvaluationStatus.CompletedAndPassed)
         {
             return Task.FromResult(result);
         }

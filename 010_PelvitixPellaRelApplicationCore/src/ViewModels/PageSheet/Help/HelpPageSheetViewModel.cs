@@ -4,6 +4,7 @@ using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Microsoft.Maui.Controls;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
+using static Pelvitix.PellaRel.Domain.Configuration.AppConfiguration.AppConfiguration;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using System.Threading.Tasks;
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission

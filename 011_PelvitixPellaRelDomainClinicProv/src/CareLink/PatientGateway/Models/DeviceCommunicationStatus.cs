@@ -1,3 +1,5 @@
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
+
 namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models
 {
     /// <summary>
@@ -9,6 +11,10 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models
         /// A scheduled transmission did not arrive.
         /// </summary>
         public bool MissedTransmission { get; set; }
+
+        public DeviceSetupStatus SetupStatus { get; set; }
+
+        public bool InitialInterrogationComplete { get; set; }
     }
 
     /// <summary>

@@ -1,4 +1,4 @@
-namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums
+namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums
 {
     /// <summary>
     /// Where the patient's symptom marking with the monitor stands.
