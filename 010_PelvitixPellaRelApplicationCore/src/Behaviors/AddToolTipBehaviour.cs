@@ -12,8 +12,8 @@ namespace Pelvitix.PellaRel.Application.Core.Behaviors
     /// <summary>
     /// AddToolTipBehaviour
     /// </summary>
-    /// <seealso cref="Microsoft.Maui.Controls.Behavior{Microsoft.Maui.Controls.VisualElement}" />
-    public class AddToolTipBehaviour : BindableBehavior<VisualElement>
+    /// <seealso cref="Microsoft.Maui.Controls.Behavior{Microsoft.Maui.Controls.View}" />
+    public class AddToolTipBehaviour : BindableBehavior<View>
     {
         /// <summary>
         /// The command property
@@ -51,7 +51,7 @@ namespace Pelvitix.PellaRel.Application.Core.Behaviors
         /// Called when [attached to].
         /// </summary>
         /// <param name="bindable">The bindable.</param>
-        protected override void OnAttachedTo(VisualElement bindable)
+        protected override void OnAttachedTo(View bindable)
         {
             base.OnAttachedTo(bindable);
             var tapGestureRecognizer = new TapGestureRecognizer();
@@ -63,7 +63,7 @@ namespace Pelvitix.PellaRel.Application.Core.Behaviors
         /// Called when [detaching from].
         /// </summary>
         /// <param name="bindable">The bindable.</param>
-        protected override void OnDetachingFrom(VisualElement bindable)
+        protected override void OnDetachingFrom(View bindable)
         {
             bindable.GestureRecognizers.Clear();
             base.OnDetachingFrom(bindable);

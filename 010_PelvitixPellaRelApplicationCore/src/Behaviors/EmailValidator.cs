@@ -15,7 +15,7 @@ namespace Pelvitix.PellaRel.Application.Core.Behaviors
         /// <summary>
         /// Gets the default regex pattern.
         /// </summary>
-        protected override string DefaultRegexPattern => @"^(?("")(""" + "[^\"]+?\"(? <!\\\\\" )@)|([^<>\\[\\]\\\\.,;:\\s@\"]+ (\\.[^<>\\[\\]\\\\.,;:\\s@\"]+)*@)) ([a-z0-9][\\w-]*[a-z0-9]*\\.)+[a-z0-9][\\w-]*[a-z0-9]*$";
+        protected override string DefaultRegexPattern => @"^(?("")(""" + "[^\"]+?\"(?<!\\\\\")@)|([^<>\\[\\]\\\\.,;:\\s@\"]+(\\.[^<>\\[\\]\\\\.,;:\\s@\"]+)*@))([a-z0-9][\\w-]*[a-z0-9]*\\.)+[a-z0-9][\\w-]*[a-z0-9]*$";
 
         /// <summary>
         /// Gets the default regex options.
