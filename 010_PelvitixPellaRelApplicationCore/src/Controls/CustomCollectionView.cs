@@ -9,7 +9,7 @@ namespace Pelvitix.PellaRel.Application.Core.Controls
         public CustomCollectionView()
         {
             // Ensure the Table paint image in Empty view is always displayed
-            this.EmptyView = Resources.Styles.ResourcesHelper.GetEmptyViewItem();
+            this.EmptyView = global::Pelvitix.PellaRel.Application.Core.Resources.Styles.ResourcesHelper.GetEmptyViewItem();
         }
     }
 }

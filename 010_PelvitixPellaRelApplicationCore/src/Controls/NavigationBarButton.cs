@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using Pelvitix.PellaRel.Application.Core.Behaviors;
 
 namespace Pelvitix.PellaRel.Application.Core.Controls
 {
@@ -31,6 +32,9 @@ namespace Pelvitix.PellaRel.Application.Core.Controls
 
         public static readonly BindableProperty ProfileIconHeightProperty =
             BindableProperty.Create(nameof(ProfileIconHeight), typeof(double), typeof(NavigationBarButton), 24d, propertyChanged: OnButtonChanged);
+
+        public static readonly BindableProperty BackTextColorProperty =
+            BindableProperty.Create(nameof(BackTextColor), typeof(Color), typeof(NavigationBarButton), null, propertyChanged: OnButtonChanged);
 
         private readonly ImageButton v_Button = new ImageButton { HorizontalOptions = LayoutOptions.Start };
 
@@ -88,6 +92,15 @@ namespace Pelvitix.PellaRel.Application.Core.Controls
             set => SetValue(ProfileIconHeightProperty, value);
         }
 
+        /// <summary>
+        /// The colour of the back button's arrow.
+        /// </summary>
+        public Color BackTextColor
+        {
+            get => (Color)GetValue(BackTextColorProperty);
+            set => SetValue(BackTextColorProperty, value);
+        }
+
         private static void OnButtonChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var view = (NavigationBarButton)bindable;
@@ -98,6 +111,10 @@ namespace Pelvitix.PellaRel.Application.Core.Controls
             view.v_Button.WidthRequest = view.ProfileIconWidth;
             view.v_Button.HeightRequest = view.ProfileIconHeight;
             SemanticProperties.SetDescription(view.v_Button, view.NavigationText);
+            if (view.IsBackButton && view.BackTextColor != null)
+            {
+                BindableIconTint.SetTintColor(view.v_Button, view.BackTextColor);
+            }
         }
     }
 }

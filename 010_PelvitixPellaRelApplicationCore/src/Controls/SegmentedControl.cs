@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Pelvitix.PellaRel.Application.Core.Effects;
 
 namespace Pelvitix.PellaRel.Application.Core.Controls
 {

@@ -19,7 +19,7 @@ namespace Pelvitix.PellaRel.Application.Core.Converters
 
                     return (Color)Microsoft.Maui.Controls.Application.Current.Resources["MessagesUrgentTextColor"];
 
-                case MessageUrgency.Information:
+                case MessageUrgency.Informational:
                     return (Color)Microsoft.Maui.Controls.Application.Current.Resources["BrandColor80"];
 
                 default:

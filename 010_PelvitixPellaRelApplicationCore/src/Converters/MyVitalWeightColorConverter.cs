@@ -12,7 +12,7 @@ namespace Pelvitix.PellaRel.Application.Core.Converters
             {
                 case StatisticalFlag.None:
                     return (Color)Microsoft.Maui.Controls.Application.Current.Resources["Neutral30"];
-                case StatisticalFlag.Normal:
+                case StatisticalFlag.IdealOrNormal:
                     return (Color)Microsoft.Maui.Controls.Application.Current.Resources["Neutral30"];
                 case StatisticalFlag.OutsideTargetAlert:
                 case StatisticalFlag.OutOfRangeAlert:

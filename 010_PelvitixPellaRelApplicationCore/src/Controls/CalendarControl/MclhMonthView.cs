@@ -209,7 +209,7 @@ namespace Pelvitix.PellaRel.Application.Core.Controls.CalendarControl
 
                     bool dateIsToday = currentDay == todayDate.Day;
 
-                    _calendarGrid.Add(new MclhIndividualDateView(currentDay, happenedOn, isToday && isThisMonth && dateIsToday, _rowHeight), j, week);
+                    _calendarGrid.Add(new CalendarDateCell(currentDay, happenedOn, isToday && isThisMonth && dateIsToday, _rowHeight), j, week);
 
                     if (currentDay == totalDays)
                     {

@@ -27,6 +27,7 @@ namespace Pelvitix.PellaRel.Application.Core.Controls.LinearGraphControl
         public static readonly BindableProperty TextColorProperty = BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(LineGraphDrawable), Colors.White);
         public static readonly BindableProperty IsToolTipOnBarAvailableProperty = BindableProperty.Create(nameof(IsToolTipOnBarAvailable), typeof(bool), typeof(LineGraphDrawable), false);
         public static readonly BindableProperty IsDummyScreenProperty = BindableProperty.Create(nameof(IsDummyScreen), typeof(bool), typeof(LineGraphDrawable), false);
+        public static readonly BindableProperty DisplayLineBetweenPointsProperty = BindableProperty.Create(nameof(DisplayLineBetweenPoints), typeof(bool), typeof(LineGraphDrawable), true);
 
         public LineGraphDrawable()
         {
@@ -73,6 +74,16 @@ namespace Pelvitix.PellaRel.Application.Core.Controls.LinearGraphControl
         {
             get => (bool)GetValue(IsDummyScreenProperty);
             set => SetValue(IsDummyScreenProperty, value);
+        }
+
+        /// <summary>
+        /// Whether the points are joined by lines (where the tooltip or dummy screen draws them);
+        /// false leaves only the points.
+        /// </summary>
+        public bool DisplayLineBetweenPoints
+        {
+            get => (bool)GetValue(DisplayLineBetweenPointsProperty);
+            set => SetValue(DisplayLineBetweenPointsProperty, value);
         }
 
         public List<Tuple<RectF, GraphPointInfo>> bounds;
@@ -203,7 +214,7 @@ namespace Pelvitix.PellaRel.Application.Core.Controls.LinearGraphControl
                 bounds.Add(new Tuple<RectF, GraphPointInfo>(new RectF((float)point.X - 4, (float)point.Y - 2, 10, 10), graphPoint));
             }
 
-            if (IsToolTipOnBarAvailable || IsDummyScreen)
+            if ((IsToolTipOnBarAvailable || IsDummyScreen) && DisplayLineBetweenPoints)
             {
                 DrawPath(pointDetails, canvas, pathColor);
             }
