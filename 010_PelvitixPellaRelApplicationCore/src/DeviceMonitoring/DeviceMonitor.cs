@@ -21,6 +21,11 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces
         bool CanPerformManualTransmission();
 
         void InitiateManualTransmission();
+
+        /// <summary>
+        /// Publishes, after a manual transmission, whether the monitor's uplink answered.
+        /// </summary>
+        IObservable<bool> TransmissionUplinkResponseReceived { get; }
     }
 }
 

@@ -1,7 +1,9 @@
+using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 
 namespace Pelvitix.PellaRel.Domain.UserManagement
@@ -33,6 +35,20 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         void StartAccountCreation();
 
+        /// <summary>
+        /// Signs the patient in; on success the patient's cartridge is saved and the account state
+        /// updated.
+        /// </summary>
+        Task<SignInResult> SignUserIn(SignInRequest request);
+
+        /// <summary>
+        /// Tries the sign-in again a little later and publishes its result on
+        /// SignInRetryAttemptUpdate: null when the phone has no network.
+        /// </summary>
+        void ReAttemptSignIn(SignInRequest request);
+
+        Subject<SignInResult> SignInRetryAttemptUpdate { get; }
+
         void UpdateClinicLocation(ClinicLocations clinicLocation);
 
         string GetMlifeBaseUrlForCurrentRegion(ClinicLocations clinicLocation);
@@ -61,6 +77,14 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
     /// </summary>
     public class AccountSetupRequest
     {
+        public string FirstName { get; set; }
+
+        public string LastName { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
+
         public string[] DSNTextArray { get; set; }
 
         public string DeviceSerialNumber { get; set; }

@@ -1,8 +1,12 @@
 using System.Net;
+using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
+using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -66,6 +70,47 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
                 DeviceCommunicationStatus = result.ResultData,
                 NavigationAction = DetermineNavigationAction(UserAccountState, isLaunchNotResume),
             };
+        }
+
+        public Subject<SignInResult> SignInRetryAttemptUpdate { get; } = new Subject<SignInResult>();
+
+        public async Task<SignInResult> SignUserIn(SignInRequest request)
+        {
+            var result = await ApplicationContainer.Resolve<ICareLinkGateways>().SignIn(request);
+            Logger.Information("Sign-in answered {Status}", result.Status);
+            if (result.Status != ApiCallStatus.Success)
+            {
+                return result;
+            }
+
+            CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge
+            {
+                DeviceType = result.DeviceType,
+                DeviceCommunicationId = result.DeviceCommunicationId,
+                MobileAppRegistrationId = result.MobileAppRegistrationId,
+                DeviceSerialNumber = result.DeviceSerialNumber,
+                UserName = request.UserName,
+                CareLinkIdentity = new CareLinkIdentity { PatientId = result.PatientId, AccessToken = result.AccessToken, MLifeBaseUrl = GetMlifeBaseUrlForCurrentRegion(ClinicLocation) },
+            });
+            await UserAccountState.UpdateIsPatientEnrolled(result.IsPatientEnrolled);
+            await UserAccountState.UpdateIsUserAccountNameConfirmed(result.IsUserAccountNameConfirmed);
+            await UserAccountState.UpdateMobileAppRegistrationId(result.MobileAppRegistrationId);
+            if (UserAccountState.UserFirstAuthenticatedTime == default)
+            {
+                await UserAccountState.UpdateUserFirstAuthenticatedTime(DateTime.Now);
+            }
+
+            return result;
+        }
+
+        public void ReAttemptSignIn(SignInRequest request)
+        {
+            _ = Task.Run(async () =>
+            {
+                await Task.Delay(TimeSpan.FromSeconds(5));
+                var hasNetwork = ApplicationContainer.Resolve<ICrossPlatformService>().GetNetworkAccessInfo() == NetworkAccess.Internet;
+                SignInRetryAttemptUpdate.OnNext(hasNetwork ? await SignUserIn(request) : null);
+            });
         }
 
         public void StartAccountCreation()

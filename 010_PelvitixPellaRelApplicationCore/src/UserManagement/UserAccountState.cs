@@ -59,6 +59,15 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         public bool IsPatientEnrolled => Get<bool>(nameof(IsPatientEnrolled));
 
+        public bool IsUserAccountNameConfirmed => Get<bool>(nameof(IsUserAccountNameConfirmed));
+
+        /// <summary>
+        /// When the patient first signed in on this phone.
+        /// </summary>
+        public DateTime UserFirstAuthenticatedTime => Get<DateTime>(nameof(UserFirstAuthenticatedTime));
+
+        public ProfileData UserProfile => Get<ProfileData>(nameof(UserProfile));
+
         public bool IsFirstTransmissionDone => Get<bool>(nameof(IsFirstTransmissionDone));
 
         public bool IsPushNotificationRegistered => Get<bool>(nameof(IsPushNotificationRegistered));
@@ -105,6 +114,14 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         public Task UpdateMobileAppRegistrationId(Guid registrationId) => Put(nameof(MobileAppRegistrationId), registrationId);
 
         public Task UpdateClinicLocation(ClinicLocations clinicLocation) => Put(nameof(ClinicLocation), clinicLocation);
+
+        public Task UpdateIsPatientEnrolled(bool enrolled) => Put(nameof(IsPatientEnrolled), enrolled);
+
+        public Task UpdateIsUserAccountNameConfirmed(bool confirmed) => Put(nameof(IsUserAccountNameConfirmed), confirmed);
+
+        public Task UpdateUserFirstAuthenticatedTime(DateTime time) => Put(nameof(UserFirstAuthenticatedTime), time);
+
+        public Task UpdateUserProfile(ProfileData profile) => Put(nameof(UserProfile), profile);
 
         public Task UpdateDeviceCommunicationStatus(DeviceCommunicationStatus status) => Put(nameof(DeviceCommunicationStatus), status);
 

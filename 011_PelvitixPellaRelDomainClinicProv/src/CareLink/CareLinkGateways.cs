@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
 using Pelvitix.PellaRel.Domain.ClinicProvider.Core.Common;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
@@ -50,6 +51,22 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         {
             var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Get, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, $"versions/{platform}");
             return ApiResult<AppVersionRequirements>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+        }
+
+        /// <summary>
+        /// Signs the patient in with the patient gateway; the answer carries the patient's account.
+        /// </summary>
+        public async Task<SignInResult> SignIn(SignInRequest request)
+        {
+            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Post, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, "patients/signin", request);
+            var answer = ApiResult<SignInResult>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+            var result = answer.ResultData ?? new SignInResult();
+            result.Status = answer.Status;
+            result.HttpStatusCode = answer.HttpStatusCode;
+            result.ErrorCode = answer.ErrorCode;
+            result.ErrorMessage = answer.ErrorMessage;
+            result.AvailableIn = answer.AvailableIn;
+            return result;
         }
 
         private async Task<ApiResult<T>> GetAsync<T>(CareLinkIdentity identity, string resource)

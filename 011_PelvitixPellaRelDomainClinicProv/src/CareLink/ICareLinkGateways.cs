@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
 
 namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
@@ -25,5 +26,7 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         /// What the service accepts on a platform ("Android" or "iOS"); needs no identity.
         /// </summary>
         Task<ApiResult<AppVersionRequirements>> GetAppVersionRequirements(string platform);
+
+        Task<SignInResult> SignIn(SignInRequest request);
     }
 }

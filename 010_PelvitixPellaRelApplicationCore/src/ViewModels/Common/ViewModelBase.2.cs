@@ -231,7 +231,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         public virtual async void GoBack()
         {
-
+            await v_NavigationService.RemoveFromStackAsync();
         }
 
         public virtual void HandleReceivedPushNotifications()

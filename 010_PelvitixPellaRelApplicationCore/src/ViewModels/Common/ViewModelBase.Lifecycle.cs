@@ -6,6 +6,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 {
@@ -91,6 +92,21 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         protected void RegisterMoveAppToBackgroundOnBackButton()
         {
             RegisterBackButton(new Command(() => v_PlatformStateEvents.HandlePlatformEvents(PlatformEvents.AppBackGround)));
+        }
+
+        /// <summary>
+        /// The page under a page sheet that was closed brings its view up to date.
+        /// </summary>
+        public virtual void UpdateViewStateOnSheetClose()
+        {
+        }
+
+        /// <summary>
+        /// The folder of the documents the app ships, as the platform head gives it.
+        /// </summary>
+        protected static string GetAssetFilePath()
+        {
+            return ViewModelLocator.Resolve<IDependencyService>()?.Get<IAssetFilePath>()?.GetAssetFilePath() ?? string.Empty;
         }
 
         protected void LoadMenu(MenuContexts menuContext)

@@ -541,7 +541,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
         public async Task NextButtonCommandExecute()
         {
             AddDeviceSerialNumber();
-            await v_NavigationService.NavigateToAsync<SignUpProgressViewModel>(args: false, animate: false, isPopNavigation: true);
+            await v_NavigationService.NavigateToAsync<SignUpProgressViewModel>(false);
         }
         #endregion
 
@@ -1019,7 +1019,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             }
             else if (platformEvent == PlatformEvents.LocaleChanged)
             {
-                _ = this.GetPlatformStatusCheckAsync(platformCheckStatusListOnComplete: platformResults =>
+                _ = this.GetPlatformStatusCheckAsync(platformResults =>
                 {
                     if (platformResults[0] != PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS)
                     {

@@ -9,6 +9,7 @@ using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using Serilog;
+using static Pelvitix.PellaRel.Domain.Configuration.AppConfiguration.AppConfiguration;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 {

@@ -444,8 +444,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             void ShowSetupNotCompletedPopUp()
             {
                 var errorCode = signInResults.ErrorMessage.Equals(SetupErrorMessage, StringComparison.InvariantCultureIgnoreCase)
-                    ? ErrorCodes.SignUpSetupNotCompletedLogIn
-                    : ErrorCodes.DeviceSetupNotCompletedLogIn;
+                    ? ErrorCodes.SessionConfirmationPending
+                    : ErrorCodes.InitialTransmissionNotComplete;
                 this.v_PopUpService.GeneratePopUp(PopUpNames.SignUpSetupNotCompletedPopUp, errorCode: new ErrorCodeContainer(errorCode));
             }
 

@@ -22,4 +22,18 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
     public class OnboardingViewModel : ViewModelBase
     {
     }
+
+    /// <summary>
+    /// The screen that shows the progress of setting up the patient's monitor.
+    /// </summary>
+    public class SignUpProgressViewModel : ViewModelBase
+    {
+    }
+
+    /// <summary>
+    /// The screen where a patient who forgot the password enters the account's e-mail address.
+    /// </summary>
+    public class ForgotPasswordEnterEmailViewModel : ViewModelBase
+    {
+    }
 }

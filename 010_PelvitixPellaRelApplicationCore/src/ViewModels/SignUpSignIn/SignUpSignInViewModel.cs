@@ -70,7 +70,7 @@ public class SignUpSignInViewModel : ViewModelBase
     /// </summary>
     private async Task HandleSetupYourDeviceButtonClicked()
     {
-        await v_NavigationService.NavigateToAsync<BeforeYouBeginViewModel>(hasStack: true);
+        await v_NavigationService.NavigateToAsync<BeforeYouBeginViewModel>();
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public class SignUpSignInViewModel : ViewModelBase
             _log.Information($"{nameof(OnNavigateToCLM)} Native platform check success");
             //handled composite signup/in flow, where all tasks for sign-up/in done.
             //Use case: Irrespective of sing-up or sign-in, redirect to CLM only if Native settings are off
-            await v_NavigationService.NavigateToAsync<SignInClinicLocationViewModel>(true, hasStack: true);           
+            await v_NavigationService.NavigateToAsync<SignInClinicLocationViewModel>(true);           
         }else
         {
             _log.Debug(nameof(OnNavigateToCLM) + " Native platform status not sucesssfull. here is platform status {Status}", status);

@@ -13,6 +13,9 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SignUpSignIn
     [XamlFilePath("Views\\SignUpSignIn\\BeforeYouBeginView.xaml")]
     public partial class BeforeYouBeginView : ContentPage
     {
+        private Grid RootGrid;
+        private Grid BeforeYouBeginLayout;
+
         /// <summary>
         /// Only runs InitializeComponent, so the page's whole layout comes from the XAML file named
         /// in the XamlFilePath attribute. Work that belongs to this screen has to go in that

@@ -5,6 +5,7 @@ using CommunityToolkit.Maui.Core;
 using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Converters;
 using Pelvitix.PellaRel.Application.Core.Localization;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
@@ -68,7 +69,7 @@ public partial class BeforeYouBeginView : Microsoft.Maui.Controls.ContentPage
 
 		var statusBarBehavior = new StatusBarBehavior
 		{
-			StatusBarColor = (Color)Resource(""),
+			StatusBarColor = Resource("") as Color,
 			StatusBarStyle = StatusBarStyle.DarkContent
 		};
 		Behaviors.Add(statusBarBehavior);
@@ -85,19 +86,19 @@ public partial class BeforeYouBeginView : Microsoft.Maui.Controls.ContentPage
 
 		var headerGrid = new Grid
 		{
-			Style = (Style)Resource(""),
-			BackgroundColor = (Color)Resource(""),
+			Style = Resource("") as Style,
+			BackgroundColor = Resource("") as Color,
 			HeightRequest = 49
 		};
 
 		var backButton = new NavigationBarButton
 		{
-			BackgroundColor = (Color)Resource(""),
-			BackTextColor = (Color)Resource(""),
+			BackgroundColor = Resource("") as Color,
+			BackTextColor = Resource("") as Color,
 			NavigationText = Translate("")
 		};
 		backButton.SetValue(NavigationBarButton.NavigationAutomationIdProperty, "");
-		backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding { Path = "" });
+		backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding { Path = nameof(BeforeYouBeginViewModel.BackButtonCommand) });
 		backButton.SetValue(NavigationBarButton.IsBackButtonProperty, true);
 		backButton.HorizontalOptions = LayoutOptions.Start;
 		headerGrid.Children.Add(backButton);
@@ -116,7 +117,7 @@ public partial class BeforeYouBeginView : Microsoft.Maui.Controls.ContentPage
 
 		var separator = new Border
 		{
-			Style = (Style)Resource("")
+			Style = Resource("") as Style
 		};
 		Grid.SetRow(separator, 1);
 		beforeYouBeginLayout.Children.Add(separator);
@@ -168,7 +169,7 @@ public partial class BeforeYouBeginView : Microsoft.Maui.Controls.ContentPage
 		};
 		Grid.SetRow(imageGrid, 2);
 		string imageGridHeight = new OnIdiom<string> { Phone = "", Tablet = "", Default = "" };
-		imageGrid.HeightRequest = double.Parse(imageGridHeight, CultureInfo.InvariantCulture);
+		imageGrid.HeightRequest = double.TryParse(imageGridHeight, NumberStyles.Float, CultureInfo.InvariantCulture, out var height) ? height : -1;
 		imageGrid.ColumnSpacing = 0;
 		imageGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 		imageGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
@@ -232,7 +233,7 @@ public partial class BeforeYouBeginView : Microsoft.Maui.Controls.ContentPage
 			Converter = (IValueConverter)Resource("")
 		});
 		actionButton.AutomationId = "";
-		actionButton.SetBinding(Button.CommandProperty, new Binding { Path = "" });
+		actionButton.SetBinding(Button.CommandProperty, new Binding { Path = nameof(BeforeYouBeginViewModel.NavigateToSignUpClinicLocation) });
 		actionButton.SetBinding(VisualElement.StyleProperty, StyleBinding("", ""));
 		actionButton.Margin = new Thickness(20, 24, 20, 65);
 		actionButton.HorizontalOptions = LayoutOptions.Fill;

@@ -81,14 +81,14 @@ public class HelpPageSheetViewModel : PageSheetViewModelBase
         ShowPatientPendingForEnrollmentHelp = !ShowPatientEnrolledHelp;
         if (ShowPatientEnrolledHelp)
         {
-            NavCommand = new Command(async delegate
+            NavCommand = new Command(async () =>
             {
                 await CloseSheetCommandExecute();
             });
         }
         else
         {
-            NavCommand = new Command(async delegate
+            NavCommand = new Command(async () =>
             {
                 await CloseHelpAsync();
             });
@@ -107,7 +107,7 @@ public class HelpPageSheetViewModel : PageSheetViewModelBase
         ShowModalHelp = true;
         ShowPatientEnrolledHelp = false;
         ShowPatientPendingForEnrollmentHelp = false;
-        NavCommand = new Command(async delegate
+        NavCommand = new Command(async () =>
         {
             await CloseSheetCommandExecute();
         });
