@@ -56,7 +56,7 @@ namespace Pelvitix.PellaRel.Application.Core
                 IsNavigationInitialized = false;
                 OnStart();
             }
-            return base.CreateWindow(activationState);
+            return new Window(new Views.SignUpSignIn.SplashScreenView());
         }
     }
 }

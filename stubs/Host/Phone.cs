@@ -1,9 +1,11 @@
 // Stand-in for the device services of an Android phone: MAUI Essentials' services are set through
 // their internal setters (the way a platform head provides them), and what the phone keeps lives
-// in a folder of this machine.
+// in a folder of this machine. The phone reports itself as an Android phone; it has a network,
+// and what it would open in another app or the browser is printed.
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Text.Json;
+using Microsoft.Maui.ApplicationModel;
 
 namespace Pelvitix.Stubs.Host;
 
@@ -17,6 +19,22 @@ public static class Phone
         Directory.CreateDirectory(dataFolder);
         Set(typeof(FileSystem), "SetCurrent", new PhoneFileSystem(dataFolder));
         Set(typeof(SecureStorage), "SetDefault", new PhoneSecureStorage(Path.Combine(dataFolder, "securestorage.json")));
+        Set(typeof(Preferences), "SetDefault", new PhonePreferences(Path.Combine(dataFolder, "preferences.json")));
+        Set(typeof(DeviceInfo), "SetCurrent", new PhoneDeviceInfo());
+        Set(typeof(AppInfo), "SetCurrent", new PhoneAppInfo());
+        Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity());
+        Set(typeof(Launcher), "SetDefault", new PhoneLauncher());
+        Set(typeof(Browser), "SetDefault", new PhoneLauncher());
+    }
+
+    /// <summary>
+    /// The phone's UI thread is the loop.
+    /// </summary>
+    public static void UseMainThread(MainLoop loop)
+    {
+        Microsoft.Maui.Dispatching.DispatcherProvider.SetCurrent(loop);
+        typeof(MainThread).GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+            .Invoke(null, new object[] { (Func<bool>)(() => !loop.IsDispatchRequired), (Action<Action>)(action => loop.Dispatch(action)) });
     }
 
     private static void Set(Type essentials, string setter, object implementation)
@@ -81,6 +99,134 @@ internal class PhoneSecureStorage : ISecureStorage
         _values.Clear();
         Save();
     }
+
+    private void Save()
+    {
+        lock (_values)
+        {
+            File.WriteAllText(_file, JsonSerializer.Serialize(_values));
+        }
+    }
+}
+
+internal class PhoneDeviceInfo : IDeviceInfo
+{
+    public string Model => "Pixel 8";
+
+    public string Manufacturer => "Google";
+
+    public string Name => "Pixel 8";
+
+    public string VersionString => "14";
+
+    public Version Version => new(14, 0);
+
+    public DevicePlatform Platform => DevicePlatform.Android;
+
+    public DeviceIdiom Idiom => DeviceIdiom.Phone;
+
+    public DeviceType DeviceType => DeviceType.Physical;
+}
+
+internal class PhoneAppInfo : IAppInfo
+{
+    public string PackageName => "com.pelvitix.pellarel";
+
+    public string Name => "PellaRel";
+
+    public string VersionString => "1.0.0";
+
+    public Version Version => new(1, 0, 0);
+
+    public string BuildString => "1";
+
+    public AppTheme RequestedTheme => AppTheme.Light;
+
+    public AppPackagingModel PackagingModel => AppPackagingModel.Packaged;
+
+    public LayoutDirection RequestedLayoutDirection => LayoutDirection.LeftToRight;
+
+    public void ShowSettingsUI() => Console.WriteLine("(the phone opens the app's settings)");
+}
+
+internal class PhoneConnectivity : IConnectivity
+{
+    public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
+
+    public NetworkAccess NetworkAccess => NetworkAccess.Internet;
+
+    public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged
+    {
+        add { }
+        remove { }
+    }
+}
+
+internal class PhoneLauncher : ILauncher, IBrowser
+{
+    public Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(true);
+
+    public Task<bool> OpenAsync(Uri uri) => Open(uri.ToString());
+
+    public Task<bool> OpenAsync(OpenFileRequest request) => Open(request.File?.FullPath);
+
+    public Task<bool> TryOpenAsync(Uri uri) => Open(uri.ToString());
+
+    public Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options) => Open(uri.ToString());
+
+    private static Task<bool> Open(string target)
+    {
+        Console.WriteLine($"(the phone opens {target})");
+        return Task.FromResult(true);
+    }
+}
+
+/// <summary>
+/// The app's preferences, kept in a JSON file per shared name, as the phone keeps them.
+/// </summary>
+internal class PhonePreferences : IPreferences
+{
+    private readonly string _file;
+    private readonly ConcurrentDictionary<string, string> _values;
+
+    public PhonePreferences(string file)
+    {
+        _file = file;
+        _values = File.Exists(file)
+            ? new ConcurrentDictionary<string, string>(JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
+            : new ConcurrentDictionary<string, string>();
+    }
+
+    public bool ContainsKey(string key, string sharedName = null) => _values.ContainsKey(Key(key, sharedName));
+
+    public void Remove(string key, string sharedName = null)
+    {
+        _values.TryRemove(Key(key, sharedName), out _);
+        Save();
+    }
+
+    public void Clear(string sharedName = null)
+    {
+        foreach (var key in _values.Keys.Where(key => key.StartsWith((sharedName ?? string.Empty) + "/", StringComparison.Ordinal)))
+        {
+            _values.TryRemove(key, out _);
+        }
+
+        Save();
+    }
+
+    public void Set<T>(string key, T value, string sharedName = null)
+    {
+        _values[Key(key, sharedName)] = JsonSerializer.Serialize(value);
+        Save();
+    }
+
+    public T Get<T>(string key, T defaultValue, string sharedName = null)
+    {
+        return _values.TryGetValue(Key(key, sharedName), out var json) ? JsonSerializer.Deserialize<T>(json) : defaultValue;
+    }
+
+    private static string Key(string key, string sharedName) => (sharedName ?? string.Empty) + "/" + key;
 
     private void Save()
     {

@@ -44,6 +44,8 @@ public static class StandInServer
             state.Education.TryGetValue(language, out var content) ? Results.Text(content.ToJsonString(), "application/json") : Results.NotFound());
         app.MapGet("/notifications", () => Results.Text(state.Notifications.ToJsonString(), "application/json"));
         app.MapGet("/allowedlist", () => Results.Text(state.AllowedList.ToJsonString(), "application/json"));
+        app.MapGet("/versions/{platform}", (string platform) =>
+            state.Versions[platform] is { } requirements ? Results.Text(requirements.ToJsonString(), "application/json") : Results.NotFound());
         app.MapGet("/featureconfiguration/{deviceType}", (string deviceType) => Results.Text(state.FeatureConfiguration.ToJsonString(), "application/json"));
         app.MapPost("/logs", (HttpRequest request, JsonObject body) =>
         {
@@ -113,6 +115,13 @@ public static class StandInServer
                     UpcomingTransmissionDate = upcoming,
                 });
             }));
+        app.MapGet("/patients/{patientId}/devicecommunicationstatus", (string patientId) =>
+            WithPatient(state, patientId, patient =>
+            {
+                // A transmission is missed once more than one interval has passed since the last one.
+                var last = patient.Transmissions.DefaultIfEmpty(DateTime.MinValue).Max();
+                return Results.Json(new { MissedTransmission = DateTime.UtcNow > last.AddDays(patient.TransmissionIntervalDays) });
+            }));
         app.MapGet("/messageboxes/{messageBoxId}/messages", (string messageBoxId, string tenantId, string language, int pageNumber, int pageSize) =>
         {
             var patient = state.Patients.Values.FirstOrDefault(p => p.MessageBoxId == messageBoxId && p.TenantId == tenantId);
@@ -153,6 +162,7 @@ public class ServerState
         Notifications = Load("notifications.json");
         AllowedList = Load("allowedlist.json");
         FeatureConfiguration = Load("featureconfiguration.json");
+        Versions = Load("version.json");
         foreach (var node in Load("patients.json").AsArray())
         {
             var patient = new Patient(node.AsObject());
@@ -167,6 +177,11 @@ public class ServerState
     public JsonNode AllowedList { get; }
 
     public JsonNode FeatureConfiguration { get; }
+
+    /// <summary>
+    /// The app and OS versions each platform needs.
+    /// </summary>
+    public JsonNode Versions { get; }
 
     public ConcurrentDictionary<string, Patient> Patients { get; } = new();
 

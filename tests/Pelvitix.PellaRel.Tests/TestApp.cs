@@ -60,6 +60,7 @@ internal sealed class ServerFixture : IAsyncDisposable
         ["allowedlist.json"] = "{\"SupportedDevices\":[]}",
         ["featureconfiguration.json"] = "{}",
         ["patients.json"] = "[]",
+        ["version.json"] = "{}",
     };
 
     private readonly WebApplication _app;

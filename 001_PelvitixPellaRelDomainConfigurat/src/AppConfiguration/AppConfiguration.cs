@@ -10,6 +10,21 @@ namespace Pelvitix.PellaRel.Domain.Configuration.AppConfiguration
         TermsAndCondition,
         INDIA_PRIVACY_POLICY,
         Help,
+        AppleAppStore,
+        GoogleAppStore,
+    }
+
+    /// <summary>
+    /// The addresses of the app stores; the Google Play address takes the app's package name.
+    /// </summary>
+    public class PellaRelPathConfig
+    {
+        public static PellaRelPathConfig Instance { get; } = new PellaRelPathConfig();
+
+        public string GetStoreURL(PellaRelPathType pathType)
+        {
+            return pathType == PellaRelPathType.AppleAppStore ? "https://apps.apple.com/" : "https://play.google.com/store/apps/details?id={0}";
+        }
     }
 
     /// <summary>

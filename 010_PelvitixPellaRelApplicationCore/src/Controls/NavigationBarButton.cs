@@ -105,7 +105,12 @@ namespace Pelvitix.PellaRel.Application.Core.Controls
         {
             var view = (NavigationBarButton)bindable;
             view.v_Button.Command = view.NavigationCommand;
-            view.v_Button.AutomationId = view.NavigationAutomationId;
+            if (view.v_Button.AutomationId == null && view.NavigationAutomationId != null)
+            {
+                // An element's AutomationId can be given once.
+                view.v_Button.AutomationId = view.NavigationAutomationId;
+            }
+
             view.v_Button.Source = view.IsMenuButton ? "menu_icon.png" : view.IsBackButton ? "back_icon.png" : null;
             view.v_Button.BackgroundColor = view.IsMenuButton ? view.MenuButtonColor : null;
             view.v_Button.WidthRequest = view.ProfileIconWidth;

@@ -26,7 +26,7 @@ namespace Pelvitix.PellaRel.Application.Core.Converters
         /// <param name="culture">language culture</param>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return ImageSource.FromFile(((bool)value) ? _rightToLeftImage : _leftToRightImage);
+            return ImageSource.FromFile(value is true ? _rightToLeftImage : _leftToRightImage);
         }
 
         /// <summary>

@@ -45,7 +45,13 @@ namespace Pelvitix.PellaRel.Infrastructure.Repository
 
         public void CreateDatabaseTable<T>() where T : new() => _connection.CreateTable<T>();
 
-        public List<T> GetAllEntries<T>() where T : new() => _connection.Table<T>().ToList();
+        /// <summary>
+        /// The entries of the type's table; none while the table has not been created.
+        /// </summary>
+        public List<T> GetAllEntries<T>() where T : new()
+        {
+            return _connection.GetTableInfo(_connection.GetMapping<T>().TableName).Count == 0 ? new List<T>() : _connection.Table<T>().ToList();
+        }
 
         public T GetEntry<T>(object primaryKey) where T : new() => _connection.Find<T>(primaryKey);
 

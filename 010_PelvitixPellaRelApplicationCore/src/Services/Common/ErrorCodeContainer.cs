@@ -7,16 +7,16 @@ public class ErrorCodeContainer
 {
     public ErrorCodeContainer(ErrorCodes errorCode, int maskedErrorCode = 0)
     {
-        ErrorCode = maskedErrorCode != 0 ? maskedErrorCode : (int)errorCode;
-        ErrorCodeType = errorCode;
+        ErrorCode = errorCode;
+        HttpErrorCode = maskedErrorCode;
     }
 
-    public ErrorCodes ErrorCodeType { get; }
+    public ErrorCodes ErrorCode { get; }
 
     /// <summary>
-    /// The number shown: the masked HTTP error where there is one, else the code of the error.
+    /// The masked HTTP error, shown instead of the code when the error is HttpErrorAvailable.
     /// </summary>
-    public int ErrorCode { get; }
+    public int HttpErrorCode { get; }
 
     /// <summary>
     /// The HTTP status joined with a number read from the server's message, e.g. 500 and "CL401"

@@ -66,7 +66,7 @@ public interface INavigationService
     /// <summary>
     /// The callback gets the button that closed the modal.
     /// </summary>
-    Task NavigateToModalAsync<TViewModel>(object parameter, Action<PopupButtonId> callBackAction = null) where TViewModel : ViewModelBase;
+    Task NavigateToModalAsync<TViewModel>(object parameter = null, Action<PopupButtonId> callBackAction = null) where TViewModel : ViewModelBase;
     Task CloseModalAsync();
     Task CloseAllModalAsync();
 }

@@ -85,7 +85,7 @@ public partial class SignUpSignInView : ContentPage
 			HorizontalOptions = LayoutOptions.Start
 		};
 		Grid.SetRow(VersionLabel, 4);
-		VersionLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)GetResource("")!, converterParameter: ""));
+		VersionLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)GetResource("")!, converterParameter: ""));
 		VersionLabel.Margin = new Thickness(20d, 0d, 20d, 0d);
 		ContentGrid.Children.Add(VersionLabel);
 
@@ -96,7 +96,7 @@ public partial class SignUpSignInView : ContentPage
 			HorizontalOptions = LayoutOptions.Start
 		};
 		Grid.SetRow(SignInLabel, 3);
-		SignInLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)GetResource("")!, converterParameter: ""));
+		SignInLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)GetResource("")!, converterParameter: ""));
 		SignInLabel.Margin = new Thickness(20d, 0d, 20d, 0d);
 		ContentGrid.Children.Add(SignInLabel);
 
@@ -108,7 +108,7 @@ public partial class SignUpSignInView : ContentPage
 		var LogInButton = new Button();
 		LogInButton.SetBinding(Button.CommandProperty, new Binding(nameof(SignUpSignInViewModel.NavigateToClinicLocation)));
 		LogInButton.AutomationId = "";
-		LogInButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)GetResource("")!, converterParameter: ""));
+		LogInButton.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)GetResource("")!, converterParameter: ""));
 		LogInButton.BackgroundColor = (Color)GetResource("")!;
 		LogInButton.Text = Translate("");
 		LogInButton.Margin = new Thickness(0d, 0d, 0d, 8d);
@@ -117,7 +117,7 @@ public partial class SignUpSignInView : ContentPage
 		var SignUpButton = new Button();
 		SignUpButton.SetBinding(Button.CommandProperty, new Binding(nameof(SignUpSignInViewModel.NavigateToBeforeYouBegin)));
 		SignUpButton.AutomationId = "";
-		SignUpButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)GetResource("")!, converterParameter: ""));
+		SignUpButton.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)GetResource("")!, converterParameter: ""));
 		SignUpButton.Text = Translate("");
 		ButtonStack.Children.Add(SignUpButton);
 

@@ -2,10 +2,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Microsoft.Maui.Controls;
-using Pelvitix.PellaRel.Application.Core.Contracts.Services.Navigation;
-using Pelvitix.PellaRel.Application.Core.Contracts.Views;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageModal.OnBoarding;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 

@@ -1,4 +1,3 @@
-using Pelvitix.PellaRel.Application.Core.Contracts.Services.LocalNotification;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using System.Windows.Input;

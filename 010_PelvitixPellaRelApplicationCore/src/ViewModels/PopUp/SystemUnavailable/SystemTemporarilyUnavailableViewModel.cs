@@ -27,7 +27,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.SystemUnavailable
         private void PopUpCloseCommandExecute()
         {
             string version = v_CrossPlatformService.GetAppVersionInfo();
-            if (v_CrossPlatformService.GetDevicePlatformInfo() == Infrastructure.Utilities.CrossPlatformService.DevicePlatformInfo.DevicePlatformAndroid
+            if (v_CrossPlatformService.GetDevicePlatformInfo() == Infrastructure.Utilities.CrossPlatformService.DevicePlatformInfo.Android
                 && v_PellaRelUser.UserAccountState.AllowedlistCheckedVersion != version)
             {
                 ViewModelLocator.Resolve<IDependencyService>().Get<ICloseApplication>().closeApplication();

@@ -573,7 +573,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.Base
         /// <summary>
         /// Arguments are stored as given, with no checks.
         /// </summary>
-        public PopUpImage(string imageSource, string imageAutomationId)
+        public PopUpImage(string imageSource, string imageAutomationId = null)
         {
             // The source is stored exactly as given. Whether it names a file, resource or URI is
             // left to whatever renders the popup.

@@ -1,0 +1,215 @@
+// Stand-in for the phone's platform head: it builds the app through MauiProgram, creates its window
+// and raises the window's life cycle as Android does, starts the loading process as the Android
+// head does, and shows the current screen as text for the commands of the console.
+using System.Reflection;
+using Microsoft.Extensions.DependencyInjection;
+using Pelvitix.PellaRel.Application.Core;
+using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+
+namespace Pelvitix.Stubs.Host;
+
+public sealed class PhoneHost
+{
+    private static readonly MethodInfo s_SendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic);
+
+    private PhoneHost(MainLoop loop, App app, Window window)
+    {
+        Loop = loop;
+        App = app;
+        Window = window;
+    }
+
+    public MainLoop Loop { get; }
+
+    public App App { get; }
+
+    public Window Window { get; }
+
+    /// <summary>
+    /// Starts the app on a phone whose storage is the data folder: the window is created and
+    /// started (App.OnStart), and the app's navigation is up.
+    /// </summary>
+    public static PhoneHost Start(string dataFolder)
+    {
+        Phone.Install(dataFolder);
+        var loop = new MainLoop();
+        Phone.UseMainThread(loop);
+        var host = loop.Run(() =>
+        {
+            var mauiApp = MauiProgram.CreateMauiApp();
+            var app = (App)mauiApp.Services.GetRequiredService<IApplication>();
+            var window = (Window)((IApplication)app).CreateWindow(new ActivationState(new MauiContext(mauiApp.Services)));
+            ((IWindow)window).Created();
+            ((IWindow)window).Activated();
+            return new PhoneHost(loop, app, window);
+        });
+        var end = DateTime.UtcNow.AddSeconds(30);
+        while (!loop.Run(() => host.App.IsNavigationInitialized) && DateTime.UtcNow < end)
+        {
+            Thread.Sleep(50);
+        }
+
+        return host;
+    }
+
+    /// <summary>
+    /// What the Android head does once the app has started: the loading process of a launch.
+    /// </summary>
+    public void StartLoading()
+    {
+        _ = Task.Run(() => ViewModelLocator.Resolve<IApplicationService>().PerformQuickLoadingProcess(true));
+    }
+
+    /// <summary>
+    /// Lets the app finish what it is doing.
+    /// </summary>
+    public void Settle(double atMostSeconds = 15)
+    {
+        Thread.Sleep(200);
+        Loop.WaitUntilIdle(TimeSpan.FromMilliseconds(600), TimeSpan.FromSeconds(atMostSeconds));
+    }
+
+    public ViewModelBase CurrentViewModel => Loop.Run(() => CurrentPage()?.BindingContext as ViewModelBase);
+
+    /// <summary>
+    /// The current screen: its page type, then each visible element with its index.
+    /// </summary>
+    public string Screen()
+    {
+        return Loop.Run(() =>
+        {
+            var page = CurrentPage();
+            var lines = new List<string> { "== " + (page?.GetType().Name ?? "(no page)") + (Window.Page is FlyoutPage { IsPresented: true } ? " (menu open)" : string.Empty) };
+            var elements = Elements();
+            for (var index = 0; index < elements.Count; index++)
+            {
+                lines.Add($"[{index + 1}] {Describe(elements[index])}");
+            }
+
+            return string.Join(Environment.NewLine, lines);
+        });
+    }
+
+    public void Tap(int number)
+    {
+        Loop.Run(() =>
+        {
+            var element = Element(number);
+            if (element is IButtonController button)
+            {
+                button.SendClicked();
+            }
+            else if (element is View view)
+            {
+                foreach (var recognizer in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                {
+                    s_SendTapped.Invoke(recognizer, new object[] { view, null });
+                }
+            }
+
+            return true;
+        });
+    }
+
+    public void Type(int number, string text)
+    {
+        Loop.Run(() =>
+        {
+            if (Element(number) is InputView input)
+            {
+                input.Text = text;
+            }
+
+            return true;
+        });
+    }
+
+    /// <summary>
+    /// The phone's back button.
+    /// </summary>
+    public void Back()
+    {
+        Loop.Run(() => Window.Page?.SendBackButtonPressed());
+    }
+
+    private Page CurrentPage()
+    {
+        var page = Window.Navigation.ModalStack.LastOrDefault() ?? Window.Page;
+        while (true)
+        {
+            switch (page)
+            {
+                case FlyoutPage flyout:
+                    page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
+                    break;
+                case NavigationPage navigation:
+                    page = navigation.CurrentPage;
+                    break;
+                case TabbedPage tabbed:
+                    page = tabbed.CurrentPage;
+                    break;
+                default:
+                    return page;
+            }
+        }
+    }
+
+    private Element Element(int number)
+    {
+        var elements = Elements();
+        return number >= 1 && number <= elements.Count ? elements[number - 1] : null;
+    }
+
+    private List<Element> Elements()
+    {
+        var found = new List<Element>();
+        Collect(CurrentPage(), found);
+        return found;
+    }
+
+    private static void Collect(IVisualTreeElement element, List<Element> found)
+    {
+        if (element is VisualElement { IsVisible: false })
+        {
+            return;
+        }
+
+        if (element is Label or Button or ImageButton or InputView || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+        {
+            found.Add((Element)element);
+        }
+
+        if (element is ListView list)
+        {
+            foreach (var item in list.ItemsSource ?? Array.Empty<object>())
+            {
+                if ((list.ItemTemplate?.CreateContent() as ViewCell)?.View is { } cell)
+                {
+                    cell.BindingContext = item;
+                    cell.Parent = list;
+                    Collect(cell, found);
+                }
+            }
+        }
+
+        foreach (var child in element.GetVisualChildren())
+        {
+            Collect(child, found);
+        }
+    }
+
+    private static string Describe(Element element)
+    {
+        var automationId = string.IsNullOrEmpty(element.AutomationId) ? string.Empty : $" ({element.AutomationId})";
+        return element switch
+        {
+            Label label => $"Label \"{label.FormattedText?.ToString() ?? label.Text}\"{automationId}",
+            Button button => $"Button \"{button.Text}\"{automationId}{(button.IsEnabled ? string.Empty : " disabled")}",
+            ImageButton imageButton => $"Button [{imageButton.Source}]{automationId}",
+            Entry entry => $"Entry \"{entry.Text}\" placeholder \"{entry.Placeholder}\"{automationId}",
+            InputView input => $"{input.GetType().Name} \"{input.Text}\"{automationId}",
+            _ => $"{element.GetType().Name} (tap){automationId}",
+        };
+    }
+}

@@ -1,0 +1,134 @@
+using Pelvitix.PellaRel.Application.Core.Services.Loading;
+using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
+using Pelvitix.PellaRel.Application.Core.Services.Loading.Strategy;
+using Pelvitix.PellaRel.Application.Core.Services.Navigation;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
+using Pelvitix.PellaRel.Domain.UserManagement;
+using Pelvitix.PellaRel.Domain.UserManagement.Model;
+using Pelvitix.Stubs.Host;
+
+namespace Pelvitix.PellaRel.Tests;
+
+/// <summary>
+/// The app started as the phone's host starts it, against the stand-in server.
+/// </summary>
+public sealed class StartedApp : IAsyncLifetime
+{
+    public const string Version = """{ "Android": { "MinimumAppVersion": "1.0.0", "MaximumOSVersion": "15.0" } }""";
+    public const string AllowedList = """{ "SupportedDevices": [ { "Model": "Pixel 8", "MinOS": "13" } ] }""";
+    public const string Patients = """[ { "PatientId": "P-1001", "MessageBoxId": "MB-1", "TenantId": "T-1", "Transmissions": [ { "DaysAgo": 1 } ] } ]""";
+
+    internal ServerFixture Server { get; private set; }
+
+    public PhoneHost Host { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        Server = await ServerFixture.StartAsync(("version.json", Version), ("allowedlist.json", AllowedList), ("patients.json", Patients));
+        Host = PhoneHost.Start(TestApp.NewFolder());
+        Host.StartLoading();
+        Host.Settle();
+    }
+
+    public async Task DisposeAsync() => await Server.DisposeAsync();
+}
+
+public class StartTests : IClassFixture<StartedApp>
+{
+    private readonly StartedApp _app;
+
+    public StartTests(StartedApp app)
+    {
+        _app = app;
+    }
+
+    private static INavigationService Navigation => ViewModelLocator.Resolve<INavigationService>();
+
+    [Fact]
+    public void ANewUserLandsOnSignUpSignInAndSetUpYourDeviceOpensBeforeYouBegin()
+    {
+        var host = _app.Host;
+        Assert.IsType<SignUpSignInViewModel>(host.CurrentViewModel);
+
+        host.Tap(5);
+        host.Settle();
+        Assert.IsType<BeforeYouBeginViewModel>(host.CurrentViewModel);
+
+        host.Back();
+        host.Settle();
+        Assert.IsType<SignUpSignInViewModel>(host.CurrentViewModel);
+    }
+
+    [Fact]
+    public void TheNavigationServiceFindsViewsByNameAndGoesBackUpToAScreen()
+    {
+        var host = _app.Host;
+        Run(() => Navigation.ReInitializeAsync<SignUpSignInViewModel>());
+        Run(() => Navigation.NavigateToAsync<BeforeYouBeginViewModel>());
+        Run(() => Navigation.NavigateToAsync<SignInClinicLocationViewModel>());
+        Assert.IsType<BeforeYouBeginViewModel>(host.CurrentViewModel);
+
+        Run(() => Navigation.NavigateToAsync<SignUpSignInViewModel>());
+        Run(() => Navigation.RemoveUpToAsync<SplashScreenViewModel>());
+        Assert.IsType<SignUpSignInViewModel>(host.CurrentViewModel);
+
+        Run(() => Navigation.RemoveUpToAsync<BeforeYouBeginViewModel>());
+        Assert.IsType<BeforeYouBeginViewModel>(host.CurrentViewModel);
+        Assert.IsType<SignUpSignInViewModel>(Navigation.PreviousPageViewModel);
+    }
+
+    [Fact]
+    public void AModalPageSheetReportsTheButtonThatClosedIt()
+    {
+        var pressed = new List<PopupButtonId>();
+        Run(() => Navigation.ReInitializeAsync<SignUpSignInViewModel>());
+        Run(() => Navigation.NavigateToModalAsync<BeforeYouBeginViewModel>(null, pressed.Add));
+        var sheet = Assert.IsType<BeforeYouBeginViewModel>(_app.Host.CurrentViewModel);
+        Assert.True(Navigation.IsModalExistsInStack(typeof(BeforeYouBeginViewModel)));
+
+        sheet.PopupButtonHandler(PopupButtonId.PopupButton2);
+        Run(() => Navigation.CloseModalAsync());
+
+        Assert.Equal(new[] { PopupButtonId.PopupButton2 }, pressed);
+        Assert.IsType<SignUpSignInViewModel>(_app.Host.CurrentViewModel);
+    }
+
+    [Fact]
+    public async Task TheLoadingChainDecidesForANewUserASignedInUserAndATooOldApp()
+    {
+        var newUser = await Evaluate();
+        Assert.Equal(NavigationAction.LoggedOut, newUser.NavigationAction);
+        Assert.Null(newUser.CareLinkCartridge);
+
+        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Orion, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient("P-1001", _app.Server.Url) });
+        try
+        {
+            var signedIn = await Evaluate();
+            Assert.Equal(NavigationAction.SplashScreen, signedIn.NavigationAction);
+            Assert.Equal(LoadingEvaluationStatus.CompletedAndPassed, signedIn.LoadingEvaluationStatus);
+            Assert.NotNull(signedIn.CareLinkCartridge);
+        }
+        finally
+        {
+            CartridgeRepository.SaveCarelinkCartridgeToRepository(null);
+        }
+
+        await using (await ServerFixture.StartAsync(("version.json", StartedApp.Version.Replace("1.0.0", "9.0")), ("allowedlist.json", StartedApp.AllowedList)))
+        {
+            Assert.Equal(LoadingEvaluationStatus.AppVersionTooLow, (await Evaluate()).LoadingEvaluationStatus);
+        }
+
+        PellaRelEnvironmentConfig.Current = PellaRelEnvironmentConfig.ForServer(_app.Server.Url);
+    }
+
+    private static Task<LoadingEvaluationResult> Evaluate() => ViewModelLocator.Resolve<ILoadingService>().EvaluateAppStatus(new FullLoadingStrategy(), true);
+
+    private void Run(Func<Task> navigation)
+    {
+        _app.Host.Loop.Run(navigation).GetAwaiter().GetResult();
+        _app.Host.Settle(5);
+    }
+}
