@@ -67,44 +67,58 @@ internal class PhoneFileSystem : IFileSystem
 /// </summary>
 internal class PhoneSecureStorage : ISecureStorage
 {
-    private readonly string _file;
-    private readonly ConcurrentDictionary<string, string> _values;
+    private readonly PhoneFile _file;
 
     public PhoneSecureStorage(string file)
     {
-        _file = file;
-        _values = File.Exists(file)
-            ? new ConcurrentDictionary<string, string>(JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
-            : new ConcurrentDictionary<string, string>();
+        _file = new PhoneFile(file);
     }
 
-    public Task<string> GetAsync(string key) => Task.FromResult(_values.TryGetValue(key, out var value) ? value : null);
+    public Task<string> GetAsync(string key) => Task.FromResult(_file.Values.TryGetValue(key, out var value) ? value : null);
 
     public Task SetAsync(string key, string value)
     {
-        _values[key] = value;
-        Save();
+        _file.Values[key] = value;
+        _file.Save();
         return Task.CompletedTask;
     }
 
     public bool Remove(string key)
     {
-        var removed = _values.TryRemove(key, out _);
-        Save();
+        var removed = _file.Values.TryRemove(key, out _);
+        _file.Save();
         return removed;
     }
 
     public void RemoveAll()
     {
-        _values.Clear();
-        Save();
+        _file.Values.Clear();
+        _file.Save();
+    }
+}
+
+/// <summary>
+/// Text values kept in a JSON file of the phone's data folder.
+/// </summary>
+internal sealed class PhoneFile
+{
+    private readonly string _path;
+
+    public PhoneFile(string path)
+    {
+        _path = path;
+        Values = File.Exists(path)
+            ? new ConcurrentDictionary<string, string>(JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)))
+            : new ConcurrentDictionary<string, string>();
     }
 
-    private void Save()
+    public ConcurrentDictionary<string, string> Values { get; }
+
+    public void Save()
     {
-        lock (_values)
+        lock (Values)
         {
-            File.WriteAllText(_file, JsonSerializer.Serialize(_values));
+            File.WriteAllText(_path, JsonSerializer.Serialize(Values));
         }
     }
 }
@@ -186,53 +200,41 @@ internal class PhoneLauncher : ILauncher, IBrowser
 /// </summary>
 internal class PhonePreferences : IPreferences
 {
-    private readonly string _file;
-    private readonly ConcurrentDictionary<string, string> _values;
+    private readonly PhoneFile _file;
 
     public PhonePreferences(string file)
     {
-        _file = file;
-        _values = File.Exists(file)
-            ? new ConcurrentDictionary<string, string>(JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
-            : new ConcurrentDictionary<string, string>();
+        _file = new PhoneFile(file);
     }
 
-    public bool ContainsKey(string key, string sharedName = null) => _values.ContainsKey(Key(key, sharedName));
+    public bool ContainsKey(string key, string sharedName = null) => _file.Values.ContainsKey(Key(key, sharedName));
 
     public void Remove(string key, string sharedName = null)
     {
-        _values.TryRemove(Key(key, sharedName), out _);
-        Save();
+        _file.Values.TryRemove(Key(key, sharedName), out _);
+        _file.Save();
     }
 
     public void Clear(string sharedName = null)
     {
-        foreach (var key in _values.Keys.Where(key => key.StartsWith((sharedName ?? string.Empty) + "/", StringComparison.Ordinal)))
+        foreach (var key in _file.Values.Keys.Where(key => key.StartsWith((sharedName ?? string.Empty) + "/", StringComparison.Ordinal)))
         {
-            _values.TryRemove(key, out _);
+            _file.Values.TryRemove(key, out _);
         }
 
-        Save();
+        _file.Save();
     }
 
     public void Set<T>(string key, T value, string sharedName = null)
     {
-        _values[Key(key, sharedName)] = JsonSerializer.Serialize(value);
-        Save();
+        _file.Values[Key(key, sharedName)] = JsonSerializer.Serialize(value);
+        _file.Save();
     }
 
     public T Get<T>(string key, T defaultValue, string sharedName = null)
     {
-        return _values.TryGetValue(Key(key, sharedName), out var json) ? JsonSerializer.Deserialize<T>(json) : defaultValue;
+        return _file.Values.TryGetValue(Key(key, sharedName), out var json) ? JsonSerializer.Deserialize<T>(json) : defaultValue;
     }
 
     private static string Key(string key, string sharedName) => (sharedName ?? string.Empty) + "/" + key;
-
-    private void Save()
-    {
-        lock (_values)
-        {
-            File.WriteAllText(_file, JsonSerializer.Serialize(_values));
-        }
-    }
 }

@@ -68,19 +68,11 @@ public class NavigationService : INavigationService
     /// </summary>
     public async Task ReInitializeAsync<TViewModel>(object parameter = null) where TViewModel : ViewModelBase
     {
-        var page = await CreatePageAsync(typeof(TViewModel), parameter);
-        if (page == null)
+        var page = await ShowAsRootAsync(typeof(TViewModel), parameter);
+        if (page != null)
         {
-            return;
+            OnNavigated(page);
         }
-
-        await OnMainThreadAsync(() =>
-        {
-            _flyoutPage.Detail = new CustomNavigationView(page);
-            return Task.CompletedTask;
-        });
-        NeedsReinitialization = false;
-        OnNavigated(page);
     }
 
     public async Task RestoreNavigationStack(IEnumerable<PageData> pageStack)
@@ -97,18 +89,10 @@ public class NavigationService : INavigationService
 
             if (index == 0)
             {
-                var root = await CreatePageAsync(viewModelType, pages[index].NavigationData);
-                if (root == null)
+                if (await ShowAsRootAsync(viewModelType, pages[index].NavigationData) == null)
                 {
                     return;
                 }
-
-                await OnMainThreadAsync(() =>
-                {
-                    _flyoutPage.Detail = new CustomNavigationView(root);
-                    return Task.CompletedTask;
-                });
-                NeedsReinitialization = false;
             }
             else
             {
@@ -292,6 +276,27 @@ public class NavigationService : INavigationService
                 _modalCallbacks.Remove(await Navigation.PopModalAsync(false));
             }
         });
+    }
+
+    /// <summary>
+    /// Makes the view model's page the only screen of the navigation page; null when no page shows
+    /// that view model.
+    /// </summary>
+    private async Task<Page> ShowAsRootAsync(Type viewModelType, object parameter)
+    {
+        var page = await CreatePageAsync(viewModelType, parameter);
+        if (page == null)
+        {
+            return null;
+        }
+
+        await OnMainThreadAsync(() =>
+        {
+            _flyoutPage.Detail = new CustomNavigationView(page);
+            return Task.CompletedTask;
+        });
+        NeedsReinitialization = false;
+        return page;
     }
 
     private async Task PushAsync(Type viewModelType, object parameter)
