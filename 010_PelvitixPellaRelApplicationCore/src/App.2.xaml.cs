@@ -229,6 +229,7 @@ namespace Pelvitix.PellaRel.Application.Core
             else if (evaluationResult.ApiCallResult?.HttpStatusCode == System.Net.HttpStatusCode.Unauthorized)
             {
                 evaluationResult.AppNotification = null;
+                ViewModelLocator.Resolve<INavigationService>().CurrentPageViewModel?.HandleApplicationLogoutEvent(evaluationResult.ApiCallResult.LogoutEvent);
             }
             else
             {

@@ -222,7 +222,7 @@ namespace Pelvitix.PellaRel.Application.Core
                         await navigationService.ReInitializeAsync<TermsOfUseViewModel>();
                         break;
                     case NavigationAction.TermsOfUse:
-                        await navigationService.ReInitializeAsync<OnboardingViewModel>();
+                        await navigationService.ReInitializeAsync<TermsOfUseViewModel>();
                         break;
                     case NavigationAction.Privacy:
                         await navigationService.ReInitializeAsync<TermsOfUseViewModel>();

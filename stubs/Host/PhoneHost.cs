@@ -5,6 +5,7 @@ using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Pelvitix.PellaRel.Application.Core;
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 
 namespace Pelvitix.Stubs.Host;
@@ -80,7 +81,8 @@ public sealed class PhoneHost
         return Loop.Run(() =>
         {
             var page = CurrentPage();
-            var lines = new List<string> { "== " + (page?.GetType().Name ?? "(no page)") + (Window.Page is FlyoutPage { IsPresented: true } ? " (menu open)" : string.Empty) };
+            var popUp = ViewModelLocator.Resolve<IPopUpService>()?.GetCurrentPopup() ?? PopUpNames.None;
+            var lines = new List<string> { "== " + (page?.GetType().Name ?? "(no page)") + (Window.Page is FlyoutPage { IsPresented: true } ? " (menu open)" : string.Empty) + (popUp == PopUpNames.None ? string.Empty : $" (popup {popUp})") };
             var elements = Elements();
             for (var index = 0; index < elements.Count; index++)
             {
@@ -175,7 +177,7 @@ public sealed class PhoneHost
             return;
         }
 
-        if (element is Label or Button or ImageButton or InputView || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+        if (element is Label or Button or ImageButton or InputView or CheckBox || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
         {
             found.Add((Element)element);
         }
@@ -209,6 +211,7 @@ public sealed class PhoneHost
             ImageButton imageButton => $"Button [{imageButton.Source}]{automationId}",
             Entry entry => $"Entry \"{entry.Text}\" placeholder \"{entry.Placeholder}\"{automationId}",
             InputView input => $"{input.GetType().Name} \"{input.Text}\"{automationId}",
+            CheckBox checkBox => $"CheckBox [{(checkBox.IsChecked ? "x" : " ")}]{automationId}{(checkBox.IsEnabled ? string.Empty : " disabled")}",
             _ => $"{element.GetType().Name} (tap){automationId}",
         };
     }

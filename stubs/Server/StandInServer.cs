@@ -25,6 +25,7 @@ public static class StandInServer
         builder.Services.AddSingleton(state);
         builder.Services.ConfigureHttpJsonOptions(options => options.SerializerOptions.PropertyNamingPolicy = null);
         var app = builder.Build();
+        AccountEndpoints.Map(app, state);
         MapContent(app, state);
         MapPatientGateway(app, state);
         return app;
@@ -186,6 +187,11 @@ public class ServerState
     public ConcurrentDictionary<string, Patient> Patients { get; } = new();
 
     public ConcurrentQueue<JsonNode> AnalyticsLogs { get; } = new();
+
+    /// <summary>
+    /// The mails that the patient gateway sent.
+    /// </summary>
+    public ConcurrentQueue<Mail> Outbox { get; } = new();
 }
 
 public record DailyHeartRate(DateTime Date, int? Day, int? Night);
@@ -202,6 +208,10 @@ public class Patient
         MessageBoxId = (string)node["MessageBoxId"];
         TenantId = (string)node["TenantId"];
         TransmissionIntervalDays = (int?)node["TransmissionIntervalDays"] ?? 7;
+        DeviceSerialNumber = (string)node["DeviceSerialNumber"];
+        DeviceType = (string)node["DeviceType"];
+        DeviceCommunicationId = Guid.TryParse((string)node["DeviceCommunicationId"], out var deviceCommunicationId) ? deviceCommunicationId : Guid.NewGuid();
+        Account = node["Account"]?.Deserialize<Account>();
         HeartRate = node["HeartRate"]?.AsArray().Select(day => new DailyHeartRate(DaysAgo(day), (int?)day["Day"], (int?)day["Night"])).ToList() ?? new();
         Activity = node["Activity"]?.AsArray().Select(day => new DailyActivity(DaysAgo(day), (double)day["Minutes"])).ToList() ?? new();
         Transmissions = node["Transmissions"]?.AsArray().Select(day => DaysAgo(day).AddHours((double?)day["Hour"] ?? 9)).ToList() ?? new();
@@ -221,6 +231,17 @@ public class Patient
     public string TenantId { get; }
 
     public int TransmissionIntervalDays { get; }
+
+    public string DeviceSerialNumber { get; }
+
+    public string DeviceType { get; }
+
+    public Guid DeviceCommunicationId { get; }
+
+    /// <summary>
+    /// The patient's account; null until the patient signs up with the monitor's serial number.
+    /// </summary>
+    public Account Account { get; set; }
 
     public List<DailyHeartRate> HeartRate { get; }
 

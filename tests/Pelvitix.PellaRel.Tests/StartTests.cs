@@ -68,7 +68,7 @@ public class StartTests : IClassFixture<StartedApp>
         var host = _app.Host;
         Run(() => Navigation.ReInitializeAsync<SignUpSignInViewModel>());
         Run(() => Navigation.NavigateToAsync<BeforeYouBeginViewModel>());
-        Run(() => Navigation.NavigateToAsync<SignInClinicLocationViewModel>());
+        Run(() => Navigation.NavigateToAsync<OnboardingViewModel>());
         Assert.IsType<BeforeYouBeginViewModel>(host.CurrentViewModel);
 
         Run(() => Navigation.NavigateToAsync<SignUpSignInViewModel>());
@@ -107,8 +107,8 @@ public class StartTests : IClassFixture<StartedApp>
         try
         {
             var signedIn = await Evaluate();
-            Assert.Equal(NavigationAction.SplashScreen, signedIn.NavigationAction);
-            Assert.Equal(LoadingEvaluationStatus.CompletedAndPassed, signedIn.LoadingEvaluationStatus);
+            Assert.Equal(NavigationAction.Onboarding, signedIn.NavigationAction);
+            Assert.Equal(LoadingEvaluationStatus.PassedSoFar, signedIn.LoadingEvaluationStatus);
             Assert.NotNull(signedIn.CareLinkCartridge);
         }
         finally

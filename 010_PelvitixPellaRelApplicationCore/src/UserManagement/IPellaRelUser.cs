@@ -49,6 +49,17 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         Subject<SignInResult> SignInRetryAttemptUpdate { get; }
 
+        /// <summary>
+        /// Creates the account of AccountSetupRequest; on success the patient is signed in as by
+        /// SignUserIn.
+        /// </summary>
+        Task<SignInResult> CreateAccount();
+
+        /// <summary>
+        /// Sends the signed-in patient the mail that confirms the account's address again.
+        /// </summary>
+        Task<BasicApiResult> ResendConfirmationEmail();
+
         void UpdateClinicLocation(ClinicLocations clinicLocation);
 
         string GetMlifeBaseUrlForCurrentRegion(ClinicLocations clinicLocation);

@@ -38,12 +38,23 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         }
 
         /// <summary>
-        /// A patient who is not signed in goes to sign-up or sign-in; a signed-in patient goes on
-        /// from the splash screen to the main screen.
+        /// A patient who is not signed in goes to sign-up or sign-in; a signed-in patient whose
+        /// address is not confirmed checks the mail, one whom the clinic has not enrolled waits for
+        /// it, and the others go on from the splash screen to the main screen.
         /// </summary>
         public NavigationAction DetermineNavigationAction(UserAccountState userAccountState, bool isLaunchNotResume)
         {
-            return HasUserLoggedIn() ? NavigationAction.SplashScreen : NavigationAction.LoggedOut;
+            if (!HasUserLoggedIn())
+            {
+                return NavigationAction.LoggedOut;
+            }
+
+            if (!userAccountState.IsUserAccountNameConfirmed)
+            {
+                return NavigationAction.CheckMyEmail;
+            }
+
+            return userAccountState.IsPatientEnrolled ? NavigationAction.SplashScreen : NavigationAction.PendingSignUp;
         }
 
         /// <summary>
@@ -78,6 +89,26 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         {
             var result = await ApplicationContainer.Resolve<ICareLinkGateways>().SignIn(request);
             Logger.Information("Sign-in answered {Status}", result.Status);
+            return await SaveSignIn(result, request.UserName);
+        }
+
+        public async Task<SignInResult> CreateAccount()
+        {
+            var result = await ApplicationContainer.Resolve<ICareLinkGateways>().SignUp(AccountSetupRequest);
+            Logger.Information("Sign-up answered {Status} {ErrorCode}", result.Status, result.ErrorCode);
+            return await SaveSignIn(result, AccountSetupRequest.UserName);
+        }
+
+        public Task<BasicApiResult> ResendConfirmationEmail()
+        {
+            return ApplicationContainer.Resolve<ICareLinkGateways>().ResendConfirmationEmail(CheckAndNotifyIfUserHasAnySavedCartridge()?.CareLinkIdentity);
+        }
+
+        /// <summary>
+        /// A sign-in that passed saves the patient's cartridge and account state.
+        /// </summary>
+        private async Task<SignInResult> SaveSignIn(SignInResult result, string userName)
+        {
             if (result.Status != ApiCallStatus.Success)
             {
                 return result;
@@ -89,7 +120,7 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
                 DeviceCommunicationId = result.DeviceCommunicationId,
                 MobileAppRegistrationId = result.MobileAppRegistrationId,
                 DeviceSerialNumber = result.DeviceSerialNumber,
-                UserName = request.UserName,
+                UserName = userName,
                 CareLinkIdentity = new CareLinkIdentity { PatientId = result.PatientId, AccessToken = result.AccessToken, MLifeBaseUrl = GetMlifeBaseUrlForCurrentRegion(ClinicLocation) },
             });
             await UserAccountState.UpdateIsPatientEnrolled(result.IsPatientEnrolled);

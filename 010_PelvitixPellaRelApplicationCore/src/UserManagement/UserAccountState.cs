@@ -72,7 +72,10 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         public bool IsPushNotificationRegistered => Get<bool>(nameof(IsPushNotificationRegistered));
 
-        public bool UserCompletedOnboarding => Get<bool>(nameof(UserCompletedOnboarding));
+        /// <summary>
+        /// The patient has agreed to the terms of use and the privacy statement once.
+        /// </summary>
+        public bool UserCompletedOnboarding => TermsOfServiceAgreedVersion.Length > 0 && PrivacyStatementAgreedVersion.Length > 0;
 
         public Guid MobileAppRegistrationId => Get<Guid>(nameof(MobileAppRegistrationId));
 

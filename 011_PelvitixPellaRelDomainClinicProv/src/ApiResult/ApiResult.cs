@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 
 namespace Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult
 {
@@ -32,7 +33,10 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult
 
         public HttpStatusCode HttpStatusCode { get; set; }
 
-        public string ErrorCode { get; set; }
+        /// <summary>
+        /// The number the server gives its error, when it gives one.
+        /// </summary>
+        public int? ErrorCode { get; set; }
 
         public string ErrorMessage { get; set; }
 
@@ -47,6 +51,11 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult
         /// The server ended the user's session.
         /// </summary>
         public bool LogoutOccured { get; set; }
+
+        /// <summary>
+        /// Why the session ended, as the server names it in the error message.
+        /// </summary>
+        public ApplicationEvents LogoutEvent => Enum.TryParse(ErrorMessage, out ApplicationEvents applicationEvent) ? applicationEvent : ApplicationEvents.SessionfailedLogout;
 
         /// <summary>
         /// The patient's device was changed for another one.

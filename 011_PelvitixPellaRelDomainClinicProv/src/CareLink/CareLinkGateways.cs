@@ -8,6 +8,7 @@ using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
 using Pelvitix.PellaRel.Domain.ClinicProvider.Core.Common;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
+using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Network;
 
 namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
@@ -56,12 +57,47 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         /// <summary>
         /// Signs the patient in with the patient gateway; the answer carries the patient's account.
         /// </summary>
-        public async Task<SignInResult> SignIn(SignInRequest request)
+        public Task<SignInResult> SignIn(SignInRequest request)
         {
-            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Post, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, "patients/signin", request);
+            return SignInAnswer("patients/signin", request);
+        }
+
+        /// <summary>
+        /// Creates the patient's account; the answer is the one of a sign-in.
+        /// </summary>
+        public Task<SignInResult> SignUp(AccountSetupRequest request)
+        {
+            return SignInAnswer("patients/signup", request);
+        }
+
+        public async Task<BasicApiResult> RequestPasswordReset(string email)
+        {
+            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Post, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, "patients/passwordreset", new { Email = email });
+            return ApiResult<BasicApiResult>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+        }
+
+        public async Task<BasicApiResult> ResendConfirmationEmail(CareLinkIdentity identity)
+        {
+            return await SendAsync<BasicApiResult>(identity, HttpMethod.Post, "confirmationemail", null);
+        }
+
+        public Task<ApiResult<UserProfile>> GetProfile(CareLinkIdentity identity)
+        {
+            return GetAsync<UserProfile>(identity, "profile");
+        }
+
+        public async Task<BasicApiResult> EditUserProfile(CareLinkIdentity identity, EditProfileRequest request)
+        {
+            return await SendAsync<BasicApiResult>(identity, HttpMethod.Put, "profile", request);
+        }
+
+        private async Task<SignInResult> SignInAnswer(string resource, object request)
+        {
+            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Post, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, resource, request);
             var answer = ApiResult<SignInResult>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
             var result = answer.ResultData ?? new SignInResult();
-            result.Status = answer.Status;
+            // An anonymous call has no token that could expire: its 401 is a refused sign-in.
+            result.Status = answer.Status == ApiCallStatus.TokenExpiredException ? ApiCallStatus.MeaningfulError : answer.Status;
             result.HttpStatusCode = answer.HttpStatusCode;
             result.ErrorCode = answer.ErrorCode;
             result.ErrorMessage = answer.ErrorMessage;
@@ -69,11 +105,22 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
             return result;
         }
 
-        private async Task<ApiResult<T>> GetAsync<T>(CareLinkIdentity identity, string resource)
+        private Task<ApiResult<T>> GetAsync<T>(CareLinkIdentity identity, string resource)
+        {
+            return SendAsync<T>(identity, HttpMethod.Get, resource, null);
+        }
+
+        /// <summary>
+        /// A call on the patient's resources. The gateway refuses the token of a session that it
+        /// ended, and says why: the patient is then signed out.
+        /// </summary>
+        private async Task<ApiResult<T>> SendAsync<T>(CareLinkIdentity identity, HttpMethod method, string resource, object body)
         {
             var info = new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty, identity.AccessToken, (int)ProviderAccessType.System, null, true);
-            var response = await _networkService.ExecuteRequest(info, HttpMethod.Get, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, $"patients/{Uri.EscapeDataString(identity.PatientId)}/{resource}");
-            return ApiResult<T>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+            var response = await _networkService.ExecuteRequest(info, method, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, $"patients/{Uri.EscapeDataString(identity.PatientId)}/{resource}", body);
+            var result = ApiResult<T>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+            result.LogoutOccured = result.Status == ApiCallStatus.TokenExpiredException;
+            return result;
         }
     }
 }

@@ -4,6 +4,7 @@ using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
+using Pelvitix.PellaRel.Domain.UserManagement;
 
 namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
 {
@@ -28,5 +29,21 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         Task<ApiResult<AppVersionRequirements>> GetAppVersionRequirements(string platform);
 
         Task<SignInResult> SignIn(SignInRequest request);
+
+        /// <summary>
+        /// Creates the account that the patient set up; on success the patient is signed in.
+        /// </summary>
+        Task<SignInResult> SignUp(AccountSetupRequest request);
+
+        /// <summary>
+        /// Asks for a mail with a link to reset the password of the account of this address.
+        /// </summary>
+        Task<BasicApiResult> RequestPasswordReset(string email);
+
+        Task<BasicApiResult> ResendConfirmationEmail(CareLinkIdentity identity);
+
+        Task<ApiResult<UserProfile>> GetProfile(CareLinkIdentity identity);
+
+        Task<BasicApiResult> EditUserProfile(CareLinkIdentity identity, EditProfileRequest request);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
@@ -7,8 +8,10 @@ using Pelvitix.PellaRel.Application.Core.Services.BackgroundTask;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Strategy;
+using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Domain.ClinicProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
@@ -45,6 +48,12 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
             _pellaRelUser = pellaRelUser;
             _platformStateEvents = platformStateEvents;
             _backgroundTaskSchedulerService = backgroundTaskSchedulerService;
+
+            // A sign-in, and the agreement that ends onboarding, run the loading process of a launch
+            // again from the splash screen: its result decides the patient's next screen.
+            (platformStateEvents ?? ViewModelLocator.Resolve<IPlatformStateEvents>())?.PlatformEvents
+                .Where(platformEvent => platformEvent is PlatformEvents.SignInFlow or PlatformEvents.OnGetMessageFromGateway)
+                .Subscribe(_ => RestartLoadingProcess());
         }
 
         private IPellaRelUser PellaRelUser => _pellaRelUser ?? ViewModelLocator.Resolve<IPellaRelUser>();
@@ -148,6 +157,12 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
             _loadingServiceState = LoadingServiceState.Completed;
             Logger.Information("Loading completed: {Status}, {NavigationAction}", result.LoadingEvaluationStatus, result.NavigationAction);
             LoadingProcessCompleted.OnNext(result);
+        }
+
+        private async void RestartLoadingProcess()
+        {
+            await ViewModelLocator.Resolve<INavigationService>().ReInitializeAsync<SplashScreenViewModel>();
+            _ = Task.Run(() => PerformQuickLoadingProcess(true));
         }
 
         /// <summary>

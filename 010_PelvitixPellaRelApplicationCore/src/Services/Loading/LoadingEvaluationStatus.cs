@@ -5,6 +5,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Loading;
 /// </summary>
 public enum LoadingEvaluationStatus
 {
+    NotDecided,
     PassedSoFar,
     PassedSoFarWithError,
     AllowedlistCheckFailed,

@@ -292,6 +292,8 @@ public class NavigationService : INavigationService
 
         await OnMainThreadAsync(() =>
         {
+            // The screens that go, go with the popups shown on them.
+            ViewModelLocator.Resolve<IPopUpService>().RemoveAllPopup();
             _flyoutPage.Detail = new CustomNavigationView(page);
             return Task.CompletedTask;
         });

@@ -37,7 +37,7 @@ public enum PopUpNames
     InvalidMonitorTypePopUp = 24,
     ForgotPasswordPopUp = 25,
     BatteryInformationPopUp = 26,
-    SignUpDeviceSerialNumberIsInvalidPopUp = 27,
+    SignUpDeviceSerialNumberInvalidPopUp = 27,
     SignUpAccountNotCreatedPopUp = 28,
     SignUpEmailAlreadyInUsePopUp = 29,
     SignUpInvalidInstrumentTypePopUp = 30,

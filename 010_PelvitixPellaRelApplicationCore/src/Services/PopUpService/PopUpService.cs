@@ -11,7 +11,8 @@ namespace Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 /// Shows popups, tooltips and the onboarding overlay on top of the current page. The popup of a
 /// name is found by name among the popup views (NetworkConnectivityPopUp is shown by
 /// NetworkConnectivityPopUpView, SignInWaitingPopUp by SignInWaitingView), and so is its view
-/// model. The page's content is put in a grid, whose upper layers hold what is shown over it.
+/// model; a view that is no PopUpBase shows as it is. The page's content is put in a grid, whose
+/// upper layers hold what is shown over it.
 /// </summary>
 public class PopUpService : IPopUpService
 {
@@ -28,10 +29,17 @@ public class PopUpService : IPopUpService
     {
         var baseName = popUpName.ToString().Replace("PopUp", string.Empty).Replace("Popup", string.Empty);
         var candidates = new[] { popUpName + "View", baseName + "PopUpView", baseName + "PopupView", baseName + "View" };
-        var viewType = s_Types.FirstOrDefault(type => typeof(PopUpBase).IsAssignableFrom(type) && !type.IsAbstract && candidates.Contains(type.Name, StringComparer.OrdinalIgnoreCase));
+        var viewType = s_Types.FirstOrDefault(type => typeof(ContentView).IsAssignableFrom(type) && !type.IsAbstract && candidates.Contains(type.Name, StringComparer.OrdinalIgnoreCase));
         if (viewType == null)
         {
             Logger.Warning("No popup view shows {PopUp}", popUpName);
+            return;
+        }
+
+        if (!typeof(PopUpBase).IsAssignableFrom(viewType))
+        {
+            // A plain view, such as the busy indicator, shows as it is.
+            Show(popUpName, (View)Activator.CreateInstance(viewType));
             return;
         }
 
@@ -157,7 +165,10 @@ public class PopUpService : IPopUpService
 
         if (page.Content is not Grid { ClassId: OverlayClassId })
         {
+            // The content keeps its binding context while it moves into the grid, so that its
+            // bindings and behaviors keep their values.
             var content = page.Content;
+            content.BindingContext = page.BindingContext;
             page.Content = null;
             page.Content = new Grid { ClassId = OverlayClassId, Children = { content } };
         }

@@ -1,11 +1,14 @@
 using System.Reactive.Linq;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
+using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
+using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
@@ -16,6 +19,17 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
     /// </summary>
     public partial class ViewModelBase
     {
+        /// <summary>
+        /// The services under the names the popup view models use for them.
+        /// </summary>
+        protected IPopUpService PopUpService => v_PopUpService;
+
+        protected INavigationService NavigationService => v_NavigationService;
+
+        protected IPellaRelUser PellaRelUser => v_PellaRelUser;
+
+        protected ICrossPlatformService CrossPlatformService => v_CrossPlatformService;
+
         /// <summary>
         /// The page is shown: from now on the view model receives the platform events while its page
         /// is the current one.
@@ -125,6 +139,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         /// </summary>
         protected Task HttpErrorHandler(BasicApiResult result)
         {
+            if (result.LogoutOccured)
+            {
+                HandleApplicationLogoutEvent(result.LogoutEvent);
+                return Task.CompletedTask;
+            }
+
             PopUpNames popUpName = v_ApplicationService.HandleGenericError(result);
             if (popUpName != PopUpNames.None)
             {

@@ -135,7 +135,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             await HttpErrorHandler(result);
         }
-        protected virtual void GeneratePopOnMainThread(PopUpNames popupName, object? obj, ErrorCodeContainer? errorCode = null)
+        protected virtual void GeneratePopOnMainThread(PopUpNames popupName, object? obj = null, ErrorCodeContainer? errorCode = null)
         {
             PopUpName = popupName;
             v_CrossPlatformService.InvokeOnMainThread(() => PopUpName = popupName);

@@ -94,17 +94,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
             ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
             ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
-            ApplicationContainer.RegisterType(() => new ChangeEmailViewModel(), typeof(ChangeEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ChangeEmailCheckYourEmailViewModel(), typeof(ChangeEmailCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpProgressViewModel(), typeof(SignUpProgressViewModel));
             ApplicationContainer.RegisterType(() => new DashboardPageViewModel(), typeof(DashboardPageViewModel));
             ApplicationContainer.RegisterType(() => new HomePageViewModel(), typeof(HomePageViewModel));
             ApplicationContainer.RegisterType(() => new MainTabbedPageOnboardingViewModel(), typeof(MainTabbedPageOnboardingViewModel));
             ApplicationContainer.RegisterType(() => new DashboardPageOnboardingViewModel(), typeof(DashboardPageOnboardingViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
             ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
             ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
             ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));

@@ -113,6 +113,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new ChangeEmailViewModel(), typeof(ChangeEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ChangeEmailCheckYourEmailViewModel(), typeof(ChangeEmailCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpProgressViewModel(), typeof(SignUpProgressViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
         }
 
         /// <summary>

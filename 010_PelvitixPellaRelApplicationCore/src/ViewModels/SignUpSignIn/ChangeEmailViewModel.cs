@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.Services;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
@@ -56,7 +56,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                 return;
             }
 
-            GeneratePopOnMainThread(PopUpService.PopUpNames.SignInWaitingPopUp);
+            GeneratePopOnMainThread(PopUpNames.SignInWaitingPopUp);
         }
 
         public override async void OnPageAppeared()
@@ -243,7 +243,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
                 if (v_PellaRelUser != null)
                 {
-                    GeneratePopOnMainThread(PopUpService.PopUpNames.SignInWaitingPopUp);
+                    GeneratePopOnMainThread(PopUpNames.SignInWaitingPopUp);
                     var response = await _careLinkGateway.EditUserProfile((CareLinkIdentity)this.v_ApplicationService.GetProviderIdentity(this.v_ApplicationService.DeviceCommunicationId), editProfileRequest);
                     v_CrossPlatformService.InvokeOnMainThread(v_PopUpService.ClosePopUp);
                     if (response.HttpStatusCode == System.Net.HttpStatusCode.OK)
@@ -254,7 +254,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                     }
                     else if (response.ErrorCode == EmailAlreadyInUseErrorCode)
                     {
-                        GeneratePopOnMainThread(PopUpService.PopUpNames.SignUpEmailAlreadyInUsePopUp);
+                        GeneratePopOnMainThread(PopUpNames.SignUpEmailAlreadyInUsePopUp);
                     }
                     else
                     {

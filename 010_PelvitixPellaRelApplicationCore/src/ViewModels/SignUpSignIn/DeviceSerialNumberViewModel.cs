@@ -998,7 +998,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
         /// </summary>
         public bool CheckAlphabetFormat(string dsn)
         {
-            Regex RegexObj = new Regex(@"(\d){1}([a-z]){2}", RegexOptions.None, TimeSpan.FromSeconds(30));
+            Regex RegexObj = new Regex(@"^[a-zA-Z]+$", RegexOptions.None, TimeSpan.FromSeconds(30));
             if (!RegexObj.Match(dsn).Success)
             {
                 return false;

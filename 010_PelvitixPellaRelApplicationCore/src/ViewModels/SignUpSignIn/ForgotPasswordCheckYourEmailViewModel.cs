@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Prisatix.MAUI;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.SignIn;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
 using Microsoft.Maui.Controls;

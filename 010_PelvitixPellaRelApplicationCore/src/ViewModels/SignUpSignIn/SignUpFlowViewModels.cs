@@ -3,10 +3,15 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 {
     /// <summary>
-    /// The screen that asks the patient to confirm the e-mail address of a new account.
+    /// The screen that asks the patient to confirm the e-mail address of a new account: the check
+    /// your email screen of an address change, for the address the account was registered with.
     /// </summary>
-    public class RegisteredCheckEmailViewModel : ViewModelBase
+    public class RegisteredCheckEmailViewModel : ChangeEmailCheckYourEmailViewModel
     {
+        public override Task InitializeAsync(object navigationData)
+        {
+            return base.InitializeAsync(navigationData ?? v_PellaRelUser.GetUserName());
+        }
     }
 
     /// <summary>
@@ -20,20 +25,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
     /// The onboarding screen of a newly signed-in patient.
     /// </summary>
     public class OnboardingViewModel : ViewModelBase
-    {
-    }
-
-    /// <summary>
-    /// The screen that shows the progress of setting up the patient's monitor.
-    /// </summary>
-    public class SignUpProgressViewModel : ViewModelBase
-    {
-    }
-
-    /// <summary>
-    /// The screen where a patient who forgot the password enters the account's e-mail address.
-    /// </summary>
-    public class ForgotPasswordEnterEmailViewModel : ViewModelBase
     {
     }
 }

@@ -11,8 +11,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 
 public class SignUpViewModel : ViewModelBase
 {
-    private string _emailText;
-    private string _passwordText;
+    private string _emailText = string.Empty;
+    private string _passwordText = string.Empty;
     private BorderFocusColor _isEmailFocused;
     private BorderFocusColor _isPasswordFocused;
     private bool _isNextButtonFocused;

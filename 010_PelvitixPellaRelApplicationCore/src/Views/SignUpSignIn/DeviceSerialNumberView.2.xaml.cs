@@ -12,25 +12,25 @@ public partial class DeviceSerialNumberView : ContentPage
     {
         // Exactly three, not three or more, triggers the move, so a paste that overfills the field
         // leaves focus in place.
-        if (jdhpuq8jdhui_a2oa4o8av.Text.Length == 3 || jdhpuq8jdhui_a2oa4o8av.Text.Length == 0)
+        if (serialNumberEntry_toHyphen.Text.Length == 3 || serialNumberEntry_toHyphen.Text.Length == 0)
         {
-            ugsvedbj7_3c8cefl8dgse.Focus();
+            serialNumberEntry_toHyphen_To_1.Focus();
         }
     }
 
-    private void aemwibi7yjx9w(object sender, EventArgs e)
+    private void OnSerialNumberToHyphenTo1Completed(object sender, EventArgs e)
     {
-        if (ugsvedbj7_3c8cefl8dgse.Text.Length == 3 || ugsvedbj7_3c8cefl8dgse.Text.Length == 0)
+        if (serialNumberEntry_toHyphen_To_1.Text.Length == 3 || serialNumberEntry_toHyphen_To_1.Text.Length == 0)
         {
-            mlkdbm78880wsduz911lkc.Focus();
+            serialNumberEntry_toHyphen_To_2.Focus();
         }
     }
 
-    private void wnhndy3wkdbk0(object sender, EventArgs e)
+    private void OnSerialNumberToHyphenTo2Completed(object sender, EventArgs e)
     {
-        if (mlkdbm78880wsduz911lkc.Text.Length == 3 || mlkdbm78880wsduz911lkc.Text.Length == 0)
+        if (serialNumberEntry_toHyphen_To_2.Text.Length == 3 || serialNumberEntry_toHyphen_To_2.Text.Length == 0)
         {
-            o5i3_zhgvhjlkb1csnbxe4.Focus();
+            serialNumberEntry_last4.Focus();
         }
     }
 }

@@ -24,5 +24,13 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SignUpSignIn
             serialNumberEntry_toHyphen_To_1.Completed += OnSerialNumberToHyphenTo1Completed;
 
         }
+
+        /// <summary>
+        /// The last part completed: the view model checks it as it checks a change of its text.
+        /// </summary>
+        private void OnSerialNumberChanged(object sender, System.EventArgs e)
+        {
+            (BindingContext as ViewModels.SignUpSignIn.DeviceSerialNumberViewModel)?.This_DSN_Entry_4_TextChanged();
+        }
     }
 }

@@ -21,8 +21,8 @@ public partial class ForgotPasswordEnterEmailView : ContentPage
 	private void InitializeComponent()
 	{
 		Style frameStyle = new Style(typeof(Frame));
-		frameStyle.Setters.Add(new Setter { Property = Frame.HasShadowProperty, Value = false });
-		frameStyle.Setters.Add(new Setter { Property = Frame.CornerRadiusProperty, Value = 0f });
+		frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.HasShadowProperty, Value = false });
+		frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.CornerRadiusProperty, Value = 0f });
 
 		ResourceDictionary resources = new ResourceDictionary();
 		resources.Add("Frame_Box", frameStyle);

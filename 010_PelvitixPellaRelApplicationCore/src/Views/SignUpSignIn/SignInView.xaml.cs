@@ -12,6 +12,17 @@ public partial class SignInView : ContentPage
         // Subscribed once per page instance, so the handler fires on every completion.
         entryPassword.Completed += OnEntryPasswordCompleted;
     }
+    /// <summary>
+    /// Completing the password signs in, as the sign-in button does while it is enabled.
+    /// </summary>
+    private void OnEntryPasswordCompleted(object sender, System.EventArgs e)
+    {
+        if (BindingContext is ViewModels.SignUpSignIn.SignInViewModel { IsEnable: true } viewModel)
+        {
+            viewModel.NavigateToDashboard.Execute(null);
+        }
+    }
+
     protected override void OnDisappearing()
     {
         entryPassword.Unfocus();

@@ -7,4 +7,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SignUpSignIn;
 /// </summary>
 public partial class SignUpWaitingForEnrollmentView : ContentPage
 {
+    public SignUpWaitingForEnrollmentView()
+    {
+        InitializeComponent();
+    }
 }

@@ -33,7 +33,7 @@ public class CommunicationStatusEvaluator : Evaluator
             evaluationResult.DeviceCommunicationStatus = communicationStatusResult.DeviceCommunicationStatus;
             evaluationResult.NavigationAction = communicationStatusResult.NavigationAction;
             v_PellaRelUser.UserAccountState.UpdateDeviceCommunicationStatus(communicationStatusResult.DeviceCommunicationStatus);
-            if (evaluationResult.LoadingEvaluationStatus == LoadingEvaluationStatus.PassedSoFar)
+            if (evaluationResult.LoadingEvaluationStatus == LoadingEvaluationStatus.NotDecided)
             {
                 evaluationResult.LoadingEvaluationStatus = LoadingEvaluationStatus.CompletedAndPassed;
             }

@@ -35,6 +35,7 @@ public class FullLoadingStrategy : ILoadingStrategy
         var resetPlatformStatusEvaluator = new ResetPlatformStatusEvaluator();
         var pdsUnenrollEvaluator = new PdsUnenrollEvaluator();
         var hasUserLoggedInEvaluator = new HasUserLoggedInEvaluator();
+        var onBoardingEvaluator = new OnBoardingEvaluator();
 
         // Set up evaluators and connect them in the chain of responsibility
         firstEvaluator.SetSuccessor(nonDismissibleNotificationCardEvaluator);
@@ -45,7 +46,8 @@ public class FullLoadingStrategy : ILoadingStrategy
         dismissibleNotificationCardEvaluator.SetSuccessor(symptomMarkingEvaluator);
         symptomMarkingEvaluator.SetSuccessor(resetPlatformStatusEvaluator);
         resetPlatformStatusEvaluator.SetSuccessor(hasUserLoggedInEvaluator);
-        hasUserLoggedInEvaluator.SetSuccessor(notificationEvaluator);
+        hasUserLoggedInEvaluator.SetSuccessor(onBoardingEvaluator);
+        onBoardingEvaluator.SetSuccessor(notificationEvaluator);
         notificationEvaluator.SetSuccessor(pdsUnenrollEvaluator);
         pdsUnenrollEvaluator.SetSuccessor(commStateEvaluator);
         commStateEvaluator.SetSuccessor(null);

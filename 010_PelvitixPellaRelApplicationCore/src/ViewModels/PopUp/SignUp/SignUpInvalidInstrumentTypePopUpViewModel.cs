@@ -1,8 +1,6 @@
-using Pelvitix.CareLink;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Interface;
 using System.Windows.Input;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.SignUp

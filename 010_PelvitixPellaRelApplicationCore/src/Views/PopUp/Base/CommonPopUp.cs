@@ -539,7 +539,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.Base
         /// <summary>
         /// Arguments are not validated. Null values are stored or passed to Localize as given.
         /// </summary>
-        public PopUpButton(string buttonText, string buttonAutomationId, string buttonCommand)
+        public PopUpButton(string buttonText, string buttonAutomationId, string buttonCommand = null)
         {
             // The text is localized once, here, and the result is stored. Callers pass the value
             // Localize expects, not text that is already translated. Changing the app language

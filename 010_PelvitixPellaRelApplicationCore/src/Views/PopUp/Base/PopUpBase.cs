@@ -79,6 +79,11 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.Base
             return CommonPopUp.GetSingleButtonPopupWithDescription(iconImage, titleLabel, descriptionLabel, primaryButton, errorCode);
         }
 
+        protected static CommonPopUp GetSingleButtonPopupWithDescriptionAndHelp(PopUpImage helpImage, PopUpLabel helpLabel, PopUpImage iconImage, PopUpLabel titleLabel, PopUpLabel descriptionLabel, PopUpButton primaryButton, PopUpLabel errorCode = null)
+        {
+            return CommonPopUp.GetSingleButtonPopupWithDescriptionAndHelp(helpImage, helpLabel, iconImage, titleLabel, descriptionLabel, primaryButton, errorCode);
+        }
+
         private static void AddImage(Layout layout, PopUpImage image)
         {
             if (image != null)
@@ -95,6 +100,12 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.Base
             }
 
             var label = new Label { Text = popUpLabel.LabelText, AutomationId = popUpLabel.LabelAutomationId, TextType = popUpLabel.TextType };
+            if (popUpLabel.IsLabelBindable)
+            {
+                // A bindable label names the view model's text property that it shows.
+                label.SetBinding(Label.TextProperty, popUpLabel.LabelText);
+            }
+
             layout.Add(label);
             return label;
         }

@@ -21,15 +21,20 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.Base
 
         public TextType TextType { get; private set; }
 
-        public PopUpLabel(string labelText, bool labelBindable = false, string labelAutomationId = null, string labelCommand = null, TextType textType = TextType.Text, bool automationIdBindable = false, bool isBulletPoint = false, int errorCode = 0)
+        /// <summary>
+        /// Title and Text name the label for automation; PlatformSpecificIdentifier is the text an
+        /// Android phone shows instead of labelText.
+        /// </summary>
+        public PopUpLabel(string labelText, bool labelBindable = false, string labelAutomationId = null, string labelCommand = null, TextType textType = TextType.Text, bool automationIdBindable = false, bool isBulletPoint = false, int httpErrorCode = 0, string Title = null, string Text = null, string PlatformSpecificIdentifier = null)
         {
             // Text is localized before the error code is appended, so the code digits are never
             // passed through localization and stay as raw numbers after the translated text.
-            LabelText = labelText.Localize();
+            LabelText = (PlatformSpecificIdentifier != null && DeviceInfo.Platform == DevicePlatform.Android ? PlatformSpecificIdentifier : labelText).Localize();
+            labelAutomationId ??= Title ?? Text;
             // Zero means no error code, so a genuine code of 0 can never be shown.
-            if (errorCode != 0)
+            if (httpErrorCode != 0)
             {
-                LabelText += errorCode.ToString();
+                LabelText += httpErrorCode.ToString();
             }
             LabelAutomationId = labelAutomationId;
             IsLabelBindable = labelBindable;

@@ -1,11 +1,10 @@
-using Pelvitix.PellaRel.Application.Core.Services.SignIn;
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Microsoft.Maui.Controls;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.SignIn;
 
-public class DiscontinuedPatientPopUpView : PopUpBase
+public partial class DiscontinuedPatientPopUpView : PopUpBase
 {
     /// <summary>
     /// Get common pop up view
@@ -14,21 +13,10 @@ public class DiscontinuedPatientPopUpView : PopUpBase
     private static CommonPopUp GetCommonPopup()
     {
         var image = new PopUpImage(PopUpViewConstants.AlertErrorType, PopUpViewConstants.AlertErrorType);
-        var title = new PopUpLabel(Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Title);
-        var description = new PopUpLabel(Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Description);
-        var buttonGroup = new PopUpButton(Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Button_Title,
-            Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Button_Title);
-        return GetSingleButtonPopupWithDescription(image, title, description, buttonGroup);
-    }
-    
-    private static CommonPopUp GetCommonPopup(int httpError)
-    {
-        var image = new PopUpImage(PopUpViewConstants.AlertErrorType, PopUpViewConstants.AlertErrorType);
-        var title = new PopUpLabel(Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Title, textType: TextType.Semibold03, isButtonText: true, helpItemId: 8);
-        var description =
-            new PopUpLabel(Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Description, textType: TextType.Regular14, helpItemId: 6,isButtonText: true);
-        var buttonGroup = new PopUpButton(Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Button_Title,
-            Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Button_Title);
+        var title = new PopUpLabel(Core.Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Title);
+        var description = new PopUpLabel(Core.Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Description);
+        var buttonGroup = new PopUpButton(Core.Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Button_Title,
+            Core.Resources.Strings.SignIn_DiscontinuedPatient_PopUp_Button_Title);
         return GetSingleButtonPopupWithDescription(image, title, description, buttonGroup);
     }
 }

@@ -1,6 +1,6 @@
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.SignIn;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.SignIn;
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Helpers;
 using Pelvitix.PellaRel.Features.Application.Core.Resources;

@@ -1,7 +1,7 @@
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.SignIn
 {
-    public class UnableToSendYourDataPopUpView : PopUpBase
+    public partial class UnableToSendYourDataPopUpView : PopUpBase
     {
         private static CommonPopUp GetCommonPopup()
         {
@@ -9,22 +9,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.SignIn
             var popUpTitleTypeLabel = new PopUpLabel("unable_to_send_the_data_popup_title", false, "unable_to_send_the_data_popup_title", null, default(TextType), false, false, 0);
             var popUpDescTypeLabel = new PopUpLabel("unable_to_send_the_data_popup_message", false, "unable_to_send_the_data_popup_message", null, default(TextType), false, false, 0);
             var popUpButton = new PopUpButton("notification_alert_close_btn", "notification_alert_close_btn", "close_app_ret");
-            return CommonPopUp.GetSingleButtonPopupWithDescription(
-                    image: image, titleTypeLabel: popUpTitleTypeLabel, descTypeLabel: popUpDescTypeLabel,
-                    buttonPrimary: popUpButton,
-                    buttonSecondary: null);
-        }
-
-        private static CommonPopUp GetCommonPopup(int id)
-        {
-            var image = new PopUpImage("error_popup_big_icon", "error_popup_big_icon");
-            var popUpTitleTypeLabel = new PopUpLabel("unable_to_send_the_data_popup_title", true, "unable_to_send_the_data_popup_title", null, TextType.Subheading, true, true, 2);
-            var popUpDescTypeLabel = new PopUpLabel("unable_to_send_the_data_popup_message", true, "unable_to_send_the_data_popup_message", null, TextType.Description, containImageSpan: true, containUnderline: true, maxLines: 2);
-            var popUpButton = new PopUpButton("notification_alert_close_btn", "notification_alert_close_btn", "close_app_ret");
-            return CommonPopUp.GetSingleButtonPopupWithDescription(
-                    image: image, titleTypeLabel: popUpTitleTypeLabel, descTypeLabel: popUpDescTypeLabel,
-                    buttonPrimary: popUpButton,
-                    buttonSecondary: null);
+            return CommonPopUp.GetSingleButtonPopupWithDescription(image, popUpTitleTypeLabel, popUpDescTypeLabel, popUpButton);
         }
     }
 }

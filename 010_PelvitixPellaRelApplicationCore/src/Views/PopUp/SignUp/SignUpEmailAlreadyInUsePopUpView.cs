@@ -2,6 +2,7 @@ using CommonPopUp = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.CommonPo
 using PopUpImage = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.PopUpImage;
 using PopUpLabel = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.PopUpLabel;
 using PopUpButton = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.PopUpButton;
+using PopUpBase = Pelvitix.PellaRel.Application.Core.Views.PopUp.Base.PopUpBase;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.SignUp
 {

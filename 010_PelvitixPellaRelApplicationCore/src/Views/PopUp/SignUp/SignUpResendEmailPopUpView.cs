@@ -2,7 +2,7 @@ using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.SignUp;
 
-public class SignUpResendEmailPopUpView : PopUpBase
+public partial class SignUpResendEmailPopUpView : PopUpBase
 {
     /// <summary>
     /// Get common pop up view
@@ -11,28 +11,11 @@ public class SignUpResendEmailPopUpView : PopUpBase
     private static CommonPopUp GetCommonPopup()
     {
         var image = new PopUpImage(PopUpViewConstants.AlertErrorType, PopUpViewConstants.AlertErrorType);
-        var title = new PopUpLabel(Resources.Strings.SignUp_ReSendEmail_PopUp_Title);
+        var title = new PopUpLabel(Core.Resources.Strings.SignUp_ReSendEmail_PopUp_Title);
         var description =
-            new PopUpLabel(Resources.Strings.SignUp_ReSendEmail_PopUp_Description);
-        var buttonGroup = new PopUpButton(Resources.Strings.Popup_OK_Button_Title,
-            Resources.Strings.Popup_OK_Button_Title);
-        return GetSingleButtonPopupWithDescription(image, title, description, buttonGroup);
-    }
-    
-    /// <summary>
-    /// Get common pop up view
-    /// </summary>
-    /// <returns><see cref="CommonPopUp" /> common pop up view</returns>
-    private static CommonPopUp GetCommonPopup(int httpError)
-    {
-        var image = new PopUpImage(PopUpViewConstants.AlertErrorType, PopUpViewConstants.AlertErrorType);
-        var title = new PopUpLabel(Resources.Strings.SignUp_ReSendEmail_PopUp_Title,
-            helpItemId: 8, textType: TextType.Title22);
-        var description =
-            new PopUpLabel(Resources.Strings.SignUp_ReSendEmail_PopUp_Description, textType: TextType.Regular14,
-                helpItemId: 2, isButtonText: true);
-        var buttonGroup = new PopUpButton(Resources.Strings.Popup_OK_Button_Title,
-            Resources.Strings.Popup_OK_Button_Title);
+            new PopUpLabel(Core.Resources.Strings.SignUp_ReSendEmail_PopUp_Description);
+        var buttonGroup = new PopUpButton(Core.Resources.Strings.Popup_OK_Button_Title,
+            Core.Resources.Strings.Popup_OK_Button_Title);
         return GetSingleButtonPopupWithDescription(image, title, description, buttonGroup);
     }
 }

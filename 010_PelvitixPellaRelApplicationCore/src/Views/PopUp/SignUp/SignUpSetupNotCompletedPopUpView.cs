@@ -3,7 +3,7 @@ using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.SignUp;
 
-public class SignUpSetupNotCompletedPopUpView : PopUpBase
+public partial class SignUpSetupNotCompletedPopUpView : PopUpBase
 {
     /// <summary>
     /// Get common pop up view
@@ -12,13 +12,13 @@ public class SignUpSetupNotCompletedPopUpView : PopUpBase
     private static CommonPopUp GetCommonPopup(object param = null)
     {
         var imageError = new PopUpImage(PopUpViewConstants.AlertInfoType);
-        var titleError = new PopUpLabel(Resources.Strings.SignUp_SetupNotCompleted_PopUp_Title);
+        var titleError = new PopUpLabel(Core.Resources.Strings.SignUp_SetupNotCompleted_PopUp_Title);
         var image = new PopUpImage(PopUpViewConstants.AlertErrorType, PopUpViewConstants.AlertErrorType);
-        var title = new PopUpLabel(Resources.Strings.SignUp_SomethingWrong_PopUp_Title);
+        var title = new PopUpLabel(Core.Resources.Strings.SignUp_SomethingWrong_PopUp_Title);
         var description =
-            new PopUpLabel(Resources.Strings.SignUp_SomethingWrong_PopUp_Description);
+            new PopUpLabel(Core.Resources.Strings.SignUp_SomethingWrong_PopUp_Description);
         var buttonGroup = new PopUpButton
-            (Resources.Strings.SignUp_SomethingWrong_PopUp_Button_Title, Resources.Strings.SignUp_SomethingWrong_PopUp_Button_Title);
+            (Core.Resources.Strings.SignUp_SomethingWrong_PopUp_Button_Title, Core.Resources.Strings.SignUp_SomethingWrong_PopUp_Button_Title);
 
         PopUpLabel descriptionError = null;
         if (param is ErrorCodeContainer errorContainer)
@@ -26,41 +26,12 @@ public class SignUpSetupNotCompletedPopUpView : PopUpBase
             if (errorContainer.ErrorCode == ErrorCodes.HttpErrorAvailable)
             {
                 descriptionError =
-                    new PopUpLabel(Resources.Strings.SignUp_SetupNotCompleted_PopUp_Description, httpErrorCode: errorContainer.HttpErrorCode);
+                    new PopUpLabel(Core.Resources.Strings.SignUp_SetupNotCompleted_PopUp_Description, httpErrorCode: errorContainer.HttpErrorCode);
             }
             else
             {
                 descriptionError =
-                    new PopUpLabel(Resources.Strings.SignUp_SetupNotCompleted_PopUp_Description, httpErrorCode: (int)errorContainer.ErrorCode);
-            }
-        }
-        return GetSingleButtonPopupWithDescriptionAndHelp(imageError, titleError, image, title, description,
-            buttonGroup, descriptionError);
-    }
-    
-    private static CommonPopUp GetCommonPopup(object param, int httpError)
-    {
-        var imageError = new PopUpImage(PopUpViewConstants.AlertInfoType);
-        var titleError = new PopUpLabel(Resources.Strings.SignUp_SetupNotCompleted_PopUp_Title, helpItemId: 2, textType: TextType.Semibold03, isButtonText: true);
-        var image = new PopUpImage(PopUpViewConstants.AlertErrorType, PopUpViewConstants.AlertErrorType);
-        var title = new PopUpLabel(Resources.Strings.SignUp_SomethingWrong_PopUp_Title, textType: TextType.Semibold03, isButtonText: true,helpItemId: 2 );
-        var description =
-            new PopUpLabel(Resources.Strings.SignUp_SomethingWrong_PopUp_Description, textType: TextType.Regular14, isButtonText: true, helpItemId: 3);
-        var buttonGroup = new PopUpButton
-            (Resources.Strings.SignUp_SomethingWrong_PopUp_Button_Title, Resources.Strings.SignUp_SomethingWrong_PopUp_Button_Title);
-
-        PopUpLabel descriptionError = null;
-        if (param is ErrorCodeContainer errorContainer)
-        {
-            if (errorContainer.ErrorCode == ErrorCodes.HttpErrorAvailable)
-            {
-                descriptionError =
-                    new PopUpLabel(Resources.Strings.SignUp_SetupNotCompleted_PopUp_Description, isButtonText: true, httpErrorCode: errorContainer.HttpErrorCode);
-            }
-            else
-            {
-                descriptionError =
-                    new PopUpLabel(Resources.Strings.SignUp_SetupNotCompleted_PopUp_Description, isButtonText: true, httpErrorCode: (int)errorContainer.ErrorCode);
+                    new PopUpLabel(Core.Resources.Strings.SignUp_SetupNotCompleted_PopUp_Description, httpErrorCode: (int)errorContainer.ErrorCode);
             }
         }
         return GetSingleButtonPopupWithDescriptionAndHelp(imageError, titleError, image, title, description,
