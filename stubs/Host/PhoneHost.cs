@@ -120,7 +120,10 @@ public sealed class PhoneHost
         {
             if (Element(number) is InputView input)
             {
+                // The user taps the field, types, and leaves it.
+                ((IView)input).IsFocused = true;
                 input.Text = text;
+                ((IView)input).IsFocused = false;
             }
 
             return true;

@@ -96,6 +96,11 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         {
             var result = await ApplicationContainer.Resolve<ICareLinkGateways>().SignUp(AccountSetupRequest);
             Logger.Information("Sign-up answered {Status} {ErrorCode}", result.Status, result.ErrorCode);
+            if (result.Status == ApiCallStatus.Success)
+            {
+                await UserAccountState.UpdateUserProfile(new ProfileData { FirstName = AccountSetupRequest.FirstName, LastName = AccountSetupRequest.LastName, EmailAddress = AccountSetupRequest.UserName });
+            }
+
             return await SaveSignIn(result, AccountSetupRequest.UserName);
         }
 

@@ -138,7 +138,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         protected virtual void GeneratePopOnMainThread(PopUpNames popupName, object? obj = null, ErrorCodeContainer? errorCode = null)
         {
             PopUpName = popupName;
-            v_CrossPlatformService.InvokeOnMainThread(() => PopUpName = popupName);
+            v_CrossPlatformService.InvokeOnMainThread(() => v_PopUpService.GeneratePopUp(popupName, obj, null, errorCode));
         }
 
         internal bool HasInternetConnection()
