@@ -4,7 +4,7 @@ namespace Pelvitix.PellaRel.Application.Core.Controls;
 
 /// <summary>
 /// The onboarding overlay: it dims the screen and leaves the highlighted area of the current
-/// onboarding step clear.
+/// onboarding step clear. A tap on it goes on to the next step.
 /// </summary>
 public class OnBoardingControl : ContentView
 {
@@ -15,6 +15,11 @@ public class OnBoardingControl : ContentView
     public OnBoardingControl()
     {
         Content = _overlay;
+
+        // A tap on the guide goes on to the next step of the page's walkthrough.
+        var next = new TapGestureRecognizer();
+        next.SetBinding(TapGestureRecognizer.CommandProperty, nameof(ViewModels.Common.ViewModelBase.OnBoardingGotItCommand));
+        GestureRecognizers.Add(next);
     }
 
     public OnBoardingViewConfiguration OnBoardingConfig

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
@@ -12,9 +14,13 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Domain.ClinicProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
+using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Enums;
+using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
 using Pelvitix.PellaRel.Domain.UserManagement;
+using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Serilog;
 
 namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
@@ -148,6 +154,26 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
             _loadingServiceState = LoadingServiceState.Completed;
             Logger.Information("Loading completed: {Status}, {NavigationAction}", result.LoadingEvaluationStatus, result.NavigationAction);
             LoadingProcessCompleted.OnNext(result);
+            if (result.CareLinkCartridge != null)
+            {
+                // A signed-in patient's launch or return to the foreground brings the messages up to date.
+                _ = GetMessages(TriggerEventSource.AppMovedToForeground);
+            }
+        }
+
+        public Task<IList<PatientMessage>> GetMessages(TriggerEventSource triggerEventSource, CancellationToken token = default)
+        {
+            var cartridge = PellaRelUser.CheckAndNotifyIfUserHasAnySavedCartridge();
+            var crossPlatformService = ViewModelLocator.Resolve<ICrossPlatformService>();
+            MessageFilters.SupportedLanguage = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            MessageFilters.CareLinkRegion = PellaRelUser.ClinicLocation.ToString();
+            MessageFilters.CurrentOS = crossPlatformService.GetMobilePlatform() == MobilePlatform.Android ? OSType.Android : OSType.IOS;
+            MessageFilters.OSVersion = crossPlatformService.GetOperatingSystemVersion();
+            MessageFilters.DeviceModelName = crossPlatformService.GetModelName();
+            var patientMessageAggregateService = ViewModelLocator.Resolve<IPatientMessageAggregateService>();
+            patientMessageAggregateService.MessageFilters = MessageFilters;
+            return patientMessageAggregateService.GetPagedMessage(cartridge?.CareLinkIdentity, triggerEventSource, crossPlatformService.GetNetworkAccessInfo() == NetworkAccess.Internet,
+                cartridge != null, cartridge?.DeviceType ?? default, PellaRelUser.UserAccountState, token);
         }
 
         /// <summary>

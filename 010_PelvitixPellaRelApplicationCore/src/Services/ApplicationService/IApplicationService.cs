@@ -8,6 +8,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Domain.ClinicProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
+using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Enums;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
@@ -96,6 +97,12 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
         /// Gets or sets the message filters.
         /// </summary>
         MessageFilter MessageFilters { get; set; }
+
+        /// <summary>
+        /// Brings the patient's messages of all sources up to date from the cloud, with the message
+        /// filters of this phone, and gives the page of them that the filters' pagination asks for.
+        /// </summary>
+        Task<System.Collections.Generic.IList<PatientMessage>> GetMessages(TriggerEventSource triggerEventSource, CancellationToken token = default);
 
         /// <summary>
         /// Clears the data for logout event.

@@ -133,12 +133,12 @@ public class NavigationService : INavigationService
         return OnMainThreadAsync(async () =>
         {
             var stack = Navigation.NavigationStack;
-            if (!stack.Any(page => page.BindingContext is TViewModel))
+            if (!stack.Any(page => page.BindingContext?.GetType() == typeof(TViewModel)))
             {
                 return;
             }
 
-            while (Navigation.NavigationStack.Count > 1 && Navigation.NavigationStack.Last().BindingContext is not TViewModel)
+            while (Navigation.NavigationStack.Count > 1 && Navigation.NavigationStack.Last().BindingContext?.GetType() != typeof(TViewModel))
             {
                 await Navigation.PopAsync(false);
             }

@@ -17,6 +17,8 @@ public class PopUpService : IPopUpService
 {
     private const string OverlayClassId = "PopUpOverlay";
     private static readonly Type[] s_Types = typeof(PopUpService).Assembly.GetTypes();
+    // Popups whose view is named after its view model, not after the popup.
+    private static readonly Dictionary<PopUpNames, string> s_ViewNames = new Dictionary<PopUpNames, string> { [PopUpNames.EducationContentUnavailable] = "EducationContentNotAvailableView" };
     private readonly List<(PopUpNames Name, View View, Page Page)> _popUps = new List<(PopUpNames, View, Page)>();
     private readonly Dictionary<string, View> _toolTips = new Dictionary<string, View>();
 
@@ -27,7 +29,7 @@ public class PopUpService : IPopUpService
     public void GeneratePopUp(PopUpNames popUpName, object parameter = null, Action<PopupButtonId> popupAction = null, ErrorCodeContainer errorCode = null)
     {
         var baseName = popUpName.ToString().Replace("PopUp", string.Empty).Replace("Popup", string.Empty);
-        var candidates = new[] { popUpName + "View", baseName + "PopUpView", baseName + "PopupView", baseName + "View" };
+        var candidates = new[] { popUpName + "View", baseName + "PopUpView", baseName + "PopupView", baseName + "View", s_ViewNames.GetValueOrDefault(popUpName) };
         var viewType = s_Types.FirstOrDefault(type => typeof(PopUpBase).IsAssignableFrom(type) && !type.IsAbstract && candidates.Contains(type.Name, StringComparer.OrdinalIgnoreCase));
         if (viewType == null)
         {
@@ -143,7 +145,8 @@ public class PopUpService : IPopUpService
 
     public OnBoardingControl GetCurrentOnboardingPopUp()
     {
-        return _popUps.LastOrDefault(p => p.Name == PopUpNames.OnBoarding).View as OnBoardingControl;
+        var currentPage = ViewModelLocator.Resolve<INavigationService>()?.GetCurrentPage();
+        return _popUps.LastOrDefault(p => p.Name == PopUpNames.OnBoarding && p.Page == currentPage).View as OnBoardingControl;
     }
 
     private void Show(PopUpNames name, View view)

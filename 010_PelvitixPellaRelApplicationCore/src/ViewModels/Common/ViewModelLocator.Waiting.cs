@@ -115,9 +115,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
             ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
             ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
-            ApplicationContainer.RegisterType(() => new EducationCategoryViewModel(), typeof(EducationCategoryViewModel));
-            ApplicationContainer.RegisterType(() => new EducationDetailViewModel(), typeof(EducationDetailViewModel));
-            ApplicationContainer.RegisterType(() => new EducationArticleListViewModel(), typeof(EducationArticleListViewModel));
             ApplicationContainer.RegisterType(() => new SymptomMarkingViewModel(), typeof(SymptomMarkingViewModel));
             ApplicationContainer.RegisterType(() => new SymptomMarkingProgressViewModel(), typeof(SymptomMarkingProgressViewModel));
             ApplicationContainer.RegisterType(() => new SymptomRecordingConfirmationViewModel(), typeof(SymptomRecordingConfirmationViewModel));
@@ -130,11 +127,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
             ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
             ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new EducationOnBoardingViewModel(), typeof(EducationOnBoardingViewModel));
-            // The Resolve call sits inside the lambda, so the aggregate service is fetched each
-            // time this view model is created, not when it is registered. That is why it can be
-            // registered later, in RegisterServices.
-            ApplicationContainer.RegisterType(() => new MessagesInboxViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxViewModel));
             ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
@@ -142,9 +134,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
-            ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
             // The false argument is fixed for every instance this factory produces.
             ApplicationContainer.RegisterType(() => new HeartRatePdsViewModel(null, false), typeof(HeartRatePdsViewModel));
             ApplicationContainer.RegisterType(() => new DataSummaryViewModel(null), typeof(DataSummaryViewModel));

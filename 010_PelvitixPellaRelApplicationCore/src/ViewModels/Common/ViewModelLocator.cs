@@ -10,6 +10,8 @@ using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
@@ -113,6 +115,17 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new EducationCategoryViewModel(), typeof(EducationCategoryViewModel));
+            ApplicationContainer.RegisterType(() => new EducationDetailViewModel(), typeof(EducationDetailViewModel));
+            ApplicationContainer.RegisterType(() => new EducationArticleListViewModel(), typeof(EducationArticleListViewModel));
+            ApplicationContainer.RegisterType(() => new EducationOnBoardingViewModel(), typeof(EducationOnBoardingViewModel));
+            // The Resolve call sits inside the lambda, so the aggregate service is fetched each
+            // time this view model is created, not when it is registered. That is why it can be
+            // registered later, in RegisterServices.
+            ApplicationContainer.RegisterType(() => new MessagesInboxViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxViewModel));
+            ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
+            ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.Services;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Domain.EducationProvider.Education.Model;
 using Serilog;
@@ -55,24 +56,24 @@ public class EducationDetailViewModel : ViewModelBase
     {
         void Runnable()
         {
-            PopUpService.GeneratePopUp(PopUpService.PopUpNames.EducationContentUnavailable, errorCode: errorCode);
+            v_PopUpService.GeneratePopUp(PopUpNames.EducationContentUnavailable, errorCode: errorCode);
         }
 
         IsBusy = false;
         wasPageAppearedBefore = false;
         EducationDetailUrl = string.Empty;
 
-        CrossPlatformService.InvokeOnMainThread(Runnable);
+        v_CrossPlatformService.InvokeOnMainThread(Runnable);
     }
 
     public void DismissProgressBar()
     {
         void Runnable()
         {
-            PopUpService.ClosePopUp(PopUpService.PopUpNames.SignInWaitingPopUp);
+            v_PopUpService.ClosePopUp(PopUpNames.SignInWaitingPopUp);
         }
 
-        CrossPlatformService.InvokeOnMainThread(Runnable);
+        v_CrossPlatformService.InvokeOnMainThread(Runnable);
     }
 
     /// <inheritdoc/>
@@ -90,21 +91,21 @@ public class EducationDetailViewModel : ViewModelBase
     {
         void Runnable()
         {
-            PopUpService.GeneratePopUp(PopUpService.PopUpNames.SignInWaitingPopUp);
+            v_PopUpService.GeneratePopUp(PopUpNames.SignInWaitingPopUp);
         }
 
-        CrossPlatformService.InvokeOnMainThread(Runnable);
+        v_CrossPlatformService.InvokeOnMainThread(Runnable);
     }
 
     public override void HandlePlatformEvent(PlatformEvents events)
     {
         base.HandlePlatformEvent(events);
 
-        if (events == PlatformEvents.NetworkException && wasPageAppearedBefore == false && IsNetworkConnected())
+        if (events == PlatformEvents.NetworkChange && wasPageAppearedBefore == false && HasInternetConnection())
         {
-            if (PopUpService.IsAnyPopUpVisible() && PopUpService.GetCurrentPopup() == PopUpService.PopUpNames.EducationContentUnavailable)
+            if (v_PopUpService.IsAnyPopUpVisible() && v_PopUpService.GetCurrentPopup() == PopUpNames.EducationContentUnavailable)
             {
-                PopUpService.ClosePopUp();
+                v_PopUpService.ClosePopUp();
             }
 
             EducationDetailUrl = contentUrl;

@@ -48,7 +48,7 @@ public class EducationOnBoardingViewModel : EducationCategoryViewModel
     public override void OnBoardingCloseCommandExecute(bool isCompleted = false)
     {
         onBoardingGuideService.CloseOnBoarding(isCompleted);
-        NavigationService.RemoveUpToAsync<EducationCategoryViewModel>();
+        v_NavigationService.RemoveUpToAsync<EducationCategoryViewModel>();
         ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Education, OnboardingStatus.Completed);
     }
 
@@ -65,11 +65,19 @@ public class EducationOnBoardingViewModel : EducationCategoryViewModel
         return base.InitializeAsync(navigationData);
     }
 
+    /// <summary>
+    /// On Android the walkthrough starts once the page has its size.
+    /// </summary>
+    internal void RefreshIconLayout()
+    {
+        ShowOnBoardingView();
+    }
+
     internal void ShowOnBoardingView()
     {
-        if(OnBoardingDisplayStatus == Services.Common.OnBoardingDisplayStatus.None)
+        if(v_OnBoardingDisplayStatus == Services.Common.OnBoardingDisplayStatus.NotStarted)
         {
-            var navigationPage = (EducationOnBoardingView)NavigationService.GetCurrentPage();
+            var navigationPage = (EducationOnBoardingView)v_NavigationService.GetCurrentPage();
             OnBoardingViewConfiguration onBoardingViewConfiguration = new EducationalCategoriesConfig
             {
                 HighlightedViewBound = navigationPage.GetEducationCategoryDrawableArea()
@@ -77,7 +85,7 @@ public class EducationOnBoardingViewModel : EducationCategoryViewModel
 
             onBoardingGuideService.ShowOnBoarding(onBoardingViewConfiguration);
             OnboardingPageStatus = Services.Common.OnBoardingPageStatus.Page1;
-            OnBoardingDisplayStatus = Services.Common.OnBoardingDisplayStatus.InProgress;
+            v_OnBoardingDisplayStatus = Services.Common.OnBoardingDisplayStatus.InProgress;
         }
     }
 }

@@ -10,7 +10,6 @@ using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
-using CommunityToolkit.Maui.Alerts;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DomainConfiguration;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -26,7 +25,7 @@ public class MessageDetailOnboardingViewModel : MessageDetailViewModel
         : base(patientMessageAggregateService)
     {
         RegisterBackButton(BackButtonCommand);
-        _deviceType = _FeatureConfigurationService.GetFeatureConfigurationParameters().DeviceType;
+        _deviceType = v_FeatureConfigurationService.GetFeatureConfigurationParameters().DeviceType;
         _appMessenger = ViewModelLocator.Resolve<IAppMessenger>();
     }
 
@@ -43,16 +42,24 @@ public class MessageDetailOnboardingViewModel : MessageDetailViewModel
         }
     }
     
+    /// <summary>
+    /// On Android the walkthrough starts once the page has its size.
+    /// </summary>
+    internal void DisClaimerModalEvent()
+    {
+        Initialize();
+    }
+
     internal void Initialize()
     {
-        if (_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted)
+        if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted)
         {
             ShowOnboardingMessage();
 
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
             OnBoardingGotItCommandExecute();
 
-            _OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
+            v_OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
         }
     }
 
@@ -99,11 +106,11 @@ public class MessageDetailOnboardingViewModel : MessageDetailViewModel
     {
         var subject = new TranslatableString(LocalizationString.MESSAGE_ONBOARDING_SUBJECT, true);
         var id = Guid.NewGuid().ToString();
-        var urgency = MessageUrgency.Normal;
+        var urgency = MessageUrgency.Informational;
         var sender = new TranslatableString(string.Empty,false);
         var migratedTitleKey = "OnboardingMessage".Localize();
         var body = "{{" + migratedTitleKey + "}}";
-        var status = MessageStatus.New;
+        var status = MessageStatus.Unread;
         var receivedDate = DateTime.Now;
         var eventDate = DateTime.Now;
         var lastUpdate = DateTime.Now;
@@ -116,7 +123,7 @@ public class MessageDetailOnboardingViewModel : MessageDetailViewModel
     
     private OnBoardingViewConfiguration GetMessageShareConfig()
     {
-        var detailView = (MessageDetailView)NavigationService.GetCurrentPage();
+        var detailView = (MessageDetailView)v_NavigationService.GetCurrentPage();
         var messageShareConfig = new MessageShareConfig(_deviceType)
         {
             HighlightedViewBound = detailView.GetShareContentArea(),

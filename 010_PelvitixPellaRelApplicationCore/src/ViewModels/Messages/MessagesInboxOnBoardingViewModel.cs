@@ -4,13 +4,11 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Pelvitix.PellaRel.Application.Core.Localization;
-using Pelvitix.PellaRel.Application.Core.Models.Messages;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide.OnBoardingConfig;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide.OnBoardingConfig.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.OnBoardingViewModel;
 using Pelvitix.PellaRel.Application.Core.Views.Messages;
 using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger;
 using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
@@ -19,8 +17,6 @@ using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interface
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Pelvitix.PellaRel.Infrastructure.Utilities.Collections;
-using Pelvitix.PellaRel.Infrastructure.Utilities.DomainConfiguration.Common;
-using Pelvitix.PellaRel.Infrastructure.Utilities.DomainConfiguration.Services;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Messages
 {
@@ -84,7 +80,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Messages
             _onBoardingGuideService.CloseOnBoarding(isCompleted);
 
             ViewModelLocator.Resolve<IOnboardingStatusProvider>()
-                .SetOnboardingStatus(OnboardingWorkflow.MessageOnboardingWorkflow, OnboardingStatus.Skipped);
+                .SetOnboardingStatus(OnboardingWorkflow.Messages, OnboardingStatus.Completed);
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
 
             v_NavigationService.RemoveUpToAsync<MessagesInboxViewModel>();
@@ -239,7 +235,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Messages
             var preview = new TranslatableString(Resources.Strings.Page_Clinic_Wizard_1_Message_3, true);
             var id = Guid.NewGuid();
             string source = id.ToString();
-            MessageUrgency urgency = MessageUrgency.Normal;
+            MessageUrgency urgency = MessageUrgency.Informational;
             DateTime timeSent = DateTime.Now;
 
             if (_deviceType == DeviceType.Liberty && OnboardingPageStatus is OnBoardingPageStatus.Page2 || OnboardingPageStatus is OnBoardingPageStatus.Page4)
@@ -256,12 +252,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Messages
                 id = Guid.NewGuid();
                 source = id.ToString();
                 preview = new TranslatableString(Resources.Strings.Page_Clinic_Wizard_1_Message_3, true);
-                urgency = MessageUrgency.OperationalUrgency;
+                urgency = MessageUrgency.Important;
                 timeSent = DateTime.Now.AddDays(-1);
             }
 
             var body = string.Empty;
-            MessageStatus status = MessageStatus.New;
+            MessageStatus status = MessageStatus.Unread;
             DateTime readTime = DateTime.Now;
             DateTime deleteTime = DateTime.Now.AddDays(1);
             var appMessengerPatientMessageAdapter =

@@ -1,5 +1,5 @@
 using CommunityToolkit.Maui.Converters;
-using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
+using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Model;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;

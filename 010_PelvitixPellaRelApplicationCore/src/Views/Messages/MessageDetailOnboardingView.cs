@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Messaging;
-using Pelvitix.PellaRel.Application.Core.Utilities.MessageContracts.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;

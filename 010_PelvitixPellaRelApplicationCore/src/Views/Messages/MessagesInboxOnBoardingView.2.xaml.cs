@@ -1,5 +1,3 @@
-using Pelvitix.PellaRel.Application.Core.Constants;
-using Pelvitix.PellaRel.Application.Core.Views.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Microsoft.Maui.Layouts;
@@ -14,6 +12,14 @@ public partial class MessagesInboxOnBoardingView : ContentPage
         InitializeComponent();
         // Runs after InitializeComponent, once the page's controls exist.
         InitializeOnBoardingGuide();
+    }
+
+    /// <summary>
+    /// The walkthrough shows sample messages: the list takes no taps while the guide leads.
+    /// </summary>
+    private void InitializeOnBoardingGuide()
+    {
+        CollectionView.InputTransparent = true;
     }
 
     #region : On Boarding Guide Animations

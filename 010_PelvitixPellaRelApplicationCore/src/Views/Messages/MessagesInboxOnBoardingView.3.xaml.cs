@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Shapes;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.Messages;
 
-[XamlFilePath("Views\\Messages\\MessagesInboxOnBoardingView.xaml")]
 public partial class MessagesInboxOnBoardingView : ContentPage
 {
     private static readonly Color UnreadMarkerColor = new Color(0f, 0.6627451f, 0.8784314f, 1f);

@@ -1,9 +1,9 @@
-namespace Pelvitix.PellaRel.Application.Core.Views.Messages;
-
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using System.Drawing;
+
+namespace Pelvitix.PellaRel.Application.Core.Views.Messages;
 
 public partial class MessagesInboxOnBoardingView
 {
