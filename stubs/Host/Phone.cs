@@ -1,11 +1,15 @@
 // Stand-in for the device services of an Android phone: MAUI Essentials' services are set through
 // their internal setters (the way a platform head provides them), and what the phone keeps lives
 // in a folder of this machine. The phone reports itself as an Android phone; it has a network,
-// and what it would open in another app or the browser is printed.
+// and what it would open in another app or the browser, or share, is printed.
 using System.Collections.Concurrent;
+using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.ApplicationModel.DataTransfer;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
+using DependencyService = Microsoft.Maui.Controls.DependencyService;
 
 namespace Pelvitix.Stubs.Host;
 
@@ -25,6 +29,15 @@ public static class Phone
         Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity());
         Set(typeof(Launcher), "SetDefault", new PhoneLauncher());
         Set(typeof(Browser), "SetDefault", new PhoneLauncher());
+        Set(typeof(Share), "SetDefault", new PhoneShare());
+        Set(typeof(DeviceDisplay), "SetCurrent", new PhoneDisplay());
+        DependencyService.RegisterSingleton<ISafeAreaHelper>(new PhoneScreen());
+        DependencyService.RegisterSingleton<IViewLocationFetcher>(new PhoneScreen());
+        if (string.IsNullOrEmpty(CultureInfo.CurrentCulture.Name))
+        {
+            // A phone always has a locale; a machine without one gives the phone English (US).
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+        }
     }
 
     /// <summary>
@@ -237,4 +250,60 @@ internal class PhonePreferences : IPreferences
     }
 
     private static string Key(string key, string sharedName) => (sharedName ?? string.Empty) + "/" + key;
+}
+
+/// <summary>
+/// The phone's share sheet: what would be shared is printed.
+/// </summary>
+internal class PhoneShare : IShare
+{
+    public Task RequestAsync(ShareTextRequest request) => Print(request.Title, request.Text ?? request.Uri);
+
+    public Task RequestAsync(ShareFileRequest request) => Print(request.Title, request.File?.FullPath);
+
+    public Task RequestAsync(ShareMultipleFilesRequest request) => Print(request.Title, string.Join(", ", request.Files.Select(file => file.FullPath)));
+
+    private static Task Print(string title, string content)
+    {
+        Console.WriteLine($"(the phone shares{(string.IsNullOrEmpty(title) ? string.Empty : " \"" + title + "\"")}: {content})");
+        return Task.CompletedTask;
+    }
+}
+
+/// <summary>
+/// The screen of a Pixel 8: 1080 by 2400 pixels at density 2.625.
+/// </summary>
+internal class PhoneDisplay : IDeviceDisplay
+{
+    public bool KeepScreenOn { get; set; }
+
+    public DisplayInfo MainDisplayInfo => new(1080, 2400, 2.625, DisplayOrientation.Portrait, DisplayRotation.Rotation0, 120);
+
+    public event EventHandler<DisplayInfoChangedEventArgs> MainDisplayInfoChanged
+    {
+        add { }
+        remove { }
+    }
+}
+
+/// <summary>
+/// Where views are on the phone's screen: the screen has no notch to keep clear of, and a view's
+/// place in another is the sum of the places of the views between them.
+/// </summary>
+internal class PhoneScreen : ISafeAreaHelper, IViewLocationFetcher
+{
+    public Thickness GetSafeArea() => new(0);
+
+    public System.Drawing.RectangleF GetCoordinates(VisualElement element, VisualElement parentElement, bool inPixels = false)
+    {
+        var density = inPixels ? (float)DeviceDisplay.Current.MainDisplayInfo.Density : 1f;
+        double x = 0, y = 0;
+        for (var view = element; view != null && view != parentElement; view = view.Parent as VisualElement)
+        {
+            x += view.X;
+            y += view.Y;
+        }
+
+        return new System.Drawing.RectangleF((float)x * density, (float)y * density, (float)element.Width * density, (float)element.Height * density);
+    }
 }

@@ -4,6 +4,7 @@
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Pelvitix.PellaRel.Application.Core;
+using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 
@@ -12,6 +13,7 @@ namespace Pelvitix.Stubs.Host;
 public sealed class PhoneHost
 {
     private static readonly MethodInfo s_SendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic);
+    private readonly Dictionary<Element, (SelectableItemsView List, object Item)> _items = new();
 
     private PhoneHost(MainLoop loop, App app, Window window)
     {
@@ -40,6 +42,7 @@ public sealed class PhoneHost
             var mauiApp = MauiProgram.CreateMauiApp();
             var app = (App)mauiApp.Services.GetRequiredService<IApplication>();
             var window = (Window)((IApplication)app).CreateWindow(new ActivationState(new MauiContext(mauiApp.Services)));
+            app.PageAppearing += (_, page) => ShowOnScreen(page);
             ((IWindow)window).Created();
             ((IWindow)window).Activated();
             return new PhoneHost(loop, app, window);
@@ -96,7 +99,11 @@ public sealed class PhoneHost
         Loop.Run(() =>
         {
             var element = Element(number);
-            if (element is IButtonController button)
+            if (element != null && _items.TryGetValue(element, out var item))
+            {
+                item.List.SelectedItem = item.Item;
+            }
+            else if (element is IButtonController button)
             {
                 button.SendClicked();
             }
@@ -133,6 +140,21 @@ public sealed class PhoneHost
         Loop.Run(() => Window.Page?.SendBackButtonPressed());
     }
 
+    /// <summary>
+    /// The phone shows a page that appears: it is laid out on the screen and its web views load.
+    /// </summary>
+    private static void ShowOnScreen(Page page)
+    {
+        var display = DeviceDisplay.Current.MainDisplayInfo;
+        var screen = new Size(display.Width / display.Density, display.Height / display.Density);
+        ((IView)page).Measure(screen.Width, screen.Height);
+        ((IView)page).Arrange(new Rect(Point.Zero, screen));
+        foreach (var webView in page.GetVisualTreeDescendants().OfType<CustomWebView>())
+        {
+            PhoneWebView.Attach(webView);
+        }
+    }
+
     private Page CurrentPage()
     {
         var page = Window.Navigation.ModalStack.LastOrDefault() ?? Window.Page;
@@ -164,18 +186,19 @@ public sealed class PhoneHost
     private List<Element> Elements()
     {
         var found = new List<Element>();
+        _items.Clear();
         Collect(CurrentPage(), found);
         return found;
     }
 
-    private static void Collect(IVisualTreeElement element, List<Element> found)
+    private void Collect(IVisualTreeElement element, List<Element> found)
     {
         if (element is VisualElement { IsVisible: false })
         {
             return;
         }
 
-        if (element is Label or Button or ImageButton or InputView || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+        if (element is Label or Button or ImageButton or InputView or CustomWebView || (element is View view && (view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || _items.ContainsKey(view))))
         {
             found.Add((Element)element);
         }
@@ -189,6 +212,25 @@ public sealed class PhoneHost
                     cell.BindingContext = item;
                     cell.Parent = list;
                     Collect(cell, found);
+                }
+            }
+        }
+
+        if (element is ItemsView { ItemTemplate: { } template } items)
+        {
+            // The items a collection view shows, each made from its template; a tap selects one.
+            foreach (var item in items.ItemsSource ?? Array.Empty<object>())
+            {
+                if ((template is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : template).CreateContent() is View itemView)
+                {
+                    itemView.BindingContext = item;
+                    itemView.Parent = items;
+                    if (items is SelectableItemsView { SelectionMode: not SelectionMode.None } selectable)
+                    {
+                        _items[itemView] = (selectable, item);
+                    }
+
+                    Collect(itemView, found);
                 }
             }
         }
@@ -207,6 +249,7 @@ public sealed class PhoneHost
             Label label => $"Label \"{label.FormattedText?.ToString() ?? label.Text}\"{automationId}",
             Button button => $"Button \"{button.Text}\"{automationId}{(button.IsEnabled ? string.Empty : " disabled")}",
             ImageButton imageButton => $"Button [{imageButton.Source}]{automationId}",
+            CustomWebView webView => $"WebView \"{PhoneWebView.Text(webView)}\"{automationId}",
             Entry entry => $"Entry \"{entry.Text}\" placeholder \"{entry.Placeholder}\"{automationId}",
             InputView input => $"{input.GetType().Name} \"{input.Text}\"{automationId}",
             _ => $"{element.GetType().Name} (tap){automationId}",

@@ -27,6 +27,7 @@ public static class StandInServer
         var app = builder.Build();
         MapContent(app, state);
         MapPatientGateway(app, state);
+        EducationEndpoints.Map(app, state);
         return app;
     }
 
@@ -40,8 +41,9 @@ public static class StandInServer
 
     private static void MapContent(WebApplication app, ServerState state)
     {
-        app.MapGet("/education/{language}", (string language) =>
-            state.Education.TryGetValue(language, out var content) ? Results.Text(content.ToJsonString(), "application/json") : Results.NotFound());
+        // The addresses of the content are given on the server's own address.
+        app.MapGet("/education/{language}", (string language, HttpRequest request) =>
+            state.Education.TryGetValue(language, out var content) ? Results.Text(content.ToJsonString().Replace("http://localhost:5080/", $"{request.Scheme}://{request.Host}/"), "application/json") : Results.NotFound());
         app.MapGet("/notifications", () => Results.Text(state.Notifications.ToJsonString(), "application/json"));
         app.MapGet("/allowedlist", () => Results.Text(state.AllowedList.ToJsonString(), "application/json"));
         app.MapGet("/versions/{platform}", (string platform) =>
