@@ -27,6 +27,7 @@ public static class StandInServer
         var app = builder.Build();
         MapContent(app, state);
         MapPatientGateway(app, state);
+        ActivityEndpoints.Map(app, state);
         return app;
     }
 

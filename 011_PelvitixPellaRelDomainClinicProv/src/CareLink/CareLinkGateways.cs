@@ -32,6 +32,11 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
             return Observable.FromAsync(() => GetAsync<LinqIIActiveMovementResponse>(identity, $"activity?startDate={startDate}&endDate={endDate}"));
         }
 
+        public Task<ApiResult<ActivityDataResponse>> GetActivityData(ProviderIdentity identity)
+        {
+            return GetAsync<ActivityDataResponse>((CareLinkIdentity)identity, "activity/mostrecent");
+        }
+
         public IObservable<ApiResult<TransmissionsLogResponse>> GetTransmissionsLog(CareLinkIdentity identity, string startDate, string endDate)
         {
             return Observable.FromAsync(() => GetAsync<TransmissionsLogResponse>(identity, $"transmissionslog?startDate={startDate}&endDate={endDate}"));

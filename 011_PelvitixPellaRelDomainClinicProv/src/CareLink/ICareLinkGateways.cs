@@ -16,6 +16,11 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
 
         IObservable<ApiResult<LinqIIActiveMovementResponse>> GetLinqIIActivityData(CareLinkIdentity identity, string startDate, string endDate);
 
+        /// <summary>
+        /// The patient's activity of the most recent day, week and month.
+        /// </summary>
+        Task<ApiResult<ActivityDataResponse>> GetActivityData(ProviderIdentity identity);
+
         IObservable<ApiResult<TransmissionsLogResponse>> GetTransmissionsLog(CareLinkIdentity identity, string startDate, string endDate);
 
         Task<ApiResult<Transmissions>> GetTransmissions(CareLinkIdentity identity);
