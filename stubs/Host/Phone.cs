@@ -6,6 +6,7 @@ using System.Collections.Concurrent;
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 
 namespace Pelvitix.Stubs.Host;
 
@@ -25,6 +26,7 @@ public static class Phone
         Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity());
         Set(typeof(Launcher), "SetDefault", new PhoneLauncher());
         Set(typeof(Browser), "SetDefault", new PhoneLauncher());
+        Microsoft.Maui.Controls.DependencyService.Register<ISafeAreaHelper, PhoneSafeArea>();
     }
 
     /// <summary>
@@ -140,6 +142,14 @@ internal class PhoneDeviceInfo : IDeviceInfo
     public DeviceIdiom Idiom => DeviceIdiom.Phone;
 
     public DeviceType DeviceType => DeviceType.Physical;
+}
+
+/// <summary>
+/// The phone's screen: its status bar is 24 units high.
+/// </summary>
+internal class PhoneSafeArea : ISafeAreaHelper
+{
+    public Thickness GetSafeArea() => new(0, 24, 0, 0);
 }
 
 internal class PhoneAppInfo : IAppInfo

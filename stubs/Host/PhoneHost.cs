@@ -4,6 +4,7 @@
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Pelvitix.PellaRel.Application.Core;
+using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 
@@ -120,6 +121,11 @@ public sealed class PhoneHost
             {
                 input.Text = text;
             }
+            else if (Element(number) is PickerControl picker && picker.ItemsSource?.Contains(text) == true)
+            {
+                // Turns the wheel to the value.
+                picker.SelectedValue = text;
+            }
 
             return true;
         });
@@ -175,7 +181,7 @@ public sealed class PhoneHost
             return;
         }
 
-        if (element is Label or Button or ImageButton or InputView || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+        if (element is Label or Button or ImageButton or InputView or PickerControl || (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
         {
             found.Add((Element)element);
         }
@@ -209,6 +215,7 @@ public sealed class PhoneHost
             ImageButton imageButton => $"Button [{imageButton.Source}]{automationId}",
             Entry entry => $"Entry \"{entry.Text}\" placeholder \"{entry.Placeholder}\"{automationId}",
             InputView input => $"{input.GetType().Name} \"{input.Text}\"{automationId}",
+            PickerControl picker => $"Picker \"{picker.SelectedValue}\"{automationId}",
             _ => $"{element.GetType().Name} (tap){automationId}",
         };
     }

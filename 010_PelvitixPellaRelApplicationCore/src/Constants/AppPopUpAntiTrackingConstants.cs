@@ -7,11 +7,29 @@ namespace Pelvitix.PellaRel.Application.Core
     {
         public const string CommonPopUpButton = "CommonPopUpButton";
 
+        public const string InvalidVitalsSettingsKgsPopUpButton = "InvalidVitalsSettingsKgsPopUpButton";
+
+        public const string InvalidVitalsSettingsKgsPopUpImage = "InvalidVitalsSettingsKgsPopUpImage";
+
+        public const string InvalidVitalsSettingsKgsPopUpLabel = "InvalidVitalsSettingsKgsPopUpLabel";
+
+        public const string InvalidVitalsSettingsLbsPopUpButton = "InvalidVitalsSettingsLbsPopUpButton";
+
+        public const string InvalidVitalsSettingsLbsPopUpImage = "InvalidVitalsSettingsLbsPopUpImage";
+
+        public const string InvalidVitalsSettingsLbsPopUpLabel = "InvalidVitalsSettingsLbsPopUpLabel";
+
         public const string MessagePreferencesEmailSentConfirmationPopUpButton = "MessagePreferencesEmailSentConfirmationPopUpButton";
 
         public const string MessagePreferencesEmailSentConfirmationPopUpImage = "MessagePreferencesEmailSentConfirmationPopUpImage";
 
         public const string MessagePreferencesEmailSentConfirmationPopUpLabel = "MessagePreferencesEmailSentConfirmationPopUpLabel";
+
+        public const string SystolicAndDiastolicConditionPopUpButton = "SystolicAndDiastolicConditionPopUpButton";
+
+        public const string SystolicAndDiastolicConditionPopUpImage = "SystolicAndDiastolicConditionPopUpImage";
+
+        public const string SystolicAndDiastolicConditionPopUpLabel = "SystolicAndDiastolicConditionPopUpLabel";
 
         public const string VitalSettingsSavedConfirmationPopUpButton = "VitalSettingsSavedConfirmationPopUpButton";
 

@@ -20,6 +20,16 @@ public class PopUpService : IPopUpService
     private readonly List<(PopUpNames Name, View View, Page Page)> _popUps = new List<(PopUpNames, View, Page)>();
     private readonly Dictionary<string, View> _toolTips = new Dictionary<string, View>();
 
+    /// <summary>
+    /// The popups whose views are named otherwise than the popup.
+    /// </summary>
+    private static readonly Dictionary<PopUpNames, string> s_ViewNames = new Dictionary<PopUpNames, string>
+    {
+        [PopUpNames.WeightRangeLbsPopUp] = "WeightAllowableRangeLbsPopUpView",
+        [PopUpNames.WeightRangeKgsPopUp] = "WeightAllowableRangeKgsPopUpView",
+        [PopUpNames.DiastolicAndSystolicRangePopUp] = "SystolicAndDiastolicConditionPopUpView",
+    };
+
     private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(PopUpService));
 
     public EventHandler<bool> ModalsVisibilityChanged { get; set; }
@@ -27,7 +37,7 @@ public class PopUpService : IPopUpService
     public void GeneratePopUp(PopUpNames popUpName, object parameter = null, Action<PopupButtonId> popupAction = null, ErrorCodeContainer errorCode = null)
     {
         var baseName = popUpName.ToString().Replace("PopUp", string.Empty).Replace("Popup", string.Empty);
-        var candidates = new[] { popUpName + "View", baseName + "PopUpView", baseName + "PopupView", baseName + "View" };
+        var candidates = s_ViewNames.TryGetValue(popUpName, out var viewName) ? new[] { viewName } : new[] { popUpName + "View", baseName + "PopUpView", baseName + "PopupView", baseName + "View" };
         var viewType = s_Types.FirstOrDefault(type => typeof(PopUpBase).IsAssignableFrom(type) && !type.IsAbstract && candidates.Contains(type.Name, StringComparer.OrdinalIgnoreCase));
         if (viewType == null)
         {

@@ -105,15 +105,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new DashboardPageOnboardingViewModel(), typeof(DashboardPageOnboardingViewModel));
             ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
             ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
-            ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
-            ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));
             ApplicationContainer.RegisterType(() => new MyProfileViewModel(), typeof(MyProfileViewModel));
             ApplicationContainer.RegisterType(() => new EditProfileViewModel(), typeof(EditProfileViewModel));
             ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
             ApplicationContainer.RegisterType(() => new MyPaceMakerViewModel(), typeof(MyPaceMakerViewModel));
-            ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
-            ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
             ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
             ApplicationContainer.RegisterType(() => new EducationCategoryViewModel(), typeof(EducationCategoryViewModel));
             ApplicationContainer.RegisterType(() => new EducationDetailViewModel(), typeof(EducationDetailViewModel));
@@ -129,7 +124,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
             ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
             ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
-            ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
             ApplicationContainer.RegisterType(() => new EducationOnBoardingViewModel(), typeof(EducationOnBoardingViewModel));
             // The Resolve call sits inside the lambda, so the aggregate service is fetched each
             // time this view model is created, not when it is registered. That is why it can be
@@ -162,10 +156,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         private static void RegisterServices()
         {
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SecureStorage(), typeof(ISecureStorage));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
@@ -202,10 +193,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         public static void ResolveServices()
         {
-                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
                     ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
         }

@@ -7,9 +7,11 @@ using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
@@ -25,7 +27,9 @@ using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger;
 using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
+using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
+using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory;
@@ -113,6 +117,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
         }
 
         /// <summary>
@@ -223,6 +233,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                 }, typeof(IPatientMessageAggregateService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PatientHealthDataRepository(null, null), typeof(IPatientHealthDataRepository));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
 
         }
 
@@ -253,6 +266,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     // health-data repository is built here on the background thread and not later
                     // on the first screen that asks for it.
                     ApplicationContainer.Resolve<IPatientHealthDataRepository>();
+                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
                     // The flag is set before the completion source is completed, so code resumed
                     // by a waiting caller already reads true.
                     IsDBServicesInitialized = true;

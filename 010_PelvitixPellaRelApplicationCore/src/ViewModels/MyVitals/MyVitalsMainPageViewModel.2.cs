@@ -4,26 +4,15 @@ using System.Linq;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Extensions;
 using Pelvitix.PellaRel.Application.Core.Localization;
-using Pelvitix.PellaRel.Application.Core.Services.LoggingAnalytics;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Common.VM_Interfaces;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext;
-using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Interface;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Model;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext;
-using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Interface;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Model;
 using Microsoft.Maui.Controls;
 using static Pelvitix.PellaRel.Application.Core.Localization.TranslateExtensionForViewModel;
 
-using static Pelvitix.PellaRel.Application.Core.Extensions.UiViewModelExtensions;
-using Pelvitix.PellaRel.Domain.UserManagement.Interfaces;
-using Pelvitix.PellaRel.Infrastructure.PlatformService.PlatformService;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
-using Pelvitix.PellaRel.Domain.Education.Education;
-using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Interfaces;
-using Pelvitix.Shared.LogFramework;
-using Pelvitix.SmartApp.Domain.DataProvider.ConfigurationDataProvider.Extensions;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 {
@@ -146,20 +135,20 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private void PopulateWeekChartData()
         {
-            ChartData weightData = ProcessWeightData();
+            ChartData weightData = BuildWeekWeightStat();
             WeekWeightGraphBounds = weightData.GraphBounds;
-            WeekXAxisMinors = PopulateXAxisLabels();
+            WeekXAxisMinors = BuildGraphWeekXAxisValues();
             WeekWeightYAxisMinors = weightData.YAxisMinors;
             WeekWeightFirstGraphPlotData = weightData.FirstGraphPlotData;
             WeekWeightAverageValue = weightData.AverageValue;
 
-            ChartData bloodPressureData = ProcessBloodPressureData();
+            ChartData bloodPressureData = BuildWeekBloodPressureStat();
             WeekBloodPressureGraphBounds = bloodPressureData.GraphBounds;
             WeekBloodPressureYAxisMinors = bloodPressureData.YAxisMinors;
             WeekBloodPressureFirstGraphPlotData = bloodPressureData.FirstGraphPlotData;
             WeekBloodPressureSecondGraphPlotData = bloodPressureData.SecondGraphPlotData;
 
-            ChartData heartRateData = ProcessHeartRateData();
+            ChartData heartRateData = BuildWeekHeartRateStat();
             WeekHeartRateGraphBounds = heartRateData.GraphBounds;
             WeekHeartRateYAxisMinors = heartRateData.YAxisMinors;
             WeekHeartRateFirstGraphPlotData = heartRateData.FirstGraphPlotData;
@@ -174,7 +163,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private void FetchWeightMeasurementData()
         {
-            _weightMeasurementDataWithVariance = _weightRepository.FetchEntryWithVariance(_displayedWeekStart, _displayedWeekEnd);
+            _weightMeasurementDataWithVariance = _weightMeasurementDataService.FetchEntryWithVariance(_displayedWeekStart, _displayedWeekEnd);
             if (_weightMeasurementDataWithVariance == null)
                 _weightMeasurementDataWithVariance = new List<WeightMeasurementDataWithVariance>();
         }
@@ -185,7 +174,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                 return;
 
             ShowPreviousWeek();
-            RefreshWeekData();
+            InitializeMonthlyData();
         }
 
         private void NextWeekTapped()
@@ -194,7 +183,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                 return;
 
             ShowNextWeek();
-            RefreshWeekData();
+            InitializeMonthlyData();
         }
 
         /// <summary>
@@ -203,9 +192,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private void UpdatePreviousNextButtonEnabled()
         {
-            var firstWeightMeasurementDate = _weightRepository.FetchFirstEntryDate();
-            var firstBloodPressureMeasurementDate = _bpRepository.FetchFirstEntryDate();
-            SymptomJournalEntry symptomEntry = _symptomJournalRepository.GetFirstEntry();
+            var firstWeightMeasurementDate = _weightMeasurementDataService.FetchFirstEntryDate();
+            var firstBloodPressureMeasurementDate = _bloodPressureMeasurementDataService.FetchFirstEntryDate();
+            SymptomJournalEntry symptomEntry = _symptomJournalDataService.GetFirstEntry();
 
             if (firstWeightMeasurementDate.HasValue && firstWeightMeasurementDate.Value < _displayedWeekStart.Date)
             {

@@ -28,10 +28,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         {
             var tempMonth = 0;
             var xAxis = new List<string>();
-            xAxis.Add(TranslateExtensionForViewModel.ToUpper(a8nfmw863eobdig.ToString(TranslateExtensionForViewModel.Localize(TranslationKeys.Common_PellaRelDateFormatEEE), (IFormatProvider)ApplyCultureInfo())));
+            xAxis.Add(TranslateExtensionForViewModel.ToUpper(_displayedWeekStart.ToString(TranslateExtensionForViewModel.Localize(TranslationKeys.Common_PellaRelDateFormatEEE), (IFormatProvider)ApplyCultureInfo())));
 
-            tempMonth = a8nfmw863eobdig.Month;
-            DateTime tmpDate = a8nfmw863eobdig.AddDays(1);
+            tempMonth = _displayedWeekStart.Month;
+            DateTime tmpDate = _displayedWeekStart.AddDays(1);
 
             for (int i = 0; i < 6; i++)
             {
@@ -88,7 +88,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         {
             ChartData weekWeightStatsData = new ChartData();
 
-            if (IsWeekWeightProgressNotAvailable())
+            if (IsWeightDataForWeekMissing())
             {
                 IsWeekWeightGraphNoData = true;
                 return weekWeightStatsData;
@@ -100,11 +100,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 
             List<float> weightValues = new List<float>();
 
-            foreach (var timeSeriesWeightData in ya2rq4qzpcjntnxq.ToList<WeightMeasurementDataWithVariance>())
+            foreach (var timeSeriesWeightData in _weightMeasurementDataWithVariance.ToList<WeightMeasurementDataWithVariance>())
             {
-                if (timeSeriesWeightData?.WeightAsPerSettings != null && (timeSeriesWeightData.MeasurementTime.Date >= a8nfmw863eobdig.Date && timeSeriesWeightData.MeasurementTime.Date <= o4u8kp411ek80.Date))
+                if (timeSeriesWeightData?.WeightAsPerSettings != null && (timeSeriesWeightData.MeasurementTime.Date >= _displayedWeekStart.Date && timeSeriesWeightData.MeasurementTime.Date <= _displayedWeekEnd.Date))
                 {
-                    weekWeightStatsData.FirstGraphPlotData.Add(new GraphPointData(timeSeriesWeightData.MeasurementTime.Subtract(a8nfmw863eobdig).Days + 1, (float)timeSeriesWeightData.WeightAsPerSettings.Value, BuildWeightGraphYAxisVariance(timeSeriesWeightData)));
+                    weekWeightStatsData.FirstGraphPlotData.Add(new GraphPointData(timeSeriesWeightData.MeasurementTime.Subtract(_displayedWeekStart).Days + 1, (float)timeSeriesWeightData.WeightAsPerSettings.Value, BuildWeightGraphYAxisVariance(timeSeriesWeightData)));
                     weightValues.Add((float)timeSeriesWeightData.WeightAsPerSettings.Value);
                 }
             }
@@ -157,7 +157,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// <returns></returns>
         private bool IsWeekBloodPressureProgressNotAvailable()
         {
-            if (IsWeekMeasurementProgressNotAvailable(true))
+            if (IsDataForWeekMissing(true))
             {
                 IsWeekBloodPressureGraphNoData = true;
                 return true;
@@ -179,16 +179,16 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             }
             IsWeekBloodPressureGraphNoData = false;
             weekBloodPressureStatsData = BuildWeekBloodPressureMeasurebyType();
-            List<int> systolicValues = aj09u6jd6ep0c4k5jrupk[BP_SYSTOLIC];
-            List<int> diastolicValues = aj09u6jd6ep0c4k5jrupk[BP_DIASTOLIC];
+            List<int> systolicValues = sameDateDictionary[BP_SYSTOLIC];
+            List<int> diastolicValues = sameDateDictionary[BP_DIASTOLIC];
 
             weekBloodPressureStatsData.GraphBounds.Left = 0f;
             weekBloodPressureStatsData.GraphBounds.Right = 8f;
 
-            float systolicTop = systolicValues.Count > 0 ? systolicValues.Max() + amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0f;
-            float systolicBottom = systolicValues.Count > 0 ? systolicValues.Min() - amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0f;
-            float diastolicTop = diastolicValues.Count > 0 ? diastolicValues.Max() + amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0f;
-            float diastolicBottom = diastolicValues.Count > 0 ? diastolicValues.Min() - amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0f;
+            float systolicTop = systolicValues.Count > 0 ? systolicValues.Max() + GraphBoundsMargin : 0f;
+            float systolicBottom = systolicValues.Count > 0 ? systolicValues.Min() - GraphBoundsMargin : 0f;
+            float diastolicTop = diastolicValues.Count > 0 ? diastolicValues.Max() + GraphBoundsMargin : 0f;
+            float diastolicBottom = diastolicValues.Count > 0 ? diastolicValues.Min() - GraphBoundsMargin : 0f;
 
             weekBloodPressureStatsData.GraphBounds.Top = systolicTop > 0 ? systolicTop : GetSafeZeroValue(diastolicTop);
             weekBloodPressureStatsData.GraphBounds.Bottom = diastolicBottom > 0 ? diastolicBottom : GetSafeZeroValue(systolicBottom);
@@ -219,26 +219,26 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             List<int> systolicValues = new List<int>();
             List<int> diastolicValues = new List<int>();
 
-            foreach (var timeSeriesBloodPressureData in rlgzt2j5iu00nm2874a8dvu.ToList<BloodPressureMeasurementData>())
+            foreach (var timeSeriesBloodPressureData in _bloodPressureData.ToList<BloodPressureMeasurementData>())
             {
-                if (timeSeriesBloodPressureData?.Systolic != null && timeSeriesBloodPressureData.MeasurementTime.Date >= a8nfmw863eobdig.Date && timeSeriesBloodPressureData.MeasurementTime.Date <= o4u8kp411ek80.Date)
+                if (timeSeriesBloodPressureData?.Systolic != null && timeSeriesBloodPressureData.MeasurementTime.Date >= _displayedWeekStart.Date && timeSeriesBloodPressureData.MeasurementTime.Date <= _displayedWeekEnd.Date)
                 {
                     systolicValues.Add(timeSeriesBloodPressureData.Systolic.Value);
-                    weekBloodPressureStatsData.FirstGraphPlotData.Add(new GraphPointData(timeSeriesBloodPressureData.MeasurementTime.Subtract(a8nfmw863eobdig).Days + 1, (float)timeSeriesBloodPressureData.Systolic.Value));
+                    weekBloodPressureStatsData.FirstGraphPlotData.Add(new GraphPointData(timeSeriesBloodPressureData.MeasurementTime.Subtract(_displayedWeekStart).Days + 1, (float)timeSeriesBloodPressureData.Systolic.Value));
                 }
             }
-            foreach (var timeSeriesBloodPressureData in rlgzt2j5iu00nm2874a8dvu.ToList<BloodPressureMeasurementData>())
+            foreach (var timeSeriesBloodPressureData in _bloodPressureData.ToList<BloodPressureMeasurementData>())
             {
-                if (timeSeriesBloodPressureData?.Diastolic != null && timeSeriesBloodPressureData.MeasurementTime.Date >= a8nfmw863eobdig.Date && timeSeriesBloodPressureData.MeasurementTime.Date <= o4u8kp411ek80.Date)
+                if (timeSeriesBloodPressureData?.Diastolic != null && timeSeriesBloodPressureData.MeasurementTime.Date >= _displayedWeekStart.Date && timeSeriesBloodPressureData.MeasurementTime.Date <= _displayedWeekEnd.Date)
                 {
                     diastolicValues.Add(timeSeriesBloodPressureData.Diastolic.Value);
-                    weekBloodPressureStatsData.SecondGraphPlotData.Add(new GraphPointData(timeSeriesBloodPressureData.MeasurementTime.Subtract(a8nfmw863eobdig).Days + 1, (float)timeSeriesBloodPressureData.Diastolic.Value));
+                    weekBloodPressureStatsData.SecondGraphPlotData.Add(new GraphPointData(timeSeriesBloodPressureData.MeasurementTime.Subtract(_displayedWeekStart).Days + 1, (float)timeSeriesBloodPressureData.Diastolic.Value));
                 }
             }
 
-            aj09u6jd6ep0c4k5jrupk.Clear();
-            aj09u6jd6ep0c4k5jrupk.Add(BP_SYSTOLIC, systolicValues);
-            aj09u6jd6ep0c4k5jrupk.Add(BP_DIASTOLIC, diastolicValues);
+            sameDateDictionary.Clear();
+            sameDateDictionary.Add(BP_SYSTOLIC, systolicValues);
+            sameDateDictionary.Add(BP_DIASTOLIC, diastolicValues);
 
             return weekBloodPressureStatsData;
         }
@@ -250,7 +250,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         private ChartData BuildWeekHeartRateStat()
         {
             ChartData weekHeartRateStatsData = new ChartData();
-            if (IsWeekMeasurementProgressNotAvailable(false))
+            if (IsDataForWeekMissing(false))
             {
                 IsWeekHeartRateGraphNoData = true;
                 return weekHeartRateStatsData;
@@ -258,19 +258,19 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             IsWeekHeartRateGraphNoData = false;
             List<int> heartRateValues = new List<int>();
 
-            foreach (var timeSeriesBloodPressureData in rlgzt2j5iu00nm2874a8dvu.ToList<BloodPressureMeasurementData>())
+            foreach (var timeSeriesBloodPressureData in _bloodPressureData.ToList<BloodPressureMeasurementData>())
             {
-                if (timeSeriesBloodPressureData?.Pulse != null && timeSeriesBloodPressureData.MeasurementTime.Date >= a8nfmw863eobdig.Date && timeSeriesBloodPressureData.MeasurementTime.Date <= o4u8kp411ek80.Date)
+                if (timeSeriesBloodPressureData?.Pulse != null && timeSeriesBloodPressureData.MeasurementTime.Date >= _displayedWeekStart.Date && timeSeriesBloodPressureData.MeasurementTime.Date <= _displayedWeekEnd.Date)
                 {
-                    weekHeartRateStatsData.FirstGraphPlotData.Add(new GraphPointData(timeSeriesBloodPressureData.MeasurementTime.Subtract(a8nfmw863eobdig).Days + 1, (float)timeSeriesBloodPressureData.Pulse.Value));
+                    weekHeartRateStatsData.FirstGraphPlotData.Add(new GraphPointData(timeSeriesBloodPressureData.MeasurementTime.Subtract(_displayedWeekStart).Days + 1, (float)timeSeriesBloodPressureData.Pulse.Value));
                     heartRateValues.Add(timeSeriesBloodPressureData.Pulse.Value);
                 }
             }
 
             weekHeartRateStatsData.GraphBounds.Left = 0f;
             weekHeartRateStatsData.GraphBounds.Right = 8f;
-            weekHeartRateStatsData.GraphBounds.Top = heartRateValues.Count > 0 ? (float)heartRateValues.Max() + amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0;
-            weekHeartRateStatsData.GraphBounds.Bottom = heartRateValues.Count > 0 ? (float)heartRateValues.Min() - amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0;
+            weekHeartRateStatsData.GraphBounds.Top = heartRateValues.Count > 0 ? (float)heartRateValues.Max() + GraphBoundsMargin : 0;
+            weekHeartRateStatsData.GraphBounds.Bottom = heartRateValues.Count > 0 ? (float)heartRateValues.Min() - GraphBoundsMargin : 0;
             weekHeartRateStatsData.YAxisMinors.Add(weekHeartRateStatsData.GraphBounds.Bottom.ToString(CultureInfo.InvariantCulture));
             weekHeartRateStatsData.YAxisMinors.Add(weekHeartRateStatsData.GraphBounds.Top.ToString(CultureInfo.InvariantCulture));
             return weekHeartRateStatsData;
@@ -282,11 +282,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private void BuildWeekSymptomStat()
         {
-            DateTime date = new DateTime(a8nfmw863eobdig.Year, a8nfmw863eobdig.Month, a8nfmw863eobdig.Day);
-            List<SymptomCountPerDay> symptomCountDb = y2kx9lw7lzg6qf5lm3sq1oohpsq.GetSymptomDataCount(a8nfmw863eobdig.Date, o4u8kp411ek80.Date);
+            DateTime date = new DateTime(_displayedWeekStart.Year, _displayedWeekStart.Month, _displayedWeekStart.Day);
+            List<SymptomCountPerDay> symptomCountDb = _symptomJournalDataService.GetSymptomDataCount(_displayedWeekStart.Date, _displayedWeekEnd.Date);
             List<bool> symptomData = new List<bool>();
 
-            while (date.Date <= o4u8kp411ek80.Date)
+            while (date.Date <= _displayedWeekEnd.Date)
             {
                 if (symptomCountDb.Any((symptom) => symptom.date.Day == date.Day))
                 {
@@ -317,8 +317,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         public bool PreviousMonthButtonEnable
         {
-            get => kkjxb46fjil9pajvwa4flcy0kkj;
-            set => SetProperty(ref kkjxb46fjil9pajvwa4flcy0kkj, value);
+            get => _isPreviousMonthButtonEnable;
+            set => SetProperty(ref _isPreviousMonthButtonEnable, value);
         }
 
         /// <summary>
@@ -326,10 +326,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         public bool NextMonthButtonEnable
         {
-            get => qt03lzfaff1azsqzhbdb7u1;
+            get => _isNextMonthButtonEnable;
             set
             {
-                this.SetProperty(ref qt03lzfaff1azsqzhbdb7u1, value);
+                this.SetProperty(ref _isNextMonthButtonEnable, value);
             }
         }
 
@@ -338,10 +338,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         public ChartBounds MonthWeightGraphBounds
         {
-            get => fy3agekd48xo4wb8bn20u3lh;
+            get => _monthGraphDataRange;
             set
             {
-                this.SetProperty(ref fy3agekd48xo4wb8bn20u3lh, value);
+                this.SetProperty(ref _monthGraphDataRange, value);
             }
         }
 
@@ -351,9 +351,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// <value>The x axes minors.</value>
         public List<string> MonthXAxisMinors
         {
-            get => x96xv1ks5hc5k30z1m; set
+            get => _monthGraphXAxisLabels; set
             {
-                this.SetProperty(ref x96xv1ks5hc5k30z1m, value);
+                this.SetProperty(ref _monthGraphXAxisLabels, value);
             }
         }
 
@@ -363,10 +363,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// <value>The weight Y axes minors.</value>
         public List<string> MonthWeightYAxisMinors
         {
-            get => s44cls2cyiq9xp_bavn54vwg;
+            get => _monthWeightYAxisMinors;
             set
             {
-                this.SetProperty(ref s44cls2cyiq9xp_bavn54vwg, value);
+                this.SetProperty(ref _monthWeightYAxisMinors, value);
             }
         }
 
@@ -376,10 +376,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// <value>The first graph plot weight data.</value>
         public List<GraphPointData> MonthWeightFirstGraphPlotData
         {
-            get => n_nmiq_138ujy2wf13v629ul2t9ed14;
+            get => _monthGraphBarDataCollection;
             set
             {
-                this.SetProperty(ref n_nmiq_138ujy2wf13v629ul2t9ed14, value);
+                this.SetProperty(ref _monthGraphBarDataCollection, value);
             }
         }
 
@@ -389,12 +389,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         private void InitializeMonthlyData()
         {
             this.ShowNoProgressGraph();
-            ya2rq4qzpcjntnxq = new List<WeightMeasurementDataWithVariance>();
-            rlgzt2j5iu00nm2874a8dvu = new List<BloodPressureMeasurementData>();
+            _weightMeasurementDataWithVariance = new List<WeightMeasurementDataWithVariance>();
+            _bloodPressureData = new List<BloodPressureMeasurementData>();
             BuildWeekSymptomStat();
             PopWeightBPHRDataForGraph();
-            SetGraphHeaderBoundsFromXData();
-            SetGraphDataForWeightBloodPressureAndHeartRate();
+            UpdatePreviousNextButtonEnabled();
+            PopulateWeekChartData();
         }
     }
 }

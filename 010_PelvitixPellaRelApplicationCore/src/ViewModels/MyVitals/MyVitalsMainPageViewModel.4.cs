@@ -1,14 +1,7 @@
 using CommunityToolkit.Mvvm.Messaging;
-using Pelvitix.PellaRel.Domain.Model.PatientContext;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Model;
-using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Service;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Model;
-using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Service;
-using Pelvitix.PellaRel.Infrastructure.Repository.Helper;
-using static Pelvitix.PellaRel.Domain.Common.Constants;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
-using Pelvitix.PellaRel.Infrastructure.Utilities.ExtensionMethods;
 using Microsoft.Maui.Controls;
 using System;
 using System.Collections.Generic;
@@ -232,7 +225,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             }
 
             ViewPreviousMonth();
-            RefreshMonthData();
+            FetchAndProcessDetailedData();
         }
 
         private void ExecuteNextMonthCommand()
@@ -243,7 +236,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             }
 
             ViewNextMonth();
-            RefreshMonthData();
+            FetchAndProcessDetailedData();
         }
 
         private void InitMonth()
@@ -269,22 +262,22 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 
         private void UpdateViewData()
         {
-            var chartData = FetchMonthGraphData();
+            var chartData = GetOneMonthWeightData();
 
             MonthWeightGraphBounds = chartData.GraphBounds;
-            MonthXAxisMinors = FetchXAxisMinors();
+            MonthXAxisMinors = GetXAxisMinorsForOneMonthTrend();
             MonthWeightYAxisMinors = chartData.YAxisMinors;
             MonthWeightFirstGraphPlotData = chartData.FirstGraphPlotData;
             MonthWeightAverageValue = chartData.AverageValue;
 
-            chartData = FetchBloodPressureMonthGraphData();
+            chartData = GetMonthBloodPressureData();
 
             MonthBloodPressureGraphBounds = chartData.GraphBounds;
             MonthBloodPressureYAxisMinors = chartData.YAxisMinors;
             MonthBloodPressureFirstGraphPlotData = chartData.FirstGraphPlotData;
             MonthBloodPressureSecondGraphPlotData = chartData.SecondGraphPlotData;
 
-            chartData = FetchHeartRateMonthGraphData();
+            chartData = GetMonthHeartRateData();
 
             MonthHeartRateGraphBounds = chartData.GraphBounds;
             MonthHeartRateYAxisMinors = chartData.YAxisMinors;
@@ -303,7 +296,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 
         private void GetListData()
         {
-            weightListData = weightVarianceRepository.FetchEntryWithVariance(startOfViewedMonth, lastViewedCalendarDate);
+            weightListData = _weightMeasurementDataService.FetchEntryWithVariance(startOfViewedMonth, lastViewedCalendarDate);
 
             if (weightListData == null)
                 weightListData = new List<WeightMeasurementDataWithVariance>();
@@ -315,15 +308,15 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 
             for (DateTime currentDate = startOfViewedMonth; currentDate <= lastViewedCalendarDate; currentDate = currentDate.AddDays(1))
             {
-                bloodPressurelistData.Add(bloodPressureRepository.FetchEntry(currentDate, false));
+                bloodPressurelistData.Add(_bloodPressureMeasurementDataService.FetchEntry(currentDate, false));
             }
         }
 
         private void UpdateHalftDates()
         {
-            var firstWeightEntryDate = weightVarianceRepository.FetchFirstEntryDate();
-            var firstBloodPressureEntryDate = bloodPressureRepository.FetchFirstEntryDate();
-            SymptomJournalEntry firstEntry = journalRepository.GetFirstEntry();
+            var firstWeightEntryDate = _weightMeasurementDataService.FetchFirstEntryDate();
+            var firstBloodPressureEntryDate = _bloodPressureMeasurementDataService.FetchFirstEntryDate();
+            SymptomJournalEntry firstEntry = _symptomJournalDataService.GetFirstEntry();
 
             if ((firstWeightEntryDate.HasValue && firstWeightEntryDate < startOfViewedMonth.Date)
                 || (firstBloodPressureEntryDate.HasValue && firstBloodPressureEntryDate < startOfViewedMonth.Date)

@@ -18,14 +18,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             int currentMonthNumber = 0;
             var listOfDates = new List<DateTime>();
             var finalDates = new List<string>();
-            var endDate = this.iexmeyit833zys.Date;
+            var endDate = this.lastViewedCalendarDate.Date;
             var weekDate = endDate.AddDays(-1);
             do
             {
                 listOfDates.Add(weekDate);
                 weekDate = weekDate.AddDays(-7);
             }
-            while (weekDate >= this.b209zo5u7aoy3eel);
+            while (weekDate >= this.startOfViewedMonth);
             listOfDates.Reverse();
             currentMonthNumber = listOfDates[0].Month;
             for (var index = 0; index < listOfDates.Count; index++)
@@ -49,7 +49,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 
         private float CalculateMonthlyWeightAverageData(List<float> weightList)
         {
-            if (this.yavbdw__spaow3apyb2dxcsehfjc0jpbp5d1qgiz())
+            if (this.IsTableFilledWithConstValue())
             {
                 return 0;
             }
@@ -62,7 +62,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         private ChartData GetOneMonthWeightData()
         {
             var weightGraphData = new ChartData();
-            if (this.i7gvakrus_y313p68cbknt())
+            if (this.IsWeightTableEmpty())
             {
                 this.IsMonthWeightGraphNoData = true;
                 return weightGraphData;
@@ -73,13 +73,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             }
 
             var yAxisWeightMinorsMonthly = new List<float>();
-            foreach (var values in this.ttiprw9c04ttu232q.ToList())
+            foreach (var values in this.weightListData.ToList())
             {
                 if (values != null && values.WeightAsPerSettings != null)
                 {
-                    if (values.MeasurementTime.Date >= this.b209zo5u7aoy3eel.Date && values.MeasurementTime.Date <= this.iexmeyit833zys.Date)
+                    if (values.MeasurementTime.Date >= this.startOfViewedMonth.Date && values.MeasurementTime.Date <= this.lastViewedCalendarDate.Date)
                     {
-                        weightGraphData.FirstGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.b209zo5u7aoy3eel).Days + 3.5), (float)values.WeightAsPerSettings, null));
+                        weightGraphData.FirstGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.startOfViewedMonth).Days + 3.5), (float)values.WeightAsPerSettings, null));
                         yAxisWeightMinorsMonthly.Add((float)values.WeightAsPerSettings);
                     }
 
@@ -105,16 +105,16 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             {
                 float topBound;
                 float bottomBound;
-                if (yAxisWeightMinorsMonthly.Min() >= amml9z9wh93vh_7kdiqt9vs1j31uou3od_)
+                if (yAxisWeightMinorsMonthly.Min() >= GraphBoundsMargin)
                 {
                     //top value calculated from Weight data
-                    topBound = (float)(Math.Round(yAxisWeightMinorsMonthly.Max()) + amml9z9wh93vh_7kdiqt9vs1j31uou3od_);
+                    topBound = (float)(Math.Round(yAxisWeightMinorsMonthly.Max()) + GraphBoundsMargin);
                     //Bottom value calculated from Weight data
-                    bottomBound = (float)(Math.Round(yAxisWeightMinorsMonthly.Min()) - amml9z9wh93vh_7kdiqt9vs1j31uou3od_);
+                    bottomBound = (float)(Math.Round(yAxisWeightMinorsMonthly.Min()) - GraphBoundsMargin);
                 }
                 else
                 {
-                    topBound = (float)(Math.Round(yAxisWeightMinorsMonthly.Max()) + (amml9z9wh93vh_7kdiqt9vs1j31uou3od_ - Math.Round(yAxisWeightMinorsMonthly.Min())) + amml9z9wh93vh_7kdiqt9vs1j31uou3od_);
+                    topBound = (float)(Math.Round(yAxisWeightMinorsMonthly.Max()) + (GraphBoundsMargin - Math.Round(yAxisWeightMinorsMonthly.Min())) + GraphBoundsMargin);
                     bottomBound = 0;
 
                 }
@@ -135,7 +135,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         private ChartData GetMonthBloodPressureData()
         {
             var bloodPressureGraphData = new ChartData();
-            if (!this.yquaeln1fcxn9re0wt(true))
+            if (!this.IsBloodPressureTableEmpty(true))
             {
                 return this.AddMonthBloodPressureDataChartValues(bloodPressureGraphData);
             }
@@ -154,14 +154,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             var yAxisSystolicMinorsMonthly = new List<int>();
             var yAxisDiastolicMinorsMonthly = new List<int>();
 
-            foreach (var values in this.l3z40njflztq49a6u__by0lp.ToList())
+            foreach (var values in this.bloodPressurelistData.ToList())
             {
                 if (values != null && values.Systolic != null && values.Diastolic != null)
                 {
-                    if (values.MeasurementTime.Date >= this.b209zo5u7aoy3eel.Date && values.MeasurementTime.Date <= this.iexmeyit833zys.Date)
+                    if (values.MeasurementTime.Date >= this.startOfViewedMonth.Date && values.MeasurementTime.Date <= this.lastViewedCalendarDate.Date)
                     {
-                        bloodPressureGraphData.FirstGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.b209zo5u7aoy3eel).Days + 3.5), (float)values.Systolic, null));
-                        bloodPressureGraphData.SecondGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.b209zo5u7aoy3eel).Days + 3.5), (float)values.Diastolic, null));
+                        bloodPressureGraphData.FirstGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.startOfViewedMonth).Days + 3.5), (float)values.Systolic, null));
+                        bloodPressureGraphData.SecondGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.startOfViewedMonth).Days + 3.5), (float)values.Diastolic, null));
                         yAxisSystolicMinorsMonthly.Add((int)values.Systolic);
                         yAxisDiastolicMinorsMonthly.Add((int)values.Diastolic);
                     }
@@ -172,10 +172,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             bloodPressureGraphData.GraphBounds.Left = 0;
             // Right bound value for X-axis
             bloodPressureGraphData.GraphBounds.Right = 36;
-            float systolicTopMargin = yAxisSystolicMinorsMonthly.Count > 0 ? yAxisSystolicMinorsMonthly.Max() + amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0;
-            float systolicBottomMargin = yAxisSystolicMinorsMonthly.Count > 0 ? yAxisSystolicMinorsMonthly.Min() - amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0;
-            float diastolicTopMargin = yAxisDiastolicMinorsMonthly.Count > 0 ? yAxisDiastolicMinorsMonthly.Max() + amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0;
-            float diastolicBottomMargin = yAxisDiastolicMinorsMonthly.Count > 0 ? yAxisDiastolicMinorsMonthly.Min() - amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0;
+            float systolicTopMargin = yAxisSystolicMinorsMonthly.Count > 0 ? yAxisSystolicMinorsMonthly.Max() + GraphBoundsMargin : 0;
+            float systolicBottomMargin = yAxisSystolicMinorsMonthly.Count > 0 ? yAxisSystolicMinorsMonthly.Min() - GraphBoundsMargin : 0;
+            float diastolicTopMargin = yAxisDiastolicMinorsMonthly.Count > 0 ? yAxisDiastolicMinorsMonthly.Max() + GraphBoundsMargin : 0;
+            float diastolicBottomMargin = yAxisDiastolicMinorsMonthly.Count > 0 ? yAxisDiastolicMinorsMonthly.Min() - GraphBoundsMargin : 0;
             //set TopBound from systolic bp, falling back to diastolic bp
             bloodPressureGraphData.GraphBounds.Top = CompareGraphTopBottomBoundValueAndReturnValue(systolicTopMargin, diastolicTopMargin);
             //set BottomBound from diastolic bp, falling back to systolic bp
@@ -201,7 +201,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         private ChartData GetMonthHeartRateData()
         {
             var heartRateData = new ChartData();
-            if (this.yquaeln1fcxn9re0wt(false))
+            if (this.IsBloodPressureTableEmpty(false))
             {
                 this.IsMonthHeartRateGraphNoData = true;
                 return heartRateData;
@@ -212,13 +212,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             }
 
             var yAxisMinorsMonthlyHR = new List<int>();
-            foreach (var values in this.l3z40njflztq49a6u__by0lp.ToList())
+            foreach (var values in this.bloodPressurelistData.ToList())
             {
                 if (values != null && values.Pulse != null)
                 {
-                    if (values.MeasurementTime.Date >= this.b209zo5u7aoy3eel.Date && values.MeasurementTime.Date <= this.iexmeyit833zys.Date)
+                    if (values.MeasurementTime.Date >= this.startOfViewedMonth.Date && values.MeasurementTime.Date <= this.lastViewedCalendarDate.Date)
                     {
-                        heartRateData.FirstGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.b209zo5u7aoy3eel).Days + 3.5), (float)values.Pulse, null));
+                        heartRateData.FirstGraphPlotData.Add(new GraphPointData((float)(values.MeasurementTime.Subtract(this.startOfViewedMonth).Days + 3.5), (float)values.Pulse, null));
                         yAxisMinorsMonthlyHR.Add((int)values.Pulse);
                     }
 
@@ -227,8 +227,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             heartRateData.GraphBounds.Left = 0;
             heartRateData.GraphBounds.Right = 36;
 
-            heartRateData.GraphBounds.Top = (float)(yAxisMinorsMonthlyHR.Count > 0 ? yAxisMinorsMonthlyHR.Max() + amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0);
-            heartRateData.GraphBounds.Bottom = (float)(yAxisMinorsMonthlyHR.Count > 0 ? yAxisMinorsMonthlyHR.Min() - amml9z9wh93vh_7kdiqt9vs1j31uou3od_ : 0);
+            heartRateData.GraphBounds.Top = (float)(yAxisMinorsMonthlyHR.Count > 0 ? yAxisMinorsMonthlyHR.Max() + GraphBoundsMargin : 0);
+            heartRateData.GraphBounds.Bottom = (float)(yAxisMinorsMonthlyHR.Count > 0 ? yAxisMinorsMonthlyHR.Min() - GraphBoundsMargin : 0);
             heartRateData.YAxisMinors.Add(heartRateData.GraphBounds.Bottom.ToString(System.Globalization.CultureInfo.InvariantCulture));
             heartRateData.YAxisMinors.Add(heartRateData.GraphBounds.Top.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return heartRateData;
@@ -237,18 +237,18 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         private void GetMonthSymptomData()
         {
             //fetch symptom data for month or latest 28 days
-            var endDate = new DateTime(this.iexmeyit833zys.Year, this.iexmeyit833zys.Month, this.iexmeyit833zys.Day);
+            var endDate = new DateTime(this.lastViewedCalendarDate.Year, this.lastViewedCalendarDate.Month, this.lastViewedCalendarDate.Day);
             var startDate = endDate.AddDays(-6);
 
             var viewData = new List<bool>();
 
             //Fetch count of symptom records for the month
-            var symptomDataHistory = this.y2kx9lw7lzg6qf5lm3sq1oohpsq.GetSymptomDataCount(this.b209zo5u7aoy3eel.Date, this.iexmeyit833zys.Date);
+            var symptomDataHistory = this._symptomJournalDataService.GetSymptomDataCount(this.startOfViewedMonth.Date, this.lastViewedCalendarDate.Date);
 
             //Calculate symptom data seven days wise
-            while (endDate.Date >= this.b209zo5u7aoy3eel.Date)
+            while (endDate.Date >= this.startOfViewedMonth.Date)
             {
-                if (!symptomDataHistory.Where(x => x.SymptomTotalCount > 0).Any())
+                if (!symptomDataHistory.Where(x => x.SymptomTotalCount > 0 && x.date.Date >= startDate.Date && x.date.Date <= endDate.Date).Any())
                 {
                     viewData.Add(false);
                 }
@@ -260,9 +260,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                 startDate = startDate.AddDays(-7);
                 endDate = endDate.AddDays(-7);
 
-                if (startDate.Date < this.b209zo5u7aoy3eel.Date)
+                if (startDate.Date < this.startOfViewedMonth.Date)
                 {
-                    startDate = this.b209zo5u7aoy3eel.Date;
+                    startDate = this.startOfViewedMonth.Date;
                 }
             }
 
@@ -282,13 +282,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 
         private void FetchAndProcessDetailedData()
         {
-            this.embahkdy5qekrlqpnn5qbamwz8lf2();
-            this.ttiprw9c04ttu232q = new List<WeightMeasurementDataWithVariance>();
-            this.l3z40njflztq49a6u__by0lp = new List<BloodPressureMeasurementData>();
+            this.ShowNoMonthProgressGraph();
+            this.weightListData = new List<WeightMeasurementDataWithVariance>();
+            this.bloodPressurelistData = new List<BloodPressureMeasurementData>();
             this.GetMonthSymptomData();
-            this.pb1vxa0o5ht0lf4suoam();
-            this.d6mn0s671znhazfu9y8kh1mz35n();
-            this.fyvok9x_ym8924lrtcjvb_ja();
+            this.PopMonthWeightBPHRDataForGraph();
+            this.UpdateHalftDates();
+            this.UpdateViewData();
         }
 
         /// <summary>
@@ -297,24 +297,24 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// <param name="disposing">Bool to dispose method</param>
         protected override void Dispose(bool disposing)
         {
-            if (this.x5uwdfranu)
+            if (this._isDisposed)
             {
                 return;
             }
 
             if (disposing)
             {
-                b1sbr72qw1htlzla7izvl892vdrgue9xvjm13ngwxp?.Dispose();
-                cs_czi88kivuhr6sh9p9046rjxr0vcozobr?.Dispose();
+                _disposeObserverBloodPressure?.Dispose();
+                _disposeObserverWeight?.Dispose();
             }
 
-            this.x5uwdfranu = true;
+            this._isDisposed = true;
             base.Dispose(disposing);
         }
 
         private async void FetchData()
         {
-            await this.n04bgm4eqs71fw4_yxkrphpsryqp();
+            await this.RefreshVitalsAsync();
         }
     }
 }

@@ -20,8 +20,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         public async Task OnTappedWeightCommand()
         {
-            // Passes this screen's current navigationParameters on to the weight entry screen.
-            await v_NavigationService.NavigateToAsync<WeightManualEntryViewModel>(navigationParameters, false, true);
+            // Passes this screen's navigation data on to the weight entry screen.
+            await v_NavigationService.NavigateToAsync<WeightManualEntryViewModel>(CurrentVMNavigationData, false, true);
         }
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         public async Task OnTappedBpCommand()
         {
-            // Passes the same navigationParameters and flags as the weight entry navigation.
-            await v_NavigationService.NavigateToAsync<BloodPressureManualEntryViewModel>(navigationParameters, false, true);
+            // Passes the same navigation data and flags as the weight entry navigation.
+            await v_NavigationService.NavigateToAsync<BloodPressureManualEntryViewModel>(CurrentVMNavigationData, false, true);
         }
     }
 }

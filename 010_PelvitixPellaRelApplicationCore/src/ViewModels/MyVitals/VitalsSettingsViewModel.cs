@@ -5,6 +5,7 @@ using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Model;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
 using System.Windows.Input;
+using static Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Model.Const.MyVitalsConstants;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 {
@@ -241,7 +242,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                  weightPerWeek > 99 ||
                  weightPerWeek < 0))
             {
-                PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsLBSPopUp);
+                v_PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsLBSPopUp);
                 return false;
             }
 
@@ -251,7 +252,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                  weightPerWeek > 45 ||
                  weightPerWeek < 0))
             {
-                PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsKGSPopUp);
+                v_PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsKGSPopUp);
                 return false;
             }
 
@@ -293,7 +294,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             FormatWeightValues();
             if (!IsAnyChangesInSettings())
             {
-                _ = NavigationService.RemoveFromStackAsync();
+                _ = v_NavigationService.RemoveFromStackAsync();
                 return;
             }
 
@@ -309,7 +310,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                 }
 
                 MyVitalsSettingsService.SaveMyVitalsSettings(_myVitalsSettings);
-                PopUpService.GeneratePopUp(PopUpNames.VitalSettingsSavedConfirmationPopUp);
+                v_PopUpService.GeneratePopUp(PopUpNames.VitalSettingsSavedConfirmationPopUp);
             }
         }
 
@@ -319,7 +320,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             FormatWeightValues();
             if(IsAnyChangesInSettings())
             {
-                PopUpService.GeneratePopUp(PopUpNames.DiscardConfirmationPopUp);
+                v_PopUpService.GeneratePopUp(PopUpNames.DiscardConfirmationPopUp);
             }
             else
             {

@@ -415,12 +415,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity
         private void navigateToOnboardingIfPending()
         {
             IOnboardingStatusProvider _onboardingStatusProvider = ViewModelLocator.Resolve<IOnboardingStatusProvider>();
-            OnboardingStatus oStatus = OnboardingStatus.Pending;
+            OnboardingStatus oStatus = OnboardingStatus.NotStarted;
             if (_onboardingStatusProvider is not null)
             {
-                oStatus = _onboardingStatusProvider.GetOnboardingStatus(OnboardingWorkflow.Onboarding);
+                oStatus = _onboardingStatusProvider.GetOnboardingStatus(OnboardingWorkflow.PhysicalActivity);
             }
-            if (v_OnBoardingDisplayStatus != default || oStatus != OnboardingStatus.Pending) { return; }
+            if (v_OnBoardingDisplayStatus != default || oStatus != OnboardingStatus.NotStarted) { return; }
             v_CrossPlatformService.InvokeOnMainThread(() =>
             {
                 v_NavigationService.NavigateToAsync<PhysicalActivityOnBoardingViewModel>(null, false, true);

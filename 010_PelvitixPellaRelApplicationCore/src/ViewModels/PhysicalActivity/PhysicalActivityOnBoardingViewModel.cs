@@ -28,12 +28,20 @@ public class PhysicalActivityOnBoardingViewModel : ViewModelBase
 
     internal void UpdateOnBoardingDisplayStatus()
     {
-        if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.Start)
+        if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted)
         {
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
             OnBoardingGotItCommandExecute();
             v_OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
         }
+    }
+
+    /// <summary>
+    /// Moves the tour on by one step.
+    /// </summary>
+    internal void SkipStepExecute()
+    {
+        OnBoardingGotItCommandExecute();
     }
 
     public override void GoBack()

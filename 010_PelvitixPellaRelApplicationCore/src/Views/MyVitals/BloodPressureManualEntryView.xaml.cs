@@ -1,19 +1,9 @@
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.Controls;
-using Pelvitix.PellaRel.Application.Core.Constants;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
-using Pelvitix.PellaRel.Application.Core.Views.Base;
-using Pelvitix.PellaRel.Domain.ConfigurationDataProvider;
-using Pelvitix.PellaRel.Domain.UserManagement.Helpers;
-using Pelvitix.PellaRel.Infrastructure.Services;
-using Pelvitix.PellaRel.Infrastructure.Services.Authentication;
-using Pelvitix.PellaRel.Infrastructure.Services.Resource;
-using Pelvitix.PellaRel.Infrastructure.Services.ResourceProvision.Contract;
 using Microsoft.Maui;
 using static Pelvitix.PellaRel.Application.Core.MauiProgram;
-using IClinicalUserContext = Pelvitix.PellaRel.Domain.UserManagement.IClinicalUserContext;
-using Pelvitix.PellaRel.Application.Core.Common.Logging;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.MyVitals;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Effects;
 using Pelvitix.PellaRel.Application.Core.Localization;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
@@ -53,7 +54,7 @@ public partial class WeightManualEntryView : ContentPage
             NavigationText = Translate(""),
         };
         backButton.SetValue(NavigationBarButton.NavigationAutomationIdProperty, "");
-        backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(""));
+        backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(nameof(WeightManualEntryViewModel.BackButtonCommand)));
         backButton.SetValue(NavigationBarButton.IsBackButtonProperty, true);
         navigationGrid.Children.Add(backButton);
         pageGrid.Children.Add(navigationGrid);
@@ -111,7 +112,7 @@ public partial class WeightManualEntryView : ContentPage
         footerStack.BackgroundColor = (Color)Resource("شؖ؍؉\u0605ؖ؝لت\u0601ؑؐؖ\u0605؈ًؗش\u0605؈\u0601لأؖ\u0605؝");
 
         var footerLabel = new Label { AutomationId = "➄➁➔➅➿➔➉➍➅" };
-        footerLabel.SetBinding(Label.TextProperty, new Binding(""));
+        footerLabel.SetBinding(Label.TextProperty, new Binding(Binding.SelfPath, source: Translate("")));
         footerLabel.SetBinding(VisualElement.StyleProperty, StyleBinding(""));
         footerLabel.FlowDirection = ParseFlowDirection("");
         footerLabel.VerticalOptions = LayoutOptions.Center;
@@ -162,24 +163,24 @@ public partial class WeightManualEntryView : ContentPage
         var firstPickerStack = new StackLayout();
         Grid.SetColumn(firstPickerStack, 6);
         firstPickerStack.IsClippedToBounds = true;
-        var firstPicker = CreatePicker("", "", "");
+        var firstPicker = CreatePicker("", nameof(WeightManualEntryViewModel.WeightWholeNumbers), nameof(WeightManualEntryViewModel.SelectedWeightWholeNumber));
         firstPickerStack.Children.Add(firstPicker);
         pickerGrid.Children.Add(firstPickerStack);
 
         var secondPickerStack = new StackLayout();
         Grid.SetColumn(secondPickerStack, 2);
         secondPickerStack.IsClippedToBounds = true;
-        var secondPicker = CreatePicker("", "", "");
+        var secondPicker = CreatePicker("", nameof(WeightManualEntryViewModel.WeightDecimals), nameof(WeightManualEntryViewModel.SelectedWeightDecimal));
         secondPickerStack.Children.Add(secondPicker);
         pickerGrid.Children.Add(secondPickerStack);
 
         entryStack.Children.Add(pickerGrid);
 
         var unitLabel = new Label();
-        unitLabel.SetBinding(Element.AutomationIdProperty, new Binding(""));
+        unitLabel.SetBinding(Element.AutomationIdProperty, new Binding(Binding.SelfPath, source: Translate("")));
         unitLabel.SetBinding(VisualElement.StyleProperty, StyleBinding(""));
         unitLabel.Margin = new Thickness(0d, 16d, 0d, 0d);
-        unitLabel.SetBinding(Label.TextProperty, new Binding(""));
+        unitLabel.SetBinding(Label.TextProperty, new Binding(nameof(WeightManualEntryViewModel.WeightUnit)));
         unitLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;
         unitLabel.HorizontalTextAlignment = TextAlignment.Center;
         entryStack.Children.Add(unitLabel);
@@ -198,7 +199,7 @@ public partial class WeightManualEntryView : ContentPage
             AutomationId = "",
             Text = Translate(""),
         };
-        saveButton.SetBinding(Button.CommandProperty, new Binding(""));
+        saveButton.SetBinding(Button.CommandProperty, new Binding(nameof(WeightManualEntryViewModel.SaveCommand)));
         saveButton.HorizontalOptions = LayoutOptions.FillAndExpand;
         saveButton.VerticalOptions = LayoutOptions.EndAndExpand;
         saveButton.SetBinding(VisualElement.StyleProperty, StyleBinding(""));
@@ -209,7 +210,7 @@ public partial class WeightManualEntryView : ContentPage
             AutomationId = "",
             Text = Translate(""),
         };
-        cancelButton.SetBinding(Button.CommandProperty, new Binding(""));
+        cancelButton.SetBinding(Button.CommandProperty, new Binding(nameof(WeightManualEntryViewModel.CancelCommand)));
         cancelButton.HorizontalOptions = LayoutOptions.FillAndExpand;
         cancelButton.VerticalOptions = LayoutOptions.EndAndExpand;
         cancelButton.SetBinding(VisualElement.StyleProperty, StyleBinding(""));
@@ -240,23 +241,23 @@ public partial class WeightManualEntryView : ContentPage
         picker.TextColor = (Color)Resource("");
         picker.SetBinding(
             PickerControl.FontNameProperty,
-            new Binding("", converter: (IValueConverter)Resource(""), converterParameter: "Ⅶ⅏ⅎ⅔ⅳⅅ⅍ⅉ⅂⅏⅌⅄"));
+            new Binding(Binding.SelfPath, converter: (IValueConverter)Resource(""), converterParameter: "Ⅶ⅏ⅎ⅔ⅳⅅ⅍ⅉ⅂⅏⅌⅄"));
         picker.SetValue(PickerControl.FontSizeProperty, 28d);
         picker.FlowDirection = ParseFlowDirection("");
         return picker;
     }
 
     private Binding StyleBinding(string converterParameter) =>
-        new Binding("", converter: (IValueConverter)Resource(""), converterParameter: converterParameter);
+        new Binding(Binding.SelfPath, converter: (IValueConverter)Resource(""), converterParameter: converterParameter);
 
     private object Resource(string key) =>
         Resources.TryGetValue(key, out var value)
             ? value
-            : global::Microsoft.Maui.Controls.Application.Current.Resources[key];
+            : global::Microsoft.Maui.Controls.Application.Current.Resources.TryGetValue(key, out value) ? value : null;
 
     private static string Translate(string key) =>
-        (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+        (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null) ?? string.Empty;
 
     private static FlowDirection ParseFlowDirection(string value) =>
-        (FlowDirection)new FlowDirectionConverter().ConvertFromInvariantString(value);
+        string.IsNullOrEmpty(value) ? FlowDirection.MatchParent : (FlowDirection)new FlowDirectionConverter().ConvertFromInvariantString(value);
 }

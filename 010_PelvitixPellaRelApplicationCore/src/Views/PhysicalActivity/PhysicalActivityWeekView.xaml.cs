@@ -1,5 +1,4 @@
 using Pelvitix.PellaRel.Application.Core.Controls;
-using Pelvitix.PellaRel.Application.Core.Helpers;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 

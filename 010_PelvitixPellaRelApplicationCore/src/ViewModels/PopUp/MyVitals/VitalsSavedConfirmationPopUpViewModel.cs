@@ -1,6 +1,6 @@
 using System.Reactive;
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
+using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
