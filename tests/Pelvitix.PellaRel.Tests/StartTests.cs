@@ -19,7 +19,7 @@ public sealed class StartedApp : IAsyncLifetime
 {
     public const string Version = """{ "Android": { "MinimumAppVersion": "1.0.0", "MaximumOSVersion": "15.0" } }""";
     public const string AllowedList = """{ "SupportedDevices": [ { "Model": "Pixel 8", "MinOS": "13" } ] }""";
-    public const string Patients = """[ { "PatientId": "P-1001", "MessageBoxId": "MB-1", "TenantId": "T-1", "Transmissions": [ { "DaysAgo": 1 } ] } ]""";
+    public const string Patients = """[ { "PatientId": "P-1001", "MessageBoxId": "MB-1", "TenantId": "T-1", "Transmissions": [ { "DaysAgo": 1 } ], "HeartRate": [ { "DaysAgo": 2, "Day": 75, "Night": 60 }, { "DaysAgo": 1, "Day": 72, "Night": 58 } ], "Activity": [ { "DaysAgo": 3, "Minutes": 90 }, { "DaysAgo": 2, "Minutes": 140 }, { "DaysAgo": 1, "Minutes": 185 } ] } ]""";
 
     internal ServerFixture Server { get; private set; }
 
