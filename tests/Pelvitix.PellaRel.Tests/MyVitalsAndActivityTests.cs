@@ -46,6 +46,7 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
             weights.InsertEntry(new WeightMeasurementData { MeasurementTime = today.AddDays(-8).AddHours(8), Weight = 84 });
             weights.InsertEntry(new WeightMeasurementData { MeasurementTime = today.AddDays(-40).AddHours(8), Weight = 78 });
             bloodPressures.InsertEntry(new BloodPressureMeasurementData { MeasurementTime = today.AddDays(-8).AddHours(8), Systolic = 130, Diastolic = 85, Pulse = 70 });
+            bloodPressures.InsertEntry(new BloodPressureMeasurementData { MeasurementTime = today.AddDays(-1).AddHours(8), Systolic = 120, Diastolic = 80, Pulse = 65 });
             return true;
         });
 

@@ -181,18 +181,23 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         }
 
         /// <summary>
-        /// Reads the vitals of the day, the displayed week and the displayed month.
+        /// The charts show no data until the page appears and reads it.
         /// </summary>
         private void InitializeViewRelatedProperties()
+        {
+            ShowNoProgressGraph();
+            ShowNoMonthProgressGraph();
+        }
+
+        /// <summary>
+        /// Reads the vitals of the day, the displayed week and the displayed month, and the heart
+        /// rate history from the server.
+        /// </summary>
+        private async Task RefreshVitalsAsync()
         {
             UpdateVitalsSummary();
             InitializeMonthlyData();
             FetchAndProcessDetailedData();
-        }
-
-        private async Task RefreshVitalsAsync()
-        {
-            InitializeViewRelatedProperties();
             await PopulateHeartRateHistoryAsync();
         }
 
@@ -227,7 +232,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
 
         private async void PopulateActivityGraphData()
         {
-            await PopulateHeartRateHistoryAsync();
+            await RefreshVitalsAsync();
         }
 
         /// <summary>
