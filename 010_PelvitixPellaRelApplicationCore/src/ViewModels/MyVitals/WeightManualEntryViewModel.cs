@@ -76,7 +76,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// <summary>
         /// The chosen weight, in the unit of the settings.
         /// </summary>
-        public float SelectedWeight => int.Parse(SelectedWeightWholeNumber, CultureInfo.InvariantCulture) + (int.Parse(SelectedWeightDecimal, CultureInfo.InvariantCulture) / 10f);
+        private float SelectedWeight => int.Parse(SelectedWeightWholeNumber, CultureInfo.InvariantCulture) + (int.Parse(SelectedWeightDecimal, CultureInfo.InvariantCulture) / 10f);
 
         /// <summary>
         /// Whether the weight is in the allowed range of the unit.
