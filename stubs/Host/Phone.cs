@@ -155,6 +155,9 @@ internal class PhoneDeviceInfo : IDeviceInfo
     public DeviceType DeviceType => DeviceType.Physical;
 }
 
+/// <summary>
+/// The phone's screen: its status bar is 24 units high.
+/// </summary>
 internal class PhoneAppInfo : IAppInfo
 {
     public string PackageName => "com.pelvitix.pellarel";
@@ -292,7 +295,10 @@ internal class PhoneDisplay : IDeviceDisplay
 /// </summary>
 internal class PhoneScreen : ISafeAreaHelper, IViewLocationFetcher
 {
-    public Thickness GetSafeArea() => new(0);
+    /// <summary>
+    /// The status bar, 24 units high.
+    /// </summary>
+    public Thickness GetSafeArea() => new(0, 24, 0, 0);
 
     public System.Drawing.RectangleF GetCoordinates(VisualElement element, VisualElement parentElement, bool inPixels = false)
     {

@@ -132,6 +132,11 @@ public sealed class PhoneHost
                 input.Text = text;
                 ((IView)input).IsFocused = false;
             }
+            else if (Element(number) is PickerControl picker && picker.ItemsSource?.Contains(text) == true)
+            {
+                // Turns the wheel to the value.
+                picker.SelectedValue = text;
+            }
 
             return true;
         });
@@ -203,7 +208,7 @@ public sealed class PhoneHost
             return;
         }
 
-        if (element is Label or Button or ImageButton or InputView or CheckBox or CustomWebView || (element is View view && (view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || _items.ContainsKey(view))))
+        if (element is Label or Button or ImageButton or InputView or CheckBox or CustomWebView or PickerControl || (element is View view && (view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || _items.ContainsKey(view))))
         {
             found.Add((Element)element);
         }
@@ -258,6 +263,7 @@ public sealed class PhoneHost
             Entry entry => $"Entry \"{entry.Text}\" placeholder \"{entry.Placeholder}\"{automationId}",
             InputView input => $"{input.GetType().Name} \"{input.Text}\"{automationId}",
             CheckBox checkBox => $"CheckBox [{(checkBox.IsChecked ? "x" : " ")}]{automationId}{(checkBox.IsEnabled ? string.Empty : " disabled")}",
+            PickerControl picker => $"Picker \"{picker.SelectedValue}\"{automationId}",
             _ => $"{element.GetType().Name} (tap){automationId}",
         };
     }

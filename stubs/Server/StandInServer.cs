@@ -29,6 +29,7 @@ public static class StandInServer
         MapContent(app, state);
         MapPatientGateway(app, state);
         EducationEndpoints.Map(app, state);
+        ActivityEndpoints.Map(app, state);
         return app;
     }
 

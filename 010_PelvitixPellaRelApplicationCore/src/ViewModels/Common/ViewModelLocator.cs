@@ -7,11 +7,13 @@ using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
@@ -27,7 +29,9 @@ using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger;
 using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
+using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
+using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory;
@@ -133,6 +137,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
             ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
             ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
+            ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
         }
 
         /// <summary>
@@ -243,6 +253,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                 }, typeof(IPatientMessageAggregateService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PatientHealthDataRepository(null, null), typeof(IPatientHealthDataRepository));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
 
         }
 
@@ -273,6 +286,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     // health-data repository is built here on the background thread and not later
                     // on the first screen that asks for it.
                     ApplicationContainer.Resolve<IPatientHealthDataRepository>();
+                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
                     // The flag is set before the completion source is completed, so code resumed
                     // by a waiting caller already reads true.
                     IsDBServicesInitialized = true;

@@ -56,7 +56,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             switch (result.Status == ApiCallStatus.MeaningfulError ? result.ErrorCode : null)
             {
                 case DeviceSerialNumberInvalidErrorCode:
-                    v_PopUpService.GeneratePopUp(PopUpNames.SignUpDeviceSerialNumberInvalidPopUp, null, _ => GoBack(), new ErrorCodeContainer(ErrorCodes.InvalidDeviceSerialNumberFormat));
+                    v_PopUpService.GeneratePopUp(PopUpNames.SignUpDeviceSerialNumberIsInvalidPopUp, null, _ => GoBack(), new ErrorCodeContainer(ErrorCodes.InvalidDeviceSerialNumberFormat));
                     break;
                 case EmailAlreadyInUseErrorCode:
                     v_PopUpService.GeneratePopUp(PopUpNames.SignUpEmailAlreadyInUsePopUp, null, _ => v_NavigationService.RemoveUpToAsync<SignUpViewModel>());
