@@ -6,6 +6,7 @@ using System.Collections.Concurrent;
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 
 namespace Pelvitix.Stubs.Host;
 
@@ -25,6 +26,7 @@ public static class Phone
         Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity());
         Set(typeof(Launcher), "SetDefault", new PhoneLauncher());
         Set(typeof(Browser), "SetDefault", new PhoneLauncher());
+        Microsoft.Maui.Controls.DependencyService.Register<IKeyboardHelper, PhoneKeyboard>();
     }
 
     /// <summary>
@@ -173,6 +175,16 @@ internal class PhoneConnectivity : IConnectivity
     {
         add { }
         remove { }
+    }
+}
+
+/// <summary>
+/// The console shows no keyboard, so there is none to hide.
+/// </summary>
+internal class PhoneKeyboard : IKeyboardHelper
+{
+    public void HideKeyboard()
+    {
     }
 }
 

@@ -193,7 +193,28 @@ public sealed class PhoneHost
             }
         }
 
-        foreach (var child in element.GetVisualChildren())
+        if (element is StructuredItemsView items)
+        {
+            var views = new List<object> { items.Header };
+            foreach (var item in items.ItemsSource ?? Array.Empty<object>())
+            {
+                if (items.ItemTemplate?.CreateContent() is View row)
+                {
+                    row.BindingContext = item;
+                    views.Add(row);
+                }
+            }
+
+            views.Add(items.Footer);
+            foreach (var part in views.OfType<View>())
+            {
+                part.Parent ??= items;
+                Collect(part, found);
+            }
+        }
+
+        // The cells a list view makes for itself are shown above, from its items.
+        foreach (var child in element.GetVisualChildren().Where(child => element is not ListView || child is not Cell))
         {
             Collect(child, found);
         }

@@ -16,6 +16,14 @@ namespace Pelvitix.PellaRel.Infrastructure.Common
             Logger.Information("Event {EventName} {@Properties}", eventName, properties);
         }
 
+        /// <summary>
+        /// The same event, for callers whose properties hold other values than text.
+        /// </summary>
+        public static void TrackEvent(string eventName, Dictionary<string, object> properties)
+        {
+            Logger.Information("Event {EventName} {@Properties}", eventName, properties);
+        }
+
         public static void PendoTrackEvent(string eventName, Dictionary<string, string> properties)
         {
             Logger.Information("Pendo event {EventName} {@Properties}", eventName, properties);

@@ -2,6 +2,7 @@ using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.Views.PopUp;
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 using Serilog;
 
@@ -17,6 +18,17 @@ public class PopUpService : IPopUpService
 {
     private const string OverlayClassId = "PopUpOverlay";
     private static readonly Type[] s_Types = typeof(PopUpService).Assembly.GetTypes();
+
+    /// <summary>
+    /// The popups whose view is named after its view model rather than after the popup.
+    /// </summary>
+    private static readonly Dictionary<PopUpNames, string> s_ViewNames = new Dictionary<PopUpNames, string>
+    {
+        [PopUpNames.SelectSymptomDeleteWarning] = nameof(SelectSymptomDeletePopUpView),
+        [PopUpNames.NavigateToSelectSymptomPopUp] = nameof(SymptomJournalPopUpView),
+        [PopUpNames.SymptomSummaryDeletePopup] = nameof(SymptomSummaryPopUpView),
+        [PopUpNames.SymptomSavedConfirmation] = nameof(AddSymptomDetailPopUpView),
+    };
     private readonly List<(PopUpNames Name, View View, Page Page)> _popUps = new List<(PopUpNames, View, Page)>();
     private readonly Dictionary<string, View> _toolTips = new Dictionary<string, View>();
 
@@ -27,7 +39,7 @@ public class PopUpService : IPopUpService
     public void GeneratePopUp(PopUpNames popUpName, object parameter = null, Action<PopupButtonId> popupAction = null, ErrorCodeContainer errorCode = null)
     {
         var baseName = popUpName.ToString().Replace("PopUp", string.Empty).Replace("Popup", string.Empty);
-        var candidates = new[] { popUpName + "View", baseName + "PopUpView", baseName + "PopupView", baseName + "View" };
+        var candidates = new[] { popUpName + "View", baseName + "PopUpView", baseName + "PopupView", baseName + "View", s_ViewNames.GetValueOrDefault(popUpName) };
         var viewType = s_Types.FirstOrDefault(type => typeof(PopUpBase).IsAssignableFrom(type) && !type.IsAbstract && candidates.Contains(type.Name, StringComparer.OrdinalIgnoreCase));
         if (viewType == null)
         {

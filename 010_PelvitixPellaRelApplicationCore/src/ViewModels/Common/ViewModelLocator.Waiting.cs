@@ -86,10 +86,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             // Factories that pass null give these view models no injected dependencies. Anything
             // the constructor would otherwise receive has to be obtained some other way.
-            ApplicationContainer.RegisterType(() => new AddSymptomDetailViewModel(null, null), typeof(AddSymptomDetailViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
-            ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
             ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
             ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
             ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
@@ -162,8 +158,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         private static void RegisterServices()
         {
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SecureStorage(), typeof(ISecureStorage));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
@@ -202,8 +196,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         public static void ResolveServices()
         {
-                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();

@@ -11,6 +11,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia;
@@ -26,6 +27,7 @@ using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
+using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory;
@@ -113,6 +115,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
+            // Factories that pass null give these view models no injected dependencies. Anything
+            // the constructor would otherwise receive has to be obtained some other way.
+            ApplicationContainer.RegisterType(() => new AddSymptomDetailViewModel(null, null), typeof(AddSymptomDetailViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
+            ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
         }
 
         /// <summary>
@@ -223,6 +231,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                 }, typeof(IPatientMessageAggregateService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PatientHealthDataRepository(null, null), typeof(IPatientHealthDataRepository));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
 
         }
 
@@ -253,6 +263,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     // health-data repository is built here on the background thread and not later
                     // on the first screen that asks for it.
                     ApplicationContainer.Resolve<IPatientHealthDataRepository>();
+                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
                     // The flag is set before the completion source is completed, so code resumed
                     // by a waiting caller already reads true.
                     IsDBServicesInitialized = true;

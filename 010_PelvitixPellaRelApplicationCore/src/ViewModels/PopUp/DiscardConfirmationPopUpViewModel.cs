@@ -2,7 +2,6 @@ using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using System.ComponentModel;
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp
@@ -11,12 +10,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp
     {
         private NavigationDestination _navigationDestination;
 
+        public ICommand DiscardCommand => new Command(async () => await Discard());
+
         public ICommand ContinueEditingCommand => new Command(() =>
         {
             v_PopUpService.ClosePopUp();
         });
-
-        public ICommand DiscardCommand => new Command(async () => await Discard());
 
         private async Task Discard()
         {
@@ -31,9 +30,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp
                     break;
                 case NavigationDestination.Previous:
                     GoBack();
-                    break;
-                case NavigationDestination.EditProfileView:
-                    await v_NavigationService.NavigateToAsync<EditProfileViewModel>();
                     break;
                 default:
                     throw new InvalidEnumArgumentException(nameof(_navigationDestination));

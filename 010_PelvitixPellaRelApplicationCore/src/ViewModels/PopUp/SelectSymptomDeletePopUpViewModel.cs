@@ -20,9 +20,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp
             set => SetProperty(ref _popUpText, value);
         }
 
-        public ICommand CancelCommand => new Command(() => { v_PopUpService.ClosePopUp(); });
-
         public ICommand DeleteCommand => new Command(DeleteCommandExecute);
+
+        public ICommand CancelCommand => new Command(() => { v_PopUpService.ClosePopUp(); });
 
         private void DeleteCommandExecute()
         {

@@ -17,9 +17,7 @@ using Microsoft.Maui.Controls;
 using Newtonsoft.Json;
 using PopUpData = System.Collections.Generic.Dictionary<string, object>;
 using ISymptomOptionDataService = Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services.ISymptomDataService;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
 using static Pelvitix.PellaRel.Application.Core.Services.PopUpService.PopUpService;
-using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Model;
 using System.Threading.Tasks;
 using Serilog;
 
@@ -340,7 +338,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal
         public override void GoBack()
         {
             ClearEntries();
-            base.GoBack();
         }
 
         /// <summary>
@@ -353,7 +350,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal
                 return;
             }
 
-            ClearEntries();
             SaveEntries();
             PellaRelAnalytics.PendoTrackEvent(SymptomJournalAnalytics.TrackerKeys.MySymptoms.SymptomsSaveEvent.SaveSymptomInfo, null);
             PellaRelAnalytics.TrackEvent(SymptomJournalAnalytics.TrackerKeys.MySymptoms.MyVitalsEventId, new PopUpData

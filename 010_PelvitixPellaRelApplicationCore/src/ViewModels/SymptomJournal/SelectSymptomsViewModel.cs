@@ -8,6 +8,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Model;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using Microsoft.Maui.Controls;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal
@@ -265,7 +266,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal
             SymptomID = (int)parameterID;
             v_PopUpService.GeneratePopUp(Services.PopUpService.PopUpNames.SelectSymptomDeleteWarning, this, popupButtonId =>
             {
-                if (popupButtonId == Services.PopUpService.PopupButtonId.Deletebutton)
+                if (popupButtonId == Services.PopUpService.PopupButtonId.PopupButton1)
                 {
                     ViewModelLocator.Resolve<ISymptomDataService>().DeleteEntry(SymptomID);
                     SymptomListCollection.Remove(SymptomListCollection.First(IsSymptomToDelete));
@@ -344,6 +345,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal
             }
 
             return allSelectedSymptom;
+        }
+
+        /// <summary>
+        /// Ends the typing of a symptom name: the keyboard is hidden.
+        /// </summary>
+        private void EndEntryView()
+        {
+            ViewModelLocator.Resolve<IDependencyService>()?.Get<IKeyboardHelper>()?.HideKeyboard();
         }
 
         /// <summary>

@@ -8,20 +8,9 @@ public partial class AddSymptomDetailPopUpView : PopUpBase
 	{
         var popupImage = new PopUpImage(AppResources.SymptomMarking_Popup_Heading_Icon, AppResources.SymptomMarking_Popup_Heading_Icon);
 
-        var popuplabel = new PopUpLabel(AppResources.SymptomMarking_Popup_Warning_Description, false, AppResources.SymptomMarking_Popup_Warning_Description,labelType: TextType.MonserratRegular);
+        var popuplabel = new PopUpLabel(AppResources.SymptomMarking_Popup_Warning_Description, false, AppResources.SymptomMarking_Popup_Warning_Description);
 
-        var button = new PopUpButton(AppResources.SymptomMarking_Popup_Warning_OkButton,AppResources.SymptomMarking_Popup_Warning_OkButton);
-
-        return CommonPopUp.GetSingleButtonPopup(popupImage, popuplabel, button);
-    }
-
-    static CommonPopUp GetCommonPopup(int position)
-    {
-        var popupImage = new PopUpImage(AppResources.SymptomMarking_Popup_Heading_Icon, AppResources.SymptomMarking_Popup_Heading_Icon);
-
-        var popuplabel = new PopUpLabel(AppResources.SymptomMarking_Popup_Warning_Description, true, AppResources.SymptomMarking_Popup_Warning_Description, labelType: TextType.MonserratRegular, hasspacebetween: true, position: 2);
-
-        var button = new PopUpButton(AppResources.SymptomMarking_Popup_Warning_OkButton, AppResources.SymptomMarking_Popup_Warning_OkButton);
+        var button = new PopUpButton(AppResources.SymptomMarking_Popup_Warning_OkButton,AppResources.SymptomMarking_Popup_Warning_OkButton, null);
 
         return CommonPopUp.GetSingleButtonPopup(popupImage, popuplabel, button);
     }

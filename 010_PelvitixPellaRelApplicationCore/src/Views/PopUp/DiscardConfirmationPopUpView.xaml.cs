@@ -14,15 +14,4 @@ public partial class DiscardConfirmationPopUpView : PopUpBase
         var continueButton = new PopUpButton(AppResources.MyVitals_cancelModification_Button_Text_Replaced!, AppResources.MyVitals_cancelModification_Button_Text_Replaced, AppResources.MyVitals_discardChanges_Continue_Text_forSpeech);
         return CommonPopUp.GetTwoButtonPopup(popupImage, popuplabel, discardButton, continueButton);
     }
-
-    static CommonPopUp GetCommonPopup(int position)
-    {
-        var popupImage = new PopUpImage(AppResources.MyVitals_discardChanges_Popup_Icon, AppResources.MyVitals_discardChanges_Popup_Icon);
-
-        var popuplabel = new PopUpLabel(AppResources.MyVitals_discardChanges_Popup_Heading, true, AppResources.MyVitals_discardChanges_Popup_Heading, labelType: TextType.MonserratBlodMedium, hasspacebetween: true, position:4);
-
-        var discardButton = new PopUpButton(AppResources.MyVitals_discard_And_Return_Button, AppResources.MyVitals_discard_And_Return_Button, AppResources.MyVitals_discardChanges_Popup_StaticHeading);
-        var continueButton = new PopUpButton(AppResources.MyVitals_cancelModification_Button_Text_Replaced!, AppResources.MyVitals_cancelModification_Button_Text_Replaced, AppResources.MyVitals_discardChanges_Continue_Text_forSpeech);
-        return CommonPopUp.GetTwoButtonPopup(popupImage, popuplabel, discardButton, continueButton);
-    }
 }

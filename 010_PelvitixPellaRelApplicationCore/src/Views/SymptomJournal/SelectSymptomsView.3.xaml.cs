@@ -1,4 +1,6 @@
 using Pelvitix.PellaRel.Application.Core.Controls;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
+using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Model;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -7,7 +9,6 @@ using System.Collections.Generic;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 {
-    [XamlFilePath("Views\\SymptomJournal\\SelectSymptomsView.xaml")]
     public partial class SelectSymptomsView : global::Microsoft.Maui.Controls.ContentPage {
 
         private TableViewCell CreateSymptomCell()
@@ -29,8 +30,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
             var tapGesture = new TapGestureRecognizer();
-            tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("", source: FindByName("")));
-            tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(""));
+            tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext." + nameof(SelectSymptomsViewModel.MakeCheckBoxVisibleCommand), source: FindByName(nameof(SelectSymptoms))));
+            tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("Item1." + nameof(Symptom.SymptomId)));
             contentGrid.GestureRecognizers.Add(tapGesture);
 
             var checkBox = new SquareCheckBox();
@@ -39,15 +40,15 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             checkBox.HeightRequest = 25;
             checkBox.Color = (Color)FindStaticResource("");
             checkBox.InputTransparent = false;
-            checkBox.SetBinding(CheckBox.IsCheckedProperty, new Binding(""));
+            checkBox.SetBinding(CheckBox.IsCheckedProperty, new Binding("Item2." + nameof(SymptomSelected.IsSelected)));
             checkBox.Visual = (IVisual)new VisualTypeConverter().ConvertFromInvariantString("");
-            checkBox.SetBinding(Element.AutomationIdProperty, new Binding("", stringFormat: ""));
+            checkBox.SetBinding(Element.AutomationIdProperty, new Binding(Binding.SelfPath, stringFormat: ""));
             contentGrid.Children.Add(checkBox);
 
             var nameLabel = new Label();
-            nameLabel.SetBinding(Element.AutomationIdProperty, new Binding(""));
+            nameLabel.SetBinding(Element.AutomationIdProperty, new Binding("Item1." + nameof(Symptom.SymptomName)));
             Grid.SetColumn(nameLabel, 1);
-            nameLabel.SetBinding(Label.TextProperty, new Binding(""));
+            nameLabel.SetBinding(Label.TextProperty, new Binding("Item1." + nameof(Symptom.SymptomName)));
             nameLabel.FontAttributes = FontAttributes.None;
             nameLabel.HorizontalTextAlignment = TextAlignment.Start;
             nameLabel.HorizontalOptions = LayoutOptions.Start;
@@ -70,10 +71,10 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             actionButton.HeightRequest = 20;
             actionButton.WidthRequest = 20;
             actionButton.HorizontalOptions = LayoutOptions.End;
-            actionButton.SetBinding(ImageButton.CommandProperty, new Binding("", source: FindByName("")));
+            actionButton.SetBinding(ImageButton.CommandProperty, new Binding("BindingContext." + nameof(SelectSymptomsViewModel.DeleteCustomOptionCommand), source: FindByName(nameof(SelectSymptoms))));
             actionButton.Clicked += OnSymptomActionClicked;
-            actionButton.SetBinding(ImageButton.CommandParameterProperty, new Binding(""));
-            actionButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(""));
+            actionButton.SetBinding(ImageButton.CommandParameterProperty, new Binding("Item1." + nameof(Symptom.SymptomId)));
+            actionButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("Item1." + nameof(Symptom.IsUserDefinedSymptom)));
             contentGrid.Children.Add(actionButton);
 
             rootGrid.Children.Add(contentGrid);
@@ -92,9 +93,9 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 
         private object FindStaticResource(string key)
         {
-            if (Resources.TryGetValue(key, out var value))
+            if (Resources.TryGetValue(key, out var value) || global::Microsoft.Maui.Controls.Application.Current.Resources.TryGetValue(key, out value))
                 return value;
-            return global::Microsoft.Maui.Controls.Application.Current.Resources[key];
+            return null;
         }
     }
 }

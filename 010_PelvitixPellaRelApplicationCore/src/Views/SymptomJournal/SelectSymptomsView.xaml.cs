@@ -35,6 +35,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             dependencyService = ViewModelLocator.Resolve<IDependencyService>();
             crossPlatformService = ViewModelLocator.Resolve<ICrossPlatformService>();
             InitializeComponent();
+            SymptomListView.ItemTemplate = new DataTemplate(CreateSymptomCell);
         }
 
         /// <summary>
@@ -130,6 +131,15 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
                 // Resetting the flag lets the next focus or tap open the free-text entry again.
                 isKeyboardShowing = false;
             }
+        }
+
+        /// <summary>
+        /// A symptom's delete button: the symptom name entry gives up the focus, so that the keyboard
+        /// does not cover the delete warning.
+        /// </summary>
+        private void OnSymptomActionClicked(object sender, System.EventArgs e)
+        {
+            SymptomNameEntryCell.Unfocus();
         }
 
         /// <summary>

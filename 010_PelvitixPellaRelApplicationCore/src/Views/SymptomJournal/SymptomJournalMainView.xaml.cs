@@ -19,6 +19,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 	using global::Pelvitix.PellaRel.Application.Core.Controls;
 	using global::Pelvitix.PellaRel.Application.Core.Converters;
 	using global::Pelvitix.PellaRel.Application.Core.Localization;
+	using global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 
 	/// <summary>
 	/// Symptom journal main view.
@@ -86,7 +87,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			backButton.NavigationText = (string)Translate(DecodeString("", 54780), backButton, NavigationBarButton.NavigationTextProperty, nameScope);
 			backButton.SetValue(NavigationBarButton.NavigationAutomationIdProperty, DecodeString("", 54780));
 			backButton.Margin = new Thickness(-4, 0, 0, 0);
-			backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(DecodeString("", 15257)));
+			backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(nameof(SymptomJournalMainViewModel.BackButtonCommand)));
 			backButton.SetValue(NavigationBarButton.IsBackButtonProperty, true);
 			navigationGrid.Children.Add(backButton);
 			SymptomJournalLayout.Children.Add(navigationGrid);
@@ -95,7 +96,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			Grid.SetRow(SymptomListView, 1);
 			SymptomListView.HorizontalOptions = LayoutOptions.Fill;
 			SymptomListView.VerticalOptions = LayoutOptions.Fill;
-			SymptomListView.SetBinding(ItemsView.ItemsSourceProperty, new Binding(DecodeString("", 26546)));
+			SymptomListView.SetBinding(ItemsView.ItemsSourceProperty, new Binding(nameof(SymptomJournalMainViewModel.SymptomJournalEntries)));
 			SymptomListView.SelectionMode = SelectionMode.Single;
 			SymptomListView.IsEnabled = true;
 			var listFlowDirection = new OnPlatform<global::Microsoft.Maui.FlowDirection>();
@@ -177,7 +178,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			var addSymptomTextBinding = new Binding(".", converter: (IValueConverter)GetResource(DecodeString("", 64295)));
 			addSymptomTextBinding.Source = Translate(DecodeString("", 26846), addSymptomTextBinding, typeof(Binding).GetProperty(nameof(Binding.Source)), nameScope);
 			addSymptomButton.SetBinding(Button.TextProperty, addSymptomTextBinding);
-			addSymptomButton.SetBinding(Button.CommandProperty, new Binding(DecodeString("", 51936)));
+			addSymptomButton.SetBinding(Button.CommandProperty, new Binding(nameof(SymptomJournalMainViewModel.AddSymptomCommand)));
 			introductionGrid.Children.Add(addSymptomButton);
 			introductionLayout.Children.Add(introductionGrid);
 			headerGrid.Children.Add(introductionLayout);
@@ -208,7 +209,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			NoSymptomLabel.Margin = new Thickness(15, 13, 15, 13);
 			NoSymptomLabel.TextColor = (Color)GetResource(DecodeString("⢮⢟⢂⢎⣚⢛⢔⢞⣚⢳⢙⢕⢔⣕⢸⢖⢛⢙⢑⣚⢲⢓⢝⢒⣚⢿⢗⢊⢒⢛⢉⢓⢉", 10490));
 			NoSymptomLabel.Text = (string)Translate(DecodeString("", 14556), NoSymptomLabel, Label.TextProperty, nameScope);
-			NoSymptomLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(DecodeString("", 20781)));
+			NoSymptomLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SymptomJournalMainViewModel.IsNoSymptomVisible)));
 			header.Children.Add(NoSymptomLabel);
 			SymptomListView.Header = header;
 
@@ -219,19 +220,21 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			footer.Padding = new Thickness(16, 24, 16, 57);
 			footer.VerticalOptions = LayoutOptions.Center;
 
-			LoadMoreButton.CornerRadius = int.Parse(
+			LoadMoreButton.CornerRadius = int.TryParse(
 				DeviceInfo.Platform == DevicePlatform.iOS
 					? DecodeString("羏羍", 32701)
 					: DecodeString("ꚤꚩ", 42640),
-				CultureInfo.InvariantCulture);
-			LoadMoreButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(DecodeString("ീ൬൵ൈൣ൹ൿ\u0D64൨ൾൟ൨൬൮\u0D65൨൩", 3341)));
+				NumberStyles.Integer,
+				CultureInfo.InvariantCulture,
+				out var cornerRadius) ? cornerRadius : -1;
+			LoadMoreButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SymptomJournalMainViewModel.IsLoadMoreVisible)));
 			LoadMoreButton.HorizontalOptions = LayoutOptions.Center;
 			var loadMoreTextBinding = new Binding(".");
 			loadMoreTextBinding.Source = Translate(DecodeString("", 64915), loadMoreTextBinding, typeof(Binding).GetProperty(nameof(Binding.Source)), nameScope);
 			LoadMoreButton.SetBinding(Button.TextProperty, loadMoreTextBinding);
 			LoadMoreButton.VerticalOptions = LayoutOptions.Fill;
 			LoadMoreButton.SetBinding(VisualElement.StyleProperty, new Binding(DecodeString("", 43920), converter: (IValueConverter)GetResource(DecodeString("", 30471)), converterParameter: nameof(LoadMoreButton)));
-			LoadMoreButton.SetBinding(Button.CommandProperty, new Binding(DecodeString("", 49784)));
+			LoadMoreButton.SetBinding(Button.CommandProperty, new Binding(nameof(SymptomJournalMainViewModel.LoadMoreCommand)));
 			footer.Children.Add(LoadMoreButton);
 			SymptomListView.Footer = footer;
 
@@ -251,16 +254,17 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 
 		private object GetResource(string key)
 		{
-			return Resources.TryGetValue(key, out var value)
+			return Resources.TryGetValue(key, out var value) || global::Microsoft.Maui.Controls.Application.Current.Resources.TryGetValue(key, out value)
 				? value
-				: global::Microsoft.Maui.Controls.Application.Current.Resources[key];
+				: null;
 		}
 
 		private object Translate(string key, object target, object targetProperty, INameScope nameScope)
 		{
 			var serviceProvider = new XamlServiceProvider();
 			serviceProvider.Add(typeof(IProvideValueTarget), new SimpleValueTargetProvider(new[] { target, this }, targetProperty, new[] { nameScope, nameScope, nameScope }, false));
-			return ((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(serviceProvider);
+			// A key without a translation leaves a binding's source empty, not unset: an unset source would show the binding context.
+			return ((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(serviceProvider) ?? (targetProperty is System.Reflection.PropertyInfo ? string.Empty : null);
 		}
 	}
 }

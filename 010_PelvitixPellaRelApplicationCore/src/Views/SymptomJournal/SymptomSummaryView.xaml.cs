@@ -69,13 +69,13 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             summaryLayout.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
             homeLayout.AutomationId = "";
-            homeLayout.Style = (Style)FindStaticResource("");
+            homeLayout.Style = FindStaticResource("") as Style;
 
-            navigationButton.BackgroundColor = (Color)FindStaticResource("");
-            navigationButton.BackTextColor = (Color)FindStaticResource("");
+            navigationButton.BackgroundColor = FindStaticResource("") as Color;
+            navigationButton.BackTextColor = FindStaticResource("") as Color;
             navigationButton.NavigationText = (string)Translate("");
             navigationButton.SetValue(global::Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.NavigationAutomationIdProperty, "");
-            navigationButton.SetBinding(global::Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.NavigationCommandProperty, new Binding(""));
+            navigationButton.SetBinding(global::Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.NavigationCommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal.SymptomSummaryViewModel.BackButtonCommand)));
             navigationButton.SetValue(global::Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.IsBackButtonProperty, true);
             homeLayout.Children.Add(navigationButton);
             summaryLayout.Children.Add(homeLayout);
@@ -86,26 +86,26 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             contentGrid.VerticalOptions = LayoutOptions.Fill;
             contentGrid.RowSpacing = 0d;
             contentGrid.HorizontalOptions = LayoutOptions.Fill;
-            contentGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding(""));
+            contentGrid.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal.SymptomSummaryViewModel.IsLayoutRefreshed)));
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
             Grid.SetRow(headerLayout, 0);
             headerLayout.Padding = new Thickness(16d);
-            headerLayout.BackgroundColor = (Color)FindStaticResource("");
+            headerLayout.BackgroundColor = FindStaticResource("") as Color;
             headerLayout.HorizontalOptions = LayoutOptions.Fill;
             headerLayout.Spacing = 0d;
 
             headerLabel.AutomationId = "";
             headerLabel.Text = (string)Translate("");
-            headerLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            headerLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             headerLabel.LineBreakMode = LineBreakMode.WordWrap;
             headerLayout.Children.Add(headerLabel);
             contentGrid.Children.Add(headerLayout);
 
             Grid.SetRow(headerBorder, 1);
-            headerBorder.Style = (Style)FindStaticResource("");
+            headerBorder.Style = FindStaticResource("") as Style;
             contentGrid.Children.Add(headerBorder);
 
             bodyGrid.RowDefinitions = new RowDefinitionCollection(new RowDefinition(GridLength.Star), new RowDefinition(GridLength.Auto));
@@ -116,13 +116,13 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 
             titleLabel.AutomationId = "";
             titleLabel.Text = (string)Translate("");
-            titleLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            titleLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             titleLabel.Margin = new Thickness(16d, 30d, 16d, 0d);
             detailsLayout.Children.Add(titleLabel);
 
-            summaryLabel.SetBinding(Label.TextProperty, new Binding(""));
+            summaryLabel.SetBinding(Label.TextProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal.SymptomSummaryViewModel.SymptomOccurredDateTime)));
             summaryLabel.HorizontalOptions = LayoutOptions.Start;
-            summaryLabel.Style = (Style)FindStaticResource("");
+            summaryLabel.Style = FindStaticResource("") as Style;
             summaryLabel.Margin = new Thickness(16d, 0d, 16d, 24d);
             summaryLabel.LineHeight = 1.4;
             Grid.SetColumnSpan(summaryLabel, 2);
@@ -130,12 +130,12 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 
             symptomsHeaderLabel.AutomationId = "";
             symptomsHeaderLabel.Text = (string)Translate("");
-            symptomsHeaderLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            symptomsHeaderLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             symptomsHeaderLabel.Margin = new Thickness(16d, 0d, 16d, 0d);
             detailsLayout.Children.Add(symptomsHeaderLabel);
 
             selectedSymptomList.SetBinding(Label.TextProperty, new Binding("SelectedSymptomList"));
-            selectedSymptomList.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            selectedSymptomList.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             selectedSymptomList.LineHeight = 1.4;
             selectedSymptomList.HorizontalOptions = LayoutOptions.Start;
             selectedSymptomList.VerticalOptions = LayoutOptions.Fill;
@@ -144,13 +144,13 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 
             detailsHeaderLabel.AutomationId = "";
             detailsHeaderLabel.Text = (string)Translate("");
-            detailsHeaderLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            detailsHeaderLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             detailsHeaderLabel.Margin = new Thickness(16d, 0d, 16d, 0d);
             detailsLayout.Children.Add(detailsHeaderLabel);
 
-            detailsLabel.SetBinding(Label.TextProperty, new Binding(""));
+            detailsLabel.SetBinding(Label.TextProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal.SymptomSummaryViewModel.AdditionalNote)));
             detailsLabel.HorizontalOptions = LayoutOptions.Start;
-            detailsLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            detailsLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             detailsLabel.LineHeight = 1.4;
             detailsLabel.LineBreakMode = LineBreakMode.WordWrap;
             detailsLabel.Margin = new Thickness(16d, 0d, 16d, 24d);
@@ -162,12 +162,12 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             buttonLayout.Margin = new Thickness(0d, 20d, 0d, 0d);
 
             primaryButton.AutomationId = "";
-            primaryButton.SetBinding(Button.TextProperty, new Binding(".", source: Translate(""), converter: (IValueConverter)FindStaticResource("")));
-            primaryButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            primaryButton.SetBinding(Button.TextProperty, new Binding(".", source: Translate(""), converter: FindStaticResource("") as IValueConverter));
+            primaryButton.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             primaryButton.HorizontalOptions = LayoutOptions.Fill;
             primaryButton.HeightRequest = 56d;
             primaryButton.Margin = new Thickness(20d, 0d, 20d, 0d);
-            primaryButton.SetBinding(Button.CommandProperty, new Binding(""));
+            primaryButton.SetBinding(Button.CommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal.SymptomSummaryViewModel.DeleteSymptomCommand)));
             buttonLayout.Children.Add(primaryButton);
 
             secondaryButtonGrid.ColumnDefinitions = new ColumnDefinitionCollection(new ColumnDefinition(GridLength.Star), new ColumnDefinition(GridLength.Star));
@@ -177,19 +177,19 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
             secondaryButtonGrid.Margin = secondaryButtonGridMargin;
 
             leftButton.AutomationId = "";
-            leftButton.SetBinding(Button.TextProperty, new Binding(".", source: Translate(""), converter: (IValueConverter)FindStaticResource("")));
-            leftButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
+            leftButton.SetBinding(Button.TextProperty, new Binding(".", source: Translate(""), converter: FindStaticResource("") as IValueConverter));
+            leftButton.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
             Grid.SetColumn(leftButton, 0);
             leftButton.HorizontalOptions = LayoutOptions.Start;
-            leftButton.SetBinding(Button.CommandProperty, new Binding(""));
+            leftButton.SetBinding(Button.CommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal.SymptomSummaryViewModel.PreviousSymptomCommand)));
             secondaryButtonGrid.Children.Add(leftButton);
 
             rightButton.AutomationId = "";
-            rightButton.SetBinding(Button.TextProperty, new Binding(".", source: Translate(""), converter: (IValueConverter)FindStaticResource("")));
+            rightButton.SetBinding(Button.TextProperty, new Binding(".", source: Translate(""), converter: FindStaticResource("") as IValueConverter));
             rightButton.HorizontalOptions = LayoutOptions.End;
             Grid.SetColumn(rightButton, 1);
-            rightButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindStaticResource(""), converterParameter: ""));
-            rightButton.SetBinding(Button.CommandProperty, new Binding(""));
+            rightButton.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: FindStaticResource("") as IValueConverter, converterParameter: ""));
+            rightButton.SetBinding(Button.CommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal.SymptomSummaryViewModel.NextSymptomCommand)));
             secondaryButtonGrid.Children.Add(rightButton);
 
             buttonLayout.Children.Add(secondaryButtonGrid);
@@ -212,11 +212,11 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 
         private object FindStaticResource(string key)
         {
-            if (Resources.TryGetValue(key, out var value))
+            if (Resources.TryGetValue(key, out var value) || global::Microsoft.Maui.Controls.Application.Current.Resources.TryGetValue(key, out value))
             {
                 return value;
             }
-            return global::Microsoft.Maui.Controls.Application.Current.Resources[key];
+            return null;
         }
 
         private static object Translate(string key)
