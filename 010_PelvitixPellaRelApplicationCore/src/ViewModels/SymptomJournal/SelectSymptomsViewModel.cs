@@ -352,7 +352,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal
         /// </summary>
         private void EndEntryView()
         {
-            ViewModelLocator.Resolve<IDependencyService>()?.Get<IKeyboardHelper>()?.HideKeyboard();
+            ViewModelLocator.Resolve<IDependencyService>().Get<IKeyboardHelper>().HideKeyboard();
         }
 
         /// <summary>
