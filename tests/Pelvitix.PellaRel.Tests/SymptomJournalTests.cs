@@ -13,29 +13,20 @@ using Pelvitix.Stubs.Host;
 namespace Pelvitix.PellaRel.Tests;
 
 /// <summary>
-/// The stand-in server for the journal's phones; each test starts the app on a phone of its own,
-/// with a signed-in patient, and opens the journal as the dashboard would.
+/// The journal's jobs: each test starts the app on a phone of its own, against the stand-in server
+/// of the started app, with a signed-in patient, and opens the journal as the dashboard would.
 /// </summary>
-public sealed class JournalServer : IAsyncLifetime
-{
-    internal ServerFixture Server { get; private set; }
-
-    public async Task InitializeAsync() => Server = await ServerFixture.StartAsync(("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", StartedApp.Patients));
-
-    public async Task DisposeAsync() => await Server.DisposeAsync();
-}
-
-public class SymptomJournalTests : IClassFixture<JournalServer>
+public class SymptomJournalTests : IClassFixture<StartedApp>
 {
     private const string Continue = "Patient_Symptom_Journal_Finish_Continue";
     private const string SavedOk = "SymptomMarking_Popup_Warning_OkButton";
     private const string NoButtonText = "Button \"\"";
 
-    private readonly JournalServer _server;
+    private readonly StartedApp _app;
 
-    public SymptomJournalTests(JournalServer server)
+    public SymptomJournalTests(StartedApp app)
     {
-        _server = server;
+        _app = app;
     }
 
     private static ISymptomJournalDataService Journal => ViewModelLocator.Resolve<ISymptomJournalDataService>();
@@ -277,7 +268,7 @@ public class SymptomJournalTests : IClassFixture<JournalServer>
         var host = PhoneHost.Start(folder);
         if (signIn)
         {
-            CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Orion, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient("P-1001", _server.Server.Url) });
+            CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Orion, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient("P-1001", _app.Server.Url) });
         }
 
         host.StartLoading();
