@@ -38,6 +38,7 @@ public static class Phone
             // A phone always has a locale; a machine without one gives the phone English (US).
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         }
+        DependencyService.Register<IKeyboardHelper, PhoneKeyboard>();
     }
 
     /// <summary>
@@ -189,6 +190,16 @@ internal class PhoneConnectivity : IConnectivity
     {
         add { }
         remove { }
+    }
+}
+
+/// <summary>
+/// The console shows no keyboard, so there is none to hide.
+/// </summary>
+internal class PhoneKeyboard : IKeyboardHelper
+{
+    public void HideKeyboard()
+    {
     }
 }
 

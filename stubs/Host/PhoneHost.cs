@@ -101,11 +101,7 @@ public sealed class PhoneHost
         Loop.Run(() =>
         {
             var element = Element(number);
-            if (element != null && _items.TryGetValue(element, out var item))
-            {
-                item.List.SelectedItem = item.Item;
-            }
-            else if (element is IButtonController button)
+            if (element is IButtonController button)
             {
                 button.SendClicked();
             }
@@ -115,6 +111,11 @@ public sealed class PhoneHost
                 {
                     s_SendTapped.Invoke(recognizer, new object[] { view, null });
                 }
+            }
+
+            if (element != null && _items.TryGetValue(element, out var item))
+            {
+                item.List.SelectedItem = item.Item;
             }
 
             return true;
@@ -226,26 +227,35 @@ public sealed class PhoneHost
             }
         }
 
-        if (element is ItemsView { ItemTemplate: { } template } items)
+        if (element is ItemsView items)
         {
-            // The items a collection view shows, each made from its template; a tap selects one.
+            // The items a collection view shows, each made from its template, between its header
+            // and footer; a tap on an item of a selectable list selects it.
+            var parts = new List<View> { (items as StructuredItemsView)?.Header as View };
             foreach (var item in items.ItemsSource ?? Array.Empty<object>())
             {
-                if ((template is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : template).CreateContent() is View itemView)
+                if ((items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate)?.CreateContent() is View itemView)
                 {
                     itemView.BindingContext = item;
-                    itemView.Parent = items;
                     if (items is SelectableItemsView { SelectionMode: not SelectionMode.None } selectable)
                     {
                         _items[itemView] = (selectable, item);
                     }
 
-                    Collect(itemView, found);
+                    parts.Add(itemView);
                 }
+            }
+
+            parts.Add((items as StructuredItemsView)?.Footer as View);
+            foreach (var part in parts.Where(part => part != null))
+            {
+                part.Parent ??= items;
+                Collect(part, found);
             }
         }
 
-        foreach (var child in element.GetVisualChildren())
+        // The cells a list view makes for itself are shown above, from its items.
+        foreach (var child in element.GetVisualChildren().Where(child => element is not ListView || child is not Cell))
         {
             Collect(child, found);
         }

@@ -2,7 +2,9 @@ using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.Views.PopUp;
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
+using Pelvitix.PellaRel.Application.Core.Views.PopUp.SignUp;
 using Serilog;
 
 namespace Pelvitix.PellaRel.Application.Core.Services.PopUpService;
@@ -26,11 +28,15 @@ public class PopUpService : IPopUpService
     /// </summary>
     private static readonly Dictionary<PopUpNames, string> s_ViewNames = new Dictionary<PopUpNames, string>
     {
+        [PopUpNames.SelectSymptomDeleteWarning] = nameof(SelectSymptomDeletePopUpView),
+        [PopUpNames.NavigateToSelectSymptomPopUp] = nameof(SymptomJournalPopUpView),
+        [PopUpNames.SymptomSummaryDeletePopup] = nameof(SymptomSummaryPopUpView),
+        [PopUpNames.SymptomSavedConfirmation] = nameof(AddSymptomDetailPopUpView),
         [PopUpNames.WeightRangeLbsPopUp] = "WeightAllowableRangeLbsPopUpView",
         [PopUpNames.WeightRangeKgsPopUp] = "WeightAllowableRangeKgsPopUpView",
         [PopUpNames.DiastolicAndSystolicRangePopUp] = "SystolicAndDiastolicConditionPopUpView",
         [PopUpNames.EducationContentUnavailable] = "EducationContentNotAvailableView",
-        [PopUpNames.SignUpDeviceSerialNumberIsInvalidPopUp] = "SignUpDeviceSerialNumberInvalidPopUpView",
+        [PopUpNames.SignUpDeviceSerialNumberIsInvalidPopUp] = nameof(SignUpDeviceSerialNumberInvalidPopUpView),
     };
 
     private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(PopUpService));

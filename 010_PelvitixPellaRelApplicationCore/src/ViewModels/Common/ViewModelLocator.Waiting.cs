@@ -86,10 +86,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             // Factories that pass null give these view models no injected dependencies. Anything
             // the constructor would otherwise receive has to be obtained some other way.
-            ApplicationContainer.RegisterType(() => new AddSymptomDetailViewModel(null, null), typeof(AddSymptomDetailViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
-            ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
             ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
             ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
             ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
@@ -138,7 +134,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         private static void RegisterServices()
         {
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SecureStorage(), typeof(ISecureStorage));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
@@ -175,7 +170,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         public static void ResolveServices()
         {
-                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
                     ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
         }

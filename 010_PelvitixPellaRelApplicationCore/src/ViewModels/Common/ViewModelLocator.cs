@@ -15,6 +15,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia;
@@ -143,6 +144,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
             ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
             ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
+            // Factories that pass null give these view models no injected dependencies. Anything
+            // the constructor would otherwise receive has to be obtained some other way.
+            ApplicationContainer.RegisterType(() => new AddSymptomDetailViewModel(null, null), typeof(AddSymptomDetailViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
+            ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
         }
 
         /// <summary>
@@ -256,6 +263,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
 
         }
 
@@ -289,6 +297,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
                     // The flag is set before the completion source is completed, so code resumed
                     // by a waiting caller already reads true.
                     IsDBServicesInitialized = true;

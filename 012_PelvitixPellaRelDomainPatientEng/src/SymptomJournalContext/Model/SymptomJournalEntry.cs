@@ -4,13 +4,25 @@ using SQLite;
 namespace Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Model
 {
     /// <summary>
-    /// An entry of the patient's symptom journal: when it was written.
+    /// One saved entry of the symptom journal: the symptoms (a JSON list of names), when they
+    /// happened, the patient's notes and when the entry was saved.
     /// </summary>
     public class SymptomJournalEntry
     {
         [PrimaryKey]
-        public string Id { get; set; }
+        public int Id { get; set; }
 
         public DateTime Timestamp { get; set; }
+
+        public string SymptomsJson { get; set; }
+
+        public string AdditionalNotes { get; set; }
+
+        public DateTime ApproximateSymptomTime { get; set; }
+
+        /// <summary>
+        /// The time option the patient chose (see <see cref="SymptomTime"/>).
+        /// </summary>
+        public int SymptomTimeId { get; set; }
     }
 }
