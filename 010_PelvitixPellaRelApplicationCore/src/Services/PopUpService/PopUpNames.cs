@@ -56,7 +56,7 @@ public enum PopUpNames
     BluetoothSharingPermissionDeniedPopUp = 43,
     AndroidQAndHigherAppLocationPermissionSettingsPopUp = 44,
     AndroidSAndHigherAppBluetoothPermissionSettingsPopUp = 45,
-    AndroidSAndHigherBluetoothPermissionPopUp = 46,
+    AndroidSAndHigherAppBluetoothPermissionInfoPopUp = 46,
     GlobalLocationServicesPopUp = 47,
     IgnoreBatteryOptimizationPopUp = 48,
     LowPowerModePopup = 49,

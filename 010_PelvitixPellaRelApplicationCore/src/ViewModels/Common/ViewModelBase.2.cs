@@ -337,6 +337,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     case PlatformCheckStatus.BATTERY_OPTIMIZATION_ENABLED:
                         isHandled = HandleBatteryOptimizationEnabled();
                         break;
+                    case PlatformCheckStatus.PLATFORM_CHECK_STATUS_LOCATION_PERMISSION_DENIED:
+                        v_CrossPlatformService.InvokeOnMainThread(ShowAndroidQAndHigherLocationPermissionSettingsPopup);
+                        isHandled = true;
+                        break;
+                    case PlatformCheckStatus.PLATFORM_CHECK_STATUS_NOTIFICATIONS_DISABLED:
+                        v_CrossPlatformService.InvokeOnMainThread(InitializeAppPermission);
+                        isHandled = true;
+                        break;
                 }
             }
 
@@ -390,7 +398,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             {
                 v_CrossPlatformService.InvokeOnMainThread(() =>
                 {
-                    ShowPopupForPlatformStatusCheck(PopUpNames.AndroidSAndHigherBluetoothPermissionPopUp, action: action =>
+                    ShowPopupForPlatformStatusCheck(PopUpNames.AndroidSAndHigherAppBluetoothPermissionInfoPopUp, action: action =>
                     {
                         ExecutePlatformStatusCheckPopupAction(action, v_PlatformStatusCheck);
                     });

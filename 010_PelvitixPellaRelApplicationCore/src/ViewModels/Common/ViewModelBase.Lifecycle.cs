@@ -1,5 +1,6 @@
 using System.Reactive.Linq;
 using System.Windows.Input;
+using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
@@ -16,6 +17,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
     /// </summary>
     public partial class ViewModelBase
     {
+        /// <summary>
+        /// The translation keys that the view models name.
+        /// </summary>
+        protected readonly LocalizationKeys v_LocalizationKeys = new LocalizationKeys();
+
         /// <summary>
         /// The page is shown: from now on the view model receives the platform events while its page
         /// is the current one.
@@ -284,11 +290,22 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         /// <summary>
         /// The patient answered a platform-check popup: the settings button opens the settings, any
-        /// other asks the phone for the permission; then the check runs again.
+        /// other asks the phone for the permission; granted, the check runs again, refused, it ends
+        /// with the failed status.
         /// </summary>
         private void ExecutePlatformStatusCheckPopupAction(PopupButtonId buttonId, PlatformCheckStatus platformCheckStatus)
         {
-            Action<bool> checkAgain = _ => v_CrossPlatformService.InvokeOnMainThread(() => PerformAppPlatformStatusCheckAsync(new List<PlatformCheckStatus>(), false));
+            Action<bool> checkAgain = isGranted => v_CrossPlatformService.InvokeOnMainThread(() =>
+            {
+                if (isGranted)
+                {
+                    PerformAppPlatformStatusCheckAsync(new List<PlatformCheckStatus>(), false);
+                }
+                else
+                {
+                    CompletePlatformStatusCheck(platformCheckStatus, false);
+                }
+            });
             if (buttonId == PopupButtonId.PopupButtonSetting)
             {
                 v_PlatformStateService.RequestSettings(checkAgain);
@@ -309,9 +326,18 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             }
         }
 
+        /// <summary>
+        /// The Bluetooth-off popup's button takes the patient to the phone's settings; the check ends
+        /// there, and runs again when the app comes back to the foreground.
+        /// </summary>
         private bool HandleBluetoothPermissionOff(List<PlatformCheckStatus> excludedPlatformCheckList, bool isResume, PopUpNames popUpName)
         {
-            v_CrossPlatformService.InvokeOnMainThread(() => ShowPopupForPlatformStatusCheck(popUpName, _ => PerformAppPlatformStatusCheckAsync(excludedPlatformCheckList, isResume)));
+            v_CrossPlatformService.InvokeOnMainThread(() => ShowPopupForPlatformStatusCheck(popUpName, _ =>
+            {
+                platformStateCheckAction = null;
+                isPlatformCheckFinish = true;
+                v_PlatformStateService.RequestSettings(null);
+            }));
             return true;
         }
 

@@ -176,7 +176,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             v_PlatformStatusCheck = status;
             logger.Information("Platform Error");
-            v_CrossPlatformService.InvokeOnMainThread(() => PopUpName = name);
+            v_CrossPlatformService.InvokeOnMainThread(() =>
+            {
+                PopUpName = name;
+                CompletePlatformStatusCheck(status, false);
+            });
         }
 
         internal string GetClippedStatusBarHeightAsString(int statusBarHeight)

@@ -1,6 +1,5 @@
 using System.Reactive;
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;

@@ -1,7 +1,6 @@
 using System.Reactive;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Resources;
-using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
@@ -19,6 +18,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.Notification
     /// </summary>
     public class NotificationPermissionOffSettingPopUpViewModel : ViewModelBase
     {
+        public ICommand ClosePopUpCommand => new Command(
+            () =>
+            {
+                v_PopUpService.ClosePopUp();
+                PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
+            });
+
         public ICommand NotificationPermissionPopUpSettingsCommand => new Command(
             () =>
             {
@@ -30,13 +36,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.Notification
                 v_PopUpService.ClosePopUp();
                 PopupButtonHandler?.Invoke(PopupButtonId.PopupButtonSetting);
 
-            });
-
-        public ICommand ClosePopUpCommand => new Command(
-            () =>
-            {
-                v_PopUpService.ClosePopUp();
-                PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
             });
 
         public ICommand HelpCommand => new Command(

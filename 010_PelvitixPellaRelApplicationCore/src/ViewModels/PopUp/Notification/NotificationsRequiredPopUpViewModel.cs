@@ -1,7 +1,6 @@
 using System.Reactive;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Resources;
-using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;

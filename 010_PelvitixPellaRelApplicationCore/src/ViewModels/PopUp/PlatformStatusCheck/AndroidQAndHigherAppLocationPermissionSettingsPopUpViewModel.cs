@@ -16,19 +16,19 @@ public class AndroidQAndHigherAppLocationPermissionSettingsPopUpViewModel : View
     #region Commands
 
     /// <summary>
-    /// Gets the Application Location Permission PopUp Settings Command.
-    /// </summary>
-    public ICommand ApplicationLocationPermissionPopUpSettingsCommand
-    {
-        get { return new Command(PopUpSettingsCommandExecute); }
-    }
-
-    /// <summary>
     /// Gets the Application Location Permission PopUp Close Command.
     /// </summary>
     public ICommand ApplicationLocationPermissionPopUpCloseCommand
     {
         get { return new Command(PopUpCloseCommandExecute); }
+    }
+
+    /// <summary>
+    /// Gets the Application Location Permission PopUp Settings Command.
+    /// </summary>
+    public ICommand ApplicationLocationPermissionPopUpSettingsCommand
+    {
+        get { return new Command(PopUpSettingsCommandExecute); }
     }
 
     /// <summary>
@@ -46,19 +46,19 @@ public class AndroidQAndHigherAppLocationPermissionSettingsPopUpViewModel : View
     private void PopUpSettingsCommandExecute()
     {
         ViewModelLocator.Resolve<IDependencyService>().Get<ILaunchHelper>().LaunchApplicationDetailSettings();
-        this.PopUpService.ClosePopUp();
+        this.v_PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButtonSetting);
     }
 
     private void PopUpCloseCommandExecute()
     {
-        this.PopUpService.ClosePopUp();
+        this.v_PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
     }
 
     private void AndroidQAndHigherAppLocationPermissionPopUpHelpCommandExecute()
     {
-        NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(AppResources.UniversalLinkHelpPath).ConfigureAwait(true);
+        v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(AppResources.UniversalLinkHelpPath).ConfigureAwait(true);
     }
     #endregion
 }

@@ -3,7 +3,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.PlatformStatusChec
 using System.Diagnostics.Tracing;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Resources;
-using Pelvitix.PellaRel.Application.Core.Services.NavigationService;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
@@ -38,14 +37,14 @@ public class AndroidSAndHigherAppBluetoothPermissionInfoPopUpViewModel : ViewMod
 
     private void PopUpCloseCommandExecute()
     {
-        this.PopUpService.ClosePopUp();
+        this.v_PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
     }
 
     private void AndroidSAndHigherAppBluetoothPermissionInfoPopUpHelpCommandExecute()
     {
         string helpPath = AppResources.UniversalLinkHelpPath;
-        NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(helpPath).ConfigureAwait(true);
+        v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(helpPath).ConfigureAwait(true);
     }
 
     #endregion

@@ -47,19 +47,19 @@ public class AndroidSAndHigherAppBluetoothPermissionSettingsPopUpViewModel : Vie
     private void PopUpSettingsCommandExecute()
     {
         ViewModelLocator.Resolve<IDependencyService>().Get<ILaunchHelper>().LaunchApplicationDetailSettings();
-        this.PopUpService.ClosePopUp();
+        this.v_PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButtonSetting);
     }
 
     private void PopUpCloseCommandExecute()
     {
-        this.PopUpService.ClosePopUp();
+        this.v_PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
     }
 
     private void AndroidSAndHigherAppBluetoothPermissionSettingsPopUpHelpCommandExecute()
     {
-        NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(AppResources.UniversalLinkHelpPath).ConfigureAwait(true);
+        v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(AppResources.UniversalLinkHelpPath).ConfigureAwait(true);
     }
 
     #endregion

@@ -1,9 +1,7 @@
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.Handlers;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Base;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Base;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -15,8 +14,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.PlatformStatusChec
     {
         #region Public Commands
 
-        public ICommand BluetoothSharingPermissionPopUpCloseCommand => new Command(PopUpCloseCommandExecute);
         public ICommand BluetoothSharingPermissionPopUpSettingsCommand => new Command(PopUpSettingsCommandExecute);
+        public ICommand BluetoothSharingPermissionPopUpCloseCommand => new Command(PopUpCloseCommandExecute);
         public ICommand BluetoothSharingPermissionPopUpPopUpHelpCommand => new Command(PopUpHelpCommandExecute);
 
         #endregion

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Base;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using Microsoft.Extensions.Configuration;

@@ -1,10 +1,7 @@
 using System.Windows.Input;
-using Pelvitix.CareLink.Logging;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Base;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
-using Pelvitix.PellaRel.Infrastructure.Network.Common;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Controls;

@@ -1,12 +1,9 @@
 using System.Windows.Input;
-using Pelvitix.CareLink.Logging;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Base;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
-using Pelvitix.PellaRel.Infrastructure.Network.Common;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DomainConfiguration;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
@@ -29,7 +26,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.PlatformStatusChec
                 {
                     _HeaderText = v_LocalizationKeys.AndroidLowPowerModePopUpTitle.Localize();
                 }
-                else if (_CurrentPlatform == MobilePlatform.IOS)
+                else if (_CurrentPlatform == MobilePlatform.iOS)
                 {
                     _HeaderText = v_LocalizationKeys.LowPowerModePopUpTitle.Localize();
                 }
@@ -46,7 +43,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.PlatformStatusChec
                 {
                     _DescriptionText = v_LocalizationKeys.AndroidLowPowerModePopUpDescription.Localize();
                 }
-                else if (_CurrentPlatform == MobilePlatform.IOS)
+                else if (_CurrentPlatform == MobilePlatform.iOS)
                 {
                     _DescriptionText = v_LocalizationKeys.LowPowerModePopUpDescription.Localize();
                 }
@@ -67,7 +64,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.PlatformStatusChec
 
         private void HelpCommandExecute()
         {
-            if (_CurrentPlatform == MobilePlatform.IOS)
+            if (_CurrentPlatform == MobilePlatform.iOS)
             {
                 v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(nameof(v_LocalizationKeys.LowPowerModePopUpHelpPageTitle)).ConfigureAwait(true);
             }

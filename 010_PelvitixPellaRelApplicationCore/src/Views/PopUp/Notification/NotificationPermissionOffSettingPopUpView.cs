@@ -1,6 +1,7 @@
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Microsoft.Maui;
+using AppTheme = Pelvitix.PellaRel.Application.Core.Services.Common.AppTheme;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.Notification;
 

@@ -7,7 +7,7 @@ public class AndroidSAndHigherAppBluetoothPermissionSettingsPopUpView : PopUpBas
     private static CommonPopUp GetCommonPopup()
     {
         var mainImage = new PopUpImage(Constants.PopUpCommon, Constants.AppBluetoothPolicyPopUpFilename);
-        var mainHeadingLabel = new PopUpLabel(Constants.AppBluetoothPolicyPopUpFilename, text: Constants.AppBluetoothPermissionSettingsPopUpHeading);
+        var mainHeadingLabel = new PopUpLabel(Constants.AppBluetoothPermissionSettingsPopUpHeading, false, Constants.AppBluetoothPolicyPopUpFilename);
         var helpImage = new PopUpImage(Constants.PopUpHelp, Constants.PopUpHelp);
         var helpInfoLabel =
             new PopUpLabel(Constants.AboutAndroidAppBluetoothPopupHelpInfo, false, Constants.AboutAndroidAppBluetoothPopupHelpInfo);
@@ -19,6 +19,6 @@ public class AndroidSAndHigherAppBluetoothPermissionSettingsPopUpView : PopUpBas
         var fourDescriptionLabel = new PopUpLabel(Constants.AppBluetoothAndroid4PopupDescription, false, Constants.AppBluetoothAndroid4PopupDescription, null, TextType.Html, false, true);
         var titleLabelList = new List<PopUpLabel> { firstDescriptionLabel, secondDescriptionLabel, thirdDescriptionLabel, fourDescriptionLabel };
 
-        return CommonPopUp.GetTwoButtonPopupWithMultipleDescriptionAndHelp(mainImage : mainImage, mainHeadingLabel : mainHeadingLabel, helpImage : helpImage, helpInfoLabel : helpInfoLabel, descriptionLabelList : titleLabelList, firstButtonData : okButton, secondButtonData : cancelButton);
+        return CommonPopUp.GetTwoButtonPopupWithMultipleDescriptionAndHelp(helpImage, helpInfoLabel, mainImage, mainHeadingLabel, titleLabelList, okButton, cancelButton);
     }
 }

@@ -1,4 +1,3 @@
-using Pelvitix.PellaRel.Application.Core.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 using Microsoft.Maui.Controls;
 
@@ -7,7 +6,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.PlatformStatusCheck;
 /// <summary>
 /// Class BluetoothSharingPermissionDeniedView
 /// </summary>
-public class BluetoothSharingPermissionDeniedView : PopUpBase
+public partial class BluetoothSharingPermissionDeniedView : PopUpBase
 {
     /// <summary>
     /// Method to Get Common Popup
@@ -22,26 +21,6 @@ public class BluetoothSharingPermissionDeniedView : PopUpBase
 
         PopUpButton leftPopUpButton = new(PellaRelStringsV1.Generic_Settings_Heading, PellaRelStringsV1.Generic_Settings_Heading, PellaRelStringsV1.EnableSettings);
         PopUpButton rightPopUpButton = new(PopUpConstants.UpdateAllOn, PopUpConstants.UpdateAllOn, "");
-        return CommonPopUp.GetTwoButtonPopupWithDescriptionAndHelp(popUpImage, popUpHeader, toggleImage, toggleImageLabel,
-            popUpContentLabel, leftPopUpButton, rightPopUpButton, null);
-    }
-
-    /// <summary>
-    /// Get Common Popup for Sync Issue remove dialog
-    /// </summary>
-    private static CommonPopUp GetCommonPopup(int removeDeviceFlowType)
-    {
-        PopUpImage popUpImage = new(PopUpConstants.DevicesImage, PellaRelStringsV1.BluetoothSharingTurnedOff_Header);
-        PopUpLabel popUpHeader = new(PellaRelStringsV1.BluetoothSharingTurnedOff_Header, false, null, PopUpConstants.ContainBluetooth, TextType.Label);
-        PopUpImage toggleImage = new(PopUpConstants.BluetoothDisabledImage, PopUpConstants.BluetoothDisabledLabelText);
-        PopUpLabel toggleImageLabel =
-            new(PellaRelStringsV1.BluetoothSharingTurnedOff_Header, false, PellaRelStringsV1.BluetoothSharingTurnedOff_Header, null, TextType.LabelBold, false, true, 3);
-        PopUpLabel popUpContentLabel =
-            new(PellaRelStringsV1.ToUseTheApp1, false, PellaRelStringsV1.ToUseTheApp1, null, TextType.SubLabelStandardColor, false, true, 2);
-
-        PopUpButton leftPopUpButton = new(PellaRelStringsV1.Generic_Settings_Heading,
-            PellaRelStringsV1.Generic_Settings_Heading, PellaRelStringsV1.EnableSettings, closePopup: true);
-        PopUpButton rightPopUpButton = new(PopUpConstants.UpdateAllOn, PopUpConstants.UpdateAllOn, "", closePopup: true);
         return CommonPopUp.GetTwoButtonPopupWithDescriptionAndHelp(popUpImage, popUpHeader, toggleImage, toggleImageLabel,
             popUpContentLabel, leftPopUpButton, rightPopUpButton, null);
     }

@@ -2,7 +2,7 @@ using Pelvitix.PellaRel.Application.Core.Views.PopUp.Base;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.PlatformStatusCheck;
 
-public class IgnoreBatteryOptimizationPopUpView : PopUpBase
+public partial class IgnoreBatteryOptimizationPopUpView : PopUpBase
 {
     private static CommonPopUp GetCommonPopup()
     {
@@ -11,19 +11,6 @@ public class IgnoreBatteryOptimizationPopUpView : PopUpBase
         var studyCheckMarkIcon = new PopUpImage(PopUpResources.checkmark, PopUpResources.checkmark);
         var studyDevice = new PopUpLabel(PopUpResources.AuthorizeToInformCompleteGoals, false, PopUpResources.AuthorizeToInformCompleteGoals);
         var studyDeviceLocation = new PopUpLabel(PopUpResources.AuthorizeToDisplayInAppGraphs, false, PopUpResources.AuthorizeToDisplayInAppGraphs);
-        var studyButton = new PopUpButton(OnboardingResources.healthkit_next, OnboardingResources.healthkit_next, PopUpColorCodes.OceanCyan500);
-        return CommonPopUp.GetSingleButtonPopupWithDescriptionAndHelp(studyIcon, studyTitle, studyCheckMarkIcon, studyDevice, studyDeviceLocation, studyButton);
-    }
-    private static CommonPopUp GetCommonPopup(int offset)
-    {
-        var studyIcon = new PopUpImage(PopUpResources.MedLogoWithSwoosh, PopUpColorCodes.OceanBlue300);
-        var studyTitle = new PopUpLabel(PopUpColorCodes.OceanBlue300, true, null, AppResB1Resources.healthkit_why_connect_to_health_title,
-            PopUpTextType.Headline4, true, true, 4);
-        var studyCheckMarkIcon = new PopUpImage(PopUpResources.checkmark, PopUpResources.checkmark);
-        var studyDevice = new PopUpLabel(PopUpResources.AuthorizeToInformCompleteGoals, true, PopUpResources.AuthorizeToInformCompleteGoals,
-            null, PopUpTextType.Body3, true, true, 3);
-        var studyDeviceLocation = new PopUpLabel(PopUpResources.AuthorizeToDisplayInAppGraphs, true, PopUpResources.AuthorizeToDisplayInAppGraphs,
-            null, PopUpTextType.SemiBold10, true, true, -1);
         var studyButton = new PopUpButton(OnboardingResources.healthkit_next, OnboardingResources.healthkit_next, PopUpColorCodes.OceanCyan500);
         return CommonPopUp.GetSingleButtonPopupWithDescriptionAndHelp(studyIcon, studyTitle, studyCheckMarkIcon, studyDevice, studyDeviceLocation, studyButton);
     }

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.PlatformStatusCheck;
 
 [ExcludeFromCodeCoverage]
-public class LowDataModePopUpView : PopUpBase
+public partial class LowDataModePopUpView : PopUpBase
 {
     private static CommonPopUp GetCommonPopup()
     {
@@ -13,19 +13,6 @@ public class LowDataModePopUpView : PopUpBase
         var studyCheckMarkIcon = new PopUpImage(PopUpResources.checkmark, PopUpResources.checkmark);
         var studyDevice = new PopUpLabel(PopUpResources.LowDataModeM1, false, PopUpResources.LowDataModeM1);
         var studyDeviceLocation = new PopUpLabel(PopUpResources.LowDataModeM2, false, PopUpResources.LowDataModeM2);
-        var studyButton = new PopUpButton(AppResB1Resources.ok, AppResB1Resources.ok, PopUpColorCodes.StatusOrange);
-        return CommonPopUp.GetSingleButtonPopupWithDescriptionAndHelp(studyIcon, studyTitle, studyCheckMarkIcon, studyDevice, studyDeviceLocation, studyButton);
-    }
-    private static CommonPopUp GetCommonPopup(int offset)
-    {
-        var studyIcon = new PopUpImage(PopUpResources.MedLogoWithSwoosh, PopUpColorCodes.OceanBlue300);
-        var studyTitle = new PopUpLabel(PopUpColorCodes.OceanBlue300, true, null, CgmGlanceResources.LowDataModeTitle,
-            PopUpTextType.Headline5, true, true, 5);
-        var studyCheckMarkIcon = new PopUpImage(PopUpResources.checkmark, PopUpResources.checkmark);
-        var studyDevice = new PopUpLabel(PopUpResources.LowDataModeM1, true, PopUpResources.LowDataModeM1,
-            null, PopUpTextType.SemiBold10, true, true, -1);
-        var studyDeviceLocation = new PopUpLabel(PopUpResources.LowDataModeM2, true, PopUpResources.LowDataModeM2,
-            null, PopUpTextType.Body2, true, true, 4);
         var studyButton = new PopUpButton(AppResB1Resources.ok, AppResB1Resources.ok, PopUpColorCodes.StatusOrange);
         return CommonPopUp.GetSingleButtonPopupWithDescriptionAndHelp(studyIcon, studyTitle, studyCheckMarkIcon, studyDevice, studyDeviceLocation, studyButton);
     }

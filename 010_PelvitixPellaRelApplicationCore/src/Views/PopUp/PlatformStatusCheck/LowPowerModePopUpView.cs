@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Pelvitix.PellaRel.Application.Core.Views.PopUp.PlatformStatusCheck;
 
 [ExcludeFromCodeCoverage]
-public class LowPowerModePopUpView : PopUpBase
+public partial class LowPowerModePopUpView : PopUpBase
 {
     private static CommonPopUp GetCommonPopup()
     {
@@ -13,20 +13,6 @@ public class LowPowerModePopUpView : PopUpBase
         var studyCheckMarkIcon = new PopUpImage(PopUpResources.checkmark, PopUpResources.checkmark);
         var studyDevice = new PopUpLabel(PopUpResources.LowPowerM1, true, PopUpResources.LowPowerM1);
         var studyDeviceLocation = new PopUpLabel(PopUpResources.LowPowerM2, true, PopUpResources.LowPowerM2);
-        var studyButton = new PopUpButton(AppResB1Resources.ok, AppResB1Resources.ok, AppResB1Resources.settings);
-
-        return CommonPopUp.GetSingleButtonPopupWithDescriptionAndHelp(studyIcon, studyTitle, studyCheckMarkIcon, studyDevice, studyDeviceLocation, studyButton);
-    }
-    private static CommonPopUp GetCommonPopup(int offset)
-    {
-        var studyIcon = new PopUpImage(PopUpResources.MedLogoWithSwoosh, PopUpColorCodes.OceanBlue300);
-        var studyTitle = new PopUpLabel(PopUpColorCodes.OceanBlue300, true, null, CgmGlanceResources.LowDataModeTitle,
-            PopUpTextType.Headline5, true, true, 8);
-        var studyCheckMarkIcon = new PopUpImage(PopUpResources.checkmark, PopUpResources.checkmark);
-        var studyDevice = new PopUpLabel(PopUpResources.LowPowerM1, true, PopUpResources.LowPowerM1,
-            null, PopUpTextType.Body2, true, true, 4);
-        var studyDeviceLocation = new PopUpLabel(PopUpResources.LowPowerM2, true, PopUpResources.LowPowerM2,
-           null, PopUpTextType.SemiBold6, true, true, 2);
         var studyButton = new PopUpButton(AppResB1Resources.ok, AppResB1Resources.ok, AppResB1Resources.settings);
 
         return CommonPopUp.GetSingleButtonPopupWithDescriptionAndHelp(studyIcon, studyTitle, studyCheckMarkIcon, studyDevice, studyDeviceLocation, studyButton);
