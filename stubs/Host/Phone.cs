@@ -1,30 +1,42 @@
 // Stand-in for the device services of an Android phone: MAUI Essentials' services are set through
 // their internal setters (the way a platform head provides them), and what the phone keeps lives
-// in a folder of this machine. The phone reports itself as an Android phone; it has a network,
-// and what it would open in another app or the browser is printed.
+// in a folder of this machine. The phone reports itself as an Android phone; its network and the
+// settings the app checks are its settings (PhoneSettings), and what it would open in another app,
+// its settings or the browser is printed.
 using System.Collections.Concurrent;
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
+using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 
 namespace Pelvitix.Stubs.Host;
 
 public static class Phone
 {
     /// <summary>
+    /// The settings of the phone last installed.
+    /// </summary>
+    public static PhoneSettings Settings { get; private set; }
+
+    /// <summary>
     /// Installs the phone's device services; what the app stores goes into the data folder.
     /// </summary>
     public static void Install(string dataFolder)
     {
         Directory.CreateDirectory(dataFolder);
+        Settings = new PhoneSettings(Path.Combine(dataFolder, "settings.json"));
         Set(typeof(FileSystem), "SetCurrent", new PhoneFileSystem(dataFolder));
         Set(typeof(SecureStorage), "SetDefault", new PhoneSecureStorage(Path.Combine(dataFolder, "securestorage.json")));
         Set(typeof(Preferences), "SetDefault", new PhonePreferences(Path.Combine(dataFolder, "preferences.json")));
         Set(typeof(DeviceInfo), "SetCurrent", new PhoneDeviceInfo());
         Set(typeof(AppInfo), "SetCurrent", new PhoneAppInfo());
-        Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity());
+        Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity(Settings));
         Set(typeof(Launcher), "SetDefault", new PhoneLauncher());
         Set(typeof(Browser), "SetDefault", new PhoneLauncher());
+        Microsoft.Maui.Controls.DependencyService.RegisterSingleton<ILaunchHelper>(new PhoneLaunchHelper());
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhonePlatformState(Settings), typeof(IPlatformStateService));
     }
 
     /// <summary>
@@ -163,11 +175,11 @@ internal class PhoneAppInfo : IAppInfo
     public void ShowSettingsUI() => Console.WriteLine("(the phone opens the app's settings)");
 }
 
-internal class PhoneConnectivity : IConnectivity
+internal class PhoneConnectivity(PhoneSettings settings) : IConnectivity
 {
-    public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
+    public IEnumerable<ConnectionProfile> ConnectionProfiles => settings.IsOn("network") ? new[] { ConnectionProfile.WiFi } : Array.Empty<ConnectionProfile>();
 
-    public NetworkAccess NetworkAccess => NetworkAccess.Internet;
+    public NetworkAccess NetworkAccess => settings.IsOn("network") ? NetworkAccess.Internet : NetworkAccess.None;
 
     public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged
     {

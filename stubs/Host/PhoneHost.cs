@@ -1,17 +1,21 @@
 // Stand-in for the phone's platform head: it builds the app through MauiProgram, creates its window
-// and raises the window's life cycle as Android does, starts the loading process as the Android
-// head does, and shows the current screen as text for the commands of the console.
+// and raises the window's life cycle as Android does, starts the loading process and reports the
+// phone's changes and the app's going to the background and back as the Android head does, and
+// shows the current screen as text for the commands of the console.
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Pelvitix.PellaRel.Application.Core;
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 
 namespace Pelvitix.Stubs.Host;
 
 public sealed class PhoneHost
 {
     private static readonly MethodInfo s_SendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic);
+
+    private bool _isInBackground;
 
     private PhoneHost(MainLoop loop, App app, Window window)
     {
@@ -126,11 +130,79 @@ public sealed class PhoneHost
     }
 
     /// <summary>
+    /// Changes a setting of the phone; the Bluetooth adapter, the location services and the network
+    /// report their change as Android's broadcasts do. False for a setting the phone does not have.
+    /// </summary>
+    public bool Set(string name, bool on)
+    {
+        if (!PhoneSettings.Names.Contains(name))
+        {
+            return false;
+        }
+
+        Phone.Settings.Set(name, on);
+        PlatformEvents? change = name switch
+        {
+            "bluetooth" => PlatformEvents.BluetoothChange,
+            "location" => PlatformEvents.GPSStatusChange,
+            "network" => PlatformEvents.NetworkChange,
+            _ => null,
+        };
+        if (change != null)
+        {
+            Loop.Run(() => Report(change.Value));
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// The user leaves the app for the phone's home screen: the app goes to the background.
+    /// </summary>
+    public void Home()
+    {
+        Loop.Run(() =>
+        {
+            if (_isInBackground)
+            {
+                return true;
+            }
+
+            _isInBackground = true;
+            ((IWindow)Window).Deactivated();
+            ((IWindow)Window).Stopped();
+            return Report(PlatformEvents.AppBackGround);
+        });
+    }
+
+    /// <summary>
+    /// The user comes back to the app (from the phone's settings, say): it comes to the foreground,
+    /// having gone to the background first where it had not.
+    /// </summary>
+    public void Resume()
+    {
+        Home();
+        Loop.Run(() =>
+        {
+            _isInBackground = false;
+            ((IWindow)Window).Resumed();
+            ((IWindow)Window).Activated();
+            return Report(PlatformEvents.AppForeGround);
+        });
+    }
+
+    /// <summary>
     /// The phone's back button.
     /// </summary>
     public void Back()
     {
         Loop.Run(() => Window.Page?.SendBackButtonPressed());
+    }
+
+    private static bool Report(PlatformEvents platformEvent)
+    {
+        ViewModelLocator.Resolve<IPlatformStateEvents>().HandlePlatformEvents(platformEvent);
+        return true;
     }
 
     private Page CurrentPage()

@@ -1,6 +1,6 @@
 // The phone's stand-in as a console program: it starts the app as an Android phone would, prints
 // the current screen as text, and reads the user's commands from standard input:
-//   tap N, type N text, back, wait S, quit
+//   tap N, type N text, back, wait S, set NAME on|off, home, resume, quit
 // The app's log goes to host.log in the phone's data folder (--data, default ./phone-data).
 using Pelvitix.Stubs.Host;
 using Serilog;
@@ -45,10 +45,19 @@ while ((line = Console.ReadLine()) != null)
         case "wait" when words.Length > 1 && double.TryParse(words[1], out var seconds):
             Thread.Sleep(TimeSpan.FromSeconds(seconds));
             break;
+        case "set" when words.Length > 2 && words[2] is ("on" or "off") && host.Set(words[1], words[2] == "on"):
+            break;
+        case "home":
+            host.Home();
+            break;
+        case "resume":
+            host.Resume();
+            break;
         case "quit":
             return;
         default:
-            Console.WriteLine("commands: tap N | type N text | back | wait S | quit");
+            Console.WriteLine("commands: tap N | type N text | back | wait S | set NAME on|off | home | resume | quit");
+            Console.WriteLine("settings: " + string.Join(", ", PhoneSettings.Names));
             continue;
     }
 

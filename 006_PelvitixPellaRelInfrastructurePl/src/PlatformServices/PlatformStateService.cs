@@ -6,7 +6,9 @@
 // code run: the Bluetooth adapter (the monitor's Bluetooth side is a stand-in device) and the
 // location services count as on, the app as exempt from battery optimisation, the phone as not
 // idle, low data mode as off and background refresh as on; asking for the battery optimisation
-// exemption grants it, and UI animation is left as it is.
+// exemption grants it, and UI animation is left as it is. A platform head that can tell them (the
+// phone's host) derives from this class and reads them itself; the phone's settings pages open
+// through the platform head's ILaunchHelper where it has one.
 // Where MAUI has no implementation on the running platform (its internal
 // NotImplementedInReferenceAssemblyException, caught as the public NotImplementedException it
 // derives from), a permission counts as granted (as on a platform without runtime permissions),
@@ -18,6 +20,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
+using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using Serilog;
 
 namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
@@ -66,16 +69,17 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
             return false;
         }
 
-        public async Task<PlatformStatus> PerformPlatformStateCheck()
+        public virtual async Task<PlatformStatus> PerformPlatformStateCheck()
         {
             var status = new PlatformStatus();
 
-            // Android before 12 scans for Bluetooth devices under the location permission.
+            // Android scans for Bluetooth devices under the location permission (the app's location
+            // settings popup is for Android Q and higher), from 12 on under the Bluetooth permission too.
             bool isBluetoothPermissionUsed = !IsAndroid() || IsAndroidVersionAtLeast(AndroidSMajorVersion);
             status.UpdateIsBluetoothSharingPermissionGranted(
                 isBluetoothPermissionUsed ? ToFlag(await CheckPermissionAsync<Permissions.Bluetooth>()) : PlatfomStatuses.Enabled, OpenAppSettings);
             status.UpdateIsLocationPermissionEnabled(
-                isBluetoothPermissionUsed ? PlatfomStatuses.Enabled : ToFlag(await CheckPermissionAsync<Permissions.LocationWhenInUse>()), OpenAppSettings);
+                IsAndroid() ? ToFlag(await CheckPermissionAsync<Permissions.LocationWhenInUse>()) : PlatfomStatuses.Enabled, OpenAppSettings);
             status.UpdateIsPushNotificationEnabled(
                 IsGranted(await CheckPermissionAsync<Permissions.PostNotifications>()) ? PlatfomStatuses.Enabled : PlatfomStatuses.Disabled, OpenAppSettings);
             status.UpdateIsPushNotificationPermissionRequested(v_IsPushNotificationPermissionRequested ? PlatfomStatuses.Enabled : PlatfomStatuses.Disabled);
@@ -183,7 +187,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         /// <summary>
         /// Stand-in: the exemption from battery optimisation is granted at once.
         /// </summary>
-        public Task RequestForBatteryOptimizationPermission(Action<bool> result)
+        public virtual Task RequestForBatteryOptimizationPermission(Action<bool> result)
         {
             v_Logger.Information("Battery optimisation is not exposed by MAUI; the exemption counts as granted");
             PlatformState.UpdateIsBatteryOptimizationIgnoreEnabled(PlatfomStatuses.Enabled, OpenAppSettings);
@@ -206,12 +210,21 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         }
 
         /// <summary>
-        /// MAUI can open only the app's own settings page; the phone's network, Bluetooth and
-        /// location settings have no Essentials API, so that page is opened instead.
+        /// The phone's settings open through the platform head's ILaunchHelper. Without one, the
+        /// app's own settings page is opened instead: MAUI can open only that one; the phone's
+        /// network, Bluetooth and location settings have no Essentials API.
         /// </summary>
         public void RequestSettings(Action<bool> result)
         {
-            OpenAppSettings(result);
+            ILaunchHelper launchHelper = Microsoft.Maui.Controls.DependencyService.Get<ILaunchHelper>();
+            if (launchHelper == null)
+            {
+                OpenAppSettings(result);
+                return;
+            }
+
+            launchHelper.LaunchSettings();
+            result?.Invoke(true);
         }
 
         /// <summary>
@@ -324,7 +337,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
                 : PlatfomStatuses.Disabled;
         }
 
-        private static async Task<PermissionStatus> CheckPermissionAsync<TPermission>()
+        protected virtual async Task<PermissionStatus> CheckPermissionAsync<TPermission>()
             where TPermission : Permissions.BasePermission, new()
         {
             try
@@ -342,7 +355,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
             }
         }
 
-        private async Task<PermissionStatus> RequestPermissionAsync<TPermission>()
+        protected virtual async Task<PermissionStatus> RequestPermissionAsync<TPermission>()
             where TPermission : Permissions.BasePermission, new()
         {
             Interlocked.Increment(ref v_PermissionRequestsShowing);
@@ -370,7 +383,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         /// Whether the platform offers a rationale for the permission; true when it cannot tell,
         /// so that the app explains and asks rather than sending the user to the settings.
         /// </summary>
-        private static bool ShouldShowRationale<TPermission>()
+        protected virtual bool ShouldShowRationale<TPermission>()
             where TPermission : Permissions.BasePermission, new()
         {
             try

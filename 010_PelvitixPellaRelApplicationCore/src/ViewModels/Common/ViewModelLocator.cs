@@ -152,7 +152,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             // Resolved by the services and view models, and registered by nothing else.
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new NetworkService(), typeof(INetworkService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PlatformStateService(), typeof(IPlatformStateService));
+            // A platform head that reads the phone's settings itself (the phone's host) has registered its own.
+            if (ApplicationContainer.Resolve<IPlatformStateService>() == null)
+            {
+                ApplicationContainer.RegisterTypeAsSingleInstance(() => new PlatformStateService(), typeof(IPlatformStateService));
+            }
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new ApplicationService(null, null, null, null), typeof(IApplicationService));
 
