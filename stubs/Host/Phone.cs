@@ -1,13 +1,16 @@
 // Stand-in for the device services of an Android phone: MAUI Essentials' services are set through
 // their internal setters (the way a platform head provides them), and what the phone keeps lives
-// in a folder of this machine. The phone reports itself as an Android phone; it has a network,
-// and what it would open in another app or the browser, or share, is printed.
+// in a folder of this machine. The phone reports itself as an Android phone; its network and the
+// settings the app checks are its settings (PhoneSettings), and what it would open in another app,
+// its settings or the browser, or share, is printed.
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
+using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using DependencyService = Microsoft.Maui.Controls.DependencyService;
 
@@ -16,17 +19,23 @@ namespace Pelvitix.Stubs.Host;
 public static class Phone
 {
     /// <summary>
+    /// The settings of the phone last installed.
+    /// </summary>
+    public static PhoneSettings Settings { get; private set; }
+
+    /// <summary>
     /// Installs the phone's device services; what the app stores goes into the data folder.
     /// </summary>
     public static void Install(string dataFolder)
     {
         Directory.CreateDirectory(dataFolder);
+        Settings = new PhoneSettings(Path.Combine(dataFolder, "settings.json"));
         Set(typeof(FileSystem), "SetCurrent", new PhoneFileSystem(dataFolder));
         Set(typeof(SecureStorage), "SetDefault", new PhoneSecureStorage(Path.Combine(dataFolder, "securestorage.json")));
         Set(typeof(Preferences), "SetDefault", new PhonePreferences(Path.Combine(dataFolder, "preferences.json")));
         Set(typeof(DeviceInfo), "SetCurrent", new PhoneDeviceInfo());
         Set(typeof(AppInfo), "SetCurrent", new PhoneAppInfo());
-        Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity());
+        Set(typeof(Connectivity), "SetCurrent", new PhoneConnectivity(Settings));
         Set(typeof(Launcher), "SetDefault", new PhoneLauncher());
         Set(typeof(Browser), "SetDefault", new PhoneLauncher());
         Set(typeof(Share), "SetDefault", new PhoneShare());
@@ -39,6 +48,8 @@ public static class Phone
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         }
         DependencyService.Register<IKeyboardHelper, PhoneKeyboard>();
+        DependencyService.RegisterSingleton<ILaunchHelper>(new PhoneLaunchHelper());
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhonePlatformState(Settings), typeof(IPlatformStateService));
     }
 
     /// <summary>
@@ -180,11 +191,11 @@ internal class PhoneAppInfo : IAppInfo
     public void ShowSettingsUI() => Console.WriteLine("(the phone opens the app's settings)");
 }
 
-internal class PhoneConnectivity : IConnectivity
+internal class PhoneConnectivity(PhoneSettings settings) : IConnectivity
 {
-    public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
+    public IEnumerable<ConnectionProfile> ConnectionProfiles => settings.IsOn("network") ? new[] { ConnectionProfile.WiFi } : Array.Empty<ConnectionProfile>();
 
-    public NetworkAccess NetworkAccess => NetworkAccess.Internet;
+    public NetworkAccess NetworkAccess => settings.IsOn("network") ? NetworkAccess.Internet : NetworkAccess.None;
 
     public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged
     {
