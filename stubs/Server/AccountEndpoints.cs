@@ -202,12 +202,18 @@ public static class AccountEndpoints
     }
 
     /// <summary>
-    /// A call on a patient's resources needs the token of the patient's session, once the patient
-    /// has signed in; a patient who never signed in here is served as seeded.
+    /// The patient gateway is down during maintenance. A call on a patient's resources needs the
+    /// token of the patient's session, once the patient has signed in; a patient who never signed
+    /// in here is served as seeded.
     /// </summary>
     private static IResult CheckSession(ServerState state, HttpRequest request)
     {
         var segments = request.Path.Value?.Split('/', StringSplitOptions.RemoveEmptyEntries) ?? Array.Empty<string>();
+        if (state.Maintenance && segments.FirstOrDefault() == "patients")
+        {
+            return Error(StatusCodes.Status503ServiceUnavailable, "Maintenance");
+        }
+
         if (segments.Length < 3 || segments[0] != "patients" || !state.Patients.TryGetValue(segments[1], out var patient) || patient.Account == null)
         {
             return null;

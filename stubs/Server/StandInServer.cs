@@ -195,6 +195,11 @@ public class ServerState
     /// The mails that the patient gateway sent.
     /// </summary>
     public ConcurrentQueue<Mail> Outbox { get; } = new();
+
+    /// <summary>
+    /// The patient gateway is down for maintenance.
+    /// </summary>
+    public bool Maintenance { get; set; }
 }
 
 public record DailyHeartRate(DateTime Date, int? Day, int? Night);

@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.AspNetCore.Builder;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
@@ -72,6 +73,8 @@ internal sealed class ServerFixture : IAsyncDisposable
     }
 
     public string Url { get; }
+
+    public Pelvitix.Stubs.Server.ServerState State => _app.Services.GetRequiredService<Pelvitix.Stubs.Server.ServerState>();
 
     public static async Task<ServerFixture> StartAsync(params (string File, string Json)[] data)
     {
