@@ -109,6 +109,11 @@ public sealed class PhoneHost
             {
                 button.SendClicked();
             }
+            else if (element is CheckBox { IsEnabled: true, InputTransparent: false } checkBox && checkBox.GestureRecognizers.Count == 0)
+            {
+                // A check box that the page leaves to itself turns on or off.
+                checkBox.IsChecked = !checkBox.IsChecked;
+            }
             else if (element is View view)
             {
                 foreach (var recognizer in view.GestureRecognizers.OfType<TapGestureRecognizer>())

@@ -20,6 +20,14 @@ public static class AccountEndpoints
     private const int InvalidInstrumentType = 8;
 
     /// <summary>
+    /// The patient gateway's error codes for a profile that it does not save.
+    /// </summary>
+    private const int InvalidEmailFormat = 1;
+    private const int InvalidPhoneNumberFormat = 2;
+    private const int InvalidPhoneNumberLength = 3;
+    private const int InvalidCountryCodeFormat = 4;
+
+    /// <summary>
     /// Wrong passwords in a row that lock the account for a while, and for good.
     /// </summary>
     private const int TemporaryLockFailures = 3;
@@ -107,6 +115,18 @@ public static class AccountEndpoints
             WithAccount(state, patientId, (patient, account) =>
             {
                 var email = (string)body["Email"];
+                var phone = (string)body["MobilePhone"];
+                var countryCode = (string)body["MobilePhoneCountryCode"];
+                var refusal = string.IsNullOrEmpty(email) || !email.Contains('@') ? InvalidEmailFormat
+                    : phone != null && !phone.All(char.IsDigit) ? InvalidPhoneNumberFormat
+                    : phone != null && phone.Length != 10 ? InvalidPhoneNumberLength
+                    : phone != null && (countryCode == null || countryCode.Length < 2 || countryCode[0] != '+' || !countryCode.Skip(1).All(char.IsDigit)) ? InvalidCountryCodeFormat
+                    : (int?)null;
+                if (refusal != null)
+                {
+                    return Error(StatusCodes.Status400BadRequest, "InvalidProfile", refusal);
+                }
+
                 if (FindAccount(state, email) is { } other && other != account)
                 {
                     return Error(StatusCodes.Status400BadRequest, "EmailAlreadyInUse", EmailAlreadyInUse);
@@ -122,8 +142,15 @@ public static class AccountEndpoints
                 account.Email = email;
                 account.FirstName = (string)body["FirstName"];
                 account.LastName = (string)body["LastName"];
-                account.MobilePhone = (string)body["MobilePhone"];
-                account.MobilePhoneCountryCode = (string)body["MobilePhoneCountryCode"];
+                if (phone != account.MobilePhone || countryCode != account.MobilePhoneCountryCode)
+                {
+                    // A new phone waits for its verification; without a phone there are no texts.
+                    account.SmsVerified = false;
+                    account.MessagePreferences.Sms &= phone != null;
+                }
+
+                account.MobilePhone = phone;
+                account.MobilePhoneCountryCode = phone == null ? null : countryCode;
                 return Results.Ok();
             }));
     }
@@ -262,6 +289,18 @@ public class Account
     public string MobilePhoneCountryCode { get; set; }
 
     public bool EmailConfirmed { get; set; }
+
+    public MessagePreferences MessagePreferences { get; set; } = new();
+
+    /// <summary>
+    /// The patient answered the text that verifies the mobile phone.
+    /// </summary>
+    public bool SmsVerified { get; set; }
+
+    /// <summary>
+    /// The patient gateway does not delete this account.
+    /// </summary>
+    public bool DeletionRefused { get; set; }
 
     public bool Enrolled { get; set; }
 

@@ -26,6 +26,7 @@ public static class StandInServer
         builder.Services.ConfigureHttpJsonOptions(options => options.SerializerOptions.PropertyNamingPolicy = null);
         var app = builder.Build();
         AccountEndpoints.Map(app, state);
+        ProfileEndpoints.Map(app, state);
         MapContent(app, state);
         MapPatientGateway(app, state);
         EducationEndpoints.Map(app, state);
@@ -124,7 +125,7 @@ public static class StandInServer
             {
                 // A transmission is missed once more than one interval has passed since the last one.
                 var last = patient.Transmissions.DefaultIfEmpty(DateTime.MinValue).Max();
-                return Results.Json(new { MissedTransmission = DateTime.UtcNow > last.AddDays(patient.TransmissionIntervalDays) });
+                return Results.Json(new { MissedTransmission = DateTime.UtcNow > last.AddDays(patient.TransmissionIntervalDays), IsUserAccountNameConfirmed = patient.Account?.EmailConfirmed ?? true });
             }));
         app.MapGet("/messageboxes/{messageBoxId}/messages", (string messageBoxId, string tenantId, string language, int pageNumber, int pageSize) =>
         {

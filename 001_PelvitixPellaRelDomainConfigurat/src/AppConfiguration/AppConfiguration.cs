@@ -28,10 +28,18 @@ namespace Pelvitix.PellaRel.Domain.Configuration.AppConfiguration
     }
 
     /// <summary>
-    /// Where the app finds its local documents: each in a folder per language, inside the app's assets.
+    /// Where the app finds its local documents: each in a folder per language, inside the app's assets;
+    /// the help is a folder of pages.
     /// </summary>
     public static class AppConfiguration
     {
+        /// <summary>
+        /// The help of the menu: the help pages of the United States.
+        /// </summary>
+        public const string AccessClaimHelpLocation = "US";
+
+        public const string UnitedStatesHtmlName = "UnitedStates.html";
+
         public static string GetFilePathFromAppCOnfiguration(PellaRelPathType pathType, bool isLocalized)
         {
             return isLocalized ? GetFilePathFromAppCOnfiguration(pathType, GetLanguageCode()) : pathType + ".html";
@@ -39,7 +47,7 @@ namespace Pelvitix.PellaRel.Domain.Configuration.AppConfiguration
 
         public static string GetFilePathFromAppCOnfiguration(PellaRelPathType pathType, string languageCode)
         {
-            return Path.Combine(languageCode, pathType + ".html");
+            return Path.Combine(languageCode, pathType == PellaRelPathType.Help ? pathType.ToString() : pathType + ".html");
         }
 
         public static string GetLanguageCode()

@@ -28,6 +28,8 @@ namespace Pelvitix.PellaRel.Domain.Configuration.AppConfiguration
                 AppCenterBaseUrl = serverUrl,
                 MLifeBaseUrl = serverUrl,
                 DeviceGatewayBaseUrl = serverUrl,
+                ContactUsUrl = serverUrl + "contactus",
+                LegalInformationUrl = serverUrl + "legal",
             };
         }
 
@@ -61,6 +63,13 @@ namespace Pelvitix.PellaRel.Domain.Configuration.AppConfiguration
         /// The device gateway of every clinic region.
         /// </summary>
         public string DeviceGatewayBaseUrl { get; private set; }
+
+        /// <summary>
+        /// The pages that About opens in the browser.
+        /// </summary>
+        public string ContactUsUrl { get; private set; }
+
+        public string LegalInformationUrl { get; private set; }
     }
 
     /// <summary>

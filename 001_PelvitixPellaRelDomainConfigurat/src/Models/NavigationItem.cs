@@ -26,6 +26,11 @@ namespace Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Models
         public string IconPath { get; set; }
 
         /// <summary>
+        /// The icon path for right-to-left languages.
+        /// </summary>
+        public string RTLIconPath { get; set; }
+
+        /// <summary>
         /// A flag indicating if the network call has to be made
         /// </summary>
         public bool IsActiveNetworkNeeded { get; set; }

@@ -25,6 +25,18 @@ namespace Pelvitix.PellaRel.Application.Core
 
         public const string MessagePreferencesEmailSentConfirmationPopUpLabel = "MessagePreferencesEmailSentConfirmationPopUpLabel";
 
+        public const string MessagePreferencesEnterMobilePhoneNumberPopUpButton = "MessagePreferencesEnterMobilePhoneNumberPopUpButton";
+
+        public const string MessagePreferencesEnterMobilePhoneNumberPopUpImage = "MessagePreferencesEnterMobilePhoneNumberPopUpImage";
+
+        public const string MessagePreferencesEnterMobilePhoneNumberPopUpLabel = "MessagePreferencesEnterMobilePhoneNumberPopUpLabel";
+
+        public const string MessagePreferencesTextSentConfirmationPopUpButton = "MessagePreferencesTextSentConfirmationPopUpButton";
+
+        public const string MessagePreferencesTextSentConfirmationPopUpImage = "MessagePreferencesTextSentConfirmationPopUpImage";
+
+        public const string MessagePreferencesTextSentConfirmationPopUpLabel = "MessagePreferencesTextSentConfirmationPopUpLabel";
+
         public const string SystolicAndDiastolicConditionPopUpButton = "SystolicAndDiastolicConditionPopUpButton";
 
         public const string SystolicAndDiastolicConditionPopUpImage = "SystolicAndDiastolicConditionPopUpImage";

@@ -33,6 +33,17 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(bool isLaunchNotResume);
 
+        /// <summary>
+        /// Asks the patient gateway how the patient's monitor is communicating, and keeps whether
+        /// the patient confirmed the account's address.
+        /// </summary>
+        Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.CareLinkIdentity identity);
+
+        /// <summary>
+        /// Changes of the account state.
+        /// </summary>
+        Subject<UserAccountStateChangeEvent> UserAccountStateChangeUpdates { get; }
+
         void StartAccountCreation();
 
         /// <summary>

@@ -83,6 +83,19 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
             };
         }
 
+        public async Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(CareLinkIdentity identity)
+        {
+            var result = await ApplicationContainer.Resolve<ICareLinkGateways>().GetDeviceCommunicationStatus(identity);
+            if (result.ResultData != null)
+            {
+                await UserAccountState.UpdateIsUserAccountNameConfirmed(result.ResultData.IsUserAccountNameConfirmed);
+            }
+
+            return new DeviceCommunicationStatusCheckResult { ApiCallResult = result, DeviceCommunicationStatus = result.ResultData, NavigationAction = DetermineNavigationAction(UserAccountState, false) };
+        }
+
+        public Subject<UserAccountStateChangeEvent> UserAccountStateChangeUpdates { get; } = new Subject<UserAccountStateChangeEvent>();
+
         public Subject<SignInResult> SignInRetryAttemptUpdate { get; } = new Subject<SignInResult>();
 
         public async Task<SignInResult> SignUserIn(SignInRequest request)

@@ -126,6 +126,13 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         public Task UpdateUserProfile(ProfileData profile) => Put(nameof(UserProfile), profile);
 
+        /// <summary>
+        /// Keeps the profile of the patient gateway's answer.
+        /// </summary>
+        public void UpdateProfileInformation(UserProfile userProfile) => Put(nameof(UserProfile), userProfile.ProfileData);
+
+        public Task UpdatePatientID(string patientId) => Put("PatientId", patientId);
+
         public Task UpdateDeviceCommunicationStatus(DeviceCommunicationStatus status) => Put(nameof(DeviceCommunicationStatus), status);
 
         private T Get<T>(string name)

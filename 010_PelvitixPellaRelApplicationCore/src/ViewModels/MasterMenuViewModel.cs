@@ -253,6 +253,22 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels
                         v_NavigationService.SelectTabItem(Pelvitix.PellaRel.Application.Core.ViewModels.Tabs.MainTabbedPageTab.Home);
                         break;
 
+                    case FeatureIdentifier.MyProfile:
+                        await v_NavigationService.NavigateToAsync<ViewModels.MyProfile.MyProfileViewModel>();
+                        break;
+
+                    case FeatureIdentifier.SettingsView:
+                        await v_NavigationService.NavigateToAsync<ViewModels.Settings.SettingsViewModel>(navigationItem.MenuViewId);
+                        break;
+
+                    case FeatureIdentifier.AboutView:
+                        await v_NavigationService.NavigateToAsync<ViewModels.About.AboutViewModel>();                     
+                        break;
+
+                    case FeatureIdentifier.HelpView:
+                        await v_NavigationService.NavigateToAsync<ViewModels.Help.HelpViewModel>();
+                        break;
+
                     default:
                         break;
                 }

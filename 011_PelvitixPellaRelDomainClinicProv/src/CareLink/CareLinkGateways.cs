@@ -96,6 +96,26 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
             return await SendAsync<BasicApiResult>(identity, HttpMethod.Put, "profile", request);
         }
 
+        public Task<ApiResult<UserMessageSettings>> GetMessagePreferences(CareLinkIdentity identity)
+        {
+            return GetAsync<UserMessageSettings>(identity, "messagepreferences");
+        }
+
+        public Task<ApiResult<BasicApiResult>> EditMessagePreferences(CareLinkIdentity identity, MessagePreferences preferences)
+        {
+            return SendAsync<BasicApiResult>(identity, HttpMethod.Put, "messagepreferences", preferences);
+        }
+
+        public async Task<BasicApiResult> RequestSmsVerification(CareLinkIdentity identity)
+        {
+            return await SendAsync<BasicApiResult>(identity, HttpMethod.Post, "smsverification", null);
+        }
+
+        public async Task<BasicApiResult> DeleteAccountResponse(CareLinkIdentity identity)
+        {
+            return await SendAsync<BasicApiResult>(identity, HttpMethod.Delete, "account", null);
+        }
+
         private async Task<SignInResult> SignInAnswer(string resource, object request)
         {
             var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Post, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, resource, request);

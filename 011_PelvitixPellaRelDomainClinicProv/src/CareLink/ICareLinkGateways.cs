@@ -50,5 +50,19 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         Task<ApiResult<UserProfile>> GetProfile(CareLinkIdentity identity);
 
         Task<BasicApiResult> EditUserProfile(CareLinkIdentity identity, EditProfileRequest request);
+
+        Task<ApiResult<UserMessageSettings>> GetMessagePreferences(CareLinkIdentity identity);
+
+        Task<ApiResult<BasicApiResult>> EditMessagePreferences(CareLinkIdentity identity, MessagePreferences preferences);
+
+        /// <summary>
+        /// Asks for a text to the patient's mobile phone that verifies the phone.
+        /// </summary>
+        Task<BasicApiResult> RequestSmsVerification(CareLinkIdentity identity);
+
+        /// <summary>
+        /// Deletes the patient's account.
+        /// </summary>
+        Task<BasicApiResult> DeleteAccountResponse(CareLinkIdentity identity);
     }
 }

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Microsoft.Maui.Controls;
 
@@ -23,6 +24,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.About
         private Uri _legalInfoUrl;
 
         private bool _urlLoadedSuccessfully;
+
+        public AboutViewModel()
+        {
+            _crossPlatformService = ViewModelLocator.Resolve<ICrossPlatformService>();
+            ContactUsUrl = new Uri(PellaRelEnvironmentConfig.Current.ContactUsUrl);
+            LegalInfoUrl = new Uri(PellaRelEnvironmentConfig.Current.LegalInformationUrl);
+        }
 
         /// <summary>
         /// Gets the ContactUsCommand.
@@ -112,7 +120,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.About
         /// </summary>
         private void PrivacyStatementPage()
         {
-            v_NavigationService.NavigateToAsync<PrivacyStatementViewModel>(parameter: false, addToBackStack: false, refreshPage: true);
+            v_NavigationService.NavigateToAsync<PrivacyStatementViewModel>(parameter: false);
         }
     }
 }

@@ -8,6 +8,13 @@ using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
+using Pelvitix.PellaRel.Application.Core.ViewModels.About;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Help;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyPaceMaker;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
+using Pelvitix.PellaRel.Application.Core.ViewModels.ForceQuit;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
@@ -150,6 +157,18 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
             ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
             ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
+            ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
+            ApplicationContainer.RegisterType(() => new MyProfileViewModel(), typeof(MyProfileViewModel));
+            ApplicationContainer.RegisterType(() => new EditProfileViewModel(), typeof(EditProfileViewModel));
+            ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
+            ApplicationContainer.RegisterType(() => new MyPaceMakerViewModel(), typeof(MyPaceMakerViewModel));
+            ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
+            ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
+            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Serilog;
-using static Pelvitix.PellaRel.Domain.Configuration.AppConfiguration.AppConfigurationHelper;
+using static Pelvitix.PellaRel.Domain.Configuration.AppConfiguration.AppConfiguration;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Help
 
@@ -49,7 +49,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Help
 
         public override void HandleAppPlatformEvent(PlatformEvents platformEvent)
         {
-            if (platformEvent != PlatformEvents.OnResume || !IsDisplayedAsModal)
+            if (platformEvent != PlatformEvents.AppForeGround || !IsDisplayedAsModal)
             {
                 base.HandleAppPlatformEvent(platformEvent);
                 return;
@@ -57,7 +57,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Help
 
             logger.Information("Help page is modal, so we have added a already existing page to the top of the navstack");
 
-            v_NavigationService.PreviousPageViewModel.Refresh();
+            v_NavigationService.PreviousPageViewModel.UpdateViewStateOnSheetClose();
 
             if (v_PopUpService.IsCurrentPopUpIsAutoClosePopUp())
             {

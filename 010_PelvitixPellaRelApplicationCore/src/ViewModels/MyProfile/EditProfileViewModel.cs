@@ -6,7 +6,6 @@ using System.Net;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.Input;
-using Pelvitix.PellaRel.Application.Core.Interfaces;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
@@ -714,6 +713,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         {
             var providerId = (CareLinkIdentity)this.v_ApplicationService.GetProviderIdentity(this.v_ApplicationService.DeviceCommunicationId);
             await this.v_PellaRelUser.PerformDeviceCommunicationStatusCheck(providerId);
+            this.v_CrossPlatformService.InvokeOnMainThread(() => this.v_PopUpService.ClosePopUp(PopUpNames.SignInWaitingPopUp));
 
             if (this.v_PellaRelUser.UserAccountState.IsUserAccountNameConfirmed)
             {

@@ -5,11 +5,8 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
-using Pelvitix.PellaRel.Infrastructure.Platform.Interface;
-using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices.Utilities;
 using Microsoft.Maui.Controls;
 using Serilog;
 using System;
@@ -312,7 +309,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         /// </summary>
         private async Task SmsEnabledVerificationOnLoad()
         {
-            if (IsNetworkConnected())
+            if (v_PlatformService.HasNetworkAccess())
             {
                 await GetMessagePreferences();
             }
@@ -330,7 +327,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
             GenericPopup(PopUpNames.SignInWaitingPopUp, null, null, null);
             ApiResult<UserMessageSettings> result = await s_careLinkGateways.GetMessagePreferences(ProviderIdentity);
 
-            if (result.Status == ApiCallStatus.Successfull)
+            if (result.Status == ApiCallStatus.Success)
             {
                 _userMsgSettings = result.ResultData;
                 MsgPrevVerified = true;
@@ -369,7 +366,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         {
             if (FormDataChanged)
             {
-                if (!IsNetworkConnected())
+                if (!v_PlatformService.HasNetworkAccess())
                 {
                     GenericPopup(PopUpNames.NetworkConnectivityPopUp, null, null, null);
                     return;
@@ -413,7 +410,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         /// <returns>Task</returns>
         private async Task HandleSetMessagePreferenceResult(ApiResult<BasicApiResult> result, ICareLinkGateways careLinkGateways, CareLinkIdentity providerIdentity)
         {
-            if (result.Status == ApiCallStatus.Successfull)
+            if (result.Status == ApiCallStatus.Success)
             {
                 PrevMsgSettings.MessagePreferences.Email = EmailEnabled;
                 PrevMsgSettings.MessagePreferences.Push = PushEnabled;
@@ -456,7 +453,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         {
             if (verificationRequired)
             {
-                v_CrossPlatformService.InvokeOnMainThread(() => v_NavigationService.NavigateToAsync<RegisteredCheckEmailViewModel>(overridePreviousScreenHistory: true));
+                v_CrossPlatformService.InvokeOnMainThread(() => v_NavigationService.NavigateToAsync<RegisteredCheckEmailViewModel>());
                 return;
             }
 
@@ -502,7 +499,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
 
             switch (apiResult.Status)
             {
-                case ApiCallStatus.ConnectivityError:
+                case ApiCallStatus.NetworkException:
                     GenericPopup(PopUpNames.NetworkConnectivityPopUp, null, null, null);
                     return;
                 case ApiCallStatus.MeaningfulError:
@@ -528,7 +525,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         public async Task GetProfileDataForVerification()
         {
             ApiResult<UserProfile> result = await s_careLinkGateways.GetProfile(this.ProviderIdentity);
-            if (result?.Status == ApiCallStatus.Successfull)
+            if (result?.Status == ApiCallStatus.Success)
             {
                 v_PellaRelUser.UserAccountState.UpdateProfileInformation(result.ResultData);
                 await v_PellaRelUser.UserAccountState.UpdatePatientID(result.ResultData.PatientId);
@@ -595,7 +592,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         /// </summary>
         private void NavigateToCheckEmail()
         {
-            v_CrossPlatformService.InvokeOnMainThread(() => v_NavigationService.NavigateToAsync<RegisteredCheckEmailViewModel>(overridePreviousScreenHistory: true));
+            v_CrossPlatformService.InvokeOnMainThread(() => v_NavigationService.NavigateToAsync<RegisteredCheckEmailViewModel>());
         }
 
         /// <summary>
@@ -614,7 +611,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         private async Task VerifySMS()
         {
             BasicApiResult result = await s_careLinkGateways.RequestSmsVerification(ProviderIdentity);
-            if (result.Status == ApiCallStatus.Successfull)
+            if (result.Status == ApiCallStatus.Success)
             {
                 GenericPopup(PopUpNames.MessagePreferencesTextSentConfirmationPopUp, null, null, null);
             }
@@ -707,7 +704,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
             }
             else
             {
-                v_NavigationService.NavigateToAsync<EditProfileViewModel>(overridePreviousScreenHistory: true);
+                v_NavigationService.NavigateToAsync<EditProfileViewModel>();
             }
         }
 

@@ -1,15 +1,14 @@
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.Input;
-using Pelvitix.PellaRel.Application.Core.Helpers;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
 using Pelvitix.PellaRel.Infrastructure.Common;
+using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using System.Net;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 
@@ -187,7 +186,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
             ViewModelLocator.Resolve<ICrossPlatformService>().InvokeOnMainThread(() =>
             {
                 v_PopUpService.ClosePopUp(PopUpNames.SignInWaitingPopUp);
-                if (getProfileResponse?.Status == ApiCallStatus.Ok
+                if (getProfileResponse?.Status == ApiCallStatus.Success
                     && getProfileResponse.HttpStatusCode is HttpStatusCode.OK or HttpStatusCode.NoContent)
                 {
                     //Delete account successfully
@@ -220,7 +219,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         {
             ApiResult<UserProfile> getProfileResponse = null;
             getProfileResponse = await GetCareLinkGateways().GetProfile((CareLinkIdentity)v_ApplicationService.GetProviderIdentity(v_ApplicationService.DeviceCommunicationId));
-            if (getProfileResponse?.Status == ApiCallStatus.Ok)
+            if (getProfileResponse?.Status == ApiCallStatus.Success)
             {
                 v_PellaRelUser.UserAccountState.UpdateProfileInformation(getProfileResponse.ResultData);
                 SetProfileData(v_PellaRelUser.UserAccountState.UserProfile);

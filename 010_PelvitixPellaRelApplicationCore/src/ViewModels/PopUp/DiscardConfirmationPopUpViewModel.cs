@@ -2,6 +2,7 @@ using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using System.ComponentModel;
 using System.Windows.Input;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp
@@ -30,6 +31,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp
                     break;
                 case NavigationDestination.Previous:
                     GoBack();
+                    break;
+                case NavigationDestination.EditProfileView:
+                    await v_NavigationService.NavigateToAsync<EditProfileViewModel>();
                     break;
                 default:
                     throw new InvalidEnumArgumentException(nameof(_navigationDestination));

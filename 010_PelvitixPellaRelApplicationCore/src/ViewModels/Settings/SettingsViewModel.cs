@@ -8,29 +8,15 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.Input;
 using Pelvitix.PellaRel.Application.Core.Localization;
-using Pelvitix.PellaRel.Application.Core.ServiceContracts.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
-using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Patient.Contracts;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
-using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Contracts;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Models;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
-using Pelvitix.PellaRel.Infrastructure.Common.Resources;
-using Pelvitix.PellaRel.Infrastructure.Common.Utilities.Contracts;
-using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer.Contracts;
-using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer.Locator;
-using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService.Contracts;
-using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService.Services;
-using Pelvitix.PellaRel.Infrastructure.Utilities.DomainConfiguration.Contracts;
-using Pelvitix.PellaRel.Infrastructure.Utilities.JWTDecoder;
-using Pelvitix.PellaRel.Infrastructure.Utilities.JWTDecoder.Contracts;
 using Microsoft.Maui.Controls;
 using Serilog;
 using Serilog.Context;
@@ -40,7 +26,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
 /// <summary>
 ///     View model for the settings screen
 /// </summary>
-public class SettingsViewModel : ViewModelBase
+public partial class SettingsViewModel : ViewModelBase
 {
     private readonly FlexConfigurationParameters _flexFeatureConfigurationParameters;
     private readonly IDisposable _subscription;
@@ -125,15 +111,6 @@ public class SettingsViewModel : ViewModelBase
             case FeatureIdentifier.VitalsScreen:
                 await v_NavigationService.NavigateToAsync<VitalsSettingsViewModel>();
                 break;
-            case FeatureIdentifier.SymptomMarkingOption:
-            {
-                if (v_PellaRelUser.UserAccountState.SymptomMarking == SymptomMarkingStatus.Pending)
-                    await v_NavigationService.NavigateToAsync<SymptomMarkingPrimaryDeviceViewModel>();
-                else
-                    await v_NavigationService.NavigateToAsync<SymptomMarkingNotPrimaryDeviceViewModel>();
-
-                break;
-            }
         }
     }
 

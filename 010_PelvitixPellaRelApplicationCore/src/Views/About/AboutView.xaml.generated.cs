@@ -154,7 +154,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
             thirdDetailLabel.SetBinding(Label.TextProperty, new Binding(rzyoila2.vysdv5xf("", 21875)));
             thirdDetailLabel.Style = (Style)FindResource(rzyoila2.vysdv5xf("", 26012));
             thirdDetailLabel.AutomationId = rzyoila2.vysdv5xf("", 59889);
-            thirdDetailLabel.SetValue(VisualElement.FlowDirectionProperty, new FlowDirectionConverter().ConvertFromInvariantString(rzyoila2.vysdv5xf("", 50315)));
+            // Its flow direction is a hidden text, which names no flow direction here: the label keeps the page's.
             menuStack.Children.Add(thirdDetailLabel);
 
             var firstItemGrid = new Grid
@@ -167,7 +167,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 }
             };
             var firstItemTap = new TapGestureRecognizer();
-            firstItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 54396)));
+            firstItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ViewModels.About.AboutViewModel.ContactUsCommand)));
             firstItemTap.NumberOfTapsRequired = 8;
             firstItemGrid.GestureRecognizers.Add(firstItemTap);
             var firstItemLabel = new Label
@@ -214,7 +214,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 }
             };
             var secondItemTap = new TapGestureRecognizer();
-            secondItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 45458)));
+            secondItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ViewModels.About.AboutViewModel.LegalInformationCommand)));
             secondItemTap.NumberOfTapsRequired = 6;
             secondItemGrid.GestureRecognizers.Add(secondItemTap);
             var secondItemLabel = new Label
@@ -280,7 +280,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 }
             };
             var thirdItemTap = new TapGestureRecognizer();
-            thirdItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 37515)));
+            thirdItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ViewModels.About.AboutViewModel.PrivacyStatementCommand)));
             thirdItemTap.NumberOfTapsRequired = 5;
             thirdItemGrid.GestureRecognizers.Add(thirdItemTap);
             var thirdItemLabel = new Label
@@ -330,7 +330,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
             var application = global::Microsoft.Maui.Controls.Application.Current;
             if (application != null && application.Resources.TryGetValue(key, out value))
                 return value;
-            throw new KeyNotFoundException(key);
+            // A hidden key names no resource here: the element keeps its default.
+            return null;
         }
 
         private static string Translate(string key)

@@ -45,9 +45,9 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             resources.Add(BorderFocusColorConverterKey, new BorderFocusColorConverter());
 
             Style frameStyle = new Style(typeof(Frame));
-            frameStyle.Setters.Add(new Setter { Property = Frame.HasShadowProperty, Value = false });
-            frameStyle.Setters.Add(new Setter { Property = Frame.CornerRadiusProperty, Value = 0f });
-            frameStyle.Setters.Add(new Setter { Property = Frame.BorderColorProperty, Value = FindResource(StyleBorderColorKey) });
+            frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.HasShadowProperty, Value = false });
+            frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.CornerRadiusProperty, Value = 0f });
+            frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.BorderColorProperty, Value = FindResource(StyleBorderColorKey) });
             resources.Add(FrameStyleKey, frameStyle);
 
             FlowDirection = Device.FlowDirection;

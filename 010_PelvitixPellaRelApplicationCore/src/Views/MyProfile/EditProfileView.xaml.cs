@@ -1,17 +1,29 @@
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
 using Pelvitix.PellaRel.Application.Core.Resources;
-using Pelvitix.PellaRel.Application.Core.Helpers;
-using Pelvitix.PellaRel.Domain.UserManagement.Utilities;
 using Microsoft.Maui.Controls.Shapes;
-using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Background;
 using System.CodeDom.Compiler;
 using Application = Microsoft.Maui.Controls.Application;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.MyProfile;
 
-[XamlFilePath("Views\\MyProfile\\EditProfileView.xaml")]
 public partial class EditProfileView : ContentPage
-{ 
+{
+    public EditProfileView()
+    {
+        InitializeComponent();
+    }
+
+    /// <summary>
+    /// A tap on the country code opens the list of countries.
+    /// </summary>
+    private void OnCountryTapped(object sender, EventArgs e)
+    {
+        if (BindingContext is EditProfileViewModel viewModel)
+        {
+            viewModel.ShowPopUp = true;
+        }
+    }
+
     /// <summary>
     /// Handler for the page's appearing event; it runs on each appearance, so focus returns to the
     /// name field whenever the user comes back to this page.

@@ -1,14 +1,6 @@
 using System.Collections.Generic;
 using CommunityToolkit.Maui.Behaviors;
-using Pelvitix.PellaRel.Application.Core.Commands;
-using Pelvitix.PellaRel.Application.Core.Messenger;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Models;
-using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Models;
-using Pelvitix.PellaRel.Implementor.Utilities;
-using Pelvitix.PellaRel.Implementor.Utilities.Constants;
-using Pelvitix.PellaRel.Implementor.Utilities.Logging;
-using Pelvitix.PellaRel.Infrastructure.Utilities.Messenger;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
@@ -20,6 +12,7 @@ public partial class SettingsView : ContentPage
     public SettingsView()
     {
         InitializeComponent();
+        SettingsList.ItemTemplate = new DataTemplate(LoadSettingsItemTemplate);
     }
 
     private object LoadSettingsItemTemplate()
@@ -40,7 +33,7 @@ public partial class SettingsView : ContentPage
         };
 
         var tapGesture = new TapGestureRecognizer();
-        tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("", source: this));
+        tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext." + nameof(SettingsViewModel.VitalsNavigationCommand), source: this));
         tapGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
         itemPanel.GestureRecognizers.Add(tapGesture);
 
@@ -70,10 +63,10 @@ public partial class SettingsView : ContentPage
         };
         Grid.SetRow(titleLabel, 0);
         Grid.SetColumn(titleLabel, 0);
-        titleLabel.SetBinding(Element.AutomationIdProperty, new Binding(""));
-        titleLabel.SetBinding(Label.TextProperty, new Binding(""));
+        titleLabel.SetBinding(Element.AutomationIdProperty, new Binding(nameof(SettingsViewModel.SettingsOptionsInfo.SettingsTextAutomationId)));
+        titleLabel.SetBinding(Label.TextProperty, new Binding(nameof(SettingsViewModel.SettingsOptionsInfo.Text)));
         titleLabel.SetBinding(VisualElement.StyleProperty,
-            new Binding("", converter: FindResource("") as IValueConverter, converterParameter: "", source: this));
+            new Binding(".", converter: FindResource("") as IValueConverter, converterParameter: "", source: this));
         AutomationProperties.SetIsInAccessibleTree(titleLabel, true);
         contentGrid.Children.Add(titleLabel);
 
@@ -84,11 +77,11 @@ public partial class SettingsView : ContentPage
         };
         Grid.SetRow(detailLabel, 1);
         Grid.SetColumn(detailLabel, 0);
-        detailLabel.SetBinding(Element.AutomationIdProperty, new Binding(""));
-        detailLabel.SetBinding(Label.TextProperty, new Binding(""));
+        detailLabel.SetBinding(Element.AutomationIdProperty, new Binding(nameof(SettingsViewModel.SettingsOptionsInfo.SettingsSubTextAutomationId)));
+        detailLabel.SetBinding(Label.TextProperty, new Binding(nameof(SettingsViewModel.SettingsOptionsInfo.SubText)));
         detailLabel.SetBinding(VisualElement.StyleProperty,
-            new Binding("", converter: FindResource("") as IValueConverter, converterParameter: "", source: this));
-        detailLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(""));
+            new Binding(".", converter: FindResource("") as IValueConverter, converterParameter: "", source: this));
+        detailLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SettingsViewModel.SettingsOptionsInfo.IsSubTextVisible)));
         AutomationProperties.SetIsInAccessibleTree(detailLabel, true);
         contentGrid.Children.Add(detailLabel);
 
@@ -103,7 +96,7 @@ public partial class SettingsView : ContentPage
         Grid.SetColumn(iconImage, 1);
         Grid.SetRowSpan(iconImage, 2);
         iconImage.SetBinding(Image.SourceProperty,
-            new Binding("", converter: FindResource("") as IValueConverter, source: this));
+            new Binding(".", converter: FindResource("") as IValueConverter, source: this));
         AutomationProperties.SetIsInAccessibleTree(iconImage, true);
 
         var iconAspect = new OnPlatform<Aspect>();

@@ -5,7 +5,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletio
 
 public class AccountSuccessfullyDeletedPageSheetViewModel : PageSheetViewModelBase
 {
-    public ICommand DoneCommand => new Command(delegate
+    public ICommand DoneCommand => new Command(delegate ()
     {
         DoneCommandExecute();
     });

@@ -15,6 +15,11 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models
         public DeviceSetupStatus SetupStatus { get; set; }
 
         public bool InitialInterrogationComplete { get; set; }
+
+        /// <summary>
+        /// The patient confirmed the account's email address.
+        /// </summary>
+        public bool IsUserAccountNameConfirmed { get; set; }
     }
 
     /// <summary>

@@ -16,3 +16,17 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Reques
         public string MobilePhoneCountryCode { get; set; }
     }
 }
+
+namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request
+{
+    /// <summary>
+    /// The patient gateway's error codes for a profile that it does not save.
+    /// </summary>
+    public enum EditProfileErrorCode
+    {
+        InvalidEmailFormat = 1,
+        InvalidPhoneNumberFormat = 2,
+        InvalidPhoneNumberLength = 3,
+        InvalidCountryCodeFormat = 4,
+    }
+}
