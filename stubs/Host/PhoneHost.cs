@@ -117,6 +117,11 @@ public sealed class PhoneHost
                 }
             }
 
+            if (element is Page { Parent: TabbedPage tabbed } tab)
+            {
+                tabbed.CurrentPage = tab;
+            }
+
             if (element != null && _items.TryGetValue(element, out var item))
             {
                 item.List.SelectedItem = item.Item;
@@ -270,7 +275,14 @@ public sealed class PhoneHost
     {
         var found = new List<Element>();
         _items.Clear();
-        Collect(CurrentPage(), found);
+        var page = CurrentPage();
+        Collect(page, found);
+        if (page?.Parent is TabbedPage tabbed)
+        {
+            // The tab bar, under the tab's page.
+            found.AddRange(tabbed.Children);
+        }
+
         return found;
     }
 
@@ -346,6 +358,7 @@ public sealed class PhoneHost
             InputView input => $"{input.GetType().Name} \"{input.Text}\"{automationId}",
             CheckBox checkBox => $"CheckBox [{(checkBox.IsChecked ? "x" : " ")}]{automationId}{(checkBox.IsEnabled ? string.Empty : " disabled")}",
             PickerControl picker => $"Picker \"{picker.SelectedValue}\"{automationId}",
+            Page { Parent: TabbedPage tabbed } tab => $"Tab {tab.GetType().Name}{(tabbed.CurrentPage == tab ? " (selected)" : string.Empty)}",
             _ => $"{element.GetType().Name} (tap){automationId}",
         };
     }

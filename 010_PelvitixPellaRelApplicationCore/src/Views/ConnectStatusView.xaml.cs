@@ -8,6 +8,7 @@ using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Microsoft.Maui;
 using Pelvitix.PellaRel.Application.Core.Controls;
+using Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService;
 
 namespace Pelvitix.PellaRel.Application.Core.Views;
 

@@ -17,5 +17,9 @@ namespace Pelvitix.PellaRel.Infrastructure.Common.Enums
         SyncDevice,
         SyncSensor,
         ClearBGM,
+        PhysicalActivity,
+        SymptomJournal,
+        Messages,
+        Education,
     }
 }

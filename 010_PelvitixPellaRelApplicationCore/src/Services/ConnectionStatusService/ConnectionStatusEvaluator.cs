@@ -1,7 +1,6 @@
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.DeviceList;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Common;

@@ -16,12 +16,21 @@ namespace Pelvitix.PellaRel.Application.Core.Services.Navigation;
 /// View-model-first navigation. The window shows a MainFlyoutPage whose flyout is the menu and
 /// whose detail is a navigation page of screens; modal page sheets go on top of it. The view of a
 /// view model is found by name: XxxViewModel is shown by XxxView, or by XxxPage for a
-/// XxxPageViewModel, compared without regard to case. The stack of screens is kept in the
+/// XxxPageViewModel, compared without regard to case (a few views have names of their own). The stack of screens is kept in the
 /// preferences, so that it can be restored.
 /// </summary>
 public class NavigationService : INavigationService
 {
     private static readonly Type[] s_Types = typeof(NavigationService).Assembly.GetTypes();
+
+    /// <summary>
+    /// The views whose names do not follow their view models' names.
+    /// </summary>
+    private static readonly Dictionary<string, string> s_ViewNames = new Dictionary<string, string>
+    {
+        ["StayCloseToTransmissionPageSheetViewModel"] = "StayCloseToTransmissionScreenPageSheetView",
+        ["DashboardPageOnboardingViewModel"] = "DashboardOnboardingView",
+    };
     private readonly Dictionary<Page, Action<PopupButtonId>> _modalCallbacks = new Dictionary<Page, Action<PopupButtonId>>();
     private MainFlyoutPage _flyoutPage;
 
@@ -160,14 +169,21 @@ public class NavigationService : INavigationService
         return _flyoutPage?.IsPresented == true;
     }
 
+    /// <summary>
+    /// The page on top; of a tabbed page, its selected tab.
+    /// </summary>
     public Page GetCurrentPage()
     {
-        return Navigation?.ModalStack.LastOrDefault() ?? Navigation?.NavigationStack.LastOrDefault();
+        var page = Navigation?.ModalStack.LastOrDefault() ?? Navigation?.NavigationStack.LastOrDefault();
+        return page is TabbedPage tabbedPage ? tabbedPage.CurrentPage : page;
     }
 
+    /// <summary>
+    /// The page under the current one: under a page sheet, the sheet or screen it covers.
+    /// </summary>
     public Page GetPreviousPage()
     {
-        var stack = Navigation?.NavigationStack;
+        var stack = Navigation?.ModalStack.Count > 0 ? Navigation.NavigationStack.Concat(Navigation.ModalStack).ToList() : Navigation?.NavigationStack;
         return stack?.Count > 1 ? stack[stack.Count - 2] : null;
     }
 
@@ -355,7 +371,7 @@ public class NavigationService : INavigationService
     private static object CreateView(Type viewModelType)
     {
         var name = viewModelType.Name.Substring(0, viewModelType.Name.Length - "ViewModel".Length);
-        var candidates = name.EndsWith("Page", StringComparison.Ordinal) ? new[] { name } : new[] { name + "View", name + "Page" };
+        var candidates = s_ViewNames.TryGetValue(viewModelType.Name, out var viewName) ? new[] { viewName } : name.EndsWith("Page", StringComparison.Ordinal) ? new[] { name } : new[] { name + "View", name + "Page" };
         var viewType = s_Types.FirstOrDefault(type => candidates.Any(candidate => string.Equals(type.Name, candidate, StringComparison.OrdinalIgnoreCase))
                                                       && typeof(VisualElement).IsAssignableFrom(type) && !type.IsAbstract);
         return viewType == null ? null : Activator.CreateInstance(viewType);

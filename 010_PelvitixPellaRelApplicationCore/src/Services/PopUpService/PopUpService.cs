@@ -36,6 +36,7 @@ public class PopUpService : IPopUpService
         [PopUpNames.WeightRangeKgsPopUp] = "WeightAllowableRangeKgsPopUpView",
         [PopUpNames.DiastolicAndSystolicRangePopUp] = "SystolicAndDiastolicConditionPopUpView",
         [PopUpNames.EducationContentUnavailable] = "EducationContentNotAvailableView",
+        [PopUpNames.ConnectedStatusPopUp] = "ConnectedInformationPopUpView",
         [PopUpNames.SignUpDeviceSerialNumberIsInvalidPopUp] = nameof(SignUpDeviceSerialNumberInvalidPopUpView),
     };
 

@@ -63,7 +63,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         /// This is async void, so an exception thrown after the first await is not returned to the
         /// caller.
         /// </summary>
-        private async void DisplayTransmissionMissedPageSheet()
+        protected async void DisplayTransmissionMissedPageSheet()
         {
             if (v_NavigationService.IsModalExistsInStack(typeof(TransmissionMissedPageSheetViewModel)))
                 return;

@@ -89,11 +89,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
             ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
             ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
-            ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
-            ApplicationContainer.RegisterType(() => new DashboardPageViewModel(), typeof(DashboardPageViewModel));
-            ApplicationContainer.RegisterType(() => new HomePageViewModel(), typeof(HomePageViewModel));
-            ApplicationContainer.RegisterType(() => new MainTabbedPageOnboardingViewModel(), typeof(MainTabbedPageOnboardingViewModel));
-            ApplicationContainer.RegisterType(() => new DashboardPageOnboardingViewModel(), typeof(DashboardPageOnboardingViewModel));
             ApplicationContainer.RegisterType(() => new MyProfileViewModel(), typeof(MyProfileViewModel));
             ApplicationContainer.RegisterType(() => new EditProfileViewModel(), typeof(EditProfileViewModel));
             ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
@@ -109,10 +104,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new SymptomMarkSummaryViewModel(), typeof(SymptomMarkSummaryViewModel));
             ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
             ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
-            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
@@ -144,19 +135,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingBaseViewModel(), typeof(SymptomMarkingBaseViewModel));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BroadNotificationHelperService(), typeof(IBroadNotificationHelperService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new FileWrapper(), typeof(IFileWrapper));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConnectionStatusService(), typeof(IConnectionStatusService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConfigurationDataService(), typeof(IConfigurationDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new CertificateTrustManager(), typeof(ICertificateTrustManager));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new LogUploader(), typeof(ILogUploader));
             // This factory resolves the same key-value storage and user as the other
             // single-instance consumers of IKeyValueStorage and IPellaRelUser.
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PushNotificationRegistrationHelper(ApplicationContainer.Resolve<IKeyValueStorage>(), ApplicationContainer.Resolve<IPellaRelUser>()), typeof(IPushNotificationRegistrationHelper));
-            // Home.Test is registered under its concrete type and takes four services that are
-            // resolved when it is first created.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new Home.Test(ApplicationContainer.Resolve<IPellaRelUser>(),
-                                                                  ApplicationContainer.Resolve<IPopUpService>(),
-                                                                  ApplicationContainer.Resolve<INavigationService>(),
-                                                                  ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(Home.Test));
             // The Pendo service comes from its plugin factory and not a constructor, and that
             // factory is called only when IPendoService is first resolved.
             ApplicationContainer.RegisterTypeAsSingleInstance(() => PendoServiceFactory.CreatePendoService(), typeof(IPendoService));

@@ -1,5 +1,6 @@
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.Services.BroadNotificationHelperService;
+using Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
@@ -7,6 +8,7 @@ using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Home;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
@@ -16,6 +18,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
+using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia;
@@ -150,6 +153,15 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
             ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
             ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
+            ApplicationContainer.RegisterType(() => new DashboardPageViewModel(), typeof(DashboardPageViewModel));
+            ApplicationContainer.RegisterType(() => new HomePageViewModel(), typeof(HomePageViewModel));
+            ApplicationContainer.RegisterType(() => new MainTabbedPageOnboardingViewModel(), typeof(MainTabbedPageOnboardingViewModel));
+            ApplicationContainer.RegisterType(() => new DashboardPageOnboardingViewModel(), typeof(DashboardPageOnboardingViewModel));
+            ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
+            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
         }
 
         /// <summary>
@@ -268,6 +280,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConnectionStatusService(), typeof(IConnectionStatusService));
+            // OnboardingPopupHandler is registered under its concrete type and takes four services that are
+            // resolved when it is first created.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new OnboardingPopupHandler(ApplicationContainer.Resolve<IPellaRelUser>(),
+                                                                  ApplicationContainer.Resolve<IPopUpService>(),
+                                                                  ApplicationContainer.Resolve<INavigationService>(),
+                                                                  ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(OnboardingPopupHandler));
 
         }
 

@@ -92,9 +92,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Home
                 var onboardingStatus = OnboardingStatus.Completed; 
                 if (onboardingStatusProvider != null)
                 {
-                    onboardingStatus = onboardingStatusProvider.GetOnboardingStatus(OnboardingWorkflow.PatientOnboarding);
+                    onboardingStatus = onboardingStatusProvider.GetOnboardingStatus(OnboardingWorkflow.HomeScreen);
                 }
-                if (onboardingStatus != OnboardingStatus.Completed)
+                if (onboardingStatus == OnboardingStatus.Completed)
                 {
                     return false;
                 }
@@ -114,7 +114,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Home
             object[] parameter = new object[2];
             parameter[0] = popupResultsHandler;
             popUpService.ClosePopUp(PopUpNames.SignInWaitingPopUp);
-            navigationService.NavigateToAsync<MainTabbedPageOnboardingViewModel>(parameter, addPreviousNavigation: false, true);
+            navigationService.NavigateToAsync<MainTabbedPageOnboardingViewModel>(parameter, false, true);
         }
         protected virtual void Dispose(bool disposing)
         {

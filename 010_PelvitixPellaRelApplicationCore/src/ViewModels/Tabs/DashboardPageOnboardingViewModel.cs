@@ -15,7 +15,6 @@ using Pelvitix.PellaRel.Application.Core.Views.Tabs;
 using static Pelvitix.PellaRel.Application.Core.ViewModels.Tabs.DashboardPageViewModel;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
-using static Pelvitix.PellaRel.Domain.Configuration.AppConfiguration.Constants.Constants;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
@@ -113,7 +112,7 @@ public class DashboardPageOnboardingViewModel : ViewModelBase
     public override void OnBoardingCloseCommandExecute(bool isCompleted = false)
     {
         ViewModelLocator.Resolve<IOnBoardingGuideService>().CloseOnBoarding(isCompleted);
-        _onboardingStatusProvider.SetOnboardingStatus(OnboardingWorkflow.Dashboard, OnboardingStatus.Shown);
+        _onboardingStatusProvider.SetOnboardingStatus(OnboardingWorkflow.DashboardScreen, OnboardingStatus.Completed);
         OnboardingPageStatus = OnBoardingPageStatus.PageClose;
 
         v_CrossPlatformService.InvokeOnMainThread(async () =>
@@ -241,7 +240,7 @@ public class DashboardPageOnboardingViewModel : ViewModelBase
 
         if (v_CrossPlatformService.GetMobilePlatform().Equals(MobilePlatform.Android) && v_PellaRelUser.UserAccountState.IsAppLaunchedAfterAppUpdate && !v_PellaRelUser.UserAccountState.PushPermissionRequested)
         {
-            if (appNotification.PlatformStatusCheckResult?.IsPushNotificationEnabled == PlatfomStatuses.OFF && v_PopUpService != null)
+            if (appNotification.PlatformStatusCheckResult?.IsPushNotificationEnabled == PlatfomStatuses.Disabled && v_PopUpService != null)
             {
                 v_CrossPlatformService.InvokeOnMainThread(() =>
                 {

@@ -57,7 +57,7 @@ public class TellMeMorePageViewModel : ViewModelBase
 
     public TellMeMorePageViewModel()
     {
-        if (v_CrossPlatformService.GetMobilePlatform() == MobilePlatform.Ios)
+        if (v_CrossPlatformService.GetMobilePlatform() == MobilePlatform.iOS)
         {
             DescriptionActiveDefinitionIOS = DisplayBoldOnCached("TellMeMore_ActiveDefinition");
             DescriptionLastCommunicationIOS = DisplayBoldOnCached("TellMeMore_LastCommunication");

@@ -5,14 +5,8 @@ using Serilog;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.Notifications;
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class NotificationCardViewBase : CustomPageSheet
 {
-    public NotificationCardViewBase()
-    {
-        this.InitializeComponent();
-    }
-
     public static readonly BindableProperty ImageSizeProperty = BindableProperty.Create(nameof(ImageSize), typeof(Size), typeof(NotificationCardViewBase));
 
     public Size ImageSize

@@ -16,16 +16,4 @@ public partial class ConnectedInformationPopUpView : PopUpBase
 
     }
 
-    static CommonPopUp GetCommonPopup(int position)
-    {
-        var popupImage = new PopUpImage(AppResources.LongTimeNotTransmission_Popup_Icon, AppResources.LongTimeNotTransmission_Popup_Icon);
-
-        var popuplabel = new PopUpLabel(AppResources.LongTimeNotTransmission_Popup_Description, false, AppResources.LongTimeNotTransmission_Popup_Description,labelType: TextType.MonserratRegular,hasspacebetween: true,position: 4);
-
-        var button = new PopUpButton(AppResources.Common_OkButton_Text, AppResources.Common_OkButton_Text, AppResources.Close_PopUp);
-
-        return CommonPopUp.GetSingleButtonPopup(popupImage, popuplabel, button);
-
-    }
-
 }

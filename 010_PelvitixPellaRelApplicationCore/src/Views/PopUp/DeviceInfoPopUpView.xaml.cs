@@ -17,18 +17,4 @@ public partial class DeviceInfoPopUpView : PopUpBase
         return CommonPopUp.GetSingleButtonPopupWithDescription(popupImage,popuplabel,popupdescriptionlabel,button);
 
     }
-
-    static CommonPopUp GetCommonPopup(int positon)
-    {
-        var popupImage = new PopUpImage(AppResources.LongTimeNotTransmission_Popup_Icon, AppResources.LongTimeNotTransmission_Popup_Icon);
-
-        var popuplabel = new PopUpLabel(AppResources.LongTimeNotTransmission_Popup_Description, false, AppResources.LongTimeNotTransmission_Popup_Description,labelType: TextType.MonserratBlodMedium,hasspacebetween: true,position: 3);
-
-        var popupdescriptionlabel = new PopUpLabel(AppResources.LongTimeNotTransmission_Popup_Description, false, AppResources.LongTimeNotTransmission_Popup_Description,labelType: TextType.MonserratRegular,hasspacebetween: true, position: 4);
-
-        var button = new PopUpButton(AppResources.Common_OkButton_Text, AppResources.Common_OkButton_Text, AppResources.Close_PopUp);
-
-        return CommonPopUp.GetSingleButtonPopupWithDescription(popupImage, popuplabel, popupdescriptionlabel, button);
-
-    }
 }

@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Core;
 using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
-using Pelvitix.PellaRel.Application.Core.Services.TabBarPageNavigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;

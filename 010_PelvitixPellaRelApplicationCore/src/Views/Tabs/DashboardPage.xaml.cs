@@ -1,10 +1,8 @@
 using System.ComponentModel;
-using Pelvitix.PellaRel.Application.Core.Helpers;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.ViewModels;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
-using Pelvitix.PellaRel.Application.Core.Views.Tabs.Tooltips;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DomainConfiguration;

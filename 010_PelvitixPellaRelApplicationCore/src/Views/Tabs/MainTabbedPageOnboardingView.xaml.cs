@@ -1,4 +1,3 @@
-using Pelvitix.PellaRel.Application.Core.Helpers;
 using Pelvitix.PellaRel.Application.Core.Resources;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;

@@ -80,7 +80,9 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService.Co
             {
                 await Task.Run(async () =>
                 {
-                    isReachable = await v_CrossPlatformService.IsRemoteReachable(new Uri(deviceGatewayUrl).Host, 443, 4000);
+                    // The gateway of the app's settings, on its own port.
+                    var gateway = new Uri(deviceGatewayUrl);
+                    isReachable = await v_CrossPlatformService.IsRemoteReachable(gateway.Host, gateway.Port, 4000);
                 });
             }
 

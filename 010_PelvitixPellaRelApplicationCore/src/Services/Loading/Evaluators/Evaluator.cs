@@ -78,6 +78,9 @@ public abstract class Evaluator : IStatusEvaluator
     /// </summary>
     public static Task DisplayNotificationCardAsync(List<Message> messages, MessageType notificationCardType)
     {
-        return ViewModelLocator.Resolve<INavigationService>().NavigateToModalAsync<DismissibleNotificationCardViewModel>(messages);
+        var navigationService = ViewModelLocator.Resolve<INavigationService>();
+        return notificationCardType == MessageType.NonDismissibleCard
+            ? navigationService.NavigateToModalAsync<NonDismissibleNotificationCardViewModel>(messages)
+            : navigationService.NavigateToModalAsync<DismissibleNotificationCardViewModel>(messages);
     }
 }

@@ -5,4 +5,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PageSheet.Transmission;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class DoesYourClinicKnowConfirmationPageSheetView : Pelvitix.PellaRel.Application.Core.Views.Common.CustomPageSheet
 {
+    public DoesYourClinicKnowConfirmationPageSheetView()
+    {
+        InitializeComponent();
+    }
 }

@@ -8,6 +8,14 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PageSheet.Transmission;
 
 public partial class TransmissionNotSentPageSheetView : CustomPageSheet
 {
+    /// <summary>
+    /// The sheet as the navigation service makes it, with no view model handed in.
+    /// </summary>
+    public TransmissionNotSentPageSheetView()
+        : this(null)
+    {
+    }
+
     public TransmissionNotSentPageSheetView(object viewModel)
     {
         InitializeComponent();

@@ -1,0 +1,86 @@
+using Pelvitix.PellaRel.Application.Core.Services.Common;
+using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.Views.Tabs;
+using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
+
+namespace Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
+
+/// <summary>
+/// The main screen's walkthrough: it highlights in turn the menu, the connection status, the
+/// active status, the last communication, tell me more and the tabs. Once closed it is not shown
+/// again, and the home screen's onboarding handler hears how it ended.
+/// </summary>
+public class MainTabbedPageOnboardingViewModel : ViewModelBase
+{
+    private EventHandler<bool> popupResultsHandler;
+
+    public MainTabbedPageOnboardingViewModel()
+    {
+        RegisterBackButton(BackButtonCommand);
+    }
+
+    /// <summary>
+    /// The navigation data holds, first, the handler that hears how the walkthrough ended.
+    /// </summary>
+    public override Task InitializeAsync(object navigationData)
+    {
+        popupResultsHandler = (navigationData as object[])?.FirstOrDefault() as EventHandler<bool>;
+        return base.InitializeAsync(navigationData);
+    }
+
+    /// <summary>
+    /// The page has its size: the walkthrough starts, once.
+    /// </summary>
+    internal void HandleSizeAllocation()
+    {
+        if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted)
+        {
+            v_OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
+            OnboardingPageStatus = OnBoardingPageStatus.PageClose;
+            OnBoardingGotItCommandExecute();
+        }
+    }
+
+    public override void OnBoardingGotItCommandExecute()
+    {
+        OnboardingPageStatus++;
+        if (v_NavigationService.GetCurrentPage() is not MainTabbedPageOnboardingView view)
+        {
+            return;
+        }
+
+        Rect? area = OnboardingPageStatus switch
+        {
+            OnBoardingPageStatus.Page1 => view.GetProfileMenuArea(),
+            OnBoardingPageStatus.Page2 => view.GetConnectionStatusArea(),
+            OnBoardingPageStatus.Page3 => view.GetRectangularAreaOfActiveLabelContent(),
+            OnBoardingPageStatus.Page4 => view.GetRectangularAreaOfLastCommunicationContent(),
+            OnBoardingPageStatus.Page5 => view.GetRectangularAreaOfTellMeMoreLabelContent(),
+            OnBoardingPageStatus.Page6 => view.GetTabNavigationArea(),
+            _ => null,
+        };
+        if (area.HasValue)
+        {
+            ViewModelLocator.Resolve<IOnBoardingGuideService>().ShowOnBoarding(new OnBoardingViewConfiguration { HighlightedViewBound = area.Value });
+        }
+        else
+        {
+            OnBoardingCloseCommandExecute(true);
+        }
+    }
+
+    public override void OnBoardingCloseCommandExecute(bool isCompleted = false)
+    {
+        ViewModelLocator.Resolve<IOnBoardingGuideService>().CloseOnBoarding(isCompleted);
+        ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.HomeScreen, OnboardingStatus.Completed);
+        OnboardingPageStatus = OnBoardingPageStatus.PageClose;
+        _ = v_NavigationService.RemoveFromStackAsync();
+        popupResultsHandler?.Invoke(this, isCompleted);
+    }
+
+    public override void GoBack()
+    {
+        OnBoardingCloseCommandExecute(true);
+    }
+}
