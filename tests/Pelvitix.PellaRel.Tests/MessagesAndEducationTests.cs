@@ -72,17 +72,17 @@ public class MessagesAndEducationTests
         host.Settle();
     }
 
-    private static string[] Lines(PhoneHost host) => host.Screen().Split(Environment.NewLine);
+    internal static string[] Lines(PhoneHost host) => host.Screen().Split(Environment.NewLine);
 
     /// <summary>
     /// The number of the first element whose line holds the text.
     /// </summary>
-    private static int Find(PhoneHost host, string text) => Array.FindIndex(Lines(host), line => line.Contains(text));
+    internal static int Find(PhoneHost host, string text) => Array.FindIndex(Lines(host), line => line.Contains(text));
 
     /// <summary>
     /// Taps the list item that shows the text: the nearest tappable element above it.
     /// </summary>
-    private static void TapItem(PhoneHost host, string text)
+    internal static void TapItem(PhoneHost host, string text)
     {
         var lines = Lines(host);
         var index = Array.FindIndex(lines, line => line.Contains(text));
@@ -90,7 +90,7 @@ public class MessagesAndEducationTests
         host.Settle();
     }
 
-    private static void Tap(PhoneHost host, string text)
+    internal static void Tap(PhoneHost host, string text)
     {
         host.Tap(Find(host, text));
         host.Settle();

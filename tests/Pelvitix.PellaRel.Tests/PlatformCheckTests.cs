@@ -165,7 +165,7 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
         _host.Settle(5);
     }
 
-    private static string Printed(Action action)
+    internal static string Printed(Action action)
     {
         var console = Console.Out;
         var printed = new StringWriter();
