@@ -7,6 +7,7 @@ using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
@@ -53,8 +54,8 @@ public class MainScreenTests
 
     private static string Notifications(string type) => "[" + AppNotificationTests.Notification(1).Replace("\"Generic\"", $"\"{type}\"") + "," + AppNotificationTests.Notification(3).Replace("\"Generic\"", $"\"{type}\"") + "]";
 
-    private static Task<ServerFixture> StartServerAsync(string transmissions, string notifications = "[]") => ServerFixture.StartAsync(
-        ("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", PatientData.Patient(transmissions)),
+    private static Task<ServerFixture> StartServerAsync(string transmissions, string notifications = "[]", string messages = "[]") => ServerFixture.StartAsync(
+        ("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", PatientData.Patient(transmissions, messages)),
         ("featureconfiguration.json", FeatureConfiguration), ("notifications.json", notifications));
 
     /// <summary>
@@ -71,6 +72,8 @@ public class MainScreenTests
             await Account.UpdateTermsOfServiceAgreedVersion(version);
             await Account.UpdatePrivacyStatementAgreedVersion(version);
             await Account.UpdateClinicLocation(ClinicLocations.NorthAmericaMasked);
+            await Account.UpdateMessageBoxID("MB-7");
+            await Account.UpdateTenantID("T-7");
             await Account.UpdatePushPermissionRequested(true);
             await Account.UpdateIsUserAccountNameConfirmed(true);
             await Account.UpdateIsPatientEnrolled(true);
@@ -81,6 +84,7 @@ public class MainScreenTests
             {
                 ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.HomeScreen, OnboardingStatus.Completed);
                 ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.DashboardScreen, OnboardingStatus.Completed);
+                ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Messages, OnboardingStatus.Completed);
             }
         }
 
@@ -134,6 +138,18 @@ public class MainScreenTests
         // A screen may ask for the dashboard tab.
         Run(host, () => Navigation.ReInitializeAsync<MainTabbedPageViewModel>(MainTabbedPageTab.Dashboard));
         Assert.IsType<DashboardPageViewModel>(host.CurrentViewModel);
+    }
+
+    [Fact]
+    public async Task TheHomesBannerTellsOfAnUnreadImportantMessageAndOpensTheInbox()
+    {
+        await using var server = await StartServerAsync("[ { \"DaysAgo\": 1 } ]", messages: "[" + PatientData.MLifeMessage("44444444-4444-4444-4444-444444444444", 0, "Unread", "Call us") + "]");
+        var host = await StartSignedInAsync(server, TestApp.NewFolder());
+        Assert.Contains("Label \"urgency_important\"", host.Screen());
+        Assert.Contains("Label \"Call us\"", host.Screen());
+
+        TapItem(host, "\"urgency_important\"");
+        Assert.IsType<MessagesInboxViewModel>(host.CurrentViewModel);
     }
 
     [Fact]

@@ -74,7 +74,7 @@ public partial class GradientBannerView : ContentView
         contentGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
         var tapGesture = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
-        tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(""));
+        tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(BannerTappedCommand)));
         contentGrid.GestureRecognizers.Add(tapGesture);
 
         var bannerIcon = new Image
@@ -102,7 +102,7 @@ public partial class GradientBannerView : ContentView
         };
         Grid.SetColumn(arrowImage, 2);
         Grid.SetRow(arrowImage, 0);
-        arrowImage.SetBinding(Image.SourceProperty, new Binding("", converter: arrowImageConverter, source: CreateViewModelSource()));
+        arrowImage.SetBinding(Image.SourceProperty, new Binding(nameof(ViewModelBase.IsRightToLeftLanguageSelected), converter: arrowImageConverter, source: CreateViewModelSource()));
         arrowImage.Triggers.Add(CreateBannerTrigger(typeof(Image), HomeScreenBanners.BatteryUnavailable, VisualElement.IsVisibleProperty, false));
         arrowImage.Triggers.Add(CreateBannerTrigger(typeof(Image), HomeScreenBanners.BatteryLeft, VisualElement.IsVisibleProperty, false));
         contentGrid.Children.Add(arrowImage);
@@ -123,8 +123,8 @@ public partial class GradientBannerView : ContentView
             Padding = new Thickness(0, 0, 0, 5),
             IsVisible = true,
         };
-        titleLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindApplicationResource(""), converterParameter: "", source: CreateViewModelSource()));
-        titleLabel.SetBinding(Label.TextProperty, new Binding(""));
+        titleLabel.SetBinding(VisualElement.StyleProperty, new Binding(".", converter: (IValueConverter)FindApplicationResource(""), converterParameter: "", source: CreateViewModelSource()));
+        titleLabel.SetBinding(Label.TextProperty, new Binding(nameof(BannerTitleText)));
         titleLabel.Triggers.Add(CreateBannerTrigger(typeof(Label), HomeScreenBanners.BatteryUnavailable, VisualElement.IsVisibleProperty, false));
         textStack.Children.Add(titleLabel);
 
@@ -135,8 +135,8 @@ public partial class GradientBannerView : ContentView
             LineBreakMode = LineBreakMode.WordWrap,
             Padding = new Thickness(0),
         };
-        messageLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)FindApplicationResource(""), converterParameter: "", source: CreateViewModelSource()));
-        messageLabel.SetBinding(Label.TextProperty, new Binding(""));
+        messageLabel.SetBinding(VisualElement.StyleProperty, new Binding(".", converter: (IValueConverter)FindApplicationResource(""), converterParameter: "", source: CreateViewModelSource()));
+        messageLabel.SetBinding(Label.TextProperty, new Binding(nameof(BannerBodyText)));
         messageLabel.VerticalOptions = LayoutOptions.Center;
         textStack.Children.Add(messageLabel);
 
@@ -149,7 +149,7 @@ public partial class GradientBannerView : ContentView
     private LinearGradientBrush CreateBannerBrush(GradientStop firstStop, GradientStop secondStop)
     {
         var brush = new LinearGradientBrush { BindingContext = GradientBanner };
-        brush.SetBinding(LinearGradientBrush.StartPointProperty, new Binding(""));
+        brush.SetBinding(LinearGradientBrush.StartPointProperty, new Binding(nameof(StartPoint)));
         brush.SetBinding(LinearGradientBrush.EndPointProperty, new Binding("ᑑᑺᑰᑄᑻᑽᑺᑠ"));
         brush.GradientStops = new GradientStopCollection { firstStop, secondStop };
         return brush;
@@ -159,7 +159,7 @@ public partial class GradientBannerView : ContentView
     {
         var trigger = new DataTrigger(targetType)
         {
-            Binding = new Binding(""),
+            Binding = new Binding(nameof(BannerType)),
             Value = banner,
         };
         trigger.Setters.Add(new Setter { Property = property, Value = value });
