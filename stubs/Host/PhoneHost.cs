@@ -2,6 +2,7 @@
 // and raises the window's life cycle as Android does, starts the loading process and reports the
 // phone's changes and the app's going to the background and back as the Android head does, and
 // shows the current screen as text for the commands of the console.
+using System.Reactive.Linq;
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Pelvitix.PellaRel.Application.Core;
@@ -25,6 +26,18 @@ public sealed class PhoneHost
         Loop = loop;
         App = app;
         Window = window;
+
+        // The app moves itself to the background (the back button of a first screen): the phone
+        // leaves it, as Android does with the activity.
+        ViewModelLocator.Resolve<IPlatformStateEvents>()?.PlatformEvents.Where(platformEvent => platformEvent == PlatformEvents.AppBackGround).Subscribe(_ => loop.Dispatch(() =>
+        {
+            if (!_isInBackground)
+            {
+                _isInBackground = true;
+                ((IWindow)Window).Deactivated();
+                ((IWindow)Window).Stopped();
+            }
+        }));
     }
 
     public MainLoop Loop { get; }
@@ -89,7 +102,7 @@ public sealed class PhoneHost
         {
             var page = CurrentPage();
             var popUp = ViewModelLocator.Resolve<IPopUpService>()?.GetCurrentPopup() ?? PopUpNames.None;
-            var lines = new List<string> { "== " + (page?.GetType().Name ?? "(no page)") + (Window.Page is FlyoutPage { IsPresented: true } ? " (menu open)" : string.Empty) + (popUp == PopUpNames.None ? string.Empty : $" (popup {popUp})") };
+            var lines = new List<string> { "== " + (page?.GetType().Name ?? "(no page)") + (Window.Page is FlyoutPage { IsPresented: true } ? " (menu open)" : string.Empty) + (popUp == PopUpNames.None ? string.Empty : $" (popup {popUp})") + (_isInBackground ? " (in the background)" : string.Empty) };
             var elements = Elements();
             for (var index = 0; index < elements.Count; index++)
             {

@@ -125,15 +125,12 @@ public class MainScreenTests
         Assert.DoesNotContain("(menu open)", host.Screen());
         Assert.IsType<HomePageViewModel>(host.CurrentViewModel);
 
-        var events = new List<PlatformEvents>();
-        using (ViewModelLocator.Resolve<IPlatformStateEvents>().PlatformEvents.Subscribe(events.Add))
-        {
-            host.Back();
-            host.Settle();
-        }
-
-        Assert.Contains(PlatformEvents.AppBackGround, events);
-        Assert.IsType<HomePageViewModel>(host.CurrentViewModel);
+        host.Back();
+        host.Settle();
+        Assert.Contains("== HomePage (in the background)", host.Screen());
+        host.Resume();
+        host.Settle();
+        Assert.Contains("== HomePage" + Environment.NewLine, host.Screen());
 
         // A screen may ask for the dashboard tab.
         Run(host, () => Navigation.ReInitializeAsync<MainTabbedPageViewModel>(MainTabbedPageTab.Dashboard));
