@@ -2,6 +2,7 @@
 // and raises the window's life cycle as Android does, starts the loading process and reports the
 // phone's changes and the app's going to the background and back as the Android head does, and
 // shows the current screen as text for the commands of the console.
+using System.Reactive.Linq;
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Pelvitix.PellaRel.Application.Core;
@@ -25,6 +26,18 @@ public sealed class PhoneHost
         Loop = loop;
         App = app;
         Window = window;
+
+        // The app moves itself to the background (the back button of a first screen): the phone
+        // leaves it, as Android does with the activity.
+        ViewModelLocator.Resolve<IPlatformStateEvents>()?.PlatformEvents.Where(platformEvent => platformEvent == PlatformEvents.AppBackGround).Subscribe(_ => loop.Dispatch(() =>
+        {
+            if (!_isInBackground)
+            {
+                _isInBackground = true;
+                ((IWindow)Window).Deactivated();
+                ((IWindow)Window).Stopped();
+            }
+        }));
     }
 
     public MainLoop Loop { get; }
@@ -89,7 +102,7 @@ public sealed class PhoneHost
         {
             var page = CurrentPage();
             var popUp = ViewModelLocator.Resolve<IPopUpService>()?.GetCurrentPopup() ?? PopUpNames.None;
-            var lines = new List<string> { "== " + (page?.GetType().Name ?? "(no page)") + (Window.Page is FlyoutPage { IsPresented: true } ? " (menu open)" : string.Empty) + (popUp == PopUpNames.None ? string.Empty : $" (popup {popUp})") };
+            var lines = new List<string> { "== " + (page?.GetType().Name ?? "(no page)") + (Window.Page is FlyoutPage { IsPresented: true } ? " (menu open)" : string.Empty) + (popUp == PopUpNames.None ? string.Empty : $" (popup {popUp})") + (_isInBackground ? " (in the background)" : string.Empty) };
             var elements = Elements();
             for (var index = 0; index < elements.Count; index++)
             {
@@ -120,6 +133,11 @@ public sealed class PhoneHost
                 {
                     s_SendTapped.Invoke(recognizer, new object[] { view, null });
                 }
+            }
+
+            if (element is Page { Parent: TabbedPage tabbed } tab)
+            {
+                tabbed.CurrentPage = tab;
             }
 
             if (element != null && _items.TryGetValue(element, out var item))
@@ -275,7 +293,14 @@ public sealed class PhoneHost
     {
         var found = new List<Element>();
         _items.Clear();
-        Collect(CurrentPage(), found);
+        var page = CurrentPage();
+        Collect(page, found);
+        if (page?.Parent is TabbedPage tabbed)
+        {
+            // The tab bar, under the tab's page.
+            found.AddRange(tabbed.Children);
+        }
+
         return found;
     }
 
@@ -351,6 +376,7 @@ public sealed class PhoneHost
             InputView input => $"{input.GetType().Name} \"{input.Text}\"{automationId}",
             CheckBox checkBox => $"CheckBox [{(checkBox.IsChecked ? "x" : " ")}]{automationId}{(checkBox.IsEnabled ? string.Empty : " disabled")}",
             PickerControl picker => $"Picker \"{picker.SelectedValue}\"{automationId}",
+            Page { Parent: TabbedPage tabbed } tab => $"Tab {tab.GetType().Name}{(tabbed.CurrentPage == tab ? " (selected)" : string.Empty)}",
             _ => $"{element.GetType().Name} (tap){automationId}",
         };
     }
