@@ -5,6 +5,7 @@ using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
@@ -133,6 +134,8 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         Assert.Equal("1.0.0", state.TermsOfServiceAgreedVersion);
         Assert.Equal("1.0.0", state.PrivacyStatementAgreedVersion);
         Assert.Equal(NavigationAction.SplashScreen, Assert.Single(results).NavigationAction);
+        // The main screen, with the walkthrough of a first visit over it.
+        Assert.IsType<MainTabbedPageOnboardingViewModel>(host.CurrentViewModel);
     }
 
     [Fact]
