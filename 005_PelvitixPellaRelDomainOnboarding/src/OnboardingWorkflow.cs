@@ -10,7 +10,7 @@ namespace Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider
         DashboardScreen,
 
         /// <summary>The SymptomHistory onboarding.</summary>
-        SymptomHistory,
+        SymptomMarkingHistory,
 
         /// <summary>The PhysicalActivity onboarding.</summary>
         PhysicalActivity,

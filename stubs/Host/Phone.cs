@@ -9,7 +9,10 @@ using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
+using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
+using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Interfaces;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
+using Pelvitix.Stubs.Monitor;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using DependencyService = Microsoft.Maui.Controls.DependencyService;
@@ -22,6 +25,14 @@ public static class Phone
     /// The settings of the phone last installed.
     /// </summary>
     public static PhoneSettings Settings { get; private set; }
+
+    /// <summary>
+    /// The serial number of the patient's implanted monitor: that of the stand-in server's patient
+    /// alex.morgan@example.com unless set before the phone is installed.
+    /// </summary>
+    public static string MonitorSerialNumber { get; set; } = "RLA123456A";
+
+    public static ImplantedMonitor Monitor { get; private set; }
 
     /// <summary>
     /// Installs the phone's device services; what the app stores goes into the data folder.
@@ -50,6 +61,12 @@ public static class Phone
         DependencyService.Register<IKeyboardHelper, PhoneKeyboard>();
         DependencyService.RegisterSingleton<ILaunchHelper>(new PhoneLaunchHelper());
         ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhonePlatformState(Settings), typeof(IPlatformStateService));
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhoneScreen(), typeof(IViewHelper));
+        // The Android head's Bluetooth scanner and manager: the monitor is within their reach.
+        Monitor = new ImplantedMonitor(MonitorSerialNumber) { State = Settings.MonitorState };
+        var bluetooth = new PhoneBluetooth(Monitor, () => Settings.IsOn("bluetooth"));
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => bluetooth, typeof(IScanner));
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => bluetooth, typeof(IBluetoothManager));
     }
 
     /// <summary>
@@ -315,8 +332,14 @@ internal class PhoneDisplay : IDeviceDisplay
 /// Where views are on the phone's screen: the screen has no notch to keep clear of, and a view's
 /// place in another is the sum of the places of the views between them.
 /// </summary>
-internal class PhoneScreen : ISafeAreaHelper, IViewLocationFetcher
+internal class PhoneScreen : ISafeAreaHelper, IViewLocationFetcher, IViewHelper
 {
+    public Point? GetCoordinates(VisualElement view)
+    {
+        var rectangle = GetCoordinates(view, null);
+        return new Point(rectangle.X, rectangle.Y);
+    }
+
     /// <summary>
     /// The status bar, 24 units high.
     /// </summary>

@@ -175,6 +175,22 @@ public sealed class PhoneHost
     }
 
     /// <summary>
+    /// Moves the patient's monitor in or out of the phone's range, or has it fail the symptoms it
+    /// records. False for a place the monitor cannot be.
+    /// </summary>
+    public bool SetMonitor(string state)
+    {
+        var index = Array.IndexOf(PhoneSettings.MonitorStates, state);
+        if (index < 0)
+        {
+            return false;
+        }
+
+        Phone.Settings.MonitorState = Phone.Monitor.State = (Monitor.MonitorState)index;
+        return true;
+    }
+
+    /// <summary>
     /// The user leaves the app for the phone's home screen: the app goes to the background.
     /// </summary>
     public void Home()
@@ -288,14 +304,21 @@ public sealed class PhoneHost
 
         if (element is ListView list)
         {
-            foreach (var item in list.ItemsSource ?? Array.Empty<object>())
+            // The cells of its items, between its header and footer.
+            var cells = (list.ItemsSource ?? Array.Empty<object>()).Cast<object>().Select(item =>
             {
-                if ((list.ItemTemplate?.CreateContent() as ViewCell)?.View is { } cell)
+                var cell = (list.ItemTemplate?.CreateContent() as ViewCell)?.View;
+                if (cell != null)
                 {
                     cell.BindingContext = item;
-                    cell.Parent = list;
-                    Collect(cell, found);
                 }
+
+                return cell;
+            });
+            foreach (var part in cells.Prepend(list.Header as View).Append(list.Footer as View).Where(part => part != null).ToList())
+            {
+                part.Parent ??= list;
+                Collect(part, found);
             }
         }
 

@@ -5,6 +5,7 @@
 using Microsoft.Maui.ApplicationModel;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
+using Pelvitix.Stubs.Monitor;
 
 namespace Pelvitix.Stubs.Host;
 
@@ -29,6 +30,22 @@ public sealed class PhoneSettings
     {
         _file.Values[name] = on ? "on" : "off";
         _file.Save();
+    }
+
+    /// <summary>
+    /// Where the patient's monitor is: in range of the phone (a new phone's), out of range, or in
+    /// range but failing the symptoms it is asked to record.
+    /// </summary>
+    public static readonly string[] MonitorStates = { "in-range", "out-of-range", "fails-recording" };
+
+    public MonitorState MonitorState
+    {
+        get => (MonitorState)Array.IndexOf(MonitorStates, _file.Values.GetValueOrDefault("monitor", MonitorStates[0]));
+        set
+        {
+            _file.Values["monitor"] = MonitorStates[(int)value];
+            _file.Save();
+        }
     }
 }
 

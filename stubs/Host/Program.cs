@@ -1,6 +1,7 @@
 // The phone's stand-in as a console program: it starts the app as an Android phone would, prints
 // the current screen as text, and reads the user's commands from standard input:
-//   tap N, type N text, back, wait S, set NAME on|off, home, resume, quit
+//   tap N, type N text, back, wait S, set NAME on|off, set monitor in-range|out-of-range|fails-recording,
+//   home, resume, quit
 // The app's log goes to host.log in the phone's data folder (--data, default ./phone-data).
 using Pelvitix.Stubs.Host;
 using Serilog;
@@ -8,6 +9,7 @@ using Serilog.Core;
 using Serilog.Events;
 
 var dataFolder = args.SkipWhile(arg => arg != "--data").Skip(1).FirstOrDefault() ?? Path.Combine(Environment.CurrentDirectory, "phone-data");
+Phone.MonitorSerialNumber = args.SkipWhile(arg => arg != "--monitor").Skip(1).FirstOrDefault() ?? Phone.MonitorSerialNumber;
 Directory.CreateDirectory(dataFolder);
 Log.Logger = new LoggerConfiguration().MinimumLevel.Debug().WriteTo.Sink(new FileSink(Path.Combine(dataFolder, "host.log"))).CreateLogger();
 
@@ -45,6 +47,7 @@ while ((line = Console.ReadLine()) != null)
         case "wait" when words.Length > 1 && double.TryParse(words[1], out var seconds):
             Thread.Sleep(TimeSpan.FromSeconds(seconds));
             break;
+        case "set" when words.Length > 2 && words[1] == "monitor" && host.SetMonitor(words[2]):
         case "set" when words.Length > 2 && words[2] is ("on" or "off") && host.Set(words[1], words[2] == "on"):
             break;
         case "home":
@@ -56,7 +59,7 @@ while ((line = Console.ReadLine()) != null)
         case "quit":
             return;
         default:
-            Console.WriteLine("commands: tap N | type N text | back | wait S | set NAME on|off | home | resume | quit");
+            Console.WriteLine("commands: tap N | type N text | back | wait S | set NAME on|off | set monitor " + string.Join("|", PhoneSettings.MonitorStates) + " | home | resume | quit");
             Console.WriteLine("settings: " + string.Join(", ", PhoneSettings.Names));
             continue;
     }

@@ -30,6 +30,7 @@ public static class StandInServer
         MapPatientGateway(app, state);
         EducationEndpoints.Map(app, state);
         ActivityEndpoints.Map(app, state);
+        DeviceEndpoints.Map(app, state);
         return app;
     }
 
@@ -119,12 +120,12 @@ public static class StandInServer
                     UpcomingTransmissionDate = upcoming,
                 });
             }));
-        app.MapGet("/patients/{patientId}/devicecommunicationstatus", (string patientId) =>
+        app.MapGet("/patients/{patientId}/devicecommunicationstatus", (string patientId, HttpRequest request) =>
             WithPatient(state, patientId, patient =>
             {
                 // A transmission is missed once more than one interval has passed since the last one.
                 var last = patient.Transmissions.DefaultIfEmpty(DateTime.MinValue).Max();
-                return Results.Json(new { MissedTransmission = DateTime.UtcNow > last.AddDays(patient.TransmissionIntervalDays) });
+                return Results.Json(new { MissedTransmission = DateTime.UtcNow > last.AddDays(patient.TransmissionIntervalDays), SymptomMarking = DeviceEndpoints.SymptomMarking(patient, request) });
             }));
         app.MapGet("/messageboxes/{messageBoxId}/messages", (string messageBoxId, string tenantId, string language, int pageNumber, int pageSize) =>
         {
@@ -253,4 +254,14 @@ public class Patient
     public List<DateTime> Transmissions { get; }
 
     public List<JsonObject> Messages { get; }
+
+    /// <summary>
+    /// The token of the session whose phone marks the patient's symptoms; null until one is chosen.
+    /// </summary>
+    public string PrimaryApplicationToken { get; set; }
+
+    /// <summary>
+    /// The answers of the symptoms marked on the monitor.
+    /// </summary>
+    public List<JsonObject> SymptomMarks { get; } = new();
 }

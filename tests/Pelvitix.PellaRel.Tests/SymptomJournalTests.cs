@@ -338,7 +338,7 @@ public class SymptomJournalTests : IClassFixture<StartedApp>
         host.Settle(5);
     }
 
-    private static void Tap(PhoneHost host, string text, int occurrence = 1)
+    internal static void Tap(PhoneHost host, string text, int occurrence = 1)
     {
         host.Tap(Index(host.Screen(), text, occurrence));
         host.Settle(5);
@@ -354,13 +354,13 @@ public class SymptomJournalTests : IClassFixture<StartedApp>
     /// The number of the element whose line on the screen holds the text: the first, second, ...
     /// or, counted from the end, the last (-1), the one before (-2), ...
     /// </summary>
-    private static int Index(string screen, string text, int occurrence)
+    internal static int Index(string screen, string text, int occurrence)
     {
         var numbers = Numbers(screen, text);
         return occurrence > 0 ? numbers[occurrence - 1] : numbers[^-occurrence];
     }
 
-    private static List<int> Numbers(string screen, string text) => screen.Split(Environment.NewLine).Where(line => line.StartsWith('[') && line.Contains(text)).Select(line => int.Parse(line[1..line.IndexOf(']')])).ToList();
+    internal static List<int> Numbers(string screen, string text) => screen.Split(Environment.NewLine).Where(line => line.StartsWith('[') && line.Contains(text)).Select(line => int.Parse(line[1..line.IndexOf(']')])).ToList();
 
     private static int Count(string screen, string text) => screen.Split(Environment.NewLine).Count(line => line.Contains(text));
 }

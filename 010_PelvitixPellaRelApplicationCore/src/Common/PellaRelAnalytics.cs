@@ -24,6 +24,14 @@ namespace Pelvitix.PellaRel.Infrastructure.Common
             Logger.Information("Event {EventName} {@Properties}", eventName, properties);
         }
 
+        /// <summary>
+        /// A Bluetooth component was handed null where it needs a value.
+        /// </summary>
+        public static void TrackBluetoothNullReferenceEvent(string name)
+        {
+            Logger.Warning("Bluetooth null reference: {Name}", name);
+        }
+
         public static void PendoTrackEvent(string eventName, Dictionary<string, string> properties)
         {
             Logger.Information("Pendo event {EventName} {@Properties}", eventName, properties);

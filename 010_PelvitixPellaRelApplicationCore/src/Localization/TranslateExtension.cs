@@ -17,6 +17,11 @@ internal class TranslateExtension : IMarkupExtension
                                 typeof(TranslateExtension).GetTypeInfo().Assembly));
     private string? _text;
 
+    /// <summary>
+    /// The key of the title of the question how the patient was feeling.
+    /// </summary>
+    internal const string SelectHowPatientWasFeelingDuringSymptomsTitleForUser = nameof(SelectHowPatientWasFeelingDuringSymptomsTitleForUser);
+
     public string Text
     {
         get => _text!;

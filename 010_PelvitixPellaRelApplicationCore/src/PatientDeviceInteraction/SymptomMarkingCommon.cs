@@ -4,7 +4,14 @@ using System.Net;
 using System.Net.Http;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.GalaxyDeviceBase;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice;
+using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Model;
+using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
 using Pelvitix.PellaRel.Infrastructure.Network;
 using Pelvitix.PellaRel.Infrastructure.Repository;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -27,6 +34,22 @@ namespace Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContex
         /// Sends again the symptom questionnaires whose upload failed.
         /// </summary>
         void PushFailedQuestionnaireToCareLink(CareLinkIdentity careLinkIdentity);
+
+        /// <summary>
+        /// Keeps the answers of a marked symptom until PushFailedQuestionnaireToCareLink sends them.
+        /// </summary>
+        void SaveQuestionnaireAnswers(Guid appId, string answersJson);
+
+        /// <summary>
+        /// Downloads the symptom questionnaire of the language and keeps it for the symptom-marking
+        /// screens.
+        /// </summary>
+        Task DownloadQuestionnaireFromCareLink(string language, CareLinkIdentity careLinkIdentity);
+
+        /// <summary>
+        /// The monitor of the patient's device.
+        /// </summary>
+        LinqIIDeviceMonitor GetDeviceMotitorByDeviceCommunicationId(Guid deviceCommunicationId);
     }
 
     /// <summary>
@@ -72,6 +95,29 @@ namespace Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContex
             {
                 repository.DeleteEntry<FailedSymptomQuestionnaire>(questionnaire.Id);
             }
+        }
+
+        public void SaveQuestionnaireAnswers(Guid appId, string answersJson)
+        {
+            Repository.InsertOrUpdateEntry(new FailedSymptomQuestionnaire { Id = Guid.NewGuid(), AppId = appId, AnswersJson = answersJson });
+        }
+
+        public async Task DownloadQuestionnaireFromCareLink(string language, CareLinkIdentity careLinkIdentity)
+        {
+            var result = await ApplicationContainer.Resolve<ICareLinkGateways>().GetSymptomQuestionnaire(careLinkIdentity, language);
+            if (result.Status == ApiCallStatus.Success)
+            {
+                ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InsertEntry(new PatientSymptomsQuestionnaireStore { Language = language, PatientSymptomsQuestions = JsonConvert.SerializeObject(result.ResultData) });
+            }
+            else
+            {
+                Logger.Warning("The symptom questionnaire of {Language} could not be downloaded: {Status}", language, result.Status);
+            }
+        }
+
+        public LinqIIDeviceMonitor GetDeviceMotitorByDeviceCommunicationId(Guid deviceCommunicationId)
+        {
+            return ApplicationContainer.Resolve<IDevicesManager>().GetDeviceMonitor(deviceCommunicationId) as LinqIIDeviceMonitor;
         }
 
         public async void PushFailedQuestionnaireToCareLink(CareLinkIdentity careLinkIdentity)

@@ -1,6 +1,7 @@
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
@@ -32,6 +33,21 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         NavigationAction DetermineNavigationAction(UserAccountState userAccountState, bool isLaunchNotResume);
 
         Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(bool isLaunchNotResume);
+
+        /// <summary>
+        /// The same check for the patient of this identity; an answer that changes the symptom
+        /// marking status is published on UserAccountStateChangeUpdates.
+        /// </summary>
+        Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(CareLinkIdentity identity);
+
+        Subject<UserAccountStateChangeEvent> UserAccountStateChangeUpdates { get; }
+
+        /// <summary>
+        /// Repeats the device communication status check while the app runs, until stopped.
+        /// </summary>
+        void StartDeviceCommunicationStatusCheckTimer(CareLinkIdentity identity);
+
+        void StopDeviceCommunicationStatusCheckTimer();
 
         void StartAccountCreation();
 

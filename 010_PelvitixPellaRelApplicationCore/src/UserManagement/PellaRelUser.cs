@@ -1,4 +1,6 @@
+using System;
 using System.Net;
+using System.Threading;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
@@ -19,6 +21,9 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
     /// </summary>
     public class PellaRelUser : IPellaRelUser
     {
+        private static readonly TimeSpan DeviceCommunicationStatusCheckInterval = TimeSpan.FromMinutes(15);
+        private Timer _deviceCommunicationStatusCheckTimer;
+
         private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(PellaRelUser));
 
         public UserAccountState UserAccountState => ApplicationContainer.Resolve<UserAccountState>();
@@ -73,14 +78,39 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
                 };
             }
 
-            var result = await ApplicationContainer.Resolve<ICareLinkGateways>().GetDeviceCommunicationStatus(cartridge.CareLinkIdentity);
+            return await PerformDeviceCommunicationStatusCheck(cartridge.CareLinkIdentity);
+        }
+
+        public async Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(CareLinkIdentity identity)
+        {
+            var result = await ApplicationContainer.Resolve<ICareLinkGateways>().GetDeviceCommunicationStatus(identity);
             Logger.Information("Device communication status check answered {Status}", result.Status);
+            if (result.Status == ApiCallStatus.Success && result.ResultData.SymptomMarking != UserAccountState.SymptomMarking)
+            {
+                await UserAccountState.UpdateSymptomMarking(result.ResultData.SymptomMarking);
+                UserAccountStateChangeUpdates.OnNext(new UserAccountStateChangeEvent { SymptomMarking = result.ResultData.SymptomMarking });
+            }
+
             return new DeviceCommunicationStatusCheckResult
             {
                 ApiCallResult = result,
                 DeviceCommunicationStatus = result.ResultData,
-                NavigationAction = DetermineNavigationAction(UserAccountState, isLaunchNotResume),
+                NavigationAction = DetermineNavigationAction(UserAccountState, true),
             };
+        }
+
+        public Subject<UserAccountStateChangeEvent> UserAccountStateChangeUpdates { get; } = new Subject<UserAccountStateChangeEvent>();
+
+        public void StartDeviceCommunicationStatusCheckTimer(CareLinkIdentity identity)
+        {
+            StopDeviceCommunicationStatusCheckTimer();
+            _deviceCommunicationStatusCheckTimer = new Timer(_ => _ = PerformDeviceCommunicationStatusCheck(identity), null, DeviceCommunicationStatusCheckInterval, DeviceCommunicationStatusCheckInterval);
+        }
+
+        public void StopDeviceCommunicationStatusCheckTimer()
+        {
+            _deviceCommunicationStatusCheckTimer?.Dispose();
+            _deviceCommunicationStatusCheckTimer = null;
         }
 
         public Subject<SignInResult> SignInRetryAttemptUpdate { get; } = new Subject<SignInResult>();

@@ -128,6 +128,8 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         public Task UpdateDeviceCommunicationStatus(DeviceCommunicationStatus status) => Put(nameof(DeviceCommunicationStatus), status);
 
+        public Task UpdateSymptomMarking(SymptomMarkingStatus status) => Put(nameof(SymptomMarking), status);
+
         private T Get<T>(string name)
         {
             return (T)_values.GetOrAdd(name, key => Storage.GetSecureValue<T>(KeyPrefix + key));

@@ -5,6 +5,7 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
     /// </summary>
     public class UserAccountStateChangeEvent
     {
+        public Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums.SymptomMarkingStatus SymptomMarking { get; set; }
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
 using Pelvitix.PellaRel.Domain.ClinicProvider.Core.Common;
@@ -94,6 +95,21 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         public async Task<BasicApiResult> EditUserProfile(CareLinkIdentity identity, EditProfileRequest request)
         {
             return await SendAsync<BasicApiResult>(identity, HttpMethod.Put, "profile", request);
+        }
+
+        public async Task<BasicApiResult> SetPrimaryApplication(CareLinkIdentity identity)
+        {
+            return await SendAsync<BasicApiResult>(identity, HttpMethod.Put, "primaryapplication", null);
+        }
+
+        public Task<ApiResult<PatientSymptomsQuestionnaire>> GetSymptomQuestionnaire(CareLinkIdentity identity, string language)
+        {
+            return GetAsync<PatientSymptomsQuestionnaire>(identity, $"symptomquestionnaire?language={Uri.EscapeDataString(language)}");
+        }
+
+        public async Task<BasicApiResult> SendTransmission(CareLinkIdentity identity, byte[] uplink)
+        {
+            return await SendAsync<BasicApiResult>(identity, HttpMethod.Post, "transmissions", new { Uplink = uplink });
         }
 
         private async Task<SignInResult> SignInAnswer(string resource, object request)

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
 using Pelvitix.PellaRel.Domain.UserManagement;
@@ -50,5 +51,17 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
         Task<ApiResult<UserProfile>> GetProfile(CareLinkIdentity identity);
 
         Task<BasicApiResult> EditUserProfile(CareLinkIdentity identity, EditProfileRequest request);
+
+        /// <summary>
+        /// Makes the phone of this session the patient's phone for symptom marking.
+        /// </summary>
+        Task<BasicApiResult> SetPrimaryApplication(CareLinkIdentity identity);
+
+        Task<ApiResult<PatientSymptomsQuestionnaire>> GetSymptomQuestionnaire(CareLinkIdentity identity, string language);
+
+        /// <summary>
+        /// Sends what the monitor's uplink brought.
+        /// </summary>
+        Task<BasicApiResult> SendTransmission(CareLinkIdentity identity, byte[] uplink);
     }
 }

@@ -16,7 +16,9 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Domain.ClinicProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.GalaxyDeviceBase;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Enums;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Interfaces;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model;
@@ -38,7 +40,6 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
         private readonly IPellaRelUser _pellaRelUser;
         private readonly IPlatformStateEvents _platformStateEvents;
         private readonly IBackgroundTaskSchedulerService _backgroundTaskSchedulerService;
-        private readonly ConcurrentDictionary<Guid, IDeviceMonitor> _deviceMonitors = new ConcurrentDictionary<Guid, IDeviceMonitor>();
         private readonly ConcurrentDictionary<TouchEventWorkflow, DateTime> _tapStartTimes = new ConcurrentDictionary<TouchEventWorkflow, DateTime>();
         private LoadingServiceState _loadingServiceState = LoadingServiceState.NotStarted;
         private Guid _deviceCommunicationId;
@@ -104,7 +105,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
 
         public IDeviceMonitor GetDeviceMotitorByDeviceCommunicationId(Guid deviceCommunicationId)
         {
-            return _deviceMonitors.TryGetValue(deviceCommunicationId, out var monitor) ? monitor : null;
+            return ViewModelLocator.Resolve<IDevicesManager>().GetDeviceMonitor(deviceCommunicationId);
         }
 
         /// <summary>
@@ -113,7 +114,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
         public void ClearDataForLogoutEvent()
         {
             CartridgeRepository.SaveCarelinkCartridgeToRepository(null);
-            _deviceMonitors.Clear();
+            ViewModelLocator.Resolve<IDevicesManager>().Clear();
             _deviceCommunicationId = Guid.Empty;
             IsMissedTransmission = false;
             IsMissedTransmissionDisplayed = false;
@@ -192,12 +193,16 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
         }
 
         /// <summary>
-        /// Device monitoring runs where the monitor's Bluetooth stack runs; until a monitor is
-        /// added for the patient's device, the request is logged.
+        /// The patient's monitor acts on the device communication status of the loading process.
         /// </summary>
         public void StartDeviceMonitor(LoadingEvaluationResult result)
         {
             Logger.Information("Device monitoring requested for {DeviceCommunicationId}", result.CareLinkCartridge?.DeviceCommunicationId);
+            if (result.CareLinkCartridge != null && GetDeviceMotitorByDeviceCommunicationId(result.CareLinkCartridge.DeviceCommunicationId) is LinqIIDeviceMonitor monitor)
+            {
+                monitor.UpdateDeviceCommunicationStatus(new DeviceCommunicationStatusCheckResult { DeviceCommunicationStatus = result.DeviceCommunicationStatus });
+                _ = monitor.PerformAction(monitor.EvaluateStatusesAndDetermineActionToPerform());
+            }
         }
 
         public bool IsAppInLaunchProcess()

@@ -37,6 +37,9 @@ public class PopUpService : IPopUpService
         [PopUpNames.DiastolicAndSystolicRangePopUp] = "SystolicAndDiastolicConditionPopUpView",
         [PopUpNames.EducationContentUnavailable] = "EducationContentNotAvailableView",
         [PopUpNames.SignUpDeviceSerialNumberIsInvalidPopUp] = nameof(SignUpDeviceSerialNumberInvalidPopUpView),
+        [PopUpNames.EmergencyStatement] = "SymptomRecordingEmergencyStatementPopUpView",
+        [PopUpNames.CancelSymptomRecordingPopUp] = "SymptomRecordingCancelPopUpView",
+        [PopUpNames.PrimaryMobileDeviceConfirmation] = "SymptomRecordingConfirmPrimaryDevicePopUpView",
     };
 
     private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(PopUpService));

@@ -163,9 +163,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             return await v_CrossPlatformService.IsRemoteReachable(probe.Host, probe.Port, (int)TimeSpan.FromSeconds(45).TotalMilliseconds);
         }
 
-        public void ToggleScreenLockSettings(bool screenlock)
+        public void ToggleScreenLockSettings(bool keepScreenLocked = false)
         {
-            v_PlatformStateService.ToggleScreenLockSettings(screenlock);
+            v_PlatformStateService.ToggleScreenLockSettings(keepScreenLocked);
         }
 
         /// <summary>

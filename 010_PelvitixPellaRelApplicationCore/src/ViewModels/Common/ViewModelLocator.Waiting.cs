@@ -86,7 +86,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             // Factories that pass null give these view models no injected dependencies. Anything
             // the constructor would otherwise receive has to be obtained some other way.
-            ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
             ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
             ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
             ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
@@ -99,16 +98,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
             ApplicationContainer.RegisterType(() => new MyPaceMakerViewModel(), typeof(MyPaceMakerViewModel));
             ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingViewModel(), typeof(SymptomMarkingViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingProgressViewModel(), typeof(SymptomMarkingProgressViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomRecordingConfirmationViewModel(), typeof(SymptomRecordingConfirmationViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingPrimaryDeviceViewModel(), typeof(SymptomMarkingPrimaryDeviceViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkingNotPrimaryDeviceViewModel(), typeof(SymptomMarkingNotPrimaryDeviceViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomChooseOneAnswerViewModel(), typeof(SymptomChooseOneAnswerViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomSubmitViewModel(), typeof(SymptomSubmitViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomMarkSummaryViewModel(), typeof(SymptomMarkSummaryViewModel));
             ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
             ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
             ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
@@ -134,14 +124,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         private static void RegisterServices()
         {
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SecureStorage(), typeof(ISecureStorage));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomQuestionnaireDataService(), typeof(ISymptomQuestionnaireDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingDataService(null), typeof(ISymptomMarkingDataService));
-            // This base view model is held as one shared instance under its concrete type, unlike
-            // the screen view models, which are registered through RegisterType.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingBaseViewModel(), typeof(SymptomMarkingBaseViewModel));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BroadNotificationHelperService(), typeof(IBroadNotificationHelperService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new FileWrapper(), typeof(IFileWrapper));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConnectionStatusService(), typeof(IConnectionStatusService));
@@ -166,12 +148,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             // BufferBuilder is registered per resolve, so each caller gets its own builder.
             ApplicationContainer.RegisterType(() => new BufferBuilder(), typeof(IBufferBuilder));
-        }
-
-        public static void ResolveServices()
-        {
-                    ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
         }
     }
 }

@@ -16,12 +16,15 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.GalaxyDeviceBase;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
+using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.PromiscuousScan;
 using Pelvitix.PellaRel.Domain.EducationProvider.Education;
 using Pelvitix.PellaRel.Domain.EducationProvider.Education.Interfaces;
 using Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox;
@@ -30,6 +33,7 @@ using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger;
 using Pelvitix.PellaRel.Domain.NotificationProvider.Messenger.Interfaces;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
+using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
@@ -150,6 +154,16 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
             ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
             ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingViewModel(), typeof(SymptomMarkingViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingProgressViewModel(), typeof(SymptomMarkingProgressViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomRecordingConfirmationViewModel(), typeof(SymptomRecordingConfirmationViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingPrimaryDeviceViewModel(), typeof(SymptomMarkingPrimaryDeviceViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkingNotPrimaryDeviceViewModel(), typeof(SymptomMarkingNotPrimaryDeviceViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomChooseOneAnswerViewModel(), typeof(SymptomChooseOneAnswerViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomSubmitViewModel(), typeof(SymptomSubmitViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomMarkSummaryViewModel(), typeof(SymptomMarkSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
         }
 
         /// <summary>
@@ -268,6 +282,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomQuestionnaireDataService(), typeof(ISymptomQuestionnaireDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingDataService(null), typeof(ISymptomMarkingDataService));
+            // This base view model is held as one shared instance under its concrete type, unlike
+            // the screen view models, which are registered through RegisterType.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingBaseViewModel(), typeof(SymptomMarkingBaseViewModel));
 
         }
 
@@ -302,6 +324,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
                     ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
                     // The flag is set before the completion source is completed, so code resumed
                     // by a waiting caller already reads true.
                     IsDBServicesInitialized = true;

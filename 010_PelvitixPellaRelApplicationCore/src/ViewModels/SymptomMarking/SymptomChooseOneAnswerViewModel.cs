@@ -5,6 +5,7 @@ using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.Sym
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using ToolTip = Pelvitix.PellaRel.Application.Core.Services.PopUpService.ToolTip;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
 {
@@ -289,10 +290,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         {
             switch (events)
             {
-                case PlatformEvents.OnSleep:
+                case PlatformEvents.AppBackGround:
                     symptomMarkingBaseViewModel.SetAppSleepState(true);
                     break;
-                case PlatformEvents.OnResume:
+                case PlatformEvents.AppForeGround:
                     symptomMarkingBaseViewModel.HandleOnResume();
                     symptomMarkingBaseViewModel.SetAppSleepState(false);
                     break;

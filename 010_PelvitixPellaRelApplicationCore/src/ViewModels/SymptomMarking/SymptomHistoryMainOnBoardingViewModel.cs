@@ -1,15 +1,8 @@
-using Pelvitix.PellaRel.Application.Core.Model.Common;
-using Pelvitix.PellaRel.Application.Core.Services.AnalyticsHandler;
-using Pelvitix.PellaRel.Application.Core.Services.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
+using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.Views.Common;
-using Pelvitix.PellaRel.Domain.Galaxy.GDIServices.PatientDeviceInteraction;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
-using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService.Application.Common.Interface;
-using Pelvitix.PellaRel.Infrastructure.Utilities.Helper.Common;
 using Pelvitix.PellaRel.Infrastructure.Utilities.Logging;
-using static Pelvitix.PellaRel.Application.Core.Services.Common.ApplicationConstant;
 using OnboardingStatus = Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider.OnboardingStatus;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
@@ -34,7 +27,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         {
             base.OnPageNavigated();
             // we need to show the on boarding screen only on IOS, for android it works fine.
-            if (v_CrossPlatformService.GetMobilePlatform() == Infrastructure.Common.Enums.MobilePlatform.IOS)
+            if (v_CrossPlatformService.GetMobilePlatform() == Infrastructure.Common.Enums.MobilePlatform.iOS)
             {
                 // start the view popup service
                 DisplayOnBoardingScreen();
@@ -64,7 +57,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
             // Marking the workflow Complete happens even when closing without finishing, so the
             // guide counts as done either way.
             ViewModelLocator.Resolve<IOnboardingStatusProvider>()
-                .SetOnboardingStatus(OnboardingWorkflow.SymptomMarkingHistory, OnboardingStatus.Complete);
+                .SetOnboardingStatus(OnboardingWorkflow.SymptomMarkingHistory, OnboardingStatus.Completed);
         }
 
         public override void OnBoardingGotItCommandExecute()
@@ -78,7 +71,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         internal void DisplayOnBoardingScreen()
         {
             // if the on boarding status is none then display the on boarding screen
-            if (v_OnBoardingDisplayStatus is OnBoardingDisplayStatus.None)
+            if (v_OnBoardingDisplayStatus is OnBoardingDisplayStatus.NotStarted)
             {
                 // display the on boarding screen on the main thread to avoid UI issues
                 v_CrossPlatformService.InvokeOnMainThread(() =>
@@ -88,7 +81,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
                     // The cast assumes the current page is this guide's view; any other page on
                     // top throws InvalidCastException inside the main-thread callback.
                     var view = (Views.SymptomMarking.SymptomHistoryMainOnBoardingView)v_NavigationService.GetCurrentPage();
-                    var onBoardingViewConfiguration = new OnBoardingConfig.SymptomHistoryConfig
+                    var onBoardingViewConfiguration = new Services.OnBoardingGuide.OnBoardingConfig.SymptomHistoryConfig
                     {
                         HighlightedViewBound = view.GetRectangularAreaOfSymptomHistoryContent()
                     };
@@ -108,7 +101,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         internal void DisplayOnBoardingScreen(int _)
         {
             // if the on boarding status is in progress then display the on boarding screen again
-            if (v_OnBoardingDisplayStatus is not OnBoardingDisplayStatus.None)
+            if (v_OnBoardingDisplayStatus is not OnBoardingDisplayStatus.NotStarted)
             {
                 // display the on boarding screen on the main thread to avoid UI issues
                 v_CrossPlatformService.InvokeOnMainThread(() =>
@@ -116,7 +109,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
                     var onBoardingGuideService = ViewModelLocator.Resolve<IOnBoardingGuideService>();
 
                     var view = (Views.SymptomMarking.SymptomHistoryMainOnBoardingView)v_NavigationService.GetCurrentPage();
-                    var onBoardingViewConfiguration = new OnBoardingConfig.SymptomHistoryConfig
+                    var onBoardingViewConfiguration = new Services.OnBoardingGuide.OnBoardingConfig.SymptomHistoryConfig
                     {
                         HighlightedViewBound = view.GetRectangularAreaOfSymptomHistoryContent()
                     };

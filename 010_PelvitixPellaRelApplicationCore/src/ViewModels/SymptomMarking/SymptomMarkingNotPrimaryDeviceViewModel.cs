@@ -1,5 +1,5 @@
 using CommunityToolkit.Mvvm.Input;
-using Pelvitix.PellaRel.Application.Core.Localization.TranslateExtensionForViewModel;
+using static Pelvitix.PellaRel.Application.Core.Localization.TranslateExtensionForViewModel;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
@@ -51,7 +51,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         private async Task ConfirmPrimaryDevice()
         {
 
-            if (yj3dq_8ms0du())
+            if (HasInternetConnection())
             {
                 v_CrossPlatformService.InvokeOnMainThread(ShowSignInWaitingPopUp);
                 logger.LogVTDebug("Device Connected");
@@ -108,7 +108,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
 
             v_CrossPlatformService.InvokeOnMainThread(v_PopUpService.ClosePopUp);
             accountStateChangeUpdateSubscription?.Dispose();
-            await v_NavigationService.ReInitializeAsync<MainTabbedPageViewModel>(parameters: MainTabbedPageTab.Dashboard);
+            await v_NavigationService.ReInitializeAsync<MainTabbedPageViewModel>(parameter: MainTabbedPageTab.Dashboard);
         }
 
         private void ShowSignInWaitingPopUp()
@@ -119,7 +119,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         private void ShowPrimaryDeviceConfirmationPopUp()
         {
             v_PopUpService.GeneratePopUp(PopUpName, null,
-                _ =>
+                buttonId =>
             {
                 v_PopUpService.ClosePopUp();
                 _ = FinishPrimaryDeviceSetup().ConfigureAwait(false);

@@ -33,7 +33,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
 
         // Create an instance property to expose the command
         public ICommand OpenEmergencyStatementCommand => new Command(() =>
-        v_PopUpService.GeneratePopUp(PopUpService.PopUpNames.EmergencyStatement, null, null, null)
+        v_PopUpService.GeneratePopUp(PopUpNames.EmergencyStatement, null, null, null)
             );
         public double ProgressValue
         {
@@ -113,11 +113,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         {
             switch (events)
             {
-                case PlatformEvents.OnUIBackground:
+                case PlatformEvents.AppBackGround:
                     _symptomMarkingVm.PauseSymptomMarking();
                     _symptomMarkingVm.OnApplicationWentBackground(false);
                     break;
-                case PlatformEvents.OnUIForeground:
+                case PlatformEvents.AppForeGround:
                     _symptomMarkingVm.OnApplicationWentBackground();
                     break;
                 case PlatformEvents.OnScreenLocked:

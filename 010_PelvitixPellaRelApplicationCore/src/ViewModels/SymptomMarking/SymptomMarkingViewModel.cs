@@ -1,12 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Localization;
-using Pelvitix.PellaRel.Application.Core.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Application.Core.ViewModels.DataSharing;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PatientData.PatientTherapyMetadata;
-using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.ViewModels;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Model;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
@@ -112,7 +108,7 @@ public class SymptomMarkingViewModel : ViewModelBase
             case PlatformEvents.ConfigurationChanged:
                 _symptomMarkingBaseViewModel.HandleLoaderVisibility(true);
                 break;
-            case PlatformEvents.AppInForeground:
+            case PlatformEvents.AppForeGround:
                 _symptomMarkingBaseViewModel.HandleNoInternetConnectionPopUp();
                 _symptomMarkingBaseViewModel.HandleLoaderVisibility(false);
                 break;

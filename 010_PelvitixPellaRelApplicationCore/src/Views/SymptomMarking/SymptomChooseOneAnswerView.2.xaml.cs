@@ -3,6 +3,8 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using System.Diagnostics.CodeAnalysis;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark;
+using VM = Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomChooseOneAnswerViewModel;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 public partial class SymptomChooseOneAnswerView : ContentPage
@@ -36,6 +38,7 @@ public partial class SymptomChooseOneAnswerView : ContentPage
         HomePanelStackLayout = new Grid();
         var navigationBarButton = new NavigationBarButton();
         navigationBarButton.SetValue(NavigationBarButton.IsBackButtonProperty, true);
+        navigationBarButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(nameof(VM.BackButtonCommand)));
         HomePanelStackLayout.Children.Add(navigationBarButton);
         AddSymptomDetailLayout.Children.Add(HomePanelStackLayout);
 
@@ -50,6 +53,7 @@ public partial class SymptomChooseOneAnswerView : ContentPage
             VerticalOptions = LayoutOptions.Fill
         };
         Grid.SetRow(ListView, 1);
+        ListView.SetBinding(ItemsView<Cell>.ItemsSourceProperty, new Binding(nameof(VM.SymptomMarkingQuestionType2Answers)));
         AutomationProperties.SetIsInAccessibleTree(ListView, true);
 
         var headerLayout = new VerticalStackLayout
@@ -108,6 +112,7 @@ public partial class SymptomChooseOneAnswerView : ContentPage
         };
         Grid.SetRow(questionLabel, 0);
         Grid.SetColumn(questionLabel, 1);
+        questionLabel.SetBinding(Label.TextProperty, new Binding(nameof(VM.SymptomMarkingQuestionType2) + "." + nameof(PatientSymptomsJournalQuestion.QuestionText)));
         questionGrid.Children.Add(questionLabel);
 
         var infoButton = new ImageButton
@@ -120,6 +125,7 @@ public partial class SymptomChooseOneAnswerView : ContentPage
         };
         Grid.SetRow(infoButton, 0);
         Grid.SetColumn(infoButton, 2);
+        infoButton.SetBinding(ImageButton.CommandProperty, new Binding(nameof(VM.OpenEmergencyStatementCommand)));
         questionGrid.Children.Add(infoButton);
         headerLayout.Children.Add(questionGrid);
 
@@ -151,11 +157,13 @@ public partial class SymptomChooseOneAnswerView : ContentPage
             Margin = new Thickness(16, 30, 16, 0),
             HorizontalOptions = LayoutOptions.Fill
         };
+        primaryButton.SetBinding(Button.CommandProperty, new Binding(nameof(VM.NextStepCommand)));
         footerLayout.Children.Add(primaryButton);
         var secondaryButton = new Button
         {
             HorizontalOptions = LayoutOptions.Fill
         };
+        secondaryButton.SetBinding(Button.CommandProperty, new Binding(nameof(VM.CancelCommand)));
         footerLayout.Children.Add(secondaryButton);
         ListView.Footer = footerLayout;
 
@@ -164,6 +172,7 @@ public partial class SymptomChooseOneAnswerView : ContentPage
 
         var overlayLayout = new AbsoluteLayout
         {
+            ClassId = "",
             HorizontalOptions = LayoutOptions.Fill,
             VerticalOptions = LayoutOptions.Fill
         };

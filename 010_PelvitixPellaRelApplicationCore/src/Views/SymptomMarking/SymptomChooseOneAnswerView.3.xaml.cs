@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Pelvitix.PellaRel.Application.Core.Behaviors;
 using Pelvitix.PellaRel.Application.Core.Controls;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark;
+using VM = Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomChooseOneAnswerViewModel;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
@@ -12,7 +15,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 
  public partial class SymptomChooseOneAnswerView : ContentPage
 {
-	private sealed partial class rh
+	private sealed partial class ItemTemplateLoader
 	{
 		internal object LoadDataTemplate()
 		{
@@ -45,8 +48,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
 
 			var tapGestureRecognizer = new TapGestureRecognizer();
-			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(Decode("ڋڠڧڭڠڧڮڊڦڧڽڬڱڽۧڄڨڢڬڊڡڬڪڢڋڦڱڟڠںڠګڥڬڊڦڤڤڨڧڭ", 1737), source: FindReference(Decode("", 46605), nameScope)));
-			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("AriaDescriptionWithSelectedState"));
+			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext." + nameof(VM.MakeCheckBoxVisibleCommand), source: root));
+			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(AnswerIdPath));
 			grid.GestureRecognizers.Add(tapGestureRecognizer);
 
 			var gridHeight = new OnPlatform<double>();
@@ -59,14 +62,14 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			radioButton.SetValue(AutomationProperties.IsInAccessibleTreeProperty, (bool?)true);
 			radioButton.HeightRequest = 20;
 			radioButton.InputTransparent = true;
-			radioButton.SetBinding(CustomRadioButton.IsCheckedProperty, new Binding("IsSelected", BindingMode.TwoWay));
+			radioButton.SetBinding(CustomRadioButton.IsCheckedProperty, new Binding("Item2." + nameof(SymptomSelector.IsSelected), BindingMode.TwoWay));
 			radioButton.SetValue(Image.SourceProperty, ImageSource.FromFile("right.png"));
 			radioButton.WidthRequest = 20;
 
 			var checkedTrigger = new Trigger(typeof(CustomRadioButton))
 			{
 				Property = CustomRadioButton.IsCheckedProperty,
-				Value = Decode("\uF0CD\uF0EB\uF0EC\uF0FC", 61593)
+				Value = bool.TryParse(Decode("\uF0CD\uF0EB\uF0EC\uF0FC", 61593), out var isChecked) && isChecked
 			};
 			checkedTrigger.Setters.Add(new Setter
 			{
@@ -85,7 +88,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			var uncheckedTrigger = new Trigger(typeof(CustomRadioButton))
 			{
 				Property = CustomRadioButton.IsCheckedProperty,
-				Value = Decode("", 32676)
+				Value = bool.TryParse(Decode("", 32676), out var isUnchecked) && isUnchecked
 			};
 			var uncheckedDescription = new OnPlatform<string>();
 			uncheckedDescription.Platforms.Add(CreateOn(platformA, Decode("", 64119)));
@@ -106,7 +109,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			label.HorizontalOptions = LayoutOptions.Fill;
 			label.HorizontalTextAlignment = TextAlignment.Start;
 			label.SetBinding(VisualElement.StyleProperty, new Binding("WidthRequest", converter: (IValueConverter)FindResource("ItemDescriptionStyle", label, grid), converterParameter: Decode("", 38241)));
-			label.SetBinding(Label.TextProperty, new Binding(Decode("", 50565)));
+			label.SetBinding(Label.TextProperty, new Binding("Item1." + nameof(PatientSymptomsJournalAnswer.AnswerText)));
 			label.TextColor = (Color)FindResource(Decode("ﰿﰝﰆﰂﰎﰝﰖﱏﰡﰊﰚﰛﰝﰎﰃﰜﱀﰬﰇﰎﰝﰌﰀﰎﰃﱏﰨﰝﰎﰖ", 64623), label, grid);
 			label.VerticalOptions = LayoutOptions.Center;
 			label.VerticalTextAlignment = TextAlignment.Center;
@@ -127,8 +130,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			toolTipImage.VerticalOptions = LayoutOptions.Center;
 
 			var toolTipBehaviour = new AddToolTipBehaviour();
-			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandProperty, new Binding("BindableProperty", source: FindReference(Decode("", 46605), nameScope)));
-			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandParameterProperty, new Binding("AriaDescriptionWithSelectedState"));
+			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandProperty, new Binding("BindingContext." + nameof(VM.ToolTipCommand), source: root));
+			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandParameterProperty, new Binding(AnswerIdPath));
 			toolTipImage.Behaviors.Add(toolTipBehaviour);
 			grid.Children.Add(toolTipImage);
 
@@ -158,7 +161,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 		{
 			foreach (object element in elements.Concat(parentValues ?? Array.Empty<object>()))
 			{
-				if (element is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out object value))
+				if (element is VisualElement visual && visual.Resources.TryGetValue(key, out object value))
 				{
 					return value;
 				}

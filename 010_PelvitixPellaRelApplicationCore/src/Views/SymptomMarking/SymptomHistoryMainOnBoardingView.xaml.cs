@@ -1,5 +1,4 @@
 using Pelvitix.PellaRel.Application.Core.Localization.SymptomJournal;
-using Pelvitix.PellaRel.Infrastructure.Logging;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 

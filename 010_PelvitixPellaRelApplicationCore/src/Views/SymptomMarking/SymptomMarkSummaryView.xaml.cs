@@ -98,7 +98,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
 			navigationBarButton.BackTextColor = (Color)FindResource("PellaRelGray");
 			navigationBarButton.SetValue(Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.IsBackButtonProperty, true);
 			navigationBarButton.SetValue(Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.NavigationAutomationIdProperty, "SymptomMarkSummaryTitle");
-			navigationBarButton.SetBinding(Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.NavigationCommandProperty, new Binding("BackCommand"));
+			navigationBarButton.SetBinding(Pelvitix.PellaRel.Application.Core.Controls.NavigationBarButton.NavigationCommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkSummaryViewModel.BackButtonCommand)));
 			navigationBarButton.NavigationText = Translate("SymptomMarkSummaryTitle");
 			homePanel.Children.Add(navigationBarButton);
 			summaryLayout.Children.Add(homePanel);

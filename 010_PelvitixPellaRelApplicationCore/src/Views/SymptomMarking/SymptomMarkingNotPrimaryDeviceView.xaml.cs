@@ -17,6 +17,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
     {
         private const string FontScalePath = "FontScale";
         private const string StyleConverterKey = "FontScaleStyleConverter";
+        private Grid RootGrid;
+        private VerticalStackLayout ScreenTitle;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SymptomMarkingNotPrimaryDeviceView" /> class.
@@ -64,7 +66,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
                 NavigationText = (string)Translate("SymptomMarkingNotPrimaryDeviceBack")
             };
             backButton.SetValue(NavigationBarButton.NavigationAutomationIdProperty, "SymptomMarkingNotPrimaryDeviceBack");
-            backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding("BackCommand"));
+            backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingNotPrimaryDeviceViewModel.BackButtonCommand)));
             backButton.SetValue(NavigationBarButton.IsBackButtonProperty, true);
             headerGrid.Children.Add(backButton);
             contentGrid.Children.Add(headerGrid);
@@ -173,7 +175,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
                 Margin = new Thickness(16d, 0d, 16d, 0d)
             };
             primaryButton.SetBinding(Button.TextProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)GetResource("BackArrowConverter"), source: Translate("SymptomMarkingNotPrimaryDevicePrimaryButton")));
-            primaryButton.SetBinding(Button.CommandProperty, new Binding("PrimaryCommand"));
+            primaryButton.SetBinding(Button.CommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingNotPrimaryDeviceViewModel.ConfirmPrimaryDeviceCommand)));
             primaryButton.SetBinding(VisualElement.StyleProperty, CreateStyleBinding("PrimaryButtonStyle"));
             buttonStack.Children.Add(primaryButton);
 
@@ -187,7 +189,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             secondaryButton.SetBinding(Button.TextProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)GetResource("BackArrowConverter"), source: Translate("SymptomMarkingNotPrimaryDeviceSecondaryButton")));
-            secondaryButton.SetBinding(Button.CommandProperty, new Binding("BackCommand"));
+            secondaryButton.SetBinding(Button.CommandProperty, new Binding(nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingNotPrimaryDeviceViewModel.BackButtonCommand)));
             secondaryButton.SetBinding(VisualElement.StyleProperty, CreateStyleBinding("SecondaryButtonStyle"));
             secondaryButton.Margin = (Thickness)secondaryButtonMargin;
             buttonStack.Children.Add(secondaryButton);

@@ -7,5 +7,9 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
     [ExcludeFromCodeCoverage]
     public partial class SymptomMarkingPrimaryDeviceView
     {
+        public SymptomMarkingPrimaryDeviceView()
+        {
+            InitializeComponent();
+        }
     }
 }

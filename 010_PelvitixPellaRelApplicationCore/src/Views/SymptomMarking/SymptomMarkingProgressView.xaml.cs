@@ -100,7 +100,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
                 AutomationId = "",
                 BackgroundColor = Colors.Transparent,
             };
-            headerButton.SetBinding(ImageButton.CommandProperty, new Binding { Path = "" });
+            headerButton.SetBinding(ImageButton.CommandProperty, new Binding { Path = nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingProgressViewModel.OpenEmergencyStatementCommand) });
             headerButton.Source = ImageSource.FromFile("");
             headerButton.VerticalOptions = LayoutOptions.Center;
             headerGrid.Add(headerButton, 2, 0);
@@ -172,7 +172,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
             progressGrid.Add(startDot, 0, 0);
 
             var progressBar = new CustomProgressBarView();
-            progressBar.SetBinding(CustomProgressBarView.ProgressProperty, new Binding { Path = "" });
+            progressBar.SetBinding(CustomProgressBarView.ProgressProperty, new Binding { Path = nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingProgressViewModel.ProgressValue) });
             progressBar.AutomationId = "";
             progressBar.Margin = new Thickness(8d, 0d);
             progressGrid.Add(progressBar, 1, 0);

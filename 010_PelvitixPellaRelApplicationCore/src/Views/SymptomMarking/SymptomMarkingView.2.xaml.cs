@@ -43,14 +43,14 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
             grid0.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
             TapGestureRecognizer tapGestureRecognizer0 = new TapGestureRecognizer();
-            tapGestureRecognizer0.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.SwitchCommand", source: this.FindByName<object>("SelectedImage")));
-            tapGestureRecognizer0.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("BindingContext.SelectedImageColorCode"));
+            tapGestureRecognizer0.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext." + nameof(ViewModels.SymptomMarking.SymptomMarkingViewModel.MakeCheckBoxVisibleCommand), source: this));
+            tapGestureRecognizer0.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("Item1." + nameof(Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark.PatientSymptomsJournalAnswer.AnswerId)));
             grid0.GestureRecognizers.Add(tapGestureRecognizer0);
 
             SquareCheckBox squareCheckBox0 = new SquareCheckBox();
             squareCheckBox0.SetBinding(Element.AutomationIdProperty, new Binding("NavigationId", stringFormat: "symptom_marking_{0}"));
             squareCheckBox0.HeightRequest = 27d;
-            squareCheckBox0.SetBinding(CheckBox.IsCheckedProperty, new Binding("IsSelected"));
+            squareCheckBox0.SetBinding(CheckBox.IsCheckedProperty, new Binding("Item2." + nameof(ViewModels.SymptomMarking.SymptomSelector.IsSelected)));
             squareCheckBox0.Visual = (IVisual)new VisualTypeConverter().ConvertFromInvariantString("MaterialVisual");
             squareCheckBox0.WidthRequest = 27d;
             squareCheckBox0.Color = (Color)LookupResource("primaryColor");
@@ -68,7 +68,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking
                     "IsSelectable",
                     converter: (IValueConverter)LookupResource("ListElementSelectionConverter"),
                     converterParameter: "SymptomMarkingConverterParameter"));
-            label0.SetBinding(Label.TextProperty, new Binding("Name"));
+            label0.SetBinding(Label.TextProperty, new Binding("Item1." + nameof(Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark.PatientSymptomsJournalAnswer.AnswerText)));
             label0.VerticalOptions = LayoutOptions.Center;
             label0.VerticalTextAlignment = TextAlignment.Center;
             label0.FontSize = (double)new OnPlatform<double>

@@ -42,7 +42,7 @@ public partial class SymptomMarkingView : ContentPage
             HorizontalOptions = LayoutOptions.Fill,
             Padding = new Thickness(16),
         };
-        titleLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
+        titleLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
         titleLabel.SetBinding(Label.TextProperty, new Binding(".", source: Translate("")));
 
         var dividerGrid = new Grid
@@ -81,7 +81,7 @@ public partial class SymptomMarkingView : ContentPage
                 },
             },
         };
-        symptomLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
+        symptomLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
 
         var symptomButton = new ImageButton
         {
@@ -93,7 +93,7 @@ public partial class SymptomMarkingView : ContentPage
             Source = ImageSource.FromFile(""),
             VerticalOptions = LayoutOptions.Center,
         };
-        symptomButton.SetBinding(ImageButton.CommandProperty, "");
+        symptomButton.SetBinding(ImageButton.CommandProperty, nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingViewModel.OpenEmergencyStatementCommand));
 
         var symptomHeaderGrid = new Grid
         {
@@ -121,14 +121,14 @@ public partial class SymptomMarkingView : ContentPage
             FontAttributes = FontAttributes.Bold,
             Style = (Style)this.FindResource(""),
         };
-        detailTitleLabel.SetBinding(Label.TextProperty, "");
+        detailTitleLabel.SetBinding(Label.TextProperty, nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingViewModel.SymptomMarkingQuestionType1) + "." + nameof(global::Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark.PatientSymptomsJournalQuestion.QuestionText));
 
         var detailValueLabel = new Label
         {
             AutomationId = "",
         };
-        detailValueLabel.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
-        detailValueLabel.SetBinding(Label.TextProperty, "");
+        detailValueLabel.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
+        detailValueLabel.SetBinding(Label.TextProperty, nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingViewModel.SymptomMarkingQuestionType1) + "." + nameof(global::Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.SymptomMark.PatientSymptomsJournalQuestion.QuestionDescriptionText));
 
         var detailLayout = new VerticalStackLayout
         {
@@ -153,8 +153,8 @@ public partial class SymptomMarkingView : ContentPage
             AutomationId = "",
             HorizontalOptions = LayoutOptions.Fill,
         };
-        primaryButton.SetBinding(Button.CommandProperty, "");
-        primaryButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
+        primaryButton.SetBinding(Button.CommandProperty, nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingViewModel.NextStepCommand));
+        primaryButton.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
         primaryButton.SetBinding(Button.TextProperty, new Binding(".", converter: (IValueConverter)this.FindResource(""), source: Translate("")));
 
         var secondaryButton = new Button
@@ -171,8 +171,8 @@ public partial class SymptomMarkingView : ContentPage
                 },
             },
         };
-        secondaryButton.SetBinding(Button.CommandProperty, "");
-        secondaryButton.SetBinding(VisualElement.StyleProperty, new Binding("", converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
+        secondaryButton.SetBinding(Button.CommandProperty, nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingViewModel.CancelCommand));
+        secondaryButton.SetBinding(VisualElement.StyleProperty, new Binding(Binding.SelfPath, converter: (IValueConverter)this.FindResource(""), converterParameter: ""));
 
         var footerLayout = new VerticalStackLayout
         {
@@ -192,11 +192,11 @@ public partial class SymptomMarkingView : ContentPage
             SeparatorVisibility = SeparatorVisibility.Default,
             VerticalOptions = LayoutOptions.Fill,
             Header = headerLayout,
-            ItemTemplate = new DataTemplate(this.LoadDataTemplate),
+            ItemTemplate = new DataTemplate(this.LoadSymptomRowTemplate),
             Footer = footerLayout,
         };
         AutomationProperties.SetIsInAccessibleTree(symptomList, false);
-        symptomList.SetBinding(ListView.ItemsSourceProperty, "");
+        symptomList.SetBinding(ListView.ItemsSourceProperty, nameof(global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking.SymptomMarkingViewModel.SymptomMarkingQuestionType1Answers));
 
         this.AddSymptomDetailLayout = new Grid
         {
@@ -227,12 +227,12 @@ public partial class SymptomMarkingView : ContentPage
     /// </summary>
     private object FindResource(string key)
     {
-        if (this.Resources.TryGetValue(key, out object value))
+        if (this.Resources.TryGetValue(key, out object value) || Application.Current.Resources.TryGetValue(key, out value))
         {
             return value;
         }
 
-        return Application.Current.Resources[key];
+        return null;
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using System.Windows.Input;
 using CommunityToolkit.Mvvm.Input;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
-using Pelvitix.PellaRel.Application.Core.ViewModels.LogBook;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.SymptomMarking

@@ -1,14 +1,8 @@
-using Pelvitix.CareLink;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
-using Pelvitix.PellaRel.Application.Core.Services.SymptomMarkingService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Transmission;
-using Pelvitix.PellaRel.Application.Core.WrapperService;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Interface;
 using Pelvitix.PellaRel.Infrastructure.Utilities.Logging;
-using Pelvitix.PellaRel.Utilities.ErrorLogModuleSink;
 using Serilog;
 using System;
 using System.Threading.Tasks;
@@ -28,7 +22,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.SymptomMarking
         /// </summary>
         public SymptomRecordingCancelPopUpViewModel()
         {
-            careLinkIdentity = v_ApplicationService.GetProviderIdentity(DeviceCommunicationId);
+            careLinkIdentity = (CareLinkIdentity)v_ApplicationService.GetProviderIdentity(DeviceCommunicationId);
         }
 
         private static ILogger Log => Serilog.Log.Logger.ForContext<SymptomRecordingCancelPopUpViewModel>();

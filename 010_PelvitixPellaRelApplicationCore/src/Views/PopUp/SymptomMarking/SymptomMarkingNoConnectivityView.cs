@@ -12,8 +12,8 @@ public class SymptomMarkingNoConnectivityView : PopUpBase
     /// </summary>
     /// <returns>CommonPopUp</returns>
     private static CommonPopUp GetCommonPopup() => CommonPopUp.GetSingleButtonPopupWithDescription(
-        popupImage: new PopUpImage(AppResources.ImageErrorOccuredAlert, AccessibilityIdentifierConstants.ImageErrorOccuredAlert),
-        popupTitle: new PopUpLabel(AppResources.NoConnectivityTitle, AccessibilityIdentifierConstants.NoConnectivityTitle),
-        popupDescription: new PopUpLabel(AppResources.NoConnectivityDescription, AccessibilityIdentifierConstants.NoConnectivityDescription),
-        buttonOne: new PopUpButton(AppResources.BtnExit, AccessibilityIdentifierConstants.BtnExit, AccessibilityIdentifierConstants.BtnExit));
+        iconImage: new PopUpImage(AppResources.ImageErrorOccuredAlert, AccessibilityIdentifierConstants.ImageErrorOccuredAlert),
+        titleLabel: new PopUpLabel(AppResources.NoConnectivityTitle, default, AccessibilityIdentifierConstants.NoConnectivityTitle),
+        descriptionLabel: new PopUpLabel(AppResources.NoConnectivityDescription, default, AccessibilityIdentifierConstants.NoConnectivityDescription),
+        primaryButton: new PopUpButton(AppResources.BtnExit, AccessibilityIdentifierConstants.BtnExit, AccessibilityIdentifierConstants.BtnExit));
 }

@@ -8,8 +8,8 @@ public class SymptomRecordingCancelPopUpView : PopUpBase
 {
     private static CommonPopUp GetCommonPopup() => 
         CommonPopUp.GetTwoButtonPopup(
-        popupImage: new PopUpImage(AppResources.ImageErrorOccuredAlert, AccessibilityIdentifierConstants.ImageErrorOccuredAlert),
-        popupTitle: new PopUpLabel(AppResources.ConfirmCancelMarkedSymptomsText, AccessibilityIdentifierConstants.TitleText),
-        buttonOne: new PopUpButton(AppResources.YesCancel, AccessibilityIdentifierConstants.YesCancel, AccessibilityIdentifierConstants.YesCancel),
-        buttonTwo: new PopUpButton(AppResources.NoButtonText, AccessibilityIdentifierConstants.NoButtonText, AccessibilityIdentifierConstants.NoButtonText));
+        iconImage: new PopUpImage(AppResources.ImageErrorOccuredAlert, AccessibilityIdentifierConstants.ImageErrorOccuredAlert),
+        titleLabel: new PopUpLabel(AppResources.ConfirmCancelMarkedSymptomsText, default, AccessibilityIdentifierConstants.TitleText),
+        primaryButton: new PopUpButton(AppResources.YesCancel, AccessibilityIdentifierConstants.YesCancel, AccessibilityIdentifierConstants.YesCancel),
+        secondaryButton: new PopUpButton(AppResources.NoButtonText, AccessibilityIdentifierConstants.NoButtonText, AccessibilityIdentifierConstants.NoButtonText));
 }

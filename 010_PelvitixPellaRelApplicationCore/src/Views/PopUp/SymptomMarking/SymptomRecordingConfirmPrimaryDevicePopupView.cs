@@ -9,8 +9,8 @@ public class SymptomRecordingConfirmPrimaryDevicePopUpView : PopUpBase
 {
     private static CommonPopUp GetCommonPopup() 
         => CommonPopUp.GetSingleButtonPopupWithDescription(
-            popupImage: new PopUpImage(AppResources.ImageAlertTriangle, AccessibilityIdentifierConstants.ImageAlertTriangle),
-            popupTitle: new PopUpLabel(AppResources.ConfirmPrimaryDeviceTitleText, AccessibilityIdentifierConstants.TitleText),
-            popupDescription: new PopUpLabel(AppResources.ConfirmPrimaryDeviceDescriptionText, AccessibilityIdentifierConstants.DescriptionText),
-            buttonOne: new PopUpButton(AppResources.BtnExit, AccessibilityIdentifierConstants.BtnExit, AccessibilityIdentifierConstants.BtnExit));
+            iconImage: new PopUpImage(AppResources.ImageAlertTriangle, AccessibilityIdentifierConstants.ImageAlertTriangle),
+            titleLabel: new PopUpLabel(AppResources.ConfirmPrimaryDeviceTitleText, default, AccessibilityIdentifierConstants.TitleText),
+            descriptionLabel: new PopUpLabel(AppResources.ConfirmPrimaryDeviceDescriptionText, default, AccessibilityIdentifierConstants.DescriptionText),
+            primaryButton: new PopUpButton(AppResources.BtnExit, AccessibilityIdentifierConstants.BtnExit, AccessibilityIdentifierConstants.BtnExit));
 }

@@ -9,8 +9,8 @@ public class SymptomRecordingEmergencyStatementPopUpView : PopUpBase
 {
     private static CommonPopUp GetCommonPopup() =>
         CommonPopUp.GetSingleButtonPopupWithDescription(
-        popupImage:new PopUpImage(AppResources.ImageErrorOccuredAlert,AccessibilityIdentifierConstants.ImageErrorOccuredAlert),
-        popupTitle:new PopUpLabel(AppResources.SymptomsMarkingEmergencyStatment,AccessibilityIdentifierConstants.TitleText),
-        popupDescription:new PopUpLabel(AppResources.RecordingSymptomsTitleText,AccessibilityIdentifierConstants.DescriptionText),
-        buttonOne:new PopUpButton(AppResources.BtnExit,AccessibilityIdentifierConstants.BtnExit,AccessibilityIdentifierConstants.BtnExit));
+        iconImage:new PopUpImage(AppResources.ImageErrorOccuredAlert,AccessibilityIdentifierConstants.ImageErrorOccuredAlert),
+        titleLabel:new PopUpLabel(AppResources.SymptomsMarkingEmergencyStatment, default, AccessibilityIdentifierConstants.TitleText),
+        descriptionLabel:new PopUpLabel(AppResources.RecordingSymptomsTitleText, default, AccessibilityIdentifierConstants.DescriptionText),
+        primaryButton:new PopUpButton(AppResources.BtnExit,AccessibilityIdentifierConstants.BtnExit,AccessibilityIdentifierConstants.BtnExit));
 }

@@ -15,6 +15,11 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models
         public DeviceSetupStatus SetupStatus { get; set; }
 
         public bool InitialInterrogationComplete { get; set; }
+
+        /// <summary>
+        /// Where the patient's symptom marking stands for the phone that asks.
+        /// </summary>
+        public SymptomMarkingStatus SymptomMarking { get; set; }
     }
 
     /// <summary>

@@ -1,0 +1,9 @@
+namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
+
+public partial class SymptomSubmitView : ContentPage
+{
+    public SymptomSubmitView()
+    {
+        InitializeComponent();
+    }
+}
