@@ -63,11 +63,6 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
         /// </summary>
         public DeviceCommunicationStatus DeviceCommunicationStatus { get; private set; }
 
-        /// <summary>
-        /// When the phone last heard the monitor.
-        /// </summary>
-        public DateTime? LastSeen { get; private set; }
-
         public bool CanPerformManualTransmission()
         {
             return !IsManualTransmissionInProgress && !IsSymptomMarkInProgress;
@@ -124,8 +119,7 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
         {
             if (action == DeviceMonitorAction.ScanForMonitor && CanPerformManualTransmission())
             {
-                var device = await ApplicationContainer.Resolve<IPromiscuousScanService>().FindDevice(SerialNumber, ScanTimeout, CancellationToken.None);
-                LastSeen = device != null ? DateTime.UtcNow : LastSeen;
+                await ApplicationContainer.Resolve<IPromiscuousScanService>().FindDevice(SerialNumber, ScanTimeout, CancellationToken.None);
             }
         }
 
@@ -176,7 +170,6 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
                 return null;
             }
 
-            LastSeen = DateTime.UtcNow;
             using var connection = await ApplicationContainer.Resolve<IBluetoothManager>().Connect(device.Address, ResponseTimeout);
             if (connection == null)
             {

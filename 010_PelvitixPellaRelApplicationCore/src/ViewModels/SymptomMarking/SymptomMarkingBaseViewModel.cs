@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Enums;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
@@ -33,6 +34,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         private SymptomMarkStatus? _pendingStatus;
 
         private static ILogger Logger => Log.Logger.ForContext("SourceContext", "SymptomLogger");
+
+        private CareLinkIdentity Identity => (CareLinkIdentity)v_ApplicationService.GetProviderIdentity(DeviceCommunicationId);
 
         /// <summary>
         /// True when the recording starts again after a time-out, false when it ends.
@@ -146,7 +149,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
                 case SymptomMarkStatus.Finished:
                     _statusSubscription?.Dispose();
                     SaveRecording();
-                    v_PellaRelUser.StartDeviceCommunicationStatusCheckTimer(v_ApplicationService.GetProviderIdentity(DeviceCommunicationId) as Domain.ClinicProvider.CareLink.CareLinkIdentity);
+                    v_PellaRelUser.StartDeviceCommunicationStatusCheckTimer(Identity);
                     v_CrossPlatformService.InvokeOnMainThread(() => v_NavigationService.NavigateToAsync<SymptomRecordingConfirmationViewModel>());
                     break;
                 case SymptomMarkStatus.TimeOut:
@@ -171,7 +174,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
             }
 
             CancelSymptomMarking();
-            v_PellaRelUser.StartDeviceCommunicationStatusCheckTimer(v_ApplicationService.GetProviderIdentity(DeviceCommunicationId) as Domain.ClinicProvider.CareLink.CareLinkIdentity);
+            v_PellaRelUser.StartDeviceCommunicationStatusCheckTimer(Identity);
             _ = v_NavigationService.RemoveUpToAsync<MainTabbedPageViewModel>();
         }
 
@@ -192,7 +195,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
             var common = ViewModelLocator.Resolve<ISymptomMarkingCommon>();
             var answers = _answers.SymptomMarkingQuestionType1Answers.Concat(_answers.SymptomMarkingQuestionType2Answers).Where(answer => answer.Item2.IsSelected).Select(answer => answer.Item1.AnswerId);
             common.SaveQuestionnaireAnswers(DeviceCommunicationId, JsonConvert.SerializeObject(new { SerialNumber = _monitor.SerialNumber, MarkedAt = _startTime, AnswerIds = answers }));
-            common.PushFailedQuestionnaireToCareLink(v_ApplicationService.GetProviderIdentity(DeviceCommunicationId) as Domain.ClinicProvider.CareLink.CareLinkIdentity);
+            common.PushFailedQuestionnaireToCareLink(Identity);
         }
     }
 }
