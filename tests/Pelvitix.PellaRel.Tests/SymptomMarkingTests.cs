@@ -92,6 +92,10 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
         Assert.Equal(SymptomMarkingStatus.Pending, ViewModelLocator.Resolve<IPellaRelUser>().UserAccountState.SymptomMarking);
         Assert.Equal("Pending", await SymptomMarkingOnServer());
         Assert.False(PopUps.IsPopUpVisible());
+
+        // Settings then opens the screen of the primary phone.
+        Open<SymptomMarkingPrimaryDeviceViewModel>(host);
+        Assert.Contains("Label \"TitleText\" (SMTitleText)", host.Screen());
     }
 
     [Fact]
