@@ -1,6 +1,7 @@
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
@@ -34,15 +35,23 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(bool isLaunchNotResume);
 
         /// <summary>
-        /// Asks the patient gateway how the patient's monitor is communicating, and keeps whether
-        /// the patient confirmed the account's address.
+        /// Asks the patient gateway how the monitor of the patient of this identity is
+        /// communicating, and keeps whether the patient confirmed the account's address; an answer
+        /// that changes the symptom marking status is published on UserAccountStateChangeUpdates.
         /// </summary>
-        Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.CareLinkIdentity identity);
+        Task<DeviceCommunicationStatusCheckResult> PerformDeviceCommunicationStatusCheck(CareLinkIdentity identity);
 
         /// <summary>
         /// Changes of the account state.
         /// </summary>
         Subject<UserAccountStateChangeEvent> UserAccountStateChangeUpdates { get; }
+
+        /// <summary>
+        /// Repeats the device communication status check while the app runs, until stopped.
+        /// </summary>
+        void StartDeviceCommunicationStatusCheckTimer(CareLinkIdentity identity);
+
+        void StopDeviceCommunicationStatusCheckTimer();
 
         void StartAccountCreation();
 

@@ -137,6 +137,8 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         public Task UpdateIsFirstTransmissionDone(bool done) => Put(nameof(IsFirstTransmissionDone), done);
 
+        public Task UpdateSymptomMarking(SymptomMarkingStatus status) => Put(nameof(SymptomMarking), status);
+
         private T Get<T>(string name)
         {
             return (T)_values.GetOrAdd(name, key => Storage.GetSecureValue<T>(KeyPrefix + key));

@@ -382,12 +382,16 @@ public class NavigationService : INavigationService
         (page.BindingContext as ViewModelBase)?.OnPageNavigated();
     }
 
+    /// <summary>
+    /// Keeps the stack of screens with the navigation data that can be kept: texts and values (a
+    /// screen given a callback, as the walkthroughs are, is kept without it).
+    /// </summary>
     private void SaveNavigationStack()
     {
         var stack = Navigation?.NavigationStack.Select(page => new PageData
         {
             Name = page.BindingContext?.GetType().Name ?? string.Empty,
-            NavigationData = (page.BindingContext as ViewModelBase)?.CurrentVMNavigationData,
+            NavigationData = (page.BindingContext as ViewModelBase)?.CurrentVMNavigationData is var data && (data is string || data?.GetType().IsValueType == true) ? data : null,
         }).ToList();
         ViewModelLocator.Resolve<IPellaRelPreferences>()?.Set(PreferenceConstants.NavigationStackKey, JsonConvert.SerializeObject(stack));
     }

@@ -38,6 +38,9 @@ public class PopUpService : IPopUpService
         [PopUpNames.EducationContentUnavailable] = "EducationContentNotAvailableView",
         [PopUpNames.ConnectedStatusPopUp] = "ConnectedInformationPopUpView",
         [PopUpNames.SignUpDeviceSerialNumberIsInvalidPopUp] = nameof(SignUpDeviceSerialNumberInvalidPopUpView),
+        [PopUpNames.EmergencyStatement] = "SymptomRecordingEmergencyStatementPopUpView",
+        [PopUpNames.CancelSymptomRecordingPopUp] = "SymptomRecordingCancelPopUpView",
+        [PopUpNames.PrimaryMobileDeviceConfirmation] = "SymptomRecordingConfirmPrimaryDevicePopUpView",
     };
 
     private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(PopUpService));

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using CommunityToolkit.Mvvm.Input;
 using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
@@ -111,6 +112,15 @@ public partial class SettingsViewModel : ViewModelBase
             case FeatureIdentifier.VitalsScreen:
                 await v_NavigationService.NavigateToAsync<VitalsSettingsViewModel>();
                 break;
+            case FeatureIdentifier.SymptomMarkingOption:
+            {
+                if (v_PellaRelUser.UserAccountState.SymptomMarking == SymptomMarkingStatus.Pending)
+                    await v_NavigationService.NavigateToAsync<SymptomMarkingPrimaryDeviceViewModel>();
+                else
+                    await v_NavigationService.NavigateToAsync<SymptomMarkingNotPrimaryDeviceViewModel>();
+
+                break;
+            }
         }
     }
 

@@ -4,6 +4,7 @@ using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
@@ -199,11 +200,11 @@ public partial class DashboardPageViewModel : ViewModelBase
 
     private void RecordSymptom()
     {
-        Logger.Information("Recording a symptom waits for the symptom recording screens");
+        _ = v_NavigationService.NavigateToAsync<SymptomMarkingViewModel>();
     }
 
     private void OpenSecondaryDeviceBanner()
     {
-        Logger.Information("The secondary device banner waits for the symptom recording screens");
+        _ = v_NavigationService.NavigateToAsync<SymptomMarkingNotPrimaryDeviceViewModel>();
     }
 }

@@ -20,6 +20,11 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models
         /// The patient confirmed the account's email address.
         /// </summary>
         public bool IsUserAccountNameConfirmed { get; set; }
+
+        /// <summary>
+        /// Where the patient's symptom marking stands for the phone that asks.
+        /// </summary>
+        public SymptomMarkingStatus SymptomMarking { get; set; }
     }
 
     /// <summary>
