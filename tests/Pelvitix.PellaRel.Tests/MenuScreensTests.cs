@@ -238,8 +238,8 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     {
         OpenFromMenu("menu_about");
         var items = Host.Screen().Split(Environment.NewLine).Where(line => line.EndsWith("Grid (tap)")).Select(line => int.Parse(line[1..line.IndexOf(']')])).ToList();
-        Assert.Contains($"(the phone opens {_app.Server.Url}contactus)", Printed(() => Tap(items[0])));
-        Assert.Contains($"(the phone opens {_app.Server.Url}legal)", Printed(() => Tap(items[1])));
+        Assert.Contains($"(the phone opens {_app.Server.Url}contactus)", PlatformCheckTests.Printed(() => Tap(items[0])));
+        Assert.Contains($"(the phone opens {_app.Server.Url}legal)", PlatformCheckTests.Printed(() => Tap(items[1])));
 
         Tap(items[2]);
         Assert.IsType<PrivacyStatementViewModel>(Host.CurrentViewModel);
@@ -329,22 +329,5 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     {
         Host.Loop.Run(navigation).GetAwaiter().GetResult();
         Host.Settle(5);
-    }
-
-    private static string Printed(Action action)
-    {
-        var console = Console.Out;
-        var printed = new StringWriter();
-        Console.SetOut(printed);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-
-        return printed.ToString();
     }
 }
