@@ -11,6 +11,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
+using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
@@ -313,6 +314,19 @@ public class MainScreenTests
 
         host = await StartSignedInAsync(server, folder);
         Assert.IsType<HomePageViewModel>(host.CurrentViewModel);
+    }
+
+    [Fact]
+    public async Task CardsClosedBeforeThePrivacyStatementIsAgreedLeadToTheTermsOfUse()
+    {
+        await using var server = await StartServerAsync("[ { \"DaysAgo\": 1 } ]", Notifications("DismissibleCard"));
+        var folder = TestApp.NewFolder();
+        await StartSignedInAsync(server, folder);
+        await Account.UpdatePrivacyStatementAgreedVersion(string.Empty);
+        var host = await StartSignedInAsync(server, folder);
+        Tap(host, "(NotificationAcknowledged)");
+        Tap(host, "(NotificationAcknowledged)");
+        Assert.IsType<TermsOfUseViewModel>(host.CurrentViewModel);
     }
 
     [Fact]

@@ -7,8 +7,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
     /// <summary>
     /// The first screen, shown while the app starts; the result of the loading process decides
     /// the next screen. When the notification cards that the loading process showed are closed,
-    /// the patient's state decides it: the main screen for a signed-in patient, else sign-up or
-    /// sign-in.
+    /// the patient's state decides it: the terms of use for a signed-in patient who has not agreed
+    /// to them and the privacy statement of this version, the main screen for one who has, else
+    /// sign-up or sign-in.
     /// </summary>
     public class SplashScreenViewModel : ViewModelBase
     {
@@ -25,7 +26,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         private async void ShowScreenForPatient()
         {
-            if (v_PellaRelUser.HasUserLoggedIn())
+            var version = v_CrossPlatformService.GetAppVersionInfo();
+            if (v_PellaRelUser.HasUserLoggedIn() && (v_PellaRelUser.UserAccountState.TermsOfServiceAgreedVersion != version || v_PellaRelUser.UserAccountState.PrivacyStatementAgreedVersion != version))
+            {
+                await v_NavigationService.ReInitializeAsync<TermsOfUseViewModel>();
+            }
+            else if (v_PellaRelUser.HasUserLoggedIn())
             {
                 await v_NavigationService.ReInitializeAsync<MainTabbedPageViewModel>();
             }
