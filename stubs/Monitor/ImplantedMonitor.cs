@@ -82,8 +82,6 @@ public sealed class PhoneBluetooth(ImplantedMonitor monitor, Func<bool> isBlueto
     private readonly Subject<ScannedDevice> _deviceDiscovered = new();
     private CancellationTokenSource _scan;
 
-    public AndroidScannerStatus Status { get; private set; } = AndroidScannerStatus.Initialized;
-
     public IObservable<ScannedDevice> DeviceDiscovered => _deviceDiscovered.AsObservable();
 
     private bool CanReach => isBluetoothOn() && monitor.IsReachable;
@@ -92,7 +90,6 @@ public sealed class PhoneBluetooth(ImplantedMonitor monitor, Func<bool> isBlueto
     {
         _scan = new CancellationTokenSource();
         var token = _scan.Token;
-        Status = AndroidScannerStatus.Scanning;
         _ = Task.Run(async () =>
         {
             // The monitor advertises twice a second.
@@ -101,7 +98,7 @@ public sealed class PhoneBluetooth(ImplantedMonitor monitor, Func<bool> isBlueto
                 await Task.Delay(500);
                 if (CanReach && !token.IsCancellationRequested)
                 {
-                    _deviceDiscovered.OnNext(new ScannedDevice { Address = monitor.Address, Name = monitor.SerialNumber, Rssi = -60 });
+                    _deviceDiscovered.OnNext(new ScannedDevice { Address = monitor.Address, Name = monitor.SerialNumber });
                 }
             }
         });
@@ -110,7 +107,6 @@ public sealed class PhoneBluetooth(ImplantedMonitor monitor, Func<bool> isBlueto
     public void StopScan()
     {
         _scan?.Cancel();
-        Status = AndroidScannerStatus.Initialized;
     }
 
     public async Task<IBluetoothConnection> Connect(string address, TimeSpan timeout)

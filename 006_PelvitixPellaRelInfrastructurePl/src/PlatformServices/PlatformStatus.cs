@@ -4,7 +4,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
 {
     /// <summary>
     /// The state of the phone settings that the app depends on. Each setting that the user can
-    /// put right keeps, next to its state, the handler that takes the user to the place where it
+    /// put right is given, with its state, the handler that takes the user to the place where it
     /// is changed (for example the app's settings page).
     /// </summary>
     public class PlatformStatus
@@ -25,14 +25,6 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
             /// </summary>
             Mobileservice,
         }
-
-        private CallbackHandler<bool> v_BluetoothHandler;
-        private CallbackHandler<bool> v_NetworkHandler;
-        private CallbackHandler<bool> v_PushNotificationHandler;
-        private CallbackHandler<bool> v_GlobalLocationHandler;
-        private CallbackHandler<bool> v_LocationPermissionHandler;
-        private CallbackHandler<bool> v_BatteryOptimizationIgnoreHandler;
-        private CallbackHandler<bool> v_BluetoothSharingPermissionHandler;
 
         public PlatfomStatuses IsBluetoothEnabled { get; private set; }
 
@@ -59,17 +51,15 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         public void UpdateIsBluetoothEnabled(PlatfomStatuses status, CallbackHandler<bool> handler)
         {
             IsBluetoothEnabled = status;
-            v_BluetoothHandler = handler;
         }
 
         public void UpdateIsNetworkAvailable(PlatfomStatuses status, CallbackHandler<bool> handler)
         {
             IsNetworkAvailable = status;
-            v_NetworkHandler = handler;
         }
 
         /// <summary>
-        /// Reads the network state from the phone again; the handler stays as it is.
+        /// Reads the network state from the phone again.
         /// </summary>
         public void UpdateIsNetworkAvailable()
         {
@@ -79,7 +69,6 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         public void UpdateIsPushNotificationEnabled(PlatfomStatuses status, CallbackHandler<bool> handler)
         {
             IsPushNotificationEnabled = status;
-            v_PushNotificationHandler = handler;
         }
 
         public void UpdateIsBackgroundFecthEnabled(PlatfomStatuses status)
@@ -100,19 +89,16 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         public void UpdateIsGlobalLocationEnabled(PlatfomStatuses status, CallbackHandler<bool> handler)
         {
             IsGlobalLocationEnabled = status;
-            v_GlobalLocationHandler = handler;
         }
 
         public void UpdateIsLocationPermissionEnabled(PlatfomStatuses status, CallbackHandler<bool> handler)
         {
             IsLocationPermissionEnabled = status;
-            v_LocationPermissionHandler = handler;
         }
 
         public void UpdateIsBatteryOptimizationIgnoreEnabled(PlatfomStatuses status, CallbackHandler<bool> handler)
         {
             IsBatteryOptimizationIgnoreEnabled = status;
-            v_BatteryOptimizationIgnoreHandler = handler;
         }
 
         public void UpdateIsPushNotificationPermissionRequested(PlatfomStatuses status)
@@ -123,11 +109,10 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         public void UpdateIsBluetoothSharingPermissionGranted(PlatfomStatuses status, CallbackHandler<bool> handler)
         {
             IsBluetoothSharingPermissionGranted = status;
-            v_BluetoothSharingPermissionHandler = handler;
         }
 
         /// <summary>
-        /// A copy with the same states and handlers, to change without touching this one.
+        /// A copy with the same states, to change without touching this one.
         /// </summary>
         public PlatformStatus Copy()
         {

@@ -1,5 +1,4 @@
 using System;
-using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid;
 
 namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Interfaces
 {
@@ -8,8 +7,6 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Interfaces
     /// </summary>
     public interface IScanner
     {
-        AndroidScannerStatus Status { get; }
-
         /// <summary>
         /// Each device heard while the scanner scans.
         /// </summary>
@@ -29,7 +26,5 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Interfaces
         public string Address { get; set; }
 
         public string Name { get; set; }
-
-        public int Rssi { get; set; }
     }
 }

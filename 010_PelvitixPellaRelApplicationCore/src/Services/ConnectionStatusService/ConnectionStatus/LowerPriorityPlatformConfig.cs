@@ -29,40 +29,48 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService.Co
 
             if (config.DashboardStatus is DashboardConnectionStatus.DisableTherapy or DashboardConnectionStatus.SyncTimeout or DashboardConnectionStatus.NoNetwork)
             {
-                var model = new ConnectionStatusConfiguration
-                {
-                    Title = config.Title.Localize(),
-                    Description = config.Description.Localize(),
-                    DashBoardStatus = config.DashboardStatus,
-                    FormattedNetworkLastConnected = status.FormattedNetworkLastConnected,
-                    IsLastDiscoveryTimestampDisplayed = status.IsLastDiscoveryTimestampDisplayed,
-                    HelpFileName = GetHelpFileName(config),
-                    Command1 = new CustomCommand<bool>
-                    {
-                        CommandTitle = config.ActionLabelOne.Item1.Localize(),
-                        Handler = config.ActionLabelOne.Item2,
-                        Result = status.HandlePermissionResult
-                    },
-                    Command2 = new CustomCommand<string>
-                    {
-                        CommandTitle = config.ActionLabelTwo.Item1.Localize(),
-                        Handler = config.ActionLabelTwo.Item2,
-                        Result = status.HandleHelpAction,
-                    },
-                    TextAutomationId = config.Title,
-                    DescriptionAutomationId = config.Description,
-                    ButtonOneAutomationId = config.ActionLabelOne.Item1,
-                    ButtonTwoAutomationId = config.HelpAutomationId,
-                    ImageAutomationId = config.ImageAutomationId
-                };
-                status.ConnectionStatusConfiguration = model;
-                return model;
+                return ShowPlatformStatus(status, config);
             }
 
             return Successor.EvaluateConnectionStatus(status);
         }
 
-        private string GetHelpFileName(PlatformStatusConfig config)
+        /// <summary>
+        /// Shows the phone setting or network state of the config, with its two actions.
+        /// </summary>
+        internal static ConnectionStatusConfiguration ShowPlatformStatus(Status status, PlatformStatusConfig config)
+        {
+            var model = new ConnectionStatusConfiguration
+            {
+                Title = config.Title.Localize(),
+                Description = config.Description.Localize(),
+                DashBoardStatus = config.DashboardStatus,
+                FormattedNetworkLastConnected = status.FormattedNetworkLastConnected,
+                IsLastDiscoveryTimestampDisplayed = status.IsLastDiscoveryTimestampDisplayed,
+                HelpFileName = GetHelpFileName(config),
+                Command1 = new CustomCommand<bool>
+                {
+                    CommandTitle = config.ActionLabelOne.Item1.Localize(),
+                    Handler = config.ActionLabelOne.Item2,
+                    Result = status.HandlePermissionResult
+                },
+                Command2 = new CustomCommand<string>
+                {
+                    CommandTitle = config.ActionLabelTwo.Item1.Localize(),
+                    Handler = config.ActionLabelTwo.Item2,
+                    Result = status.HandleHelpAction,
+                },
+                TextAutomationId = config.Title,
+                DescriptionAutomationId = config.Description,
+                ButtonOneAutomationId = config.ActionLabelOne.Item1,
+                ButtonTwoAutomationId = config.HelpAutomationId,
+                ImageAutomationId = config.ImageAutomationId
+            };
+            status.ConnectionStatusConfiguration = model;
+            return model;
+        }
+
+        private static string GetHelpFileName(PlatformStatusConfig config)
         {
             if (config.DashboardStatus == DashboardConnectionStatus.SyncTimeout)
                 return PellaRelHelpFile.CompleteTransmission;
