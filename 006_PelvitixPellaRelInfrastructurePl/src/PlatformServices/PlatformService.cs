@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
+using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using Serilog;
 using UtilitiesDependencyService = Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService.DependencyService;
@@ -63,8 +64,8 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
             }
 
             v_AreEventHandlersRegistered = true;
-            Subscribe(() => Connectivity.Current.ConnectivityChanged += OnConnectivityChanged, nameof(Connectivity));
-            Subscribe(() => Battery.Default.EnergySaverStatusChanged += OnEnergySaverStatusChanged, nameof(Battery));
+            ApplicationContainer.Resolve<ICrossPlatformService>().RegisterEventHandler<ConnectivityChangedEventArgs>(OnConnectivityChanged);
+            ApplicationContainer.Resolve<ICrossPlatformService>().RegisterEventHandler<EnergySaverStatusChangedEventArgs>(OnEnergySaverStatusChanged);
         }
 
         public void UnRegisterEventHandlers()
@@ -75,8 +76,8 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
             }
 
             v_AreEventHandlersRegistered = false;
-            Subscribe(() => Connectivity.Current.ConnectivityChanged -= OnConnectivityChanged, nameof(Connectivity));
-            Subscribe(() => Battery.Default.EnergySaverStatusChanged -= OnEnergySaverStatusChanged, nameof(Battery));
+            ApplicationContainer.Resolve<ICrossPlatformService>().UnRegisterEventHandler<ConnectivityChangedEventArgs>(OnConnectivityChanged);
+            ApplicationContainer.Resolve<ICrossPlatformService>().UnRegisterEventHandler<EnergySaverStatusChangedEventArgs>(OnEnergySaverStatusChanged);
         }
 
         private static async Task RegisterPushAsync(IPushService pushService)
@@ -89,18 +90,6 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
             catch (Exception exception)
             {
                 v_Logger.Error(exception, "Registering for push notifications failed");
-            }
-        }
-
-        private static void Subscribe(Action subscription, string essentialsService)
-        {
-            try
-            {
-                subscription();
-            }
-            catch (NotImplementedException)
-            {
-                v_Logger.Information("{Service} has no implementation on this platform; its changes are not followed", essentialsService);
             }
         }
 

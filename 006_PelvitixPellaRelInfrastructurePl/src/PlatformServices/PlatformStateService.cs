@@ -131,7 +131,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
 
         public bool IsAndroidTorHigher()
         {
-            return IsAndroid() && IsAndroidVersionAtLeast(AndroidTMajorVersion);
+            return IsAndroidVersionAtLeast(AndroidTMajorVersion);
         }
 
         public bool ShouldShowRationalPermissionForAppNotification()

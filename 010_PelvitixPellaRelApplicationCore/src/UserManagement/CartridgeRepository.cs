@@ -10,15 +10,7 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
     /// </summary>
     public static class CartridgeRepository
     {
-        private static IRepository Repository
-        {
-            get
-            {
-                var repository = ApplicationContainer.Resolve<IRepositoryFactory>().GetRepository(RepositoryContext.DomainContext);
-                repository.CreateDatabaseTable<CareLinkCartridge>();
-                return repository;
-            }
-        }
+        private static IRepository Repository => ApplicationContainer.Resolve<IRepositoryFactory>().GetRepository(RepositoryContext.DomainContext);
 
         public static CareLinkCartridge GetCarelinkCartridgeFromRepository()
         {
@@ -28,6 +20,7 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         public static void SaveCarelinkCartridgeToRepository(CareLinkCartridge cartridge)
         {
             var repository = Repository;
+            repository.CreateDatabaseTable<CareLinkCartridge>();
             repository.ClearAllEntries<CareLinkCartridge>();
             if (cartridge != null)
             {

@@ -54,10 +54,9 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
             return GetAsync<DeviceCommunicationStatus>(identity, "devicecommunicationstatus");
         }
 
-        public async Task<ApiResult<AppVersionRequirements>> GetAppVersionRequirements(string platform)
+        public Task<ApiResult<AppVersionRequirements>> GetAppVersionRequirements(string platform)
         {
-            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Get, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, $"versions/{platform}");
-            return ApiResult<AppVersionRequirements>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+            return AnonymousAsync<AppVersionRequirements>(HttpMethod.Get, $"versions/{platform}", null);
         }
 
         /// <summary>
@@ -78,8 +77,7 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
 
         public async Task<BasicApiResult> RequestPasswordReset(string email)
         {
-            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Post, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, "patients/passwordreset", new { Email = email });
-            return ApiResult<BasicApiResult>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+            return await AnonymousAsync<BasicApiResult>(HttpMethod.Post, "patients/passwordreset", new { Email = email });
         }
 
         public async Task<BasicApiResult> ResendConfirmationEmail(CareLinkIdentity identity)
@@ -134,8 +132,7 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
 
         private async Task<SignInResult> SignInAnswer(string resource, object request)
         {
-            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), HttpMethod.Post, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, resource, request);
-            var answer = ApiResult<SignInResult>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
+            var answer = await AnonymousAsync<SignInResult>(HttpMethod.Post, resource, request);
             var result = answer.ResultData ?? new SignInResult();
             // An anonymous call has no token that could expire: its 401 is a refused sign-in.
             result.Status = answer.Status == ApiCallStatus.TokenExpiredException ? ApiCallStatus.MeaningfulError : answer.Status;
@@ -144,6 +141,15 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.CareLink
             result.ErrorMessage = answer.ErrorMessage;
             result.AvailableIn = answer.AvailableIn;
             return result;
+        }
+
+        /// <summary>
+        /// A call that no session signs: the app's version requirements, sign-in, sign-up and password reset.
+        /// </summary>
+        private async Task<ApiResult<T>> AnonymousAsync<T>(HttpMethod method, string resource, object body)
+        {
+            var response = await _networkService.ExecuteAnonymousRequest(new ProviderAccessInfo(Guid.NewGuid(), Guid.Empty), method, PellaRelEnvironmentConfig.Current.PatientGatewayBaseUrl, resource, body);
+            return ApiResult<T>.GetResultContent(response.StatusCode, response.HttpStatusReason, response.ResponseContent, null);
         }
 
         private Task<ApiResult<T>> GetAsync<T>(CareLinkIdentity identity, string resource)

@@ -31,7 +31,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices.ConnectionS
         /// </summary>
         public Tuple<string, PlatformStatus.CallbackHandler<string>> ActionLabelTwo { get; protected set; } = Tuple.Create<string, PlatformStatus.CallbackHandler<string>>(string.Empty, null);
 
-        public string HelpFileName { get; protected set; } = string.Empty;
+        public string HelpFileName { get; } = string.Empty;
 
         public string HelpAutomationId { get; protected set; } = string.Empty;
 

@@ -12,7 +12,6 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices.ConnectionS
         public SyncTimeoutConfig(PlatformStatus.CallbackHandler<bool> sendTransmission)
             : base(DashboardConnectionStatus.SyncTimeout, string.Empty, "LongTimeNotTransmission_Popup_Description", Tuple.Create("ManualTransmission_Yes_Modal_Button", sendTransmission))
         {
-            HelpFileName = PellaRelHelpFile.CompleteTransmission;
         }
     }
 }

@@ -31,7 +31,6 @@ public class NavigationService : INavigationService
         ["StayCloseToTransmissionPageSheetViewModel"] = "StayCloseToTransmissionScreenPageSheetView",
         ["DashboardPageOnboardingViewModel"] = "DashboardOnboardingView",
     };
-    private readonly Dictionary<Page, Action<PopupButtonId>> _modalCallbacks = new Dictionary<Page, Action<PopupButtonId>>();
     private MainFlyoutPage _flyoutPage;
 
     private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(NavigationService));
@@ -52,7 +51,7 @@ public class NavigationService : INavigationService
     public async Task InitializeAsync()
     {
         var splash = await CreatePageAsync(typeof(SplashScreenViewModel), null);
-        await OnMainThreadAsync(() =>
+        await MainThread.InvokeOnMainThreadAsync(() =>
         {
             var menuView = new MasterMenuView { BindingContext = ViewModelLocator.Resolve<MasterMenuViewModel>() };
             _flyoutPage = new MainFlyoutPage { Flyout = menuView, Detail = new CustomNavigationView(splash) };
@@ -114,7 +113,7 @@ public class NavigationService : INavigationService
 
     public Task RemoveFromStackAsync()
     {
-        return OnMainThreadAsync(async () =>
+        return MainThread.InvokeOnMainThreadAsync(async () =>
         {
             if (Navigation?.NavigationStack.Count > 1)
             {
@@ -126,7 +125,7 @@ public class NavigationService : INavigationService
 
     public Task RemoveAllExceptRootFromStackAsync()
     {
-        return OnMainThreadAsync(async () =>
+        return MainThread.InvokeOnMainThreadAsync(async () =>
         {
             await Navigation.PopToRootAsync(false);
             SaveNavigationStack();
@@ -139,7 +138,7 @@ public class NavigationService : INavigationService
     /// </summary>
     public Task RemoveUpToAsync<TViewModel>() where TViewModel : ViewModelBase
     {
-        return OnMainThreadAsync(async () =>
+        return MainThread.InvokeOnMainThreadAsync(async () =>
         {
             var stack = Navigation.NavigationStack;
             if (!stack.Any(page => page.BindingContext?.GetType() == typeof(TViewModel)))
@@ -231,15 +230,10 @@ public class NavigationService : INavigationService
         if (callBackAction != null && page.BindingContext is ViewModelBase viewModel)
         {
             // The sheet's view model reports the button that closed it; the callback hears of it.
-            viewModel.PopupButtonHandler = buttonId =>
-            {
-                _modalCallbacks.Remove(page);
-                callBackAction(buttonId);
-            };
-            _modalCallbacks[page] = callBackAction;
+            viewModel.PopupButtonHandler = callBackAction;
         }
 
-        await OnMainThreadAsync(() => Navigation.PushModalAsync(page, false));
+        await MainThread.InvokeOnMainThreadAsync(() => Navigation.PushModalAsync(page, false));
         OnNavigated(page);
     }
 
@@ -273,23 +267,22 @@ public class NavigationService : INavigationService
 
     public Task CloseModalAsync()
     {
-        return OnMainThreadAsync(async () =>
+        return MainThread.InvokeOnMainThreadAsync(async () =>
         {
             if (Navigation?.ModalStack.Count > 0)
             {
-                var page = await Navigation.PopModalAsync(false);
-                _modalCallbacks.Remove(page);
+                await Navigation.PopModalAsync(false);
             }
         });
     }
 
     public Task CloseAllModalAsync()
     {
-        return OnMainThreadAsync(async () =>
+        return MainThread.InvokeOnMainThreadAsync(async () =>
         {
             while (Navigation?.ModalStack.Count > 0)
             {
-                _modalCallbacks.Remove(await Navigation.PopModalAsync(false));
+                await Navigation.PopModalAsync(false);
             }
         });
     }
@@ -306,7 +299,7 @@ public class NavigationService : INavigationService
             return null;
         }
 
-        await OnMainThreadAsync(() =>
+        await MainThread.InvokeOnMainThreadAsync(() =>
         {
             // The screens that go, go with the popups shown on them.
             ViewModelLocator.Resolve<IPopUpService>().RemoveAllPopup();
@@ -325,9 +318,22 @@ public class NavigationService : INavigationService
             return;
         }
 
-        await OnMainThreadAsync(() => Navigation.PushAsync(page, false));
+        await MainThread.InvokeOnMainThreadAsync(() => Navigation.PushAsync(page, false));
         SaveNavigationStack();
         OnNavigated(page);
+    }
+
+    /// <summary>
+    /// The page's view model hears when its page appears and disappears.
+    /// </summary>
+    internal static void TellViewModelOfAppearing(Page page)
+    {
+        page.Appearing += (sender, args) =>
+        {
+            (page.BindingContext as ViewModelBase)?.OnPageAppearing(sender, args);
+            (page.BindingContext as ViewModelBase)?.OnPageAppeared();
+        };
+        page.Disappearing += (sender, args) => (page.BindingContext as ViewModelBase)?.OnPageDisappearing(sender, args);
     }
 
     /// <summary>
@@ -338,18 +344,13 @@ public class NavigationService : INavigationService
     {
         var viewModel = (ViewModelBase)typeof(ViewModelLocator).GetMethod(nameof(ViewModelLocator.Resolve)).MakeGenericMethod(viewModelType).Invoke(null, null);
         Page page = null;
-        await OnMainThreadAsync(() =>
+        await MainThread.InvokeOnMainThreadAsync(() =>
         {
             page = CreateView(viewModelType) as Page;
             if (page != null)
             {
                 page.BindingContext = viewModel;
-                page.Appearing += (sender, args) =>
-                {
-                    viewModel?.OnPageAppearing(sender, args);
-                    viewModel?.OnPageAppeared();
-                };
-                page.Disappearing += (sender, args) => viewModel?.OnPageDisappearing(sender, args);
+                TellViewModelOfAppearing(page);
             }
 
             return Task.CompletedTask;
@@ -394,11 +395,5 @@ public class NavigationService : INavigationService
             NavigationData = (page.BindingContext as ViewModelBase)?.CurrentVMNavigationData is var data && (data is string || data?.GetType().IsValueType == true) ? data : null,
         }).ToList();
         ViewModelLocator.Resolve<IPellaRelPreferences>()?.Set(PreferenceConstants.NavigationStackKey, JsonConvert.SerializeObject(stack));
-    }
-
-    private static Task OnMainThreadAsync(Func<Task> action)
-    {
-        var dispatcher = Microsoft.Maui.Controls.Application.Current?.Dispatcher;
-        return dispatcher == null || !dispatcher.IsDispatchRequired ? action() : dispatcher.DispatchAsync(action);
     }
 }

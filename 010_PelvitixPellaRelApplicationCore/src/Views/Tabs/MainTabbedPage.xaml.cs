@@ -1,4 +1,4 @@
-using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.Tabs;
 
@@ -13,12 +13,7 @@ public partial class MainTabbedPage : TabbedPage
         InitializeComponent();
         foreach (var tab in Children)
         {
-            tab.Appearing += (sender, args) =>
-            {
-                (tab.BindingContext as ViewModelBase)?.OnPageAppearing(sender, args);
-                (tab.BindingContext as ViewModelBase)?.OnPageAppeared();
-            };
-            tab.Disappearing += (sender, args) => (tab.BindingContext as ViewModelBase)?.OnPageDisappearing(sender, args);
+            NavigationService.TellViewModelOfAppearing(tab);
         }
     }
 }
