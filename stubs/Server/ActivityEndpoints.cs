@@ -13,38 +13,34 @@ public static class ActivityEndpoints
     public static void Map(WebApplication app, ServerState state)
     {
         app.MapGet("/patients/{patientId}/activity/mostrecent", (string patientId) =>
-        {
-            if (!state.Patients.TryGetValue(patientId, out var patient))
+            StandInServer.WithPatient(state, patientId, patient =>
             {
-                return Results.NotFound();
-            }
-
-            var yesterday = DateTime.UtcNow.Date.AddDays(-1);
-            TimeSpan? Of(DateTime day)
-            {
-                var entries = patient.Activity.Where(activity => activity.Date == day).ToList();
-                return entries.Count == 0 ? null : TimeSpan.FromMinutes(entries.Sum(activity => activity.Minutes));
-            }
-
-            object Period(int days)
-            {
-                var daily = Enumerable.Range(0, days).Select(offset => yesterday.AddDays(offset - days + 1)).Select(day => new { Key = day, Value = Of(day) }).ToList();
-                var known = daily.Where(day => day.Value.HasValue).ToList();
-                return new
+                var yesterday = DateTime.UtcNow.Date.AddDays(-1);
+                TimeSpan? Of(DateTime day)
                 {
-                    AverageActivity = known.Count == 0 ? (TimeSpan?)null : TimeSpan.FromMinutes(Math.Round(known.Average(day => day.Value.Value.TotalMinutes))),
-                    ActivityData = daily,
-                };
-            }
+                    var entries = patient.Activity.Where(activity => activity.Date == day).ToList();
+                    return entries.Count == 0 ? null : TimeSpan.FromMinutes(entries.Sum(activity => activity.Minutes));
+                }
 
-            var lastDay = Of(yesterday);
-            var dayBefore = Of(yesterday.AddDays(-1));
-            return Results.Json(new
-            {
-                MostRecentDayData = new { AverageActivity = lastDay, ActivityDifference = lastDay - dayBefore },
-                MostRecentWeekData = Period(7),
-                MostRecentMonthData = Period(29),
-            });
-        });
+                object Period(int days)
+                {
+                    var daily = Enumerable.Range(0, days).Select(offset => yesterday.AddDays(offset - days + 1)).Select(day => new { Key = day, Value = Of(day) }).ToList();
+                    var known = daily.Where(day => day.Value.HasValue).ToList();
+                    return new
+                    {
+                        AverageActivity = known.Count == 0 ? (TimeSpan?)null : TimeSpan.FromMinutes(Math.Round(known.Average(day => day.Value.Value.TotalMinutes))),
+                        ActivityData = daily,
+                    };
+                }
+
+                var lastDay = Of(yesterday);
+                var dayBefore = Of(yesterday.AddDays(-1));
+                return Results.Json(new
+                {
+                    MostRecentDayData = new { AverageActivity = lastDay, ActivityDifference = lastDay - dayBefore },
+                    MostRecentWeekData = Period(7),
+                    MostRecentMonthData = Period(29),
+                });
+            }));
     }
 }

@@ -16,13 +16,13 @@ public static class DeviceEndpoints
     public static void Map(WebApplication app, ServerState state)
     {
         app.MapPut("/patients/{patientId}/primaryapplication", (string patientId, HttpRequest request) =>
-            WithPatient(state, patientId, patient =>
+            StandInServer.WithPatient(state, patientId, patient =>
             {
                 patient.PrimaryApplicationToken = Token(request);
                 return Results.Ok();
             }));
         app.MapGet("/patients/{patientId}/symptomquestionnaire", (string patientId, string language) =>
-            WithPatient(state, patientId, patient =>
+            StandInServer.WithPatient(state, patientId, patient =>
             {
                 // The questionnaire of the language, else of its language without the region.
                 var questionnaires = state.FeatureConfiguration["SymptomQuestionnaires"]?.AsObject();
@@ -37,7 +37,7 @@ public static class DeviceEndpoints
                 return Results.Text(answer.ToJsonString(), "application/json");
             }));
         app.MapPost("/patients/{patientId}/symptoms", (string patientId, JsonObject body) =>
-            WithPatient(state, patientId, patient =>
+            StandInServer.WithPatient(state, patientId, patient =>
             {
                 if (body["AnswerIds"] is not JsonArray { Count: > 0 })
                 {
@@ -48,7 +48,7 @@ public static class DeviceEndpoints
                 return Results.Created();
             }));
         app.MapPost("/patients/{patientId}/transmissions", (string patientId, JsonObject body) =>
-            WithPatient(state, patientId, patient =>
+            StandInServer.WithPatient(state, patientId, patient =>
             {
                 JsonNode uplink;
                 try
@@ -80,9 +80,4 @@ public static class DeviceEndpoints
     }
 
     private static string Token(HttpRequest request) => request.Headers.Authorization.ToString().Replace("Bearer ", string.Empty);
-
-    private static IResult WithPatient(ServerState state, string patientId, Func<Patient, IResult> answer)
-    {
-        return state.Patients.TryGetValue(patientId, out var patient) ? answer(patient) : Results.NotFound();
-    }
 }

@@ -143,7 +143,7 @@ public static class StandInServer
         });
     }
 
-    private static IResult WithPatient(ServerState state, string patientId, Func<Patient, IResult> answer)
+    internal static IResult WithPatient(ServerState state, string patientId, Func<Patient, IResult> answer)
     {
         return state.Patients.TryGetValue(patientId, out var patient) ? answer(patient) : Results.NotFound();
     }
