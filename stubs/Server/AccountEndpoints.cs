@@ -266,12 +266,12 @@ public static class AccountEndpoints
         return state.Patients.Values.Select(p => p.Account).FirstOrDefault(a => a != null && string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase));
     }
 
-    private static IResult WithAccount(ServerState state, string patientId, Func<Patient, Account, IResult> answer)
+    internal static IResult WithAccount(ServerState state, string patientId, Func<Patient, Account, IResult> answer)
     {
         return state.Patients.TryGetValue(patientId, out var patient) && patient.Account != null ? answer(patient, patient.Account) : Results.NotFound();
     }
 
-    private static IResult Error(int statusCode, string message, int? code = null)
+    internal static IResult Error(int statusCode, string message, int? code = null)
     {
         return Results.Json(new { ErrorCode = code, ErrorMessage = message }, statusCode: statusCode);
     }

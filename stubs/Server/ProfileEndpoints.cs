@@ -17,7 +17,7 @@ public static class ProfileEndpoints
     public static void Map(WebApplication app, ServerState state)
     {
         app.MapGet("/patients/{patientId}/messagepreferences", (string patientId) =>
-            WithAccount(state, patientId, account => Results.Json(new
+            AccountEndpoints.WithAccount(state, patientId, (patient, account) => Results.Json(new
             {
                 account.MessagePreferences,
                 SupportedMessageDeliveryMethods = s_DeliveryMethods,
@@ -25,49 +25,39 @@ public static class ProfileEndpoints
                 IsSmsVerified = account.SmsVerified && !string.IsNullOrEmpty(account.MobilePhone),
             })));
         app.MapPut("/patients/{patientId}/messagepreferences", (string patientId, JsonObject body) =>
-            WithAccount(state, patientId, account =>
+            AccountEndpoints.WithAccount(state, patientId, (patient, account) =>
             {
                 var preferences = new MessagePreferences { Email = (bool?)body["Email"] ?? false, Sms = (bool?)body["Sms"] ?? false, Push = (bool?)body["Push"] ?? false };
                 if (preferences.Sms && string.IsNullOrEmpty(account.MobilePhone))
                 {
-                    return Error(StatusCodes.Status400BadRequest, "MobilePhoneRequired");
+                    return AccountEndpoints.Error(StatusCodes.Status400BadRequest, "MobilePhoneRequired");
                 }
 
                 account.MessagePreferences = preferences;
                 return Results.Ok();
             }));
         app.MapPost("/patients/{patientId}/smsverification", (string patientId) =>
-            WithAccount(state, patientId, account =>
+            AccountEndpoints.WithAccount(state, patientId, (patient, account) =>
             {
                 if (string.IsNullOrEmpty(account.MobilePhone))
                 {
-                    return Error(StatusCodes.Status400BadRequest, "MobilePhoneRequired");
+                    return AccountEndpoints.Error(StatusCodes.Status400BadRequest, "MobilePhoneRequired");
                 }
 
                 state.Outbox.Enqueue(new Mail(account.MobilePhoneCountryCode + account.MobilePhone, "SmsVerification"));
                 return Results.Ok();
             }));
         app.MapDelete("/patients/{patientId}/account", (string patientId) =>
-            WithAccount(state, patientId, account =>
+            AccountEndpoints.WithAccount(state, patientId, (patient, account) =>
             {
                 if (account.DeletionRefused)
                 {
-                    return Error(StatusCodes.Status409Conflict, "AccountDeletionRefused");
+                    return AccountEndpoints.Error(StatusCodes.Status409Conflict, "AccountDeletionRefused");
                 }
 
-                state.Patients[patientId].Account = null;
+                patient.Account = null;
                 return Results.NoContent();
             }));
-    }
-
-    private static IResult WithAccount(ServerState state, string patientId, Func<Account, IResult> answer)
-    {
-        return state.Patients.TryGetValue(patientId, out var patient) && patient.Account != null ? answer(patient.Account) : Results.NotFound();
-    }
-
-    private static IResult Error(int statusCode, string message)
-    {
-        return Results.Json(new { ErrorMessage = message }, statusCode: statusCode);
     }
 }
 
