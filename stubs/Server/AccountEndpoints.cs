@@ -246,7 +246,7 @@ public static class AccountEndpoints
             return null;
         }
 
-        var token = request.Headers.Authorization.ToString().Replace("Bearer ", string.Empty);
+        var token = Token(request);
         var account = patient.Account;
         if (account.Discontinued)
         {
@@ -260,6 +260,8 @@ public static class AccountEndpoints
 
         return Error(StatusCodes.Status401Unauthorized, account.EndedTokens.Contains(token) ? "TransmitterSwitchPopup" : "SessionfailedLogout");
     }
+
+    internal static string Token(HttpRequest request) => request.Headers.Authorization.ToString().Replace("Bearer ", string.Empty);
 
     private static Account FindAccount(ServerState state, string email)
     {

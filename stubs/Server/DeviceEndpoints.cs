@@ -18,7 +18,7 @@ public static class DeviceEndpoints
         app.MapPut("/patients/{patientId}/primaryapplication", (string patientId, HttpRequest request) =>
             StandInServer.WithPatient(state, patientId, patient =>
             {
-                patient.PrimaryApplicationToken = Token(request);
+                patient.PrimaryApplicationToken = AccountEndpoints.Token(request);
                 return Results.Ok();
             }));
         app.MapGet("/patients/{patientId}/symptomquestionnaire", (string patientId, string language) =>
@@ -76,8 +76,6 @@ public static class DeviceEndpoints
     /// </summary>
     public static string SymptomMarking(Patient patient, HttpRequest request)
     {
-        return patient.PrimaryApplicationToken == null ? "No" : patient.PrimaryApplicationToken == Token(request) ? "Pending" : "JustFixed";
+        return patient.PrimaryApplicationToken == null ? "No" : patient.PrimaryApplicationToken == AccountEndpoints.Token(request) ? "Pending" : "JustFixed";
     }
-
-    private static string Token(HttpRequest request) => request.Headers.Authorization.ToString().Replace("Bearer ", string.Empty);
 }
