@@ -67,7 +67,7 @@ public static class AccountEndpoints
                 return Error(StatusCodes.Status400BadRequest, "InvalidInstrumentType", InvalidInstrumentType);
             }
 
-            if (FindAccount(state, email) != null)
+            if (FindPatient(state, email) != null)
             {
                 return Error(StatusCodes.Status400BadRequest, "EmailAlreadyInUse", EmailAlreadyInUse);
             }
@@ -85,7 +85,7 @@ public static class AccountEndpoints
         {
             // The answer is the same whether an account has the address or not.
             var email = (string)body["Email"];
-            if (FindAccount(state, email) != null)
+            if (FindPatient(state, email) != null)
             {
                 state.Outbox.Enqueue(new Mail(email, "PasswordReset"));
             }
@@ -127,7 +127,7 @@ public static class AccountEndpoints
                     return Error(StatusCodes.Status400BadRequest, "InvalidProfile", refusal);
                 }
 
-                if (FindAccount(state, email) is { } other && other != account)
+                if (FindPatient(state, email) is { } other && other != patient)
                 {
                     return Error(StatusCodes.Status400BadRequest, "EmailAlreadyInUse", EmailAlreadyInUse);
                 }
@@ -157,13 +157,13 @@ public static class AccountEndpoints
 
     private static IResult SignIn(ServerState state, string email, string password)
     {
-        var account = FindAccount(state, email);
-        if (account == null)
+        var patient = FindPatient(state, email);
+        if (patient == null)
         {
             return Error(StatusCodes.Status401Unauthorized, "Unauthorized");
         }
 
-        var patient = state.Patients.Values.First(p => p.Account == account);
+        var account = patient.Account;
         if (account.LockedOut)
         {
             return Error(StatusCodes.Status400BadRequest, "AccountLockedOut");
@@ -263,9 +263,9 @@ public static class AccountEndpoints
 
     internal static string Token(HttpRequest request) => request.Headers.Authorization.ToString().Replace("Bearer ", string.Empty);
 
-    private static Account FindAccount(ServerState state, string email)
+    private static Patient FindPatient(ServerState state, string email)
     {
-        return state.Patients.Values.Select(p => p.Account).FirstOrDefault(a => a != null && string.Equals(a.Email, email, StringComparison.OrdinalIgnoreCase));
+        return state.Patients.Values.FirstOrDefault(p => p.Account != null && string.Equals(p.Account.Email, email, StringComparison.OrdinalIgnoreCase));
     }
 
     internal static IResult WithAccount(ServerState state, string patientId, Func<Patient, Account, IResult> answer)
