@@ -10,29 +10,10 @@ namespace CommunityToolkit.Maui.Behaviors
         public static readonly BindableProperty TintColorProperty =
             BindableProperty.Create(nameof(TintColor), typeof(Color), typeof(IconTintColorBehavior), null);
 
-        private readonly AttachedBindingContext _bindingContext;
-
-        public IconTintColorBehavior()
-        {
-            _bindingContext = new AttachedBindingContext(this);
-        }
-
         public Color TintColor
         {
             get => (Color)GetValue(TintColorProperty);
             set => SetValue(TintColorProperty, value);
-        }
-
-        protected override void OnAttachedTo(View bindable)
-        {
-            base.OnAttachedTo(bindable);
-            _bindingContext.Attach(bindable);
-        }
-
-        protected override void OnDetachingFrom(View bindable)
-        {
-            _bindingContext.Detach(bindable);
-            base.OnDetachingFrom(bindable);
         }
     }
 }

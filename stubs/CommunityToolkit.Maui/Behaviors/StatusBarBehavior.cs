@@ -14,13 +14,6 @@ namespace CommunityToolkit.Maui.Behaviors
         public static readonly BindableProperty StatusBarStyleProperty =
             BindableProperty.Create(nameof(StatusBarStyle), typeof(StatusBarStyle), typeof(StatusBarBehavior), default(StatusBarStyle));
 
-        private readonly AttachedBindingContext _bindingContext;
-
-        public StatusBarBehavior()
-        {
-            _bindingContext = new AttachedBindingContext(this);
-        }
-
         public Color StatusBarColor
         {
             get => (Color)GetValue(StatusBarColorProperty);
@@ -31,18 +24,6 @@ namespace CommunityToolkit.Maui.Behaviors
         {
             get => (StatusBarStyle)GetValue(StatusBarStyleProperty);
             set => SetValue(StatusBarStyleProperty, value);
-        }
-
-        protected override void OnAttachedTo(Page bindable)
-        {
-            base.OnAttachedTo(bindable);
-            _bindingContext.Attach(bindable);
-        }
-
-        protected override void OnDetachingFrom(Page bindable)
-        {
-            _bindingContext.Detach(bindable);
-            base.OnDetachingFrom(bindable);
         }
     }
 }
