@@ -29,15 +29,7 @@ public sealed class PhoneHost
 
         // The app moves itself to the background (the back button of a first screen): the phone
         // leaves it, as Android does with the activity.
-        ViewModelLocator.Resolve<IPlatformStateEvents>()?.PlatformEvents.Where(platformEvent => platformEvent == PlatformEvents.AppBackGround).Subscribe(_ => loop.Dispatch(() =>
-        {
-            if (!_isInBackground)
-            {
-                _isInBackground = true;
-                ((IWindow)Window).Deactivated();
-                ((IWindow)Window).Stopped();
-            }
-        }));
+        ViewModelLocator.Resolve<IPlatformStateEvents>()?.PlatformEvents.Where(platformEvent => platformEvent == PlatformEvents.AppBackGround).Subscribe(_ => loop.Dispatch(() => GoToBackground()));
     }
 
     public MainLoop Loop { get; }
@@ -218,18 +210,7 @@ public sealed class PhoneHost
     /// </summary>
     public void Home()
     {
-        Loop.Run(() =>
-        {
-            if (_isInBackground)
-            {
-                return true;
-            }
-
-            _isInBackground = true;
-            ((IWindow)Window).Deactivated();
-            ((IWindow)Window).Stopped();
-            return Report(PlatformEvents.AppBackGround);
-        });
+        Loop.Run(() => GoToBackground() && Report(PlatformEvents.AppBackGround));
     }
 
     /// <summary>
@@ -254,6 +235,22 @@ public sealed class PhoneHost
     public void Back()
     {
         Loop.Run(() => Window.Page?.SendBackButtonPressed());
+    }
+
+    /// <summary>
+    /// The window goes to the background, unless it is there; false if it was.
+    /// </summary>
+    private bool GoToBackground()
+    {
+        if (_isInBackground)
+        {
+            return false;
+        }
+
+        _isInBackground = true;
+        ((IWindow)Window).Deactivated();
+        ((IWindow)Window).Stopped();
+        return true;
     }
 
     private static bool Report(PlatformEvents platformEvent)
