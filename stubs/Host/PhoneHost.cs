@@ -145,14 +145,15 @@ public sealed class PhoneHost
     {
         Loop.Run(() =>
         {
-            if (Element(number) is InputView input)
+            var element = Element(number);
+            if (element is InputView input)
             {
                 // The user taps the field, types, and leaves it.
                 ((IView)input).IsFocused = true;
                 input.Text = text;
                 ((IView)input).IsFocused = false;
             }
-            else if (Element(number) is PickerControl picker && picker.ItemsSource?.Contains(text) == true)
+            else if (element is PickerControl picker && picker.ItemsSource?.Contains(text) == true)
             {
                 // Turns the wheel to the value.
                 picker.SelectedValue = text;
