@@ -2,6 +2,7 @@
 // and raises the window's life cycle as Android does, starts the loading process and reports the
 // phone's changes and the app's going to the background and back as the Android head does, and
 // shows the current screen as text for the commands of the console.
+using System.Collections;
 using System.Reactive.Linq;
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
@@ -332,56 +333,55 @@ public sealed class PhoneHost
 
         if (element is ListView list)
         {
-            // The cells of its items, between its header and footer.
-            var cells = (list.ItemsSource ?? Array.Empty<object>()).Cast<object>().Select(item =>
-            {
-                var cell = (list.ItemTemplate?.CreateContent() as ViewCell)?.View;
-                if (cell != null)
-                {
-                    cell.BindingContext = item;
-                    cell.Parent = list;
-                }
-
-                return cell;
-            });
-            foreach (var part in cells.Prepend(list.Header as View).Append(list.Footer as View).Where(part => part != null).ToList())
-            {
-                part.Parent ??= list;
-                Collect(part, found);
-            }
+            // The cells of its items.
+            CollectItems(list, list.Header, list.ItemsSource, item => (list.ItemTemplate?.CreateContent() as ViewCell)?.View, list.Footer, found);
         }
 
         if (element is ItemsView items)
         {
-            // The items a collection view shows, each made from its template, between its header
-            // and footer; a tap on an item of a selectable list selects it.
-            var parts = new List<View> { (items as StructuredItemsView)?.Header as View };
-            foreach (var item in items.ItemsSource ?? Array.Empty<object>())
+            // The items a collection view shows, each made from its template; a tap on an item of a
+            // selectable list selects it.
+            CollectItems(items, (items as StructuredItemsView)?.Header, items.ItemsSource, item =>
             {
-                if ((items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate)?.CreateContent() is View itemView)
+                var itemView = (items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate)?.CreateContent() as View;
+                if (itemView != null && items is SelectableItemsView { SelectionMode: not SelectionMode.None } selectable)
                 {
-                    itemView.BindingContext = item;
-                    if (items is SelectableItemsView { SelectionMode: not SelectionMode.None } selectable)
-                    {
-                        _items[itemView] = (selectable, item);
-                    }
-
-                    parts.Add(itemView);
+                    _items[itemView] = (selectable, item);
                 }
-            }
 
-            parts.Add((items as StructuredItemsView)?.Footer as View);
-            foreach (var part in parts.Where(part => part != null))
-            {
-                part.Parent ??= items;
-                Collect(part, found);
-            }
+                return itemView;
+            }, (items as StructuredItemsView)?.Footer, found);
         }
 
         // The cells a list view makes for itself are shown above, from its items.
         foreach (var child in element.GetVisualChildren().Where(child => element is not ListView || child is not Cell))
         {
             Collect(child, found);
+        }
+    }
+
+    /// <summary>
+    /// Collects a list's header, the view its template makes of each of its items, and its footer.
+    /// An item's view stands in the list, not in the cell that made it.
+    /// </summary>
+    private void CollectItems(Element list, object header, IEnumerable items, Func<object, View> itemView, object footer, List<Element> found)
+    {
+        var parts = new List<View> { header as View };
+        foreach (var item in items ?? Array.Empty<object>())
+        {
+            if (itemView(item) is { } view)
+            {
+                view.BindingContext = item;
+                view.Parent = list;
+                parts.Add(view);
+            }
+        }
+
+        parts.Add(footer as View);
+        foreach (var part in parts.Where(part => part != null))
+        {
+            part.Parent ??= list;
+            Collect(part, found);
         }
     }
 
