@@ -2,6 +2,7 @@
 // and raises the window's life cycle as Android does, starts the loading process and reports the
 // phone's changes and the app's going to the background and back as the Android head does, and
 // shows the current screen as text for the commands of the console.
+using System.Collections;
 using System.Reactive.Linq;
 using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
@@ -29,15 +30,7 @@ public sealed class PhoneHost
 
         // The app moves itself to the background (the back button of a first screen): the phone
         // leaves it, as Android does with the activity.
-        ViewModelLocator.Resolve<IPlatformStateEvents>()?.PlatformEvents.Where(platformEvent => platformEvent == PlatformEvents.AppBackGround).Subscribe(_ => loop.Dispatch(() =>
-        {
-            if (!_isInBackground)
-            {
-                _isInBackground = true;
-                ((IWindow)Window).Deactivated();
-                ((IWindow)Window).Stopped();
-            }
-        }));
+        ViewModelLocator.Resolve<IPlatformStateEvents>()?.PlatformEvents.Where(platformEvent => platformEvent == PlatformEvents.AppBackGround).Subscribe(_ => loop.Dispatch(() => GoToBackground()));
     }
 
     public MainLoop Loop { get; }
@@ -153,14 +146,15 @@ public sealed class PhoneHost
     {
         Loop.Run(() =>
         {
-            if (Element(number) is InputView input)
+            var element = Element(number);
+            if (element is InputView input)
             {
                 // The user taps the field, types, and leaves it.
                 ((IView)input).IsFocused = true;
                 input.Text = text;
                 ((IView)input).IsFocused = false;
             }
-            else if (Element(number) is PickerControl picker && picker.ItemsSource?.Contains(text) == true)
+            else if (element is PickerControl picker && picker.ItemsSource?.Contains(text) == true)
             {
                 // Turns the wheel to the value.
                 picker.SelectedValue = text;
@@ -218,18 +212,7 @@ public sealed class PhoneHost
     /// </summary>
     public void Home()
     {
-        Loop.Run(() =>
-        {
-            if (_isInBackground)
-            {
-                return true;
-            }
-
-            _isInBackground = true;
-            ((IWindow)Window).Deactivated();
-            ((IWindow)Window).Stopped();
-            return Report(PlatformEvents.AppBackGround);
-        });
+        Loop.Run(() => GoToBackground() && Report(PlatformEvents.AppBackGround));
     }
 
     /// <summary>
@@ -254,6 +237,22 @@ public sealed class PhoneHost
     public void Back()
     {
         Loop.Run(() => Window.Page?.SendBackButtonPressed());
+    }
+
+    /// <summary>
+    /// The window goes to the background, unless it is there; false if it was.
+    /// </summary>
+    private bool GoToBackground()
+    {
+        if (_isInBackground)
+        {
+            return false;
+        }
+
+        _isInBackground = true;
+        ((IWindow)Window).Deactivated();
+        ((IWindow)Window).Stopped();
+        return true;
     }
 
     private static bool Report(PlatformEvents platformEvent)
@@ -334,56 +333,55 @@ public sealed class PhoneHost
 
         if (element is ListView list)
         {
-            // The cells of its items, between its header and footer.
-            var cells = (list.ItemsSource ?? Array.Empty<object>()).Cast<object>().Select(item =>
-            {
-                var cell = (list.ItemTemplate?.CreateContent() as ViewCell)?.View;
-                if (cell != null)
-                {
-                    cell.BindingContext = item;
-                    cell.Parent = list;
-                }
-
-                return cell;
-            });
-            foreach (var part in cells.Prepend(list.Header as View).Append(list.Footer as View).Where(part => part != null).ToList())
-            {
-                part.Parent ??= list;
-                Collect(part, found);
-            }
+            // The cells of its items.
+            CollectItems(list, list.Header, list.ItemsSource, item => (list.ItemTemplate?.CreateContent() as ViewCell)?.View, list.Footer, found);
         }
 
         if (element is ItemsView items)
         {
-            // The items a collection view shows, each made from its template, between its header
-            // and footer; a tap on an item of a selectable list selects it.
-            var parts = new List<View> { (items as StructuredItemsView)?.Header as View };
-            foreach (var item in items.ItemsSource ?? Array.Empty<object>())
+            // The items a collection view shows, each made from its template; a tap on an item of a
+            // selectable list selects it.
+            CollectItems(items, (items as StructuredItemsView)?.Header, items.ItemsSource, item =>
             {
-                if ((items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate)?.CreateContent() is View itemView)
+                var itemView = (items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate)?.CreateContent() as View;
+                if (itemView != null && items is SelectableItemsView { SelectionMode: not SelectionMode.None } selectable)
                 {
-                    itemView.BindingContext = item;
-                    if (items is SelectableItemsView { SelectionMode: not SelectionMode.None } selectable)
-                    {
-                        _items[itemView] = (selectable, item);
-                    }
-
-                    parts.Add(itemView);
+                    _items[itemView] = (selectable, item);
                 }
-            }
 
-            parts.Add((items as StructuredItemsView)?.Footer as View);
-            foreach (var part in parts.Where(part => part != null))
-            {
-                part.Parent ??= items;
-                Collect(part, found);
-            }
+                return itemView;
+            }, (items as StructuredItemsView)?.Footer, found);
         }
 
         // The cells a list view makes for itself are shown above, from its items.
         foreach (var child in element.GetVisualChildren().Where(child => element is not ListView || child is not Cell))
         {
             Collect(child, found);
+        }
+    }
+
+    /// <summary>
+    /// Collects a list's header, the view its template makes of each of its items, and its footer.
+    /// An item's view stands in the list, not in the cell that made it.
+    /// </summary>
+    private void CollectItems(Element list, object header, IEnumerable items, Func<object, View> itemView, object footer, List<Element> found)
+    {
+        var parts = new List<View> { header as View };
+        foreach (var item in items ?? Array.Empty<object>())
+        {
+            if (itemView(item) is { } view)
+            {
+                view.BindingContext = item;
+                view.Parent = list;
+                parts.Add(view);
+            }
+        }
+
+        parts.Add(footer as View);
+        foreach (var part in parts.Where(part => part != null))
+        {
+            part.Parent ??= list;
+            Collect(part, found);
         }
     }
 
