@@ -162,21 +162,14 @@ public class MessagesAndEducationTests
         var host = await StartSignedInAsync(server, TestApp.NewFolder());
         Open<MessagesInboxViewModel>(host);
         TapItem(host, "\"Notice 2\"");
-        var printed = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(printed);
-        try
+        var printed = PlatformCheckTests.Printed(() =>
         {
             Tap(host, "Label \"More\"");
             Tap(host, "(ShareButton)");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
 
-        Assert.Contains("(the phone opens https://example.org/2)", printed.ToString());
-        Assert.Contains("(the phone shares: Notice 2" + Environment.NewLine + "Header 2 Content of notice 2 More)", printed.ToString());
+        Assert.Contains("(the phone opens https://example.org/2)", printed);
+        Assert.Contains("(the phone shares: Notice 2" + Environment.NewLine + "Header 2 Content of notice 2 More)", printed);
     }
 
     [Fact]
