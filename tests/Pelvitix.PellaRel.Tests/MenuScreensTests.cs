@@ -20,6 +20,7 @@ using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.Stubs.Host;
+using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
 
 namespace Pelvitix.PellaRel.Tests;
 
@@ -237,7 +238,7 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     public void AboutOpensContactUsAndTheLegalInformationInTheBrowserAndShowsThePrivacyStatement()
     {
         OpenFromMenu("menu_about");
-        var items = Host.Screen().Split(Environment.NewLine).Where(line => line.EndsWith("Grid (tap)")).Select(line => int.Parse(line[1..line.IndexOf(']')])).ToList();
+        var items = Numbers(Host.Screen(), "Grid (tap)");
         Assert.Contains($"(the phone opens {_app.Server.Url}contactus)", PlatformCheckTests.Printed(() => Tap(items[0])));
         Assert.Contains($"(the phone opens {_app.Server.Url}legal)", PlatformCheckTests.Printed(() => Tap(items[1])));
 
@@ -306,10 +307,9 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     /// </summary>
     private void TapOn(string name, bool label = false)
     {
-        var lines = Host.Screen().Split(Environment.NewLine);
-        var line = label ? lines.Last(l => l.Contains($"Label \"{name}\"")) : lines.Last(l => l.EndsWith($"({name})") || l.EndsWith($"({name}) disabled"));
-        var index = int.Parse(line[1..line.IndexOf(']')]);
-        Tap(label && lines[index - 1].EndsWith("(tap)") ? index - 1 : index);
+        var screen = Host.Screen();
+        var index = Index(screen, label ? $"Label \"{name}\"" : $"({name})", -1);
+        Tap(label && screen.Split(Environment.NewLine)[index - 1].EndsWith("(tap)") ? index - 1 : index);
     }
 
     private void Tap(int index)
@@ -320,8 +320,7 @@ public class MenuScreensTests : IClassFixture<MenuApp>
 
     private void TypeInto(string automationId, string text)
     {
-        var line = Host.Screen().Split(Environment.NewLine).Last(l => l.EndsWith($"({automationId})"));
-        Host.Type(int.Parse(line[1..line.IndexOf(']')]), text);
+        Host.Type(Index(Host.Screen(), $"({automationId})", -1), text);
         Host.Settle(5);
     }
 

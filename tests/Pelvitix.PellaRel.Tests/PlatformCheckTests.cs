@@ -2,6 +2,7 @@ using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.Stubs.Host;
+using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
 
 namespace Pelvitix.PellaRel.Tests;
 
@@ -76,7 +77,7 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
         _host.Set("bluetooth", false);
         Resume();
         Assert.Equal(PopUpNames.BluetoothOffPopUp, PopUp);
-        Assert.Contains("(the phone opens its settings)", Printed(() => TapOn("CancelButtonText")));
+        Assert.Contains("(the phone opens its settings)", Printed(() => Tap(_host, "(CancelButtonText)", -1)));
         Assert.Equal(PopUpNames.None, PopUp);
 
         _host.Set("bluetooth", true);
@@ -96,7 +97,7 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
         _host.Set("location-permission", false);
         Resume();
         Assert.Equal(PopUpNames.AndroidQAndHigherAppLocationPermissionSettingsPopUp, PopUp);
-        Assert.Contains("(the phone opens the app's settings)", Printed(() => TapOn("OpenMySettingsLabel")));
+        Assert.Contains("(the phone opens the app's settings)", Printed(() => Tap(_host, "(OpenMySettingsLabel)", -1)));
         Assert.Equal(PopUpNames.None, PopUp);
 
         _host.Set("location-permission", true);
@@ -110,13 +111,13 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
         _host.Set("battery-optimization", false);
         Resume();
         Assert.Equal(PopUpNames.IgnoreBatteryOptimizationPopUp, PopUp);
-        Assert.Contains("(the phone opens its battery optimisation settings for the app)", Printed(() => TapOn("healthkit_next")));
+        Assert.Contains("(the phone opens its battery optimisation settings for the app)", Printed(() => Tap(_host, "(healthkit_next)", -1)));
         Assert.Equal(PopUpNames.None, PopUp);
 
         Resume();
         Assert.Equal(PopUpNames.IgnoreBatteryOptimizationPopUp, PopUp);
         _host.Set("battery-optimization", true);
-        TapOn("healthkit_next");
+        Tap(_host, "(healthkit_next)", -1);
         Assert.Equal(PopUpNames.None, PopUp);
     }
 
@@ -126,13 +127,13 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
         _host.Set("notifications", false);
         Resume();
         Assert.Equal(PopUpNames.NotificationsRequiredPopup, PopUp);
-        Assert.Contains("(the phone asks for the notifications: denied)", Printed(() => TapOn("Ok")));
-        TapOn("Ok");
+        Assert.Contains("(the phone asks for the notifications: denied)", Printed(() => Tap(_host, "(Ok)", -1)));
+        Tap(_host, "(Ok)", -1);
         Assert.Equal(PopUpNames.None, PopUp);
 
         Resume();
         Assert.Equal(PopUpNames.NotificationPermissionOffSettingPopUp, PopUp);
-        Assert.Contains("(the phone opens its settings)", Printed(() => TapOn("BackgroundAppRefreshSetttings")));
+        Assert.Contains("(the phone opens its settings)", Printed(() => Tap(_host, "(BackgroundAppRefreshSetttings)", -1)));
         Assert.Equal(PopUpNames.None, PopUp);
 
         _host.Set("notifications", true);
@@ -155,13 +156,6 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
             page.HandlePlatformStatusCheckResult(null, new List<PlatformCheckStatus>(), isResume);
             return true;
         });
-        _host.Settle(5);
-    }
-
-    private void TapOn(string automationId)
-    {
-        var line = _host.Screen().Split(Environment.NewLine).Last(l => l.EndsWith($"({automationId})"));
-        _host.Tap(int.Parse(line[1..line.IndexOf(']')]));
         _host.Settle(5);
     }
 

@@ -11,6 +11,7 @@ using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.Stubs.Host;
 using Pelvitix.Stubs.Server;
+using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
 
 namespace Pelvitix.PellaRel.Tests;
 
@@ -371,26 +372,5 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         }
 
         Tap(host, "(NextButton)");
-    }
-
-    private static void Tap(PhoneHost host, string text)
-    {
-        host.Tap(Index(host, text));
-        host.Settle(5);
-    }
-
-    private static void Type(PhoneHost host, string text, string value)
-    {
-        host.Type(Index(host, text), value);
-        host.Settle(5);
-    }
-
-    /// <summary>
-    /// The number of the first element whose line on the screen holds the text.
-    /// </summary>
-    private static int Index(PhoneHost host, string text)
-    {
-        var line = host.Screen().Split(Environment.NewLine).First(line => line.StartsWith('[') && line.Contains(text));
-        return int.Parse(line[1..line.IndexOf(']')]);
     }
 }

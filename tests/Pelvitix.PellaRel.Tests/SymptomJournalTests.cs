@@ -344,7 +344,7 @@ public class SymptomJournalTests : IClassFixture<StartedApp>
         host.Settle(5);
     }
 
-    private static void Type(PhoneHost host, string element, string text)
+    internal static void Type(PhoneHost host, string element, string text)
     {
         host.Type(Index(host.Screen(), element, 1), text);
         host.Settle(5);
