@@ -94,12 +94,6 @@ public class MainScreenTests
         return host;
     }
 
-    private static void Run(PhoneHost host, Func<Task> action)
-    {
-        host.Loop.Run(action).GetAwaiter().GetResult();
-        host.Settle();
-    }
-
     private static void TapOnboardingGuide(PhoneHost host, int times)
     {
         for (var step = 0; step < times; step++)
@@ -134,7 +128,7 @@ public class MainScreenTests
         Assert.Contains("== HomePage" + Environment.NewLine, host.Screen());
 
         // A screen may ask for the dashboard tab.
-        Run(host, () => Navigation.ReInitializeAsync<MainTabbedPageViewModel>(MainTabbedPageTab.Dashboard));
+        TestApp.Run(host, () => Navigation.ReInitializeAsync<MainTabbedPageViewModel>(MainTabbedPageTab.Dashboard));
         Assert.IsType<DashboardPageViewModel>(host.CurrentViewModel);
     }
 
@@ -257,11 +251,11 @@ public class MainScreenTests
 
         // The sheets of a transmission that the monitor cannot send now, or is sending.
         var pressed = new List<PopupButtonId>();
-        Run(host, () => Navigation.NavigateToModalAsync<TransmissionCannotBeSentPageSheetViewModel>(new ErrorCodeContainer(ErrorCodes.SessionConfirmationPending), pressed.Add));
+        TestApp.Run(host, () => Navigation.NavigateToModalAsync<TransmissionCannotBeSentPageSheetViewModel>(new ErrorCodeContainer(ErrorCodes.SessionConfirmationPending), pressed.Add));
         Assert.Contains($"Label \"{(int)ErrorCodes.SessionConfirmationPending}\" (ErrorCode)", host.Screen());
         Tap(host, "(PositiveButton)");
         Assert.Equal(new[] { PopupButtonId.Ok }, pressed);
-        Run(host, () => Navigation.NavigateToModalAsync<StayCloseToTransmissionPageSheetViewModel>(null));
+        TestApp.Run(host, () => Navigation.NavigateToModalAsync<StayCloseToTransmissionPageSheetViewModel>(null));
         Tap(host, "(StayCloseContinueButton)");
         Assert.IsType<DashboardPageViewModel>(host.CurrentViewModel);
     }

@@ -324,9 +324,5 @@ public class MenuScreensTests : IClassFixture<MenuApp>
         Host.Settle(5);
     }
 
-    private void Run(Func<Task> navigation)
-    {
-        Host.Loop.Run(navigation).GetAwaiter().GetResult();
-        Host.Settle(5);
-    }
+    private void Run(Func<Task> navigation) => TestApp.Run(Host, navigation, 5);
 }

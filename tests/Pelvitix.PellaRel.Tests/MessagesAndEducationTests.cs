@@ -66,11 +66,7 @@ public class MessagesAndEducationTests
         return host;
     }
 
-    private static void Open<TViewModel>(PhoneHost host) where TViewModel : ViewModelBase
-    {
-        host.Loop.Run(() => ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<TViewModel>()).GetAwaiter().GetResult();
-        host.Settle();
-    }
+    private static void Open<TViewModel>(PhoneHost host) where TViewModel : ViewModelBase => TestApp.Run(host, () => ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<TViewModel>());
 
     internal static string[] Lines(PhoneHost host) => host.Screen().Split(Environment.NewLine);
 

@@ -244,9 +244,5 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
         _app.Host.Settle(5);
     }
 
-    private void Run(Func<Task> navigation)
-    {
-        _app.Host.Loop.Run(navigation).GetAwaiter().GetResult();
-        _app.Host.Settle(5);
-    }
+    private void Run(Func<Task> navigation) => TestApp.Run(_app.Host, navigation, 5);
 }

@@ -126,9 +126,5 @@ public class StartTests : IClassFixture<StartedApp>
 
     private static Task<LoadingEvaluationResult> Evaluate() => ViewModelLocator.Resolve<ILoadingService>().EvaluateAppStatus(new FullLoadingStrategy(), true);
 
-    private void Run(Func<Task> navigation)
-    {
-        _app.Host.Loop.Run(navigation).GetAwaiter().GetResult();
-        _app.Host.Settle(5);
-    }
+    private void Run(Func<Task> navigation) => TestApp.Run(_app.Host, navigation, 5);
 }

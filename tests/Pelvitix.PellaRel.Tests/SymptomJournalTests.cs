@@ -278,8 +278,7 @@ public class SymptomJournalTests : IClassFixture<StartedApp>
 
     private static PhoneHost OpenJournal(PhoneHost host)
     {
-        host.Loop.Run(() => ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<SymptomJournalMainViewModel>()).GetAwaiter().GetResult();
-        host.Settle(5);
+        TestApp.Run(host, () => ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<SymptomJournalMainViewModel>(), 5);
         return host;
     }
 

@@ -360,11 +360,7 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
         host.Settle(5);
     }
 
-    private static void Open<TViewModel>(PhoneHost host, object parameter = null) where TViewModel : ViewModelBase
-    {
-        host.Loop.Run(() => Navigation.NavigateToAsync<TViewModel>(parameter)).GetAwaiter().GetResult();
-        host.Settle(5);
-    }
+    private static void Open<TViewModel>(PhoneHost host, object parameter = null) where TViewModel : ViewModelBase => TestApp.Run(host, () => Navigation.NavigateToAsync<TViewModel>(parameter), 5);
 
     private sealed class TransmissionDates
     {

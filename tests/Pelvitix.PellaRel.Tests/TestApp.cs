@@ -45,6 +45,15 @@ internal static class TestApp
         return folder;
     }
 
+    /// <summary>
+    /// Runs the work on the phone's main loop, then lets the app finish what it started.
+    /// </summary>
+    public static void Run(PhoneHost host, Func<Task> work, double settleSeconds = 15)
+    {
+        host.Loop.Run(work).GetAwaiter().GetResult();
+        host.Settle(settleSeconds);
+    }
+
     public static CareLinkIdentity Patient(string patientId, string serverUrl) => new() { PatientId = patientId, AccessToken = "token-" + patientId, MLifeBaseUrl = serverUrl };
 }
 
