@@ -15,12 +15,10 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.UserManagement;
-using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
@@ -56,8 +54,7 @@ public class MainScreenTests
     private static string Notifications(string type) => "[" + AppNotificationTests.Notification(1).Replace("\"Generic\"", $"\"{type}\"") + "," + AppNotificationTests.Notification(3).Replace("\"Generic\"", $"\"{type}\"") + "]";
 
     private static Task<ServerFixture> StartServerAsync(string transmissions, string notifications = "[]", string messages = "[]") => ServerFixture.StartAsync(
-        ("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", PatientData.Patient(transmissions, messages)),
-        ("featureconfiguration.json", FeatureConfiguration), ("notifications.json", notifications));
+        PatientData.Patient(transmissions, messages), ("featureconfiguration.json", FeatureConfiguration), ("notifications.json", notifications));
 
     /// <summary>
     /// The phone started on the data folder with the patient signed in, the terms of use and the
@@ -68,13 +65,10 @@ public class MainScreenTests
         var host = PhoneHost.Start(folder);
         if (CartridgeRepository.GetCarelinkCartridgeFromRepository()?.CareLinkIdentity?.MLifeBaseUrl != server.Url)
         {
-            CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Boston_Scientific_LINQII, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient(PatientData.PatientId, server.Url) });
+            await PatientData.SignInAsync(server.Url);
             var version = ViewModelLocator.Resolve<ICrossPlatformService>().GetAppVersionInfo();
             await Account.UpdateTermsOfServiceAgreedVersion(version);
             await Account.UpdatePrivacyStatementAgreedVersion(version);
-            await Account.UpdateClinicLocation(ClinicLocations.NorthAmericaMasked);
-            await Account.UpdateMessageBoxID("MB-7");
-            await Account.UpdateTenantID("T-7");
             await Account.UpdatePushPermissionRequested(true);
             await Account.UpdateIsUserAccountNameConfirmed(true);
             await Account.UpdateIsPatientEnrolled(true);

@@ -17,7 +17,6 @@ using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Domain.UserManagement;
-using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.Stubs.Host;
 using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
@@ -59,10 +58,8 @@ public sealed class MenuApp : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        Server = await ServerFixture.StartAsync(("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", Patients), ("featureconfiguration.json", Configuration));
-        Host = PhoneHost.Start(TestApp.NewFolder());
-        Host.StartLoading();
-        Host.Settle();
+        Server = await ServerFixture.StartAsync(Patients, ("featureconfiguration.json", Configuration));
+        Host = TestApp.StartPhone(TestApp.NewFolder());
         var features = ViewModelLocator.Resolve<IFeatureConfigurationService>();
         features.ResetLastUpdatedTime();
         features.UpdateFeatureConfigurationParameters(new FlexConfigurationParameters(DeviceType.Boston_Scientific_LINQII, "US", "1.0", "14"));
@@ -283,7 +280,7 @@ public class MenuScreensTests : IClassFixture<MenuApp>
 
     private void SignIn(string patientId)
     {
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Boston_Scientific_LINQII, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = Identity(patientId) });
+        CartridgeRepository.SaveCarelinkCartridgeToRepository(TestApp.Cartridge(DeviceType.Boston_Scientific_LINQII, patientId, _app.Server.Url));
     }
 
     /// <summary>

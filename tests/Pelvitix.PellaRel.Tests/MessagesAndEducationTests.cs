@@ -3,10 +3,8 @@ using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Enums;
-using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.Stubs.Host;
 
@@ -39,8 +37,7 @@ public class MessagesAndEducationTests
         """;
 
     private static Task<ServerFixture> StartServerAsync(string messages = null, string education = null) => ServerFixture.StartAsync(
-        ("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", PatientData.Patient(messages: messages ?? s_Messages)),
-        ("notifications.json", s_Notifications), ("education.json", education ?? s_Education));
+        PatientData.Patient(messages: messages ?? s_Messages), ("notifications.json", s_Notifications), ("education.json", education ?? s_Education));
 
     /// <summary>
     /// The phone started on the data folder with the patient signed in, after the launch has
@@ -49,11 +46,7 @@ public class MessagesAndEducationTests
     private static async Task<PhoneHost> StartSignedInAsync(ServerFixture server, string folder, bool walkthroughsSeen = true)
     {
         var host = PhoneHost.Start(folder);
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Boston_Scientific_LINQII, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient(PatientData.PatientId, server.Url) });
-        var account = ViewModelLocator.Resolve<IPellaRelUser>().UserAccountState;
-        await account.UpdateMessageBoxID("MB-7");
-        await account.UpdateTenantID("T-7");
-        await account.UpdateClinicLocation(ClinicLocations.NorthAmericaMasked);
+        await PatientData.SignInAsync(server.Url);
         if (walkthroughsSeen)
         {
             ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Messages, OnboardingStatus.Completed);

@@ -9,7 +9,6 @@ using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Model;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Model.Const;
 using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
 using Pelvitix.PellaRel.Domain.UserManagement;
-using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Repository;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
 
@@ -26,7 +25,7 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
     public MyVitalsAndActivityTests(StartedApp app)
     {
         _app = app;
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Orion, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient("P-1001", _app.Server.Url) });
+        CartridgeRepository.SaveCarelinkCartridgeToRepository(TestApp.Cartridge(DeviceType.Orion, "P-1001", _app.Server.Url));
     }
 
     private static INavigationService Navigation => ViewModelLocator.Resolve<INavigationService>();
@@ -150,7 +149,7 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
     [Fact]
     public void PhysicalActivityReportsTheErrorOfAServerThatDoesNotKnowThePatient()
     {
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Orion, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient("P-404", _app.Server.Url) });
+        CartridgeRepository.SaveCarelinkCartridgeToRepository(TestApp.Cartridge(DeviceType.Orion, "P-404", _app.Server.Url));
         var onboarding = ViewModelLocator.Resolve<IOnboardingStatusProvider>();
         var walkthrough = onboarding.GetOnboardingStatus(OnboardingWorkflow.PhysicalActivity);
         onboarding.SetOnboardingStatus(OnboardingWorkflow.PhysicalActivity, OnboardingStatus.Completed);

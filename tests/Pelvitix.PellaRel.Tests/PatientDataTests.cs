@@ -1,3 +1,7 @@
+using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
+using Pelvitix.PellaRel.Domain.UserManagement;
+
 namespace Pelvitix.PellaRel.Tests;
 
 /// <summary>
@@ -19,4 +23,17 @@ internal static class PatientData
         { "Id": "{{id}}", "Title": "{{title}}", "Body": "<html><body><p>Body of {{title}}</p></body></html>", "Status": "{{status}}",
           "UrgencyType": "Important", "Urgency": "Important", "DaysAgo": {{daysAgo}}, "From": "Clinic", "MessageType": "TransmissionReview", "Language": "{{language}}" }
         """;
+
+    /// <summary>
+    /// The patient signed in on the started phone: the cartridge, and the account's message box,
+    /// tenant and clinic location.
+    /// </summary>
+    public static async Task SignInAsync(string serverUrl)
+    {
+        CartridgeRepository.SaveCarelinkCartridgeToRepository(TestApp.Cartridge(DeviceType.Boston_Scientific_LINQII, PatientId, serverUrl));
+        var account = ViewModelLocator.Resolve<IPellaRelUser>().UserAccountState;
+        await account.UpdateMessageBoxID("MB-7");
+        await account.UpdateTenantID("T-7");
+        await account.UpdateClinicLocation(ClinicLocations.NorthAmericaMasked);
+    }
 }

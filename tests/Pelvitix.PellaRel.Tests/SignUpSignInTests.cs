@@ -40,7 +40,7 @@ public sealed class AccountsServer : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        Server = await ServerFixture.StartAsync(("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", Patients));
+        Server = await ServerFixture.StartAsync(Patients);
     }
 
     public async Task DisposeAsync() => await Server.DisposeAsync();
@@ -66,7 +66,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void SettingUpAnAccountCreatesItForTheMonitorThenResendsAndChangesItsAddress()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         host.Tap(5);
         host.Settle();
         Tap(host, "backarrow.svg");
@@ -106,7 +106,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void SignInRefusesAWrongPasswordThenAFirstSignInGoesToTheTermsOfUse()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         SignIn(host, "ben@example.com", "Wrong2026");
         Assert.Equal(PopUpNames.SignInFailedPopUp, PopUp);
@@ -121,7 +121,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void AgreeingToTheTermsThenThePrivacyStatementEndsOnTheMainScreen()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         SignIn(host, "ann@example.com", "Monitor2026");
         var results = new List<LoadingEvaluationResult>();
@@ -142,7 +142,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void AForgottenPasswordIsResetByMailForAValidAddressOnly()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         Tap(host, "(ForgotPassword)");
         Assert.Contains("(BtnResetPassword) disabled", host.Screen());
@@ -161,7 +161,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     public async Task ASignInOnAnotherPhoneSignsThisOneOutAtItsNextStart()
     {
         var folder = TestApp.NewFolder();
-        var host = StartPhone(folder);
+        var host = TestApp.StartPhone(folder);
         ToSignIn(host);
         SignIn(host, "fay@example.com", "Monitor2026");
         Assert.True(ViewModelLocator.Resolve<IPellaRelUser>().HasUserLoggedIn());
@@ -169,12 +169,12 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         using var otherPhone = new HttpClient();
         (await otherPhone.PostAsJsonAsync(_accounts.Server.Url + "patients/signin", new { UserName = "fay@example.com", Password = "Monitor2026" })).EnsureSuccessStatusCode();
 
-        host = StartPhone(folder);
+        host = TestApp.StartPhone(folder);
         Assert.IsType<SignUpSignInViewModel>(host.CurrentViewModel);
         Assert.Equal(PopUpNames.InProgressElsewhere, PopUp);
         Assert.False(ViewModelLocator.Resolve<IPellaRelUser>().HasUserLoggedIn());
 
-        host = StartPhone(folder);
+        host = TestApp.StartPhone(folder);
         Assert.IsType<SignUpSignInViewModel>(host.CurrentViewModel);
         Assert.Equal(PopUpNames.None, PopUp);
     }
@@ -182,7 +182,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public async Task EachRefusedSignInShowsThePopupOfItsReason()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         var signIn = Assert.IsType<SignInViewModel>(host.CurrentViewModel);
 
@@ -245,7 +245,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public async Task TheServerRefusesAnAccountForATakenAddressAMonitorOfAnotherKindOrWithAnAccount()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
 
         async Task<PopUpNames> SignUp(string email, string serialNumber)
         {
@@ -269,7 +269,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void TheSignUpPagesEnableNextOnlyForValidEntries()
     {
-        StartPhone(TestApp.NewFolder());
+        TestApp.StartPhone(TestApp.NewFolder());
 
         var name = ViewModelLocator.Resolve<EnterNameViewModel>();
         name.FirstNameText = "   ";
@@ -330,14 +330,6 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         Assert.False(serialNumber.IsSubmitButtonEnable);
         Key(4, "A");
         Assert.True(serialNumber.IsSubmitButtonEnable);
-    }
-
-    private static PhoneHost StartPhone(string folder)
-    {
-        var host = PhoneHost.Start(folder);
-        host.StartLoading();
-        host.Settle();
-        return host;
     }
 
     /// <summary>

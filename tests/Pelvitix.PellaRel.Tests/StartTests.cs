@@ -27,10 +27,8 @@ public sealed class StartedApp : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        Server = await ServerFixture.StartAsync(("version.json", Version), ("allowedlist.json", AllowedList), ("patients.json", Patients));
-        Host = PhoneHost.Start(TestApp.NewFolder());
-        Host.StartLoading();
-        Host.Settle();
+        Server = await ServerFixture.StartAsync(Patients);
+        Host = TestApp.StartPhone(TestApp.NewFolder());
     }
 
     public async Task DisposeAsync() => await Server.DisposeAsync();
@@ -103,7 +101,7 @@ public class StartTests : IClassFixture<StartedApp>
         Assert.Equal(NavigationAction.LoggedOut, newUser.NavigationAction);
         Assert.Null(newUser.CareLinkCartridge);
 
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Orion, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient("P-1001", _app.Server.Url) });
+        CartridgeRepository.SaveCarelinkCartridgeToRepository(TestApp.Cartridge(DeviceType.Orion, "P-1001", _app.Server.Url));
         try
         {
             var signedIn = await Evaluate();

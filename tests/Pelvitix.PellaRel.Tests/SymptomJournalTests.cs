@@ -4,7 +4,6 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Model;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
-using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Constants;
 using Pelvitix.PellaRel.Infrastructure.Repository;
@@ -263,18 +262,7 @@ public class SymptomJournalTests : IClassFixture<StartedApp>
         Assert.All(symptoms.AllEntries(), symptom => Assert.False(symptom.IsUserDefinedSymptom));
     }
 
-    private PhoneHost StartPhone(string folder, bool signIn = true)
-    {
-        var host = PhoneHost.Start(folder);
-        if (signIn)
-        {
-            CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Orion, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient("P-1001", _app.Server.Url) });
-        }
-
-        host.StartLoading();
-        host.Settle();
-        return host;
-    }
+    private PhoneHost StartPhone(string folder, bool signIn = true) => TestApp.StartPhone(folder, signIn ? TestApp.Cartridge(DeviceType.Orion, "P-1001", _app.Server.Url) : null);
 
     private static PhoneHost OpenJournal(PhoneHost host)
     {

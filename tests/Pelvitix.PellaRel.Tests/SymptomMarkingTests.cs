@@ -16,7 +16,6 @@ using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
 using Pelvitix.PellaRel.Domain.UserManagement;
-using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.MELVARIADeviceAndroid;
 using Pelvitix.Stubs.Host;
 using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
@@ -41,8 +40,9 @@ public sealed class MonitorServer : IAsyncLifetime
     public async Task InitializeAsync()
     {
         var questionnaire = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "featureconfiguration.json"));
-        Server = await ServerFixture.StartAsync(("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("featureconfiguration.json", questionnaire),
-            ("patients.json", $$"""[ { "PatientId": "P-1001", "DeviceSerialNumber": "{{SerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 1 } ] }, { "PatientId": "P-1002", "DeviceSerialNumber": "{{OtherSerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 9 } ] } ]"""));
+        Server = await ServerFixture.StartAsync(
+            $$"""[ { "PatientId": "P-1001", "DeviceSerialNumber": "{{SerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 1 } ] }, { "PatientId": "P-1002", "DeviceSerialNumber": "{{OtherSerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 9 } ] } ]""",
+            ("featureconfiguration.json", questionnaire));
     }
 
     public async Task DisposeAsync() => await Server.DisposeAsync();
@@ -332,10 +332,9 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
     private PhoneHost StartPhone(bool primary = false, string patientId = "P-1001", string serialNumber = MonitorServer.SerialNumber)
     {
         Phone.MonitorSerialNumber = serialNumber;
-        var host = PhoneHost.Start(TestApp.NewFolder());
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Boston_Scientific_LINQII, DeviceSerialNumber = serialNumber, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient(patientId, _server.Server.Url) });
-        host.StartLoading();
-        host.Settle();
+        var cartridge = TestApp.Cartridge(DeviceType.Boston_Scientific_LINQII, patientId, _server.Server.Url);
+        cartridge.DeviceSerialNumber = serialNumber;
+        var host = TestApp.StartPhone(TestApp.NewFolder(), cartridge);
         if (primary)
         {
             var identity = ViewModelLocator.Resolve<IPellaRelUser>().CheckAndNotifyIfUserHasAnySavedCartridge().CareLinkIdentity;

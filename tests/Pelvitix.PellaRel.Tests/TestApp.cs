@@ -2,6 +2,8 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.AspNetCore.Builder;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
+using Pelvitix.PellaRel.Domain.UserManagement;
+using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Network;
 using Pelvitix.PellaRel.Infrastructure.Repository;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -46,6 +48,23 @@ internal static class TestApp
     }
 
     /// <summary>
+    /// Starts the app on a phone whose storage is the folder, with the cartridge's patient signed in
+    /// when there is one, and lets the launch finish.
+    /// </summary>
+    public static PhoneHost StartPhone(string folder, CareLinkCartridge cartridge = null)
+    {
+        var host = PhoneHost.Start(folder);
+        if (cartridge != null)
+        {
+            CartridgeRepository.SaveCarelinkCartridgeToRepository(cartridge);
+        }
+
+        host.StartLoading();
+        host.Settle();
+        return host;
+    }
+
+    /// <summary>
     /// Runs the work on the phone's main loop, then lets the app finish what it started.
     /// </summary>
     public static void Run(PhoneHost host, Func<Task> work, double settleSeconds = 15)
@@ -55,6 +74,11 @@ internal static class TestApp
     }
 
     public static CareLinkIdentity Patient(string patientId, string serverUrl) => new() { PatientId = patientId, AccessToken = "token-" + patientId, MLifeBaseUrl = serverUrl };
+
+    /// <summary>
+    /// The cartridge that a sign-in of the server's patient saves.
+    /// </summary>
+    public static CareLinkCartridge Cartridge(DeviceType deviceType, string patientId, string serverUrl) => new() { DeviceType = deviceType, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = Patient(patientId, serverUrl) };
 }
 
 /// <summary>
@@ -101,6 +125,13 @@ internal sealed class ServerFixture : IAsyncDisposable
         PellaRelEnvironmentConfig.Current = PellaRelEnvironmentConfig.ForServer(url);
         return new ServerFixture(app, url);
     }
+
+    /// <summary>
+    /// The server of a phone that starts: StartedApp's version and allowed phones, the patients,
+    /// and the other data files.
+    /// </summary>
+    public static Task<ServerFixture> StartAsync(string patients, params (string File, string Json)[] data) =>
+        StartAsync(new[] { ("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", patients) }.Concat(data).ToArray());
 
     public async ValueTask DisposeAsync()
     {
