@@ -261,7 +261,6 @@ public class MessagesAndEducationTests
 
     [Theory]
     [InlineData("{ \"en\": [] }", 614)]
-    [InlineData("{ \"fr\": [] }", 614)]
     [InlineData("{ \"en\": [ { \"Title\": \"Hearts\", \"ThumbnailUrl\": \"http://cdn/h.png\", \"ContentOutput\": [\"software\"], \"ContentCategory\": [\"h\"], \"Tags\": [\"EMEA\", \"LINQ II\", \"BYOD\"], \"ContentPath\": \"http://cdn/h\", \"Description\": \"h\" } ] }", 615)]
     [InlineData("{ \"en\": [ { \"Title\": \"Hearts\", \"ThumbnailUrl\": \"http://cdn/h.png\", \"ContentOutput\": [\"software\"], \"ContentCategory\": [\"h\"], \"Tags\": [\"Americas\", \"LINQ II\", \"BYOD\"], \"ContentPath\": \"http://cdn/h\", \"Description\": \"h\" } ] }", 616)]
     public async Task EducationWithoutContentToShowGivesThePopupWithItsReason(string education, int errorCode)

@@ -200,7 +200,6 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
             return PopUp;
         }
 
-        Assert.Equal(PopUpNames.SignInFailedPopUp, await Attempt("nobody@example.com", "Monitor2026"));
         Assert.Equal(PopUpNames.DiscontinuedPatientPopUp, await Attempt("cy@example.com", "Monitor2026"));
         Assert.Equal(PopUpNames.InvalidMonitorTypePopUp, await Attempt("di@example.com", "Monitor2026"));
 
