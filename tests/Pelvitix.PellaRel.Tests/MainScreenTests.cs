@@ -15,12 +15,10 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.UserManagement;
-using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
@@ -56,8 +54,7 @@ public class MainScreenTests
     private static string Notifications(string type) => "[" + AppNotificationTests.Notification(1).Replace("\"Generic\"", $"\"{type}\"") + "," + AppNotificationTests.Notification(3).Replace("\"Generic\"", $"\"{type}\"") + "]";
 
     private static Task<ServerFixture> StartServerAsync(string transmissions, string notifications = "[]", string messages = "[]") => ServerFixture.StartAsync(
-        ("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", PatientData.Patient(transmissions, messages)),
-        ("featureconfiguration.json", FeatureConfiguration), ("notifications.json", notifications));
+        PatientData.Patient(transmissions, messages), ("featureconfiguration.json", FeatureConfiguration), ("notifications.json", notifications));
 
     /// <summary>
     /// The phone started on the data folder with the patient signed in, the terms of use and the
@@ -68,13 +65,10 @@ public class MainScreenTests
         var host = PhoneHost.Start(folder);
         if (CartridgeRepository.GetCarelinkCartridgeFromRepository()?.CareLinkIdentity?.MLifeBaseUrl != server.Url)
         {
-            CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Boston_Scientific_LINQII, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient(PatientData.PatientId, server.Url) });
+            await PatientData.SignInAsync(server.Url);
             var version = ViewModelLocator.Resolve<ICrossPlatformService>().GetAppVersionInfo();
             await Account.UpdateTermsOfServiceAgreedVersion(version);
             await Account.UpdatePrivacyStatementAgreedVersion(version);
-            await Account.UpdateClinicLocation(ClinicLocations.NorthAmericaMasked);
-            await Account.UpdateMessageBoxID("MB-7");
-            await Account.UpdateTenantID("T-7");
             await Account.UpdatePushPermissionRequested(true);
             await Account.UpdateIsUserAccountNameConfirmed(true);
             await Account.UpdateIsPatientEnrolled(true);
@@ -92,12 +86,6 @@ public class MainScreenTests
         host.StartLoading();
         host.Settle();
         return host;
-    }
-
-    private static void Run(PhoneHost host, Func<Task> action)
-    {
-        host.Loop.Run(action).GetAwaiter().GetResult();
-        host.Settle();
     }
 
     private static void TapOnboardingGuide(PhoneHost host, int times)
@@ -134,7 +122,7 @@ public class MainScreenTests
         Assert.Contains("== HomePage" + Environment.NewLine, host.Screen());
 
         // A screen may ask for the dashboard tab.
-        Run(host, () => Navigation.ReInitializeAsync<MainTabbedPageViewModel>(MainTabbedPageTab.Dashboard));
+        TestApp.Run(host, () => Navigation.ReInitializeAsync<MainTabbedPageViewModel>(MainTabbedPageTab.Dashboard));
         Assert.IsType<DashboardPageViewModel>(host.CurrentViewModel);
     }
 
@@ -257,11 +245,11 @@ public class MainScreenTests
 
         // The sheets of a transmission that the monitor cannot send now, or is sending.
         var pressed = new List<PopupButtonId>();
-        Run(host, () => Navigation.NavigateToModalAsync<TransmissionCannotBeSentPageSheetViewModel>(new ErrorCodeContainer(ErrorCodes.SessionConfirmationPending), pressed.Add));
+        TestApp.Run(host, () => Navigation.NavigateToModalAsync<TransmissionCannotBeSentPageSheetViewModel>(new ErrorCodeContainer(ErrorCodes.SessionConfirmationPending), pressed.Add));
         Assert.Contains($"Label \"{(int)ErrorCodes.SessionConfirmationPending}\" (ErrorCode)", host.Screen());
         Tap(host, "(PositiveButton)");
         Assert.Equal(new[] { PopupButtonId.Ok }, pressed);
-        Run(host, () => Navigation.NavigateToModalAsync<StayCloseToTransmissionPageSheetViewModel>(null));
+        TestApp.Run(host, () => Navigation.NavigateToModalAsync<StayCloseToTransmissionPageSheetViewModel>(null));
         Tap(host, "(StayCloseContinueButton)");
         Assert.IsType<DashboardPageViewModel>(host.CurrentViewModel);
     }

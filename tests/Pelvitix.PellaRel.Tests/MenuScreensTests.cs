@@ -17,9 +17,9 @@ using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Enums;
 using Pelvitix.PellaRel.Domain.UserManagement;
-using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.Stubs.Host;
+using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
 
 namespace Pelvitix.PellaRel.Tests;
 
@@ -58,10 +58,8 @@ public sealed class MenuApp : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        Server = await ServerFixture.StartAsync(("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", Patients), ("featureconfiguration.json", Configuration));
-        Host = PhoneHost.Start(TestApp.NewFolder());
-        Host.StartLoading();
-        Host.Settle();
+        Server = await ServerFixture.StartAsync(Patients, ("featureconfiguration.json", Configuration));
+        Host = TestApp.StartPhone(TestApp.NewFolder());
         var features = ViewModelLocator.Resolve<IFeatureConfigurationService>();
         features.ResetLastUpdatedTime();
         features.UpdateFeatureConfigurationParameters(new FlexConfigurationParameters(DeviceType.Boston_Scientific_LINQII, "US", "1.0", "14"));
@@ -237,7 +235,7 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     public void AboutOpensContactUsAndTheLegalInformationInTheBrowserAndShowsThePrivacyStatement()
     {
         OpenFromMenu("menu_about");
-        var items = Host.Screen().Split(Environment.NewLine).Where(line => line.EndsWith("Grid (tap)")).Select(line => int.Parse(line[1..line.IndexOf(']')])).ToList();
+        var items = Numbers(Host.Screen(), "Grid (tap)");
         Assert.Contains($"(the phone opens {_app.Server.Url}contactus)", PlatformCheckTests.Printed(() => Tap(items[0])));
         Assert.Contains($"(the phone opens {_app.Server.Url}legal)", PlatformCheckTests.Printed(() => Tap(items[1])));
 
@@ -282,7 +280,7 @@ public class MenuScreensTests : IClassFixture<MenuApp>
 
     private void SignIn(string patientId)
     {
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Boston_Scientific_LINQII, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = Identity(patientId) });
+        CartridgeRepository.SaveCarelinkCartridgeToRepository(TestApp.Cartridge(DeviceType.Boston_Scientific_LINQII, patientId, _app.Server.Url));
     }
 
     /// <summary>
@@ -306,10 +304,9 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     /// </summary>
     private void TapOn(string name, bool label = false)
     {
-        var lines = Host.Screen().Split(Environment.NewLine);
-        var line = label ? lines.Last(l => l.Contains($"Label \"{name}\"")) : lines.Last(l => l.EndsWith($"({name})") || l.EndsWith($"({name}) disabled"));
-        var index = int.Parse(line[1..line.IndexOf(']')]);
-        Tap(label && lines[index - 1].EndsWith("(tap)") ? index - 1 : index);
+        var screen = Host.Screen();
+        var index = Index(screen, label ? $"Label \"{name}\"" : $"({name})", -1);
+        Tap(label && screen.Split(Environment.NewLine)[index - 1].EndsWith("(tap)") ? index - 1 : index);
     }
 
     private void Tap(int index)
@@ -320,14 +317,9 @@ public class MenuScreensTests : IClassFixture<MenuApp>
 
     private void TypeInto(string automationId, string text)
     {
-        var line = Host.Screen().Split(Environment.NewLine).Last(l => l.EndsWith($"({automationId})"));
-        Host.Type(int.Parse(line[1..line.IndexOf(']')]), text);
+        Host.Type(Index(Host.Screen(), $"({automationId})", -1), text);
         Host.Settle(5);
     }
 
-    private void Run(Func<Task> navigation)
-    {
-        Host.Loop.Run(navigation).GetAwaiter().GetResult();
-        Host.Settle(5);
-    }
+    private void Run(Func<Task> navigation) => TestApp.Run(Host, navigation, 5);
 }

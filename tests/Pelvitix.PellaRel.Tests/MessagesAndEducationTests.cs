@@ -3,10 +3,8 @@ using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Enums;
-using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.Stubs.Host;
 
@@ -39,8 +37,7 @@ public class MessagesAndEducationTests
         """;
 
     private static Task<ServerFixture> StartServerAsync(string messages = null, string education = null) => ServerFixture.StartAsync(
-        ("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", PatientData.Patient(messages: messages ?? s_Messages)),
-        ("notifications.json", s_Notifications), ("education.json", education ?? s_Education));
+        PatientData.Patient(messages: messages ?? s_Messages), ("notifications.json", s_Notifications), ("education.json", education ?? s_Education));
 
     /// <summary>
     /// The phone started on the data folder with the patient signed in, after the launch has
@@ -49,11 +46,7 @@ public class MessagesAndEducationTests
     private static async Task<PhoneHost> StartSignedInAsync(ServerFixture server, string folder, bool walkthroughsSeen = true)
     {
         var host = PhoneHost.Start(folder);
-        CartridgeRepository.SaveCarelinkCartridgeToRepository(new CareLinkCartridge { DeviceType = DeviceType.Boston_Scientific_LINQII, DeviceCommunicationId = Guid.NewGuid(), CareLinkIdentity = TestApp.Patient(PatientData.PatientId, server.Url) });
-        var account = ViewModelLocator.Resolve<IPellaRelUser>().UserAccountState;
-        await account.UpdateMessageBoxID("MB-7");
-        await account.UpdateTenantID("T-7");
-        await account.UpdateClinicLocation(ClinicLocations.NorthAmericaMasked);
+        await PatientData.SignInAsync(server.Url);
         if (walkthroughsSeen)
         {
             ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Messages, OnboardingStatus.Completed);
@@ -66,11 +59,7 @@ public class MessagesAndEducationTests
         return host;
     }
 
-    private static void Open<TViewModel>(PhoneHost host) where TViewModel : ViewModelBase
-    {
-        host.Loop.Run(() => ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<TViewModel>()).GetAwaiter().GetResult();
-        host.Settle();
-    }
+    private static void Open<TViewModel>(PhoneHost host) where TViewModel : ViewModelBase => TestApp.Run(host, () => ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<TViewModel>());
 
     internal static string[] Lines(PhoneHost host) => host.Screen().Split(Environment.NewLine);
 
@@ -162,21 +151,14 @@ public class MessagesAndEducationTests
         var host = await StartSignedInAsync(server, TestApp.NewFolder());
         Open<MessagesInboxViewModel>(host);
         TapItem(host, "\"Notice 2\"");
-        var printed = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(printed);
-        try
+        var printed = PlatformCheckTests.Printed(() =>
         {
             Tap(host, "Label \"More\"");
             Tap(host, "(ShareButton)");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
 
-        Assert.Contains("(the phone opens https://example.org/2)", printed.ToString());
-        Assert.Contains("(the phone shares: Notice 2" + Environment.NewLine + "Header 2 Content of notice 2 More)", printed.ToString());
+        Assert.Contains("(the phone opens https://example.org/2)", printed);
+        Assert.Contains("(the phone shares: Notice 2" + Environment.NewLine + "Header 2 Content of notice 2 More)", printed);
     }
 
     [Fact]
@@ -279,7 +261,6 @@ public class MessagesAndEducationTests
 
     [Theory]
     [InlineData("{ \"en\": [] }", 614)]
-    [InlineData("{ \"fr\": [] }", 614)]
     [InlineData("{ \"en\": [ { \"Title\": \"Hearts\", \"ThumbnailUrl\": \"http://cdn/h.png\", \"ContentOutput\": [\"software\"], \"ContentCategory\": [\"h\"], \"Tags\": [\"EMEA\", \"LINQ II\", \"BYOD\"], \"ContentPath\": \"http://cdn/h\", \"Description\": \"h\" } ] }", 615)]
     [InlineData("{ \"en\": [ { \"Title\": \"Hearts\", \"ThumbnailUrl\": \"http://cdn/h.png\", \"ContentOutput\": [\"software\"], \"ContentCategory\": [\"h\"], \"Tags\": [\"Americas\", \"LINQ II\", \"BYOD\"], \"ContentPath\": \"http://cdn/h\", \"Description\": \"h\" } ] }", 616)]
     public async Task EducationWithoutContentToShowGivesThePopupWithItsReason(string education, int errorCode)

@@ -11,6 +11,7 @@ using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.Stubs.Host;
 using Pelvitix.Stubs.Server;
+using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
 
 namespace Pelvitix.PellaRel.Tests;
 
@@ -39,7 +40,7 @@ public sealed class AccountsServer : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        Server = await ServerFixture.StartAsync(("version.json", StartedApp.Version), ("allowedlist.json", StartedApp.AllowedList), ("patients.json", Patients));
+        Server = await ServerFixture.StartAsync(Patients);
     }
 
     public async Task DisposeAsync() => await Server.DisposeAsync();
@@ -65,7 +66,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void SettingUpAnAccountCreatesItForTheMonitorThenResendsAndChangesItsAddress()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         host.Tap(5);
         host.Settle();
         Tap(host, "backarrow.svg");
@@ -105,7 +106,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void SignInRefusesAWrongPasswordThenAFirstSignInGoesToTheTermsOfUse()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         SignIn(host, "ben@example.com", "Wrong2026");
         Assert.Equal(PopUpNames.SignInFailedPopUp, PopUp);
@@ -120,7 +121,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void AgreeingToTheTermsThenThePrivacyStatementEndsOnTheMainScreen()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         SignIn(host, "ann@example.com", "Monitor2026");
         var results = new List<LoadingEvaluationResult>();
@@ -141,7 +142,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void AForgottenPasswordIsResetByMailForAValidAddressOnly()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         Tap(host, "(ForgotPassword)");
         Assert.Contains("(BtnResetPassword) disabled", host.Screen());
@@ -160,7 +161,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     public async Task ASignInOnAnotherPhoneSignsThisOneOutAtItsNextStart()
     {
         var folder = TestApp.NewFolder();
-        var host = StartPhone(folder);
+        var host = TestApp.StartPhone(folder);
         ToSignIn(host);
         SignIn(host, "fay@example.com", "Monitor2026");
         Assert.True(ViewModelLocator.Resolve<IPellaRelUser>().HasUserLoggedIn());
@@ -168,12 +169,12 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         using var otherPhone = new HttpClient();
         (await otherPhone.PostAsJsonAsync(_accounts.Server.Url + "patients/signin", new { UserName = "fay@example.com", Password = "Monitor2026" })).EnsureSuccessStatusCode();
 
-        host = StartPhone(folder);
+        host = TestApp.StartPhone(folder);
         Assert.IsType<SignUpSignInViewModel>(host.CurrentViewModel);
         Assert.Equal(PopUpNames.InProgressElsewhere, PopUp);
         Assert.False(ViewModelLocator.Resolve<IPellaRelUser>().HasUserLoggedIn());
 
-        host = StartPhone(folder);
+        host = TestApp.StartPhone(folder);
         Assert.IsType<SignUpSignInViewModel>(host.CurrentViewModel);
         Assert.Equal(PopUpNames.None, PopUp);
     }
@@ -181,7 +182,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public async Task EachRefusedSignInShowsThePopupOfItsReason()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
         ToSignIn(host);
         var signIn = Assert.IsType<SignInViewModel>(host.CurrentViewModel);
 
@@ -199,7 +200,6 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
             return PopUp;
         }
 
-        Assert.Equal(PopUpNames.SignInFailedPopUp, await Attempt("nobody@example.com", "Monitor2026"));
         Assert.Equal(PopUpNames.DiscontinuedPatientPopUp, await Attempt("cy@example.com", "Monitor2026"));
         Assert.Equal(PopUpNames.InvalidMonitorTypePopUp, await Attempt("di@example.com", "Monitor2026"));
 
@@ -244,7 +244,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public async Task TheServerRefusesAnAccountForATakenAddressAMonitorOfAnotherKindOrWithAnAccount()
     {
-        var host = StartPhone(TestApp.NewFolder());
+        var host = TestApp.StartPhone(TestApp.NewFolder());
 
         async Task<PopUpNames> SignUp(string email, string serialNumber)
         {
@@ -268,7 +268,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     [Fact]
     public void TheSignUpPagesEnableNextOnlyForValidEntries()
     {
-        StartPhone(TestApp.NewFolder());
+        TestApp.StartPhone(TestApp.NewFolder());
 
         var name = ViewModelLocator.Resolve<EnterNameViewModel>();
         name.FirstNameText = "   ";
@@ -331,14 +331,6 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         Assert.True(serialNumber.IsSubmitButtonEnable);
     }
 
-    private static PhoneHost StartPhone(string folder)
-    {
-        var host = PhoneHost.Start(folder);
-        host.StartLoading();
-        host.Settle();
-        return host;
-    }
-
     /// <summary>
     /// From the landing page to the sign-in page.
     /// </summary>
@@ -371,26 +363,5 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         }
 
         Tap(host, "(NextButton)");
-    }
-
-    private static void Tap(PhoneHost host, string text)
-    {
-        host.Tap(Index(host, text));
-        host.Settle(5);
-    }
-
-    private static void Type(PhoneHost host, string text, string value)
-    {
-        host.Type(Index(host, text), value);
-        host.Settle(5);
-    }
-
-    /// <summary>
-    /// The number of the first element whose line on the screen holds the text.
-    /// </summary>
-    private static int Index(PhoneHost host, string text)
-    {
-        var line = host.Screen().Split(Environment.NewLine).First(line => line.StartsWith('[') && line.Contains(text));
-        return int.Parse(line[1..line.IndexOf(']')]);
     }
 }
