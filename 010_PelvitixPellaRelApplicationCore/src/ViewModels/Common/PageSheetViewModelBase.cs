@@ -10,7 +10,7 @@ public class PageSheetViewModelBase : ViewModelBase
     {
         base.OnPageAppearing(sender, e);
 
-        if(v_CrossPlatformService.GetMobilePlatform() == MobilePlatform.iOS)
+        if(CrossPlatformService.GetMobilePlatform() == MobilePlatform.iOS)
         {
             ViewModelLocator.Resolve<IPlatformStateService>().EnableUIViewAnimation(true);
         }
@@ -21,7 +21,7 @@ public class PageSheetViewModelBase : ViewModelBase
     {
         base.OnPageDisappearing(sender, e);
 
-        if(v_CrossPlatformService.GetMobilePlatform() == MobilePlatform.iOS)
+        if(CrossPlatformService.GetMobilePlatform() == MobilePlatform.iOS)
         {
             ViewModelLocator.Resolve<IPlatformStateService>().EnableUIViewAnimation(false);
         }

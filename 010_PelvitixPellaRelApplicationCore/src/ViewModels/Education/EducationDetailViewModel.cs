@@ -56,24 +56,24 @@ public class EducationDetailViewModel : ViewModelBase
     {
         void Runnable()
         {
-            v_PopUpService.GeneratePopUp(PopUpNames.EducationContentUnavailable, errorCode: errorCode);
+            PopUpService.GeneratePopUp(PopUpNames.EducationContentUnavailable, errorCode: errorCode);
         }
 
         IsBusy = false;
         wasPageAppearedBefore = false;
         EducationDetailUrl = string.Empty;
 
-        v_CrossPlatformService.InvokeOnMainThread(Runnable);
+        CrossPlatformService.InvokeOnMainThread(Runnable);
     }
 
     public void DismissProgressBar()
     {
         void Runnable()
         {
-            v_PopUpService.ClosePopUp(PopUpNames.SignInWaitingPopUp);
+            PopUpService.ClosePopUp(PopUpNames.SignInWaitingPopUp);
         }
 
-        v_CrossPlatformService.InvokeOnMainThread(Runnable);
+        CrossPlatformService.InvokeOnMainThread(Runnable);
     }
 
     /// <inheritdoc/>
@@ -91,10 +91,10 @@ public class EducationDetailViewModel : ViewModelBase
     {
         void Runnable()
         {
-            v_PopUpService.GeneratePopUp(PopUpNames.SignInWaitingPopUp);
+            PopUpService.GeneratePopUp(PopUpNames.SignInWaitingPopUp);
         }
 
-        v_CrossPlatformService.InvokeOnMainThread(Runnable);
+        CrossPlatformService.InvokeOnMainThread(Runnable);
     }
 
     public override void HandlePlatformEvent(PlatformEvents events)
@@ -103,9 +103,9 @@ public class EducationDetailViewModel : ViewModelBase
 
         if (events == PlatformEvents.NetworkChange && wasPageAppearedBefore == false && HasInternetConnection())
         {
-            if (v_PopUpService.IsAnyPopUpVisible() && v_PopUpService.GetCurrentPopup() == PopUpNames.EducationContentUnavailable)
+            if (PopUpService.IsAnyPopUpVisible() && PopUpService.GetCurrentPopup() == PopUpNames.EducationContentUnavailable)
             {
-                v_PopUpService.ClosePopUp();
+                PopUpService.ClosePopUp();
             }
 
             EducationDetailUrl = contentUrl;

@@ -48,7 +48,7 @@ public class EducationOnBoardingViewModel : EducationCategoryViewModel
     public override void OnBoardingCloseCommandExecute(bool isCompleted = false)
     {
         onBoardingGuideService.CloseOnBoarding(isCompleted);
-        v_NavigationService.RemoveUpToAsync<EducationCategoryViewModel>();
+        NavigationService.RemoveUpToAsync<EducationCategoryViewModel>();
         ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Education, OnboardingStatus.Completed);
     }
 
@@ -77,7 +77,7 @@ public class EducationOnBoardingViewModel : EducationCategoryViewModel
     {
         if(v_OnBoardingDisplayStatus == Services.Common.OnBoardingDisplayStatus.NotStarted)
         {
-            var navigationPage = (EducationOnBoardingView)v_NavigationService.GetCurrentPage();
+            var navigationPage = (EducationOnBoardingView)NavigationService.GetCurrentPage();
             OnBoardingViewConfiguration onBoardingViewConfiguration = new EducationalCategoriesConfig
             {
                 HighlightedViewBound = navigationPage.GetEducationCategoryDrawableArea()

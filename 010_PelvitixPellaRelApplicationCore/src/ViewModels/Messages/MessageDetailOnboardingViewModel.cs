@@ -123,7 +123,7 @@ public class MessageDetailOnboardingViewModel : MessageDetailViewModel
     
     private OnBoardingViewConfiguration GetMessageShareConfig()
     {
-        var detailView = (MessageDetailView)v_NavigationService.GetCurrentPage();
+        var detailView = (MessageDetailView)NavigationService.GetCurrentPage();
         var messageShareConfig = new MessageShareConfig(_deviceType)
         {
             HighlightedViewBound = detailView.GetShareContentArea(),

@@ -242,7 +242,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                  weightPerWeek > 99 ||
                  weightPerWeek < 0))
             {
-                v_PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsLBSPopUp);
+                PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsLBSPopUp);
                 return false;
             }
 
@@ -252,7 +252,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                  weightPerWeek > 45 ||
                  weightPerWeek < 0))
             {
-                v_PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsKGSPopUp);
+                PopUpService.GeneratePopUp(PopUpNames.InvalidVitalsSettingsKGSPopUp);
                 return false;
             }
 
@@ -294,7 +294,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             FormatWeightValues();
             if (!IsAnyChangesInSettings())
             {
-                _ = v_NavigationService.RemoveFromStackAsync();
+                _ = NavigationService.RemoveFromStackAsync();
                 return;
             }
 
@@ -310,7 +310,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                 }
 
                 MyVitalsSettingsService.SaveMyVitalsSettings(_myVitalsSettings);
-                v_PopUpService.GeneratePopUp(PopUpNames.VitalSettingsSavedConfirmationPopUp);
+                PopUpService.GeneratePopUp(PopUpNames.VitalSettingsSavedConfirmationPopUp);
             }
         }
 
@@ -320,7 +320,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             FormatWeightValues();
             if(IsAnyChangesInSettings())
             {
-                v_PopUpService.GeneratePopUp(PopUpNames.DiscardConfirmationPopUp);
+                PopUpService.GeneratePopUp(PopUpNames.DiscardConfirmationPopUp);
             }
             else
             {

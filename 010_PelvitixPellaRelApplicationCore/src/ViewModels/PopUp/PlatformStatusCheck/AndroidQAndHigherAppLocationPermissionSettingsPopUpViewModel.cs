@@ -46,19 +46,19 @@ public class AndroidQAndHigherAppLocationPermissionSettingsPopUpViewModel : View
     private void PopUpSettingsCommandExecute()
     {
         ViewModelLocator.Resolve<IDependencyService>().Get<ILaunchHelper>().LaunchApplicationDetailSettings();
-        this.v_PopUpService.ClosePopUp();
+        this.PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButtonSetting);
     }
 
     private void PopUpCloseCommandExecute()
     {
-        this.v_PopUpService.ClosePopUp();
+        this.PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
     }
 
     private void AndroidQAndHigherAppLocationPermissionPopUpHelpCommandExecute()
     {
-        v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(AppResources.UniversalLinkHelpPath).ConfigureAwait(true);
+        NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(AppResources.UniversalLinkHelpPath).ConfigureAwait(true);
     }
     #endregion
 }

@@ -37,14 +37,14 @@ public class AndroidSAndHigherAppBluetoothPermissionInfoPopUpViewModel : ViewMod
 
     private void PopUpCloseCommandExecute()
     {
-        this.v_PopUpService.ClosePopUp();
+        this.PopUpService.ClosePopUp();
         this.PopupButtonHandler?.Invoke(PopupButtonId.PopupButton1);
     }
 
     private void AndroidSAndHigherAppBluetoothPermissionInfoPopUpHelpCommandExecute()
     {
         string helpPath = AppResources.UniversalLinkHelpPath;
-        v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(helpPath).ConfigureAwait(true);
+        NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(helpPath).ConfigureAwait(true);
     }
 
     #endregion
