@@ -67,8 +67,6 @@ public class MainTabbedPageViewModel : ViewModelBase
     public override async Task InitializeAsync(object navigationData)
     {
         selectedTab = navigationData is MainTabbedPageTab tab ? tab : MainTabbedPageTab.Home;
-        await HomePageViewModel.InitializeAsync(null);
-        await DashboardPageViewModel.InitializeAsync(null);
         await base.InitializeAsync(navigationData);
     }
 
