@@ -15,11 +15,6 @@ public class MainTabbedPageOnboardingViewModel : ViewModelBase
 {
     private EventHandler<bool> popupResultsHandler;
 
-    public MainTabbedPageOnboardingViewModel()
-    {
-        RegisterBackButton(BackButtonCommand);
-    }
-
     /// <summary>
     /// The navigation data holds, first, the handler that hears how the walkthrough ended.
     /// </summary>
