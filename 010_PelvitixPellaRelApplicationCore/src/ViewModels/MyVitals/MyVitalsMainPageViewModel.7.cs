@@ -230,9 +230,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             }
         }
 
-        private async void PopulateActivityGraphData()
+        private void PopulateActivityGraphData()
         {
-            await RefreshVitalsAsync();
+            RefreshVitals();
         }
 
         /// <summary>
