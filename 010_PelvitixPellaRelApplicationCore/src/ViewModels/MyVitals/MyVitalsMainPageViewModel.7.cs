@@ -195,20 +195,32 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private async Task RefreshVitalsAsync()
         {
-            UpdateVitalsSummary();
-            InitializeMonthlyData();
-            FetchAndProcessDetailedData();
+            RefreshStoredVitals();
             await PopulateHeartRateHistoryAsync();
         }
 
+        /// <summary>
+        /// Reads again the vitals kept on the phone: the summary, the displayed week and month.
+        /// </summary>
+        private void RefreshStoredVitals()
+        {
+            UpdateVitalsSummary();
+            InitializeMonthlyData();
+            FetchAndProcessDetailedData();
+        }
+
+        /// <summary>
+        /// A weight or blood pressure was saved on the entry screen: the stored vitals are read again;
+        /// the heart rate is read from the server when this page appears again.
+        /// </summary>
         private void OnWeightEvent(WeightMeasurementData weightMeasurementData)
         {
-            RefreshVitals();
+            RefreshStoredVitals();
         }
 
         private void OnBloodPressureEvent(BloodPressureMeasurementData bloodPressureMeasurementData)
         {
-            RefreshVitals();
+            RefreshStoredVitals();
         }
 
         /// <summary>
