@@ -31,12 +31,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             PulseValues = Values(20, 250);
 
             // The pickers start at the last reading, if there is one.
-            var firstEntryDate = _bloodPressureMeasurementDataService.FetchFirstEntryDate();
-            BloodPressureMeasurementData last = null;
-            for (var day = DateTime.Now.Date; last == null && firstEntryDate.HasValue && day >= firstEntryDate.Value; day = day.AddDays(-1))
-            {
-                last = _bloodPressureMeasurementDataService.FetchEntry(day, false);
-            }
+            var last = LastBloodPressure(_bloodPressureMeasurementDataService);
 
             _selectedSystolic = last?.Systolic?.ToString(CultureInfo.InvariantCulture) ?? SystolicValues[0];
             _selectedDiastolic = last?.Diastolic?.ToString(CultureInfo.InvariantCulture) ?? DiastolicValues[0];
@@ -77,6 +72,25 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         public static bool IsDiastolicBelowSystolic(int systolic, int diastolic)
         {
             return diastolic < systolic;
+        }
+
+        /// <summary>
+        /// The last reading with both pressures, walking back day by day from today, or null when
+        /// there is none.
+        /// </summary>
+        internal static BloodPressureMeasurementData LastBloodPressure(IBloodPressureMeasurementDataService bloodPressureMeasurementDataService)
+        {
+            var firstEntryDate = bloodPressureMeasurementDataService.FetchFirstEntryDate();
+            for (var day = DateTime.Now.Date; firstEntryDate.HasValue && day >= firstEntryDate.Value; day = day.AddDays(-1))
+            {
+                var bloodPressure = bloodPressureMeasurementDataService.FetchEntry(day, false);
+                if (bloodPressure?.Systolic != null && bloodPressure.Diastolic != null)
+                {
+                    return bloodPressure;
+                }
+            }
+
+            return null;
         }
 
         private static List<string> Values(int first, int last)

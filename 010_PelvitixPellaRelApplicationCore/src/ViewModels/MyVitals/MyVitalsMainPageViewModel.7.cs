@@ -252,9 +252,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private void UpdateVitalsSummary()
         {
-            var today = GetFormattedDate();
-            var firstWeightDate = _weightMeasurementDataService.FetchFirstEntryDate();
-            var lastWeight = firstWeightDate.HasValue ? _weightMeasurementDataService.FetchEntryWithVariance(firstWeightDate.Value, today).LastOrDefault(weight => weight.WeightAsPerSettings.HasValue) : null;
+            var lastWeight = WeightManualEntryViewModel.LastWeight(_weightMeasurementDataService);
             if (lastWeight != null)
             {
                 _myVitalsWeightRecordDate = lastWeight.MeasurementTime;
@@ -266,15 +264,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                 LastRecordedDateText = FormatMonthDay(_myVitalsWeightRecordDate);
             }
 
-            var firstBloodPressureDate = _bloodPressureMeasurementDataService.FetchFirstEntryDate();
-            for (var day = today; firstBloodPressureDate.HasValue && day >= firstBloodPressureDate.Value; day = day.AddDays(-1))
+            var lastBloodPressure = BloodPressureManualEntryViewModel.LastBloodPressure(_bloodPressureMeasurementDataService);
+            if (lastBloodPressure != null)
             {
-                var bloodPressure = _bloodPressureMeasurementDataService.FetchEntry(day, false);
-                if (bloodPressure?.Systolic != null && bloodPressure.Diastolic != null)
-                {
-                    MyVitalsBloodPressure = bloodPressure.Systolic + "/" + bloodPressure.Diastolic;
-                    break;
-                }
+                MyVitalsBloodPressure = lastBloodPressure.Systolic + "/" + lastBloodPressure.Diastolic;
             }
         }
 

@@ -41,8 +41,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             WeightDecimals = Enumerable.Range(0, 10).Select(number => number.ToString(CultureInfo.InvariantCulture)).ToList();
 
             // The pickers start at the last weight, if there is one.
-            var firstEntryDate = _weightMeasurementDataService.FetchFirstEntryDate();
-            var lastWeight = firstEntryDate.HasValue ? _weightMeasurementDataService.FetchEntryWithVariance(firstEntryDate.Value, DateTime.Now.Date).LastOrDefault()?.WeightAsPerSettings : null;
+            var lastWeight = LastWeight(_weightMeasurementDataService)?.WeightAsPerSettings;
             var weight = Math.Round(lastWeight ?? 0f, 1);
             _selectedWeightWholeNumber = ((int)Math.Truncate(weight)).ToString(CultureInfo.InvariantCulture);
             _selectedWeightDecimal = ((int)Math.Round((weight - Math.Truncate(weight)) * 10)).ToString(CultureInfo.InvariantCulture);
@@ -84,6 +83,15 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         public static bool IsWeightInRange(float weight, bool isKgs)
         {
             return isKgs ? weight >= MinimumWeightKgs && weight <= MaximumWeightKgs : weight >= MinimumWeightLbs && weight <= MaximumWeightLbs;
+        }
+
+        /// <summary>
+        /// The last weight, with its variances, or null when there is none.
+        /// </summary>
+        internal static WeightMeasurementDataWithVariance LastWeight(IWeightMeasurementDataService weightMeasurementDataService)
+        {
+            var firstEntryDate = weightMeasurementDataService.FetchFirstEntryDate();
+            return firstEntryDate.HasValue ? weightMeasurementDataService.FetchEntryWithVariance(firstEntryDate.Value, DateTime.Now.Date).LastOrDefault() : null;
         }
 
         private void ExecuteSaveCommand()
