@@ -178,7 +178,7 @@ public class DashboardPageOnboardingViewModel : ViewModelBase
         }
     }
 
-    private List<DashboardButtonInfo> DashboardItemsToButtonInfos(IEnumerable<NavigationItem> navigationItems)
+    internal static List<DashboardButtonInfo> DashboardItemsToButtonInfos(IEnumerable<NavigationItem> navigationItems)
     {
         List<DashboardButtonInfo> items = new List<DashboardButtonInfo>();
 
@@ -199,7 +199,7 @@ public class DashboardPageOnboardingViewModel : ViewModelBase
         return flexParams;
     }
 
-    private DashboardButtonInfo NavigationItemToDashboardButtonInfo(NavigationItem navigationItem)
+    private static DashboardButtonInfo NavigationItemToDashboardButtonInfo(NavigationItem navigationItem)
     {
         if (navigationItem.ID == FeatureIdentifier.ClearBGM)
         {

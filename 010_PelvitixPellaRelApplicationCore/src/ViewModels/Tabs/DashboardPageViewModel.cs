@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.Localization;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
@@ -26,7 +25,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 /// transmission sheets. Its first visit starts the dashboard walkthrough. The back button moves the
 /// app to the background.
 /// </summary>
-public partial class DashboardPageViewModel : ViewModelBase
+public class DashboardPageViewModel : ViewModelBase
 {
     private ObservableCollection<DashboardButtonInfo> dashboardButtons = new ObservableCollection<DashboardButtonInfo>();
     private bool isSecondaryDeviceBannerVisible;
@@ -99,17 +98,7 @@ public partial class DashboardPageViewModel : ViewModelBase
     internal void LoadDashboardItems()
     {
         var items = v_FeatureConfigurationService.GetDashboardItems(v_FeatureConfigurationService.GetFeatureConfigurationParameters()) ?? new();
-        DashboardButtons = new ObservableCollection<DashboardButtonInfo>(items
-            .Where(item => item.ID is not (FeatureIdentifier.SyncDevice or FeatureIdentifier.SyncSensor or FeatureIdentifier.ClearBGM))
-            .Select(item => new DashboardButtonInfo
-            {
-                Id = item.ID,
-                IconResource = item.IconPath,
-                Text = item.TextKey.Localize(),
-                IsEnabled = true,
-                ImageAutomationId = item.IconPath.Split('.')[0],
-                TextAutomationId = item.TextKey,
-            }));
+        DashboardButtons = new ObservableCollection<DashboardButtonInfo>(DashboardPageOnboardingViewModel.DashboardItemsToButtonInfos(items));
         IsSecondaryDeviceBannerVisible = DashboardButtons.Any(button => button.Id == FeatureIdentifier.SymptomMarkingOption) && v_PellaRelUser.UserAccountState.SymptomMarking != SymptomMarkingStatus.Active;
         Logger.Information("Dashboard tiles: {Tiles}", string.Join(",", DashboardButtons.Select(button => button.Id)));
     }
