@@ -15,7 +15,7 @@ using MenuItem = Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration.Mod
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels
 {
-    public partial class MasterMenuViewModel : ViewModelBase
+    public class MasterMenuViewModel : ViewModelBase
     {
         private ObservableCollection<NavigationDrawerItem> _navigationItemCollection;
         private bool _isNetworkReachable = false;

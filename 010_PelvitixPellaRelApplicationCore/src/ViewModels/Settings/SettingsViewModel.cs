@@ -27,7 +27,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
 /// <summary>
 ///     View model for the settings screen
 /// </summary>
-public partial class SettingsViewModel : ViewModelBase
+public class SettingsViewModel : ViewModelBase
 {
     private readonly FlexConfigurationParameters _flexFeatureConfigurationParameters;
     private readonly IDisposable _subscription;
