@@ -298,8 +298,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         private void OpenAppSettingsForBluetoothPermission()
         {
-            platformStateCheckAction = null;
-            isPlatformCheckFinish = true;
+            CompletePlatformStatusCheck(v_PlatformStatusCheck, isCancelled: true);
             v_PlatformStateService.OpenAppSettings(null);
         }
 
@@ -354,8 +353,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             v_CrossPlatformService.InvokeOnMainThread(() => ShowPopupForPlatformStatusCheck(popUpName, _ =>
             {
-                platformStateCheckAction = null;
-                isPlatformCheckFinish = true;
+                CompletePlatformStatusCheck(v_PlatformStatusCheck, isCancelled: true);
                 v_PlatformStateService.RequestSettings(null);
             }));
             return true;
