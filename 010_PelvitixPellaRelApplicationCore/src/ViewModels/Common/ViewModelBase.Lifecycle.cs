@@ -181,10 +181,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             }
         }
 
+        /// <summary>
+        /// Tells the action whether push notifications are not off. Its one caller hands a new
+        /// notification, which holds no platform status, so the phone's present status decides.
+        /// </summary>
         private Task CheckIsPlatformStatusOkForPushNotification(AppNotification appNotification, Action<bool> action)
         {
-            PlatformStatus platformStatus = appNotification.PlatformStatusCheckResult ?? v_PlatformStateService.PlatformState;
-            action?.Invoke(platformStatus?.IsPushNotificationEnabled != PlatfomStatuses.Disabled);
+            action?.Invoke(!IsPushNotificationOff());
             return Task.CompletedTask;
         }
 
