@@ -309,7 +309,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         /// </summary>
         private async Task SmsEnabledVerificationOnLoad()
         {
-            if (v_PlatformService.HasNetworkAccess())
+            if (HasInternetConnection())
             {
                 await GetMessagePreferences();
             }
@@ -366,7 +366,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
         {
             if (FormDataChanged)
             {
-                if (!v_PlatformService.HasNetworkAccess())
+                if (!HasInternetConnection())
                 {
                     GenericPopup(PopUpNames.NetworkConnectivityPopUp, null, null, null);
                     return;
