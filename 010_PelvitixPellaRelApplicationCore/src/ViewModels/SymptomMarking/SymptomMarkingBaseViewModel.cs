@@ -183,12 +183,11 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         /// </summary>
         private void SaveRecording()
         {
-            var symptoms = _answers.SymptomMarkingQuestionType1Answers.Where(answer => answer.Item2.IsSelected).Select(answer => answer.Item1.AnswerText).ToList();
-            var activity = _answers.SymptomMarkingQuestionType2Answers.FirstOrDefault(answer => answer.Item2.IsSelected)?.Item1;
+            var activity = _answers.SelectedActivity;
             ViewModelLocator.Resolve<ISymptomMarkingDataService>().InsertEntry(new SymptomMarkRecord
             {
                 Timestamp = DateTime.Now,
-                Symptoms = string.Join(Environment.NewLine, symptoms),
+                Symptoms = _answers.SelectedSymptoms,
                 ActivityLevel = activity?.AnswerText,
                 WhatYouWereDoing = activity?.AnswerDescriptionText,
             });

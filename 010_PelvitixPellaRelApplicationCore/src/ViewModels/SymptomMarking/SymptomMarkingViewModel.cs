@@ -141,6 +141,16 @@ public class SymptomMarkingViewModel : ViewModelBase
         set => _symptomMarkingQuestionType3Answers = value;
     }
 
+    /// <summary>
+    /// The symptoms chosen, one a line.
+    /// </summary>
+    internal string SelectedSymptoms => string.Join(Environment.NewLine, SymptomMarkingQuestionType1Answers.Where(answer => answer.Item2.IsSelected).Select(answer => answer.Item1.AnswerText));
+
+    /// <summary>
+    /// The activity chosen, or null.
+    /// </summary>
+    internal PatientSymptomsJournalAnswer SelectedActivity => SymptomMarkingQuestionType2Answers.FirstOrDefault(answer => answer.Item2.IsSelected)?.Item1;
+
     public PatientSymptomsJournalQuestion SymptomMarkingQuestionType1
     {
         get => _symptomMarkingQuestionType1;

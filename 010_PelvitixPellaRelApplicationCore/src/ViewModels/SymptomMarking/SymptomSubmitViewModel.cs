@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
@@ -38,8 +36,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         public override Task InitializeAsync(object navigationData)
         {
             _symptomMarkingViewModel = (SymptomMarkingViewModel)navigationData;
-            SelectedSymptoms = string.Join(Environment.NewLine, _symptomMarkingViewModel.SymptomMarkingQuestionType1Answers.Where(answer => answer.Item2.IsSelected).Select(answer => answer.Item1.AnswerText));
-            SelectedAnswer = _symptomMarkingViewModel.SymptomMarkingQuestionType2Answers.FirstOrDefault(answer => answer.Item2.IsSelected)?.Item1.AnswerText;
+            SelectedSymptoms = _symptomMarkingViewModel.SelectedSymptoms;
+            SelectedAnswer = _symptomMarkingViewModel.SelectedActivity?.AnswerText;
             return Task.CompletedTask;
         }
     }
