@@ -249,10 +249,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels
                 v_NavigationService.HideMenu(true);
                 switch (navigationItem.MenuViewId)
                 {
-                    case FeatureIdentifier.HomeView:
-                        v_NavigationService.SelectTabItem(Pelvitix.PellaRel.Application.Core.ViewModels.Tabs.MainTabbedPageTab.Home);
-                        break;
-
                     case FeatureIdentifier.MyProfile:
                         await v_NavigationService.NavigateToAsync<ViewModels.MyProfile.MyProfileViewModel>();
                         break;
@@ -262,11 +258,15 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels
                         break;
 
                     case FeatureIdentifier.AboutView:
-                        await v_NavigationService.NavigateToAsync<ViewModels.About.AboutViewModel>();                     
+                        await v_NavigationService.NavigateToAsync<ViewModels.About.AboutViewModel>();                         
                         break;
 
                     case FeatureIdentifier.HelpView:
                         await v_NavigationService.NavigateToAsync<ViewModels.Help.HelpViewModel>();
+                        break;
+
+                    case FeatureIdentifier.HomeView:
+                        v_NavigationService.SelectTabItem(Pelvitix.PellaRel.Application.Core.ViewModels.Tabs.MainTabbedPageTab.Home);
                         break;
 
                     default:
