@@ -8,26 +8,26 @@ using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.Services.Preferences;
 using Pelvitix.PellaRel.Application.Core.Services.PushNotificationRegistration;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Home;
-using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.About;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Help;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyPaceMaker;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
-using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
-using Pelvitix.PellaRel.Application.Core.ViewModels.ForceQuit;
+using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
-using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Help;
+using Pelvitix.PellaRel.Application.Core.ViewModels.ForceQuit;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Home;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
-using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
+using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider;
@@ -112,80 +112,56 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         /// </summary>
         public static void RegisterViewModels()
         {
-            ApplicationContainer.RegisterType(() => new BeforeYouBeginViewModel(), typeof(BeforeYouBeginViewModel));
-            ApplicationContainer.RegisterType(() => new EnterNameViewModel(), typeof(EnterNameViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpViewModel(), typeof(SignUpViewModel));
-            ApplicationContainer.RegisterType(() => new DeviceSerialNumberViewModel(), typeof(DeviceSerialNumberViewModel));
-            ApplicationContainer.RegisterType(() => new RegisteredCheckEmailViewModel(), typeof(RegisteredCheckEmailViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpWaitingForEnrollmentViewModel(), typeof(SignUpWaitingForEnrollmentViewModel));
-            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpSignInViewModel(), typeof(SignUpSignInViewModel));
-            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
-            ApplicationContainer.RegisterType(() => new SignInClinicLocationViewModel(), typeof(SignInClinicLocationViewModel));
-            ApplicationContainer.RegisterType(() => new MainTabbedPageViewModel(), typeof(MainTabbedPageViewModel));
-            ApplicationContainer.RegisterType(() => new OnboardingViewModel(), typeof(OnboardingViewModel));
-            ApplicationContainer.RegisterType(() => new SplashScreenViewModel(), typeof(SplashScreenViewModel));
-            ApplicationContainer.RegisterType(() => new TermsOfUseViewModel(), typeof(TermsOfUseViewModel));
-            ApplicationContainer.RegisterType(() => new PrivacyStatementViewModel(), typeof(PrivacyStatementViewModel));
-            ApplicationContainer.RegisterType(() => new MasterMenuViewModel(), typeof(MasterMenuViewModel));
-            ApplicationContainer.RegisterType(() => new DismissibleNotificationCardViewModel(), typeof(DismissibleNotificationCardViewModel));
-            ApplicationContainer.RegisterType(() => new StayCloseToTransmissionPageSheetViewModel(), typeof(StayCloseToTransmissionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionCannotBeSentPageSheetViewModel(), typeof(TransmissionCannotBeSentPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new ChangeEmailViewModel(), typeof(ChangeEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ChangeEmailCheckYourEmailViewModel(), typeof(ChangeEmailCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
-            ApplicationContainer.RegisterType(() => new SignUpProgressViewModel(), typeof(SignUpProgressViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
-            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
-            ApplicationContainer.RegisterType(() => new EducationCategoryViewModel(), typeof(EducationCategoryViewModel));
-            ApplicationContainer.RegisterType(() => new EducationDetailViewModel(), typeof(EducationDetailViewModel));
-            ApplicationContainer.RegisterType(() => new EducationArticleListViewModel(), typeof(EducationArticleListViewModel));
-            ApplicationContainer.RegisterType(() => new EducationOnBoardingViewModel(), typeof(EducationOnBoardingViewModel));
-            // The Resolve call sits inside the lambda, so the aggregate service is fetched each
-            // time this view model is created, not when it is registered. That is why it can be
-            // registered later, in RegisterServices.
-            ApplicationContainer.RegisterType(() => new MessagesInboxViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxViewModel));
-            ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
-            ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
-            ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
-            ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
-            ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));
-            ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
-            ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
-            ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
             // Factories that pass null give these view models no injected dependencies. Anything
             // the constructor would otherwise receive has to be obtained some other way.
             ApplicationContainer.RegisterType(() => new AddSymptomDetailViewModel(null, null), typeof(AddSymptomDetailViewModel));
             ApplicationContainer.RegisterType(() => new SymptomJournalMainViewModel(null), typeof(SymptomJournalMainViewModel));
             ApplicationContainer.RegisterType(() => new SelectSymptomsViewModel(null), typeof(SelectSymptomsViewModel));
             ApplicationContainer.RegisterType(() => new SymptomSummaryViewModel(null), typeof(SymptomSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
             ApplicationContainer.RegisterType(() => new AboutViewModel(), typeof(AboutViewModel));
             ApplicationContainer.RegisterType(() => new HelpViewModel(), typeof(HelpViewModel));
-            ApplicationContainer.RegisterType(() => new MyProfileViewModel(), typeof(MyProfileViewModel));
-            ApplicationContainer.RegisterType(() => new EditProfileViewModel(), typeof(EditProfileViewModel));
-            ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
-            ApplicationContainer.RegisterType(() => new MyPaceMakerViewModel(), typeof(MyPaceMakerViewModel));
-            ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
-            ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
-            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
             ApplicationContainer.RegisterType(() => new TellMeMorePageViewModel(), typeof(TellMeMorePageViewModel));
+            ApplicationContainer.RegisterType(() => new BeforeYouBeginViewModel(), typeof(BeforeYouBeginViewModel));
+            ApplicationContainer.RegisterType(() => new EnterNameViewModel(), typeof(EnterNameViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpViewModel(), typeof(SignUpViewModel));
+            ApplicationContainer.RegisterType(() => new DeviceSerialNumberViewModel(), typeof(DeviceSerialNumberViewModel));
+            ApplicationContainer.RegisterType(() => new RegisteredCheckEmailViewModel(), typeof(RegisteredCheckEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ChangeEmailViewModel(), typeof(ChangeEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ChangeEmailCheckYourEmailViewModel(), typeof(ChangeEmailCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpWaitingForEnrollmentViewModel(), typeof(SignUpWaitingForEnrollmentViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
+            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpSignInViewModel(), typeof(SignUpSignInViewModel));
+            ApplicationContainer.RegisterType(() => new SignUpProgressViewModel(), typeof(SignUpProgressViewModel));
+            ApplicationContainer.RegisterType(() => new SignInViewModel(), typeof(SignInViewModel));
+            ApplicationContainer.RegisterType(() => new SignInClinicLocationViewModel(), typeof(SignInClinicLocationViewModel));
             ApplicationContainer.RegisterType(() => new DashboardPageViewModel(), typeof(DashboardPageViewModel));
+            ApplicationContainer.RegisterType(() => new MainTabbedPageViewModel(), typeof(MainTabbedPageViewModel));
             ApplicationContainer.RegisterType(() => new HomePageViewModel(), typeof(HomePageViewModel));
             ApplicationContainer.RegisterType(() => new MainTabbedPageOnboardingViewModel(), typeof(MainTabbedPageOnboardingViewModel));
             ApplicationContainer.RegisterType(() => new DashboardPageOnboardingViewModel(), typeof(DashboardPageOnboardingViewModel));
-            ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
-            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
-            ApplicationContainer.RegisterType(() => new SymptomHistoryMainViewModel(), typeof(SymptomHistoryMainViewModel));
+            ApplicationContainer.RegisterType(() => new OnboardingViewModel(), typeof(OnboardingViewModel));
+            ApplicationContainer.RegisterType(() => new SplashScreenViewModel(), typeof(SplashScreenViewModel));
+            ApplicationContainer.RegisterType(() => new TermsOfUseViewModel(), typeof(TermsOfUseViewModel));
+            ApplicationContainer.RegisterType(() => new PrivacyStatementViewModel(), typeof(PrivacyStatementViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordEnterEmailViewModel(), typeof(ForgotPasswordEnterEmailViewModel));
+            ApplicationContainer.RegisterType(() => new ForgotPasswordCheckYourEmailViewModel(), typeof(ForgotPasswordCheckYourEmailViewModel));
+            ApplicationContainer.RegisterType(() => new MyVitalsMainPageViewModel(null, null, null), typeof(MyVitalsMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new WeightManualEntryViewModel(null), typeof(WeightManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new BloodPressureManualEntryViewModel(null), typeof(BloodPressureManualEntryViewModel));
+            ApplicationContainer.RegisterType(() => new MyProfileViewModel(), typeof(MyProfileViewModel));
+            ApplicationContainer.RegisterType(() => new EditProfileViewModel(), typeof(EditProfileViewModel));
+            ApplicationContainer.RegisterType(() => new MessagePreferencesViewModel(), typeof(MessagePreferencesViewModel));
+            ApplicationContainer.RegisterType(() => new MasterMenuViewModel(), typeof(MasterMenuViewModel));
+            ApplicationContainer.RegisterType(() => new MyPaceMakerViewModel(), typeof(MyPaceMakerViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityMainPageViewModel(), typeof(PhysicalActivityMainPageViewModel));
+            ApplicationContainer.RegisterType(() => new VitalsSettingsViewModel(), typeof(VitalsSettingsViewModel));
+            ApplicationContainer.RegisterType(() => new SettingsViewModel(), typeof(SettingsViewModel));
+            ApplicationContainer.RegisterType(() => new EducationCategoryViewModel(), typeof(EducationCategoryViewModel));
+            ApplicationContainer.RegisterType(() => new EducationDetailViewModel(), typeof(EducationDetailViewModel));
+            ApplicationContainer.RegisterType(() => new EducationArticleListViewModel(), typeof(EducationArticleListViewModel));
             ApplicationContainer.RegisterType(() => new SymptomMarkingViewModel(), typeof(SymptomMarkingViewModel));
             ApplicationContainer.RegisterType(() => new SymptomMarkingProgressViewModel(), typeof(SymptomMarkingProgressViewModel));
             ApplicationContainer.RegisterType(() => new SymptomRecordingConfirmationViewModel(), typeof(SymptomRecordingConfirmationViewModel));
@@ -194,7 +170,31 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new SymptomChooseOneAnswerViewModel(), typeof(SymptomChooseOneAnswerViewModel));
             ApplicationContainer.RegisterType(() => new SymptomSubmitViewModel(), typeof(SymptomSubmitViewModel));
             ApplicationContainer.RegisterType(() => new SymptomMarkSummaryViewModel(), typeof(SymptomMarkSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new ForceQuitViewModel(), typeof(ForceQuitViewModel));
             ApplicationContainer.RegisterType(() => new SymptomHistoryMainOnBoardingViewModel(), typeof(SymptomHistoryMainOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new DismissibleNotificationCardViewModel(), typeof(DismissibleNotificationCardViewModel));
+            ApplicationContainer.RegisterType(() => new NonDismissibleNotificationCardViewModel(), typeof(NonDismissibleNotificationCardViewModel));
+            ApplicationContainer.RegisterType(() => new PhysicalActivityOnBoardingViewModel(), typeof(PhysicalActivityOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new EducationOnBoardingViewModel(), typeof(EducationOnBoardingViewModel));
+            // The Resolve call sits inside the lambda, so the aggregate service is fetched each
+            // time this view model is created, not when it is registered. That is why it can be
+            // registered later, in RegisterServices.
+            ApplicationContainer.RegisterType(() => new MessagesInboxViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxViewModel));
+            ApplicationContainer.RegisterType(() => new DoesYourClinicKnowConfirmationPageSheetViewModel(), typeof(DoesYourClinicKnowConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new ConsultYourClinicConfirmationPageSheetViewModel(), typeof(ConsultYourClinicConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new StayCloseToTransmissionPageSheetViewModel(), typeof(StayCloseToTransmissionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new SendAnotherTransmissionConfirmationPageSheetViewModel(), typeof(SendAnotherTransmissionConfirmationPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionCannotBeSentPageSheetViewModel(), typeof(TransmissionCannotBeSentPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionNotSentPageSheetViewModel(), typeof(TransmissionNotSentPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionMissedPageSheetViewModel(), typeof(TransmissionMissedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpPageSheetViewModel(), typeof(HelpPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountDeletionFailedPageSheetViewModel(), typeof(AccountDeletionFailedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AcknowledgeAccountDeletionPageSheetViewModel(), typeof(AcknowledgeAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new HelpAccountDeletionPageSheetViewModel(), typeof(HelpAccountDeletionPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new AccountSuccessfullyDeletedPageSheetViewModel(), typeof(AccountSuccessfullyDeletedPageSheetViewModel));
+            ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
+            ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
         }
 
         /// <summary>
@@ -222,9 +222,16 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new Repository(), typeof(IRepository));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PellaRelUser(), typeof(IPellaRelUser));
 
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
+
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PopUpService(), typeof(IPopUpService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new OnBoardingGuideService(), typeof(IOnBoardingGuideService));
+
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
+
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PlatformService(), typeof(IPlatformService));
 
@@ -242,9 +249,23 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new ApplicationService(null, null, null, null), typeof(IApplicationService));
 
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
+
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomQuestionnaireDataService(), typeof(ISymptomQuestionnaireDataService));
+
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingDataService(null), typeof(ISymptomMarkingDataService));
+
+            // This base view model is held as one shared instance under its concrete type, unlike
+            // the screen view models, which are registered through RegisterType.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingBaseViewModel(), typeof(SymptomMarkingBaseViewModel));
+
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingCommon(), typeof(ISymptomMarkingCommon));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new KeyValueStorage(), typeof(IKeyValueStorage));
+
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConnectionStatusService(), typeof(IConnectionStatusService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new CloudProvider(), typeof(IConfigurationDataProvider));
 
@@ -309,25 +330,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                 }, typeof(IPatientMessageAggregateService));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PatientHealthDataRepository(null, null), typeof(IPatientHealthDataRepository));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomJournalDataService(null), typeof(ISymptomJournalDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new WeightMeasurementDataService(null), typeof(IWeightMeasurementDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new BloodPressureMeasurementDataService(null), typeof(IBloodPressureMeasurementDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomDataService(null), typeof(ISymptomDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConnectionStatusService(), typeof(IConnectionStatusService));
+
             // OnboardingPopupHandler is registered under its concrete type and takes four services that are
             // resolved when it is first created.
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new OnboardingPopupHandler(ApplicationContainer.Resolve<IPellaRelUser>(),
                                                                   ApplicationContainer.Resolve<IPopUpService>(),
                                                                   ApplicationContainer.Resolve<INavigationService>(),
                                                                   ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(OnboardingPopupHandler));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PromiscuousScanService(), typeof(IPromiscuousScanService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new CommStateCallService(), typeof(ICommStateCallService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new DevicesManager(), typeof(IDevicesManager));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomQuestionnaireDataService(), typeof(ISymptomQuestionnaireDataService));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingDataService(null), typeof(ISymptomMarkingDataService));
-            // This base view model is held as one shared instance under its concrete type, unlike
-            // the screen view models, which are registered through RegisterType.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new SymptomMarkingBaseViewModel(), typeof(SymptomMarkingBaseViewModel));
 
         }
 
@@ -354,16 +363,16 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                     // Each data service resolved here is created at this moment, on the worker
                     // thread, if nothing has resolved it yet. If any step throws, the steps after
                     // it are skipped and the whole start-up counts as failed.
+                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
+                    ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
                     // Resolving without using the result still runs the factory, so the
                     // health-data repository is built here on the background thread and not later
                     // on the first screen that asks for it.
                     ApplicationContainer.Resolve<IPatientHealthDataRepository>();
-                    ApplicationContainer.Resolve<ISymptomJournalDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<IBloodPressureMeasurementDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<IWeightMeasurementDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomDataService>().StartDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomQuestionnaireDataService>().InitializeDatabaseService();
-                    ApplicationContainer.Resolve<ISymptomMarkingDataService>().InitializeDatabaseService();
                     // The flag is set before the completion source is completed, so code resumed
                     // by a waiting caller already reads true.
                     IsDBServicesInitialized = true;
