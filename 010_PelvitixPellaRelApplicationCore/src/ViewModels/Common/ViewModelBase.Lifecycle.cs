@@ -181,10 +181,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             }
         }
 
+        /// <summary>
+        /// Tells the action whether push notifications are not off. Its one caller hands a new
+        /// notification, which holds no platform status, so the phone's present status decides.
+        /// </summary>
         private Task CheckIsPlatformStatusOkForPushNotification(AppNotification appNotification, Action<bool> action)
         {
-            PlatformStatus platformStatus = appNotification.PlatformStatusCheckResult ?? v_PlatformStateService.PlatformState;
-            action?.Invoke(platformStatus?.IsPushNotificationEnabled != PlatfomStatuses.Disabled);
+            action?.Invoke(!IsPushNotificationOff());
             return Task.CompletedTask;
         }
 
@@ -298,8 +301,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
         private void OpenAppSettingsForBluetoothPermission()
         {
-            platformStateCheckAction = null;
-            isPlatformCheckFinish = true;
+            CompletePlatformStatusCheck(v_PlatformStatusCheck, isCancelled: true);
             v_PlatformStateService.OpenAppSettings(null);
         }
 
@@ -354,8 +356,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             v_CrossPlatformService.InvokeOnMainThread(() => ShowPopupForPlatformStatusCheck(popUpName, _ =>
             {
-                platformStateCheckAction = null;
-                isPlatformCheckFinish = true;
+                CompletePlatformStatusCheck(v_PlatformStatusCheck, isCancelled: true);
                 v_PlatformStateService.RequestSettings(null);
             }));
             return true;

@@ -195,20 +195,32 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private async Task RefreshVitalsAsync()
         {
-            UpdateVitalsSummary();
-            InitializeMonthlyData();
-            FetchAndProcessDetailedData();
+            RefreshStoredVitals();
             await PopulateHeartRateHistoryAsync();
         }
 
+        /// <summary>
+        /// Reads again the vitals kept on the phone: the summary, the displayed week and month.
+        /// </summary>
+        private void RefreshStoredVitals()
+        {
+            UpdateVitalsSummary();
+            InitializeMonthlyData();
+            FetchAndProcessDetailedData();
+        }
+
+        /// <summary>
+        /// A weight or blood pressure was saved on the entry screen: the stored vitals are read again;
+        /// the heart rate is read from the server when this page appears again.
+        /// </summary>
         private void OnWeightEvent(WeightMeasurementData weightMeasurementData)
         {
-            RefreshVitals();
+            RefreshStoredVitals();
         }
 
         private void OnBloodPressureEvent(BloodPressureMeasurementData bloodPressureMeasurementData)
         {
-            RefreshVitals();
+            RefreshStoredVitals();
         }
 
         /// <summary>
@@ -230,9 +242,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
             }
         }
 
-        private async void PopulateActivityGraphData()
+        private void PopulateActivityGraphData()
         {
-            await RefreshVitalsAsync();
+            RefreshVitals();
         }
 
         /// <summary>
@@ -240,9 +252,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
         /// </summary>
         private void UpdateVitalsSummary()
         {
-            var today = GetFormattedDate();
-            var firstWeightDate = _weightMeasurementDataService.FetchFirstEntryDate();
-            var lastWeight = firstWeightDate.HasValue ? _weightMeasurementDataService.FetchEntryWithVariance(firstWeightDate.Value, today).LastOrDefault(weight => weight.WeightAsPerSettings.HasValue) : null;
+            var lastWeight = WeightManualEntryViewModel.LastWeight(_weightMeasurementDataService);
             if (lastWeight != null)
             {
                 _myVitalsWeightRecordDate = lastWeight.MeasurementTime;
@@ -254,15 +264,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals
                 LastRecordedDateText = FormatMonthDay(_myVitalsWeightRecordDate);
             }
 
-            var firstBloodPressureDate = _bloodPressureMeasurementDataService.FetchFirstEntryDate();
-            for (var day = today; firstBloodPressureDate.HasValue && day >= firstBloodPressureDate.Value; day = day.AddDays(-1))
+            var lastBloodPressure = BloodPressureManualEntryViewModel.LastBloodPressure(_bloodPressureMeasurementDataService);
+            if (lastBloodPressure != null)
             {
-                var bloodPressure = _bloodPressureMeasurementDataService.FetchEntry(day, false);
-                if (bloodPressure?.Systolic != null && bloodPressure.Diastolic != null)
-                {
-                    MyVitalsBloodPressure = bloodPressure.Systolic + "/" + bloodPressure.Diastolic;
-                    break;
-                }
+                MyVitalsBloodPressure = lastBloodPressure.Systolic + "/" + lastBloodPressure.Diastolic;
             }
         }
 
