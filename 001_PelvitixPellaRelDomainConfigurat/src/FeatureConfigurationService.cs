@@ -20,7 +20,8 @@ namespace Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration
 {
     /// <summary>
     /// The feature configuration of the app. The configuration document is downloaded at most once
-    /// per FeatureConfigIntervalHours and persisted with its download time and the last parameters.
+    /// per FeatureConfigIntervalHours, unless forced (the background download), and persisted with
+    /// its download time and the last parameters.
     /// Menu items and dashboard tiles are given for the patient's device type: where the feature
     /// resource holds a text key or icon path, the value listed for that device type replaces it,
     /// and an item whose key has no value for the device type is not available.
@@ -128,24 +129,17 @@ namespace Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration
             await _synchronizeLock.WaitAsync(cancellationToken);
             try
             {
-                if (GetPersistentConfigurationLastUpdatedTime().AddHours(Constants.FeatureConfigIntervalHours) > DateTime.UtcNow)
+                var parameters = _parameters ?? new FlexConfigurationParameters();
+                var response = await _configurationDataProvider.GetFeatureConfigurationAsync(parameters, cancellationToken);
+                if (response.StatusCode == HttpStatusCode.OK && !string.IsNullOrWhiteSpace(response.ResponseContent))
                 {
-                    Logger.Debug("Feature configuration was synchronized within {Hours} hours", Constants.FeatureConfigIntervalHours);
+                    Storage.PutSecureValue(response.ResponseContent, ConfigurationKey);
+                    Storage.PutSecureValue(DateTime.UtcNow, LastUpdatedKey);
+                    result = await GetCurrentConfigurationAndNotifyIfThereIsUpdate(parameters);
                 }
                 else
                 {
-                    var parameters = _parameters ?? new FlexConfigurationParameters();
-                    var response = await _configurationDataProvider.GetFeatureConfigurationAsync(parameters, cancellationToken);
-                    if (response.StatusCode == HttpStatusCode.OK && !string.IsNullOrWhiteSpace(response.ResponseContent))
-                    {
-                        Storage.PutSecureValue(response.ResponseContent, ConfigurationKey);
-                        Storage.PutSecureValue(DateTime.UtcNow, LastUpdatedKey);
-                        result = await GetCurrentConfigurationAndNotifyIfThereIsUpdate(parameters);
-                    }
-                    else
-                    {
-                        Logger.Warning("Feature configuration download failed with {StatusCode}", response.StatusCode);
-                    }
+                    Logger.Warning("Feature configuration download failed with {StatusCode}", response.StatusCode);
                 }
             }
             finally
@@ -157,8 +151,18 @@ namespace Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration
             return result;
         }
 
+        /// <summary>
+        /// Downloads the configuration unless it was downloaded within FeatureConfigIntervalHours;
+        /// the forced synchronization above always downloads it.
+        /// </summary>
         public Task<bool> SynchronizeFeatureConfigurationAsync()
         {
+            if (GetPersistentConfigurationLastUpdatedTime().AddHours(Constants.FeatureConfigIntervalHours) > DateTime.UtcNow)
+            {
+                Logger.Debug("Feature configuration was synchronized within {Hours} hours", Constants.FeatureConfigIntervalHours);
+                return Task.FromResult(false);
+            }
+
             return SynchronizeFeatureConfigurationAsync(CancellationToken.None, null);
         }
 

@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
+using Pelvitix.PellaRel.Application.Core.Services.BackgroundTask;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Interfaces;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
@@ -33,6 +34,11 @@ public static class Phone
     public static string MonitorSerialNumber { get; set; } = "RLA123456A";
 
     public static ImplantedMonitor Monitor { get; private set; }
+
+    /// <summary>
+    /// The Android head's job scheduler, which runs the app's background jobs.
+    /// </summary>
+    public static PhoneJobScheduler Jobs { get; private set; }
 
     /// <summary>
     /// Installs the phone's device services; what the app stores goes into the data folder.
@@ -62,6 +68,9 @@ public static class Phone
         DependencyService.RegisterSingleton<ILaunchHelper>(new PhoneLaunchHelper());
         ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhonePlatformState(Settings), typeof(IPlatformStateService));
         ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhoneScreen(), typeof(IViewHelper));
+        Jobs?.CancelAllScheduledTask();
+        Jobs = new PhoneJobScheduler();
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => Jobs, typeof(IBackgroundTaskSchedulerService));
         // The Android head's Bluetooth scanner and manager: the monitor is within their reach.
         Monitor = new ImplantedMonitor(MonitorSerialNumber) { State = Settings.MonitorState };
         var bluetooth = new PhoneBluetooth(Monitor, () => Settings.IsOn("bluetooth"));

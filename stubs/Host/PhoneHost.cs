@@ -68,11 +68,13 @@ public sealed class PhoneHost
     }
 
     /// <summary>
-    /// What the Android head does once the app has started: the loading process of a launch.
+    /// What the Android head does once the app has started: the loading process of a launch, and
+    /// the app's background jobs are scheduled.
     /// </summary>
     public void StartLoading()
     {
         _ = Task.Run(() => ViewModelLocator.Resolve<IApplicationService>().PerformQuickLoadingProcess(true));
+        ViewModelLocator.Resolve<IApplicationService>().ScheduleBackgroundExecutionWorkers();
     }
 
     /// <summary>

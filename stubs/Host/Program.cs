@@ -1,7 +1,7 @@
 // The phone's stand-in as a console program: it starts the app as an Android phone would, prints
 // the current screen as text, and reads the user's commands from standard input:
 //   tap N, type N text, back, wait S, set NAME on|off, set monitor in-range|out-of-range|fails-recording,
-//   home, resume, quit
+//   home, resume, job NAME (runs a scheduled background job now), quit
 // The app's log goes to host.log in the phone's data folder (--data, default ./phone-data).
 using Pelvitix.Stubs.Host;
 using Serilog;
@@ -56,10 +56,13 @@ while ((line = Console.ReadLine()) != null)
         case "resume":
             host.Resume();
             break;
+        case "job" when words.Length > 1 && Phone.Jobs.RunNow(words[1]):
+            Console.WriteLine($"(job {words[1]} ran)");
+            break;
         case "quit":
             return;
         default:
-            Console.WriteLine("commands: tap N | type N text | back | wait S | set NAME on|off | set monitor " + string.Join("|", PhoneSettings.MonitorStates) + " | home | resume | quit");
+            Console.WriteLine("commands: tap N | type N text | back | wait S | set NAME on|off | set monitor " + string.Join("|", PhoneSettings.MonitorStates) + " | home | resume | job " + string.Join("|", PhoneJobScheduler.Names) + " | quit");
             Console.WriteLine("settings: " + string.Join(", ", PhoneSettings.Names));
             continue;
     }

@@ -32,6 +32,7 @@ public static class StandInServer
         EducationEndpoints.Map(app, state);
         ActivityEndpoints.Map(app, state);
         DeviceEndpoints.Map(app, state);
+        CloudChangeEndpoints.Map(app, state);
         return app;
     }
 
@@ -182,7 +183,7 @@ public class ServerState
 
     public JsonNode AllowedList { get; }
 
-    public JsonNode FeatureConfiguration { get; }
+    public JsonNode FeatureConfiguration { get; set; }
 
     /// <summary>
     /// The app and OS versions each platform needs.

@@ -237,12 +237,12 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
         }
 
         /// <summary>
-        /// Log upload needs the log uploader; without one there is nothing to send.
+        /// The log uploader sends the app's log; without one there is nothing to send.
         /// </summary>
-        public Task<bool> TriggerLogUpload(CancellationToken cancellationToken)
+        public async Task<bool> TriggerLogUpload(CancellationToken cancellationToken)
         {
-            Logger.Information("No log uploader is available");
-            return Task.FromResult(false);
+            var logUploader = ViewModelLocator.Resolve<ILogUploader>();
+            return logUploader != null && await logUploader.UploadLogsAsync(cancellationToken);
         }
 
         public void TapStartTimer(TouchEventWorkflow touchEventWorkflow)

@@ -107,7 +107,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new FileWrapper(), typeof(IFileWrapper));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new ConfigurationDataService(), typeof(IConfigurationDataService));
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new CertificateTrustManager(), typeof(ICertificateTrustManager));
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => new LogUploader(), typeof(ILogUploader));
             // This factory resolves the same key-value storage and user as the other
             // single-instance consumers of IKeyValueStorage and IPellaRelUser.
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PushNotificationRegistrationHelper(ApplicationContainer.Resolve<IKeyValueStorage>(), ApplicationContainer.Resolve<IPellaRelUser>()), typeof(IPushNotificationRegistrationHelper));

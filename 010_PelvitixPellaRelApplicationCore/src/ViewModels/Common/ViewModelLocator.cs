@@ -60,6 +60,7 @@ using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CSharp;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
+using Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSink;
 using Serilog;
 using JWTDecoder;
 using JWTDecoder.Interfaces;
@@ -295,6 +296,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new OnboardingStatusProvider(ApplicationContainer.Resolve<IRepositoryFactory>()), typeof(IOnboardingStatusProvider));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PellaRelPreferences(), typeof(IPellaRelPreferences));
+
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new LogUploader(), typeof(ILogUploader));
 
             // The loading service is not a single instance, so each resolve produces a new
             // StrategicLoadingService.
