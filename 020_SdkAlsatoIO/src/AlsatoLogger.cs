@@ -1,16 +1,17 @@
 using System;
-using Android.Util;
+using Serilog;
 
 #pragma warning disable CA1416 // Validate platform compatibility
 namespace Sdk.Alsato.IO
 {
     /// <summary>
-    /// Logs to Android logcat under a fixed tag. Every call does nothing until Enable is set to
+    /// Logs to the app's log under a fixed tag. Every call does nothing until Enable is set to
     /// true, and it starts false.
     /// </summary>
     internal static class AlsatoLogger
     {
         const string Tag = "LorbeVexAndroid";
+        static ILogger Logger => Log.ForContext("SourceContext", Tag);
 
         static AlsatoLogger()
         {
@@ -23,7 +24,7 @@ namespace Sdk.Alsato.IO
         {
             if (Enable)
             {
-                Log.Info(Tag, message);
+                Logger.Information("{Message}", message);
             }
         }
 
@@ -31,7 +32,7 @@ namespace Sdk.Alsato.IO
         {
             if (Enable)
             {
-                Log.Warn(Tag, message);
+                Logger.Warning("{Message}", message);
             }
         }
 
@@ -51,7 +52,7 @@ namespace Sdk.Alsato.IO
         {
             if (Enable)
             {
-                Log.Error(Tag, message);
+                Logger.Error("{Message}", message);
             }
         }
 

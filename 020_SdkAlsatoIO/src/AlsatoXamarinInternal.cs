@@ -6,7 +6,10 @@ namespace Sdk.Alsato.IO
 {
     public class AlsatoXamarinInternal
     {
+        // The traverser hooks taps for the Android SDK's touch delegates: PageTraverser needs Android.
+#if ANDROID
         private PageTraverser pageTraverser = new PageTraverser();
+#endif
         private const string FlyoutContentViewFieldName = "_flyoutContentView";
 
         /// <summary>
@@ -26,6 +29,7 @@ namespace Sdk.Alsato.IO
                 var currentPage = Application.Current.MainPage;
                 if (currentPage == null) return null;
 
+#if ANDROID
                 if (currentPage is Shell shell)
                 {
                     // The flyout content view is read from a private Shell field. If the name is
@@ -38,6 +42,7 @@ namespace Sdk.Alsato.IO
                     if (shell.FlyoutFooter is View shellFooter) pageTraverser.Traverse(shellFooter);
                     if (shell.FlyoutHeader is View shellHeader) pageTraverser.Traverse(shellHeader);
                 }
+#endif
 
                 return PageAnalyzer.GetCurrentContentPage(currentPage);
             }
@@ -58,7 +63,9 @@ namespace Sdk.Alsato.IO
 
             if (page is ContentPage currentPage)
             {
+#if ANDROID
                 pageTraverser.Traverse(currentPage);
+#endif
             }
             else
             {

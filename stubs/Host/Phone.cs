@@ -10,6 +10,8 @@ using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
+using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Interface;
+using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services;
 using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Interfaces;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.Stubs.Monitor;
@@ -62,6 +64,9 @@ public static class Phone
         DependencyService.RegisterSingleton<ILaunchHelper>(new PhoneLaunchHelper());
         ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhonePlatformState(Settings), typeof(IPlatformStateService));
         ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhoneScreen(), typeof(IViewHelper));
+        Set(typeof(Battery), "SetDefault", new PhoneBattery(Settings));
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhoneAnalyticsInformation(), typeof(IAppCenterDeviceInfo));
+        ApplicationContainer.RegisterTypeAsSingleInstance(() => new PhoneAnalyticsInformation(), typeof(IAnalyticInformation));
         // The Android head's Bluetooth scanner and manager: the monitor is within their reach.
         Monitor = new ImplantedMonitor(MonitorSerialNumber) { State = Settings.MonitorState };
         var bluetooth = new PhoneBluetooth(Monitor, () => Settings.IsOn("bluetooth"));

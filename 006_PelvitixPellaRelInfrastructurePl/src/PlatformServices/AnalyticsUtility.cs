@@ -1,20 +1,51 @@
+using LorbeVexPlugin;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Prisatix.MAUI;
+using Sdk.Alsato.IO;
+using Sdk.Alsato.IO.Sdk.Xamarin;
 using Serilog;
 
 namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
 {
     /// <summary>
-    /// Starts and updates the analytics SDKs (Pendo, Prisatix). Pendo is not available to this
-    /// build, so its calls are only logged; Prisatix is the in-memory stand-in in stubs/Prisatix.
+    /// Starts and updates the analytics SDKs (Pendo, Prisatix): the LorbeVex plugin and the
+    /// Prisatix agent are the in-memory stand-ins in stubs/.
     /// </summary>
     public static class AnalyticsUtility
     {
         private static ILogger v_Logger => Log.Logger.ForContext("SourceContext", nameof(AnalyticsUtility));
 
+        /// <summary>
+        /// The drawer listener that the page analytics tell of the menu's state.
+        /// </summary>
+        internal static XamarinFlyoutPageListener FlyoutListener { get; } = new XamarinFlyoutPageListener();
+
+        /// <summary>
+        /// Starts the page analytics: each page that appears is named by the Alsato glue and
+        /// handed on to the Pendo service.
+        /// </summary>
         public static void InitPendo()
         {
-            v_Logger.Information("Pendo analytics is not available; InitPendo does nothing");
+            var pendoService = ApplicationContainer.Resolve<IPendoService>();
+            var pageAnalytics = new AlsatoXamarinInternal();
+            var flyoutHandler = new FlyoutHandler(FlyoutListener);
+            var application = Microsoft.Maui.Controls.Application.Current;
+            var lastScreenId = string.Empty;
+            application.PageAppearing += (sender, page) =>
+            {
+                flyoutHandler.HandleFlyout(application.MainPage);
+                var screenId = pageAnalytics.XamarinGetScreenId();
+                // A screen's pages and their containers appear together: the screen counts once.
+                if (screenId == lastScreenId)
+                {
+                    return;
+                }
+
+                lastScreenId = screenId;
+                pageAnalytics.PageChanged();
+                v_Logger.Information("Screen {ScreenId}", screenId);
+                pendoService?.ScreenContentChanged(screenId);
+            };
         }
 
         public static void StartPrisatix()

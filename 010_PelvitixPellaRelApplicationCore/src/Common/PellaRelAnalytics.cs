@@ -1,11 +1,14 @@
 using System.Collections.Generic;
+using System.Linq;
+using LorbeVexPlugin;
+using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Serilog;
 
 namespace Pelvitix.PellaRel.Infrastructure.Common
 {
     /// <summary>
-    /// Analytics events of the app. The analytics SDKs are not part of this build, so each event is
-    /// written to the log with its properties.
+    /// Analytics events of the app, written to the log with their properties; the Pendo events are
+    /// handed on to the Pendo service as well (the App Center SDK is not part of this build).
     /// </summary>
     public static class PellaRelAnalytics
     {
@@ -35,6 +38,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Common
         public static void PendoTrackEvent(string eventName, Dictionary<string, string> properties)
         {
             Logger.Information("Pendo event {EventName} {@Properties}", eventName, properties);
+            ApplicationContainer.Resolve<IPendoService>()?.Track(eventName, properties?.ToDictionary(property => property.Key, property => (object)property.Value));
         }
     }
 

@@ -12,6 +12,7 @@ using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.PromiscuousScan;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
+using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services;
 using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.MELVARIADeviceAndroid;
 using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Interfaces;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -30,6 +31,8 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
         private CancellationTokenSource _session;
 
         private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(LinqIIDeviceMonitor));
+
+        private static IBluetoothAnalyticsDataServices BluetoothAnalytics => ApplicationContainer.Resolve<IBluetoothAnalyticsDataServices>();
 
         public LinqIIDeviceMonitor(CareLinkCartridge cartridge)
         {
@@ -150,6 +153,8 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
             }
 
             ended(success);
+            // The Bluetooth events of the session go to the analytics log sink.
+            BluetoothAnalytics.SendLogsToAppCenter();
             if (command[0] == MonitorProfile.SymptomMarkCommand && LatestSymptomMarkStatus is not (SymptomMarkStatus.TimeOut or SymptomMarkStatus.Failed))
             {
                 UpdateSymptomMarkStatus(success ? SymptomMarkStatus.Finished : SymptomMarkStatus.TimeOut);
@@ -173,8 +178,11 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
             using var connection = await ApplicationContainer.Resolve<IBluetoothManager>().Connect(device.Address, ResponseTimeout);
             if (connection == null)
             {
+                BluetoothAnalytics.LogBluetoothEvent(BluetoothAnalyticsDataServices.EVENT_CONNECT_ERROR, deviceName: device.Name);
                 return null;
             }
+
+            BluetoothAnalytics.LogBluetoothEvent(BluetoothAnalyticsDataServices.EVENT_CONNECTED, deviceName: device.Name);
 
             if (isSymptomMark)
             {
@@ -189,6 +197,7 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
                 {
                     uplinkDataManager.Reset();
                     uplinkDataManager.ExpectedBytes = BitConverter.ToUInt32(value.Value, 1);
+                    BluetoothAnalytics.LogBluetoothEvent(BluetoothAnalyticsDataServices.EVENT_BLUETOOTH_UPLINK_STARTED, uplinkDataManager.ExpectedBytes);
                     if (isSymptomMark)
                     {
                         UpdateSymptomMarkStatus(SymptomMarkStatus.Progressed);
@@ -208,9 +217,14 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
                     // The last acknowledgement tells the monitor that the uplink arrived whole.
                     _ = connection.Write(MonitorProfile.AcknowledgementCharacteristic, uplinkDataManager.AcknowledgementCommand, LECharacteristicWriteType.WithoutResponse);
                     done.TrySetResult(uplinkDataManager.AssembledUplinkData);
+                    BluetoothAnalytics.LogBluetoothEvent(BluetoothAnalyticsDataServices.EVENT_BLUETOOTH_UPLINK_COMPLETED, (uint)uplinkDataManager.AssembledUplinkDataSize);
                 }
             });
-            using var disconnected = connection.Disconnected.Subscribe(_ => done.TrySetResult(null));
+            using var disconnected = connection.Disconnected.Subscribe(_ =>
+            {
+                BluetoothAnalytics.LogBluetoothEvent(BluetoothAnalyticsDataServices.EVENT_DISCONNECTED);
+                done.TrySetResult(null);
+            });
             var indication = connection.GetProperties(MonitorProfile.UplinkCharacteristic).HasFlag(LECharacteristicProperties.Indicate) ? CccDescriptorValue.EnableIndicationValue : CccDescriptorValue.EnableNotificationValue;
             if (!await connection.WriteDescriptor(MonitorProfile.ControlCharacteristic, CccDescriptorValue.EnableIndicationValue)
                 || !await connection.WriteDescriptor(MonitorProfile.UplinkCharacteristic, indication)

@@ -67,7 +67,6 @@ using Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSink;
 using Serilog;
 using JWTDecoder;
 using JWTDecoder.Interfaces;
-using LorbeVexPlugin;
 using PerformanceDataTracker;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using System.Collections.Generic;
@@ -111,9 +110,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             // This factory resolves the same key-value storage and user as the other
             // single-instance consumers of IKeyValueStorage and IPellaRelUser.
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new PushNotificationRegistrationHelper(ApplicationContainer.Resolve<IKeyValueStorage>(), ApplicationContainer.Resolve<IPellaRelUser>()), typeof(IPushNotificationRegistrationHelper));
-            // The Pendo service comes from its plugin factory and not a constructor, and that
-            // factory is called only when IPendoService is first resolved.
-            ApplicationContainer.RegisterTypeAsSingleInstance(() => PendoServiceFactory.CreatePendoService(), typeof(IPendoService));
         }
 
         public static void RegisterOtherTypes()

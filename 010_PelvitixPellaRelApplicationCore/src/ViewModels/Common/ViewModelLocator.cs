@@ -63,6 +63,7 @@ using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
 using Serilog;
 using JWTDecoder;
 using JWTDecoder.Interfaces;
+using LorbeVexPlugin;
 using PerformanceDataTracker;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using System.Collections.Generic;
@@ -291,6 +292,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new JwtDecoderHelper(), typeof(IJwtDecoderHelper));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BluetoothAnalyticsDataServices(), typeof(IBluetoothAnalyticsDataServices));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PostAnalyticsOperation(), typeof(IPostAnalyticsOperation));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new OnboardingStatusProvider(ApplicationContainer.Resolve<IRepositoryFactory>()), typeof(IOnboardingStatusProvider));
 
@@ -338,6 +340,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                                                                   ApplicationContainer.Resolve<INavigationService>(),
                                                                   ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(OnboardingPopupHandler));
 
+            // The Pendo service comes from its plugin factory and not a constructor, and that
+            // factory is called only when IPendoService is first resolved.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => PendoServiceFactory.CreatePendoService(), typeof(IPendoService));
         }
 
         /// <summary>

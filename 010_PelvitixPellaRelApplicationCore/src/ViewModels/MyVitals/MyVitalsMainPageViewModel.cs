@@ -10,6 +10,7 @@ using Pelvitix.PellaRel.Domain.PatientEngagement.MyVitalsContext.Services;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Services;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
+using LorbeVexPlugin;
 using Microsoft.Maui.Controls;
 using System.Linq;
 
