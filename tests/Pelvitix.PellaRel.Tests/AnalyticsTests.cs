@@ -15,6 +15,7 @@ using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Constants;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Model;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Model.AppCenterSchema;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services;
+using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Repository;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.Stubs.Host;
@@ -83,10 +84,12 @@ public class AnalyticsTests : IClassFixture<AnalyticsServer>
 
         TestApp.Run(host, () => Navigation.NavigateToAsync<AboutViewModel>(), 5);
         TestApp.Run(host, () => Navigation.NavigateToAsync<HelpViewModel>(), 5);
+        Assert.True(host.Loop.Run(() => ShowMenu(true)));
+        Assert.False(host.Loop.Run(() => ShowMenu(false)));
         host.Back();
         host.Settle(5);
 
-        Assert.Equal(new[] { "Views.About.AboutView", "Views.Help.HelpView", "Views.About.AboutView" },
+        Assert.Equal(new[] { "Views.About.AboutView", "Views.Help.HelpView", "Views.MasterMenuView", "Views.Help.HelpView", "Views.About.AboutView" },
             plugin.Screens.Skip(before).Select(screen => screen["Pelvitix.PellaRel.Application.Core.".Length..]));
         Assert.DoesNotContain(plugin.Screens.Zip(plugin.Screens.Skip(1)), pair => pair.First == pair.Second);
     }
@@ -140,6 +143,15 @@ public class AnalyticsTests : IClassFixture<AnalyticsServer>
         Assert.Equal(posted, sink.Posted);
         Assert.Equal(kept, repository.GetCount<BluetoothAnalyticsData>());
         Assert.DoesNotContain(repository.GetAllEntries<BluetoothAnalyticsData>(), entry => entry.InTransit);
+    }
+
+    /// <summary>
+    /// Opens or closes the menu; whether the page analytics' drawer listener then has it open.
+    /// </summary>
+    private static bool ShowMenu(bool open)
+    {
+        Navigation.HideMenu(!open);
+        return AnalyticsUtility.FlyoutListener.IsDrawerOpen;
     }
 
     private PhoneHost StartSignedIn()

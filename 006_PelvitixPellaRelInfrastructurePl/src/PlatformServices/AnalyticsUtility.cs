@@ -1,3 +1,4 @@
+using System;
 using LorbeVexPlugin;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Prisatix.MAUI;
@@ -21,8 +22,8 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
         internal static XamarinFlyoutPageListener FlyoutListener { get; } = new XamarinFlyoutPageListener();
 
         /// <summary>
-        /// Starts the page analytics: each page that appears is named by the Alsato glue and
-        /// handed on to the Pendo service.
+        /// Starts the page analytics: each page that appears, and the menu when it opens, is named
+        /// by the Alsato glue and handed on to the Pendo service.
         /// </summary>
         public static void InitPendo()
         {
@@ -31,8 +32,15 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
             var flyoutHandler = new FlyoutHandler(FlyoutListener);
             var application = Microsoft.Maui.Controls.Application.Current;
             var lastScreenId = string.Empty;
-            application.PageAppearing += (sender, page) =>
+            Microsoft.Maui.Controls.FlyoutPage watchedFlyoutPage = null;
+            void OnScreenChanged(object sender, EventArgs args)
             {
+                if (application.MainPage is Microsoft.Maui.Controls.FlyoutPage flyoutPage && flyoutPage != watchedFlyoutPage)
+                {
+                    watchedFlyoutPage = flyoutPage;
+                    flyoutPage.IsPresentedChanged += OnScreenChanged;
+                }
+
                 flyoutHandler.HandleFlyout(application.MainPage);
                 var screenId = pageAnalytics.XamarinGetScreenId();
                 // A screen's pages and their containers appear together: the screen counts once.
@@ -45,7 +53,9 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices
                 pageAnalytics.PageChanged();
                 v_Logger.Information("Screen {ScreenId}", screenId);
                 pendoService?.ScreenContentChanged(screenId);
-            };
+            }
+
+            application.PageAppearing += (sender, page) => OnScreenChanged(sender, EventArgs.Empty);
         }
 
         public static void StartPrisatix()
