@@ -64,6 +64,7 @@ using Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSink;
 using Serilog;
 using JWTDecoder;
 using JWTDecoder.Interfaces;
+using LorbeVexPlugin;
 using PerformanceDataTracker;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using System.Collections.Generic;
@@ -292,6 +293,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new JwtDecoderHelper(), typeof(IJwtDecoderHelper));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new BluetoothAnalyticsDataServices(), typeof(IBluetoothAnalyticsDataServices));
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => new PostAnalyticsOperation(), typeof(IPostAnalyticsOperation));
 
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new OnboardingStatusProvider(ApplicationContainer.Resolve<IRepositoryFactory>()), typeof(IOnboardingStatusProvider));
 
@@ -341,6 +343,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
                                                                   ApplicationContainer.Resolve<INavigationService>(),
                                                                   ApplicationContainer.Resolve<ICrossPlatformService>()), typeof(OnboardingPopupHandler));
 
+            // The Pendo service comes from its plugin factory and not a constructor, and that
+            // factory is called only when IPendoService is first resolved.
+            ApplicationContainer.RegisterTypeAsSingleInstance(() => PendoServiceFactory.CreatePendoService(), typeof(IPendoService));
         }
 
         /// <summary>
