@@ -18,7 +18,7 @@ namespace Pelvitix.Stubs.Host;
 public sealed class PhoneHost
 {
     private static readonly MethodInfo s_SendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic);
-    private readonly Dictionary<Element, (SelectableItemsView List, object Item)> _items = new();
+    private readonly Dictionary<Element, (ItemsView List, object Item)> _items = new();
 
     private bool _isInBackground;
 
@@ -135,7 +135,15 @@ public sealed class PhoneHost
 
             if (element != null && _items.TryGetValue(element, out var item))
             {
-                item.List.SelectedItem = item.Item;
+                if (item.List is CarouselView carousel)
+                {
+                    // A tap on an item of a carousel swipes to it.
+                    carousel.Position = carousel.ItemsSource.Cast<object>().ToList().IndexOf(item.Item);
+                }
+                else
+                {
+                    ((SelectableItemsView)item.List).SelectedItem = item.Item;
+                }
             }
 
             return true;
@@ -339,14 +347,15 @@ public sealed class PhoneHost
 
         if (element is ItemsView items)
         {
-            // The items a collection view shows, each made from its template; a tap on an item of a
+            // The items a collection view shows, each made from its template; a tap on an item of a carousel
+            // swipes to it, and one on an item of a
             // selectable list selects it.
             CollectItems(items, (items as StructuredItemsView)?.Header, items.ItemsSource, item =>
             {
                 var itemView = (items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate)?.CreateContent() as View;
-                if (itemView != null && items is SelectableItemsView { SelectionMode: not SelectionMode.None } selectable)
+                if (itemView != null && items is SelectableItemsView { SelectionMode: not SelectionMode.None } or CarouselView)
                 {
-                    _items[itemView] = (selectable, item);
+                    _items[itemView] = (items, item);
                 }
 
                 return itemView;

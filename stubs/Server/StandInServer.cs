@@ -74,11 +74,13 @@ public static class StandInServer
         app.MapGet("/patients/{patientId}/heartrate", (string patientId, DateTime startDate, DateTime endDate) =>
             WithPatient(state, patientId, patient =>
             {
-                var days = patient.HeartRate.Where(day => day.Date >= startDate && day.Date <= endDate).OrderBy(day => day.Date).ToList();
-                if (days.Count == 0)
+                // No content tells the app that the patient's data is no longer shared.
+                if (patient.DataSharingEnded)
                 {
                     return Results.NoContent();
                 }
+
+                var days = patient.HeartRate.Where(day => day.Date >= startDate && day.Date <= endDate).OrderBy(day => day.Date).ToList();
 
                 return Results.Json(new
                 {
@@ -89,15 +91,15 @@ public static class StandInServer
         app.MapGet("/patients/{patientId}/activity", (string patientId, DateTime startDate, DateTime endDate) =>
             WithPatient(state, patientId, patient =>
             {
-                var days = patient.Activity.Where(day => day.Date >= startDate && day.Date <= endDate).OrderBy(day => day.Date).ToList();
-                if (days.Count == 0)
+                if (patient.DataSharingEnded)
                 {
                     return Results.NoContent();
                 }
 
+                var days = patient.Activity.Where(day => day.Date >= startDate && day.Date <= endDate).OrderBy(day => day.Date).ToList();
                 return Results.Json(new
                 {
-                    AverageActivityOverRange = TimeSpan.FromMinutes(Math.Round(days.Average(day => day.Minutes))),
+                    AverageActivityOverRange = days.Count == 0 ? (TimeSpan?)null : TimeSpan.FromMinutes(Math.Round(days.Average(day => day.Minutes))),
                     ActivityData = days.Select(day => new { Key = day.Date, Value = TimeSpan.FromMinutes(day.Minutes) }),
                 });
             }));
@@ -105,7 +107,7 @@ public static class StandInServer
             WithPatient(state, patientId, patient =>
             {
                 var dates = patient.Transmissions.Where(date => date.Date >= startDate && date.Date <= endDate).OrderBy(date => date).ToList();
-                return dates.Count == 0 ? Results.NoContent() : Results.Json(new { TransmissionDates = dates });
+                return patient.DataSharingEnded ? Results.NoContent() : Results.Json(new { TransmissionDates = dates });
             }));
         app.MapGet("/patients/{patientId}/transmissions", (string patientId) =>
             WithPatient(state, patientId, patient =>
@@ -260,6 +262,11 @@ public class Patient
     public List<DateTime> Transmissions { get; }
 
     public List<JsonObject> Messages { get; }
+
+    /// <summary>
+    /// The patient has left the sharing of their health data: its calls answer with no content.
+    /// </summary>
+    public bool DataSharingEnded { get; set; }
 
     /// <summary>
     /// The token of the session whose phone marks the patient's symptoms; null until one is chosen.

@@ -57,6 +57,20 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
 
         public bool IsPatientDataUnenrolled => Get<bool>(nameof(IsPatientDataUnenrolled));
 
+        /// <summary>
+        /// The patient has acknowledged the sharing of their data; set here until UpdatePatientDataAcknowledgment keeps it.
+        /// </summary>
+        public bool IsPatientDataAcknowledged
+        {
+            get => Get<bool>(nameof(IsPatientDataAcknowledged));
+            set => _values[nameof(IsPatientDataAcknowledged)] = value;
+        }
+
+        /// <summary>
+        /// The sharing features of the patient and whether each is on: every feature, as nothing reports them one by one.
+        /// </summary>
+        public IReadOnlyDictionary<PdsFeatureId, bool> UserFeatures => Enum.GetValues<PdsFeatureId>().ToDictionary(feature => feature, feature => true);
+
         public bool IsPatientEnrolled => Get<bool>(nameof(IsPatientEnrolled));
 
         public bool IsUserAccountNameConfirmed => Get<bool>(nameof(IsUserAccountNameConfirmed));
@@ -136,6 +150,10 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         public Task UpdateDeviceCommunicationStatus(DeviceCommunicationStatus status) => Put(nameof(DeviceCommunicationStatus), status);
 
         public Task UpdateIsFirstTransmissionDone(bool done) => Put(nameof(IsFirstTransmissionDone), done);
+
+        public Task UpdatePatientDataAcknowledgment(bool acknowledged) => Put(nameof(IsPatientDataAcknowledged), acknowledged);
+
+        public Task UpdatePatientDataUnenrolled(bool unenrolled) => Put(nameof(IsPatientDataUnenrolled), unenrolled);
 
         public Task UpdateSymptomMarking(SymptomMarkingStatus status) => Put(nameof(SymptomMarking), status);
 

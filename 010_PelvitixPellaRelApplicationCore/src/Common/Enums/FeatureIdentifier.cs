@@ -21,5 +21,6 @@ namespace Pelvitix.PellaRel.Infrastructure.Common.Enums
         SymptomJournal,
         Messages,
         Education,
+        PatientDataSharing,
     }
 }

@@ -30,6 +30,7 @@ public class NavigationService : INavigationService
     {
         ["StayCloseToTransmissionPageSheetViewModel"] = "StayCloseToTransmissionScreenPageSheetView",
         ["DashboardPageOnboardingViewModel"] = "DashboardOnboardingView",
+        ["TransmissionsLogViewModel"] = "TransmissionLogView",
     };
     private MainFlyoutPage _flyoutPage;
 

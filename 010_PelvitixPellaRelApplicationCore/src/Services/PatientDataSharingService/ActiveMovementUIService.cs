@@ -28,9 +28,9 @@ namespace Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService
             int activitySpan = endDate.Subtract(startDate).Days;
             var response = new BarGraphData();
             int fiveWeeksActiveMovementDays = 35 - activitySpan - 1;
-            response.XAxisMinDate = pdsSection == ActivePdsSection.Month ? startDate : startDate.AddDays(-fiveWeeksActiveMovementDays);
+            response.XAxisMinDate = pdsSection == ActivePdsSection.MONTH ? startDate : startDate.AddDays(-fiveWeeksActiveMovementDays);
             response.XAxisMaxDate = endDate;
-            response.XAxisTexts = pdsSection == ActivePdsSection.Month ? GetWeekXAxisTexts(startDate, endDate) : GetMonthXAxisTexts(response.XAxisMinDate, response.XAxisMaxDate);
+            response.XAxisTexts = pdsSection == ActivePdsSection.MONTH ? GetWeekXAxisTexts(startDate, endDate) : GetMonthXAxisTexts(response.XAxisMinDate, response.XAxisMaxDate);
             response.YAxisTexts = new List<string>
             {
                 ActiveMovementConstants.ActivityDurationHours,

@@ -15,6 +15,7 @@ using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using System.Net;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 {
@@ -31,12 +32,13 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
         {
             // A sheet already on the modal stack means this call does nothing, so repeated
             // unenrollment signals show at most one sheet.
-            if (v_NavigationService.IsModalExistsInStack(typeof(TransmissionMissedPageSheetViewModel)))
+            if (v_NavigationService.IsModalExistsInStack(typeof(UnenrollViewModel)))
                 return;
 
             // This flag is set before the onboarding teardown and navigation, so it is already
             // true while those awaits are still running.
             v_ApplicationService.IsMissedTransmissionDisplayed = true;
+            await v_PellaRelUser.UserAccountState.UpdatePatientDataUnenrolled(true);
 
             // An onboarding guide in progress is closed and popped before the sheet is pushed.
             // Otherwise the sheet would open over the guide and leave it on the stack beneath.
@@ -51,7 +53,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 
             // Closing this sheet runs the onboarding close command, unlike the missed-transmission
             // path, which runs its own closed handler.
-            await v_NavigationService.NavigateToModalAsync<TransmissionMissedPageSheetViewModel>(null, _ => CloseOnBoardingGuide());
+            await v_NavigationService.NavigateToModalAsync<UnenrollViewModel>(null, _ => CloseOnBoardingGuide());
         }
 
         private void CloseOnBoardingGuide()

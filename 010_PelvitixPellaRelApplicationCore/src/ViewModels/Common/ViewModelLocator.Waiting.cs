@@ -82,24 +82,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
     /// </summary>
     public static partial class ViewModelLocator
     {
-        public static void RegisterViewModels()
-        {
-            // Factories that pass null give these view models no injected dependencies. Anything
-            // the constructor would otherwise receive has to be obtained some other way.
-            // The false argument is fixed for every instance this factory produces.
-            ApplicationContainer.RegisterType(() => new HeartRatePdsViewModel(null, false), typeof(HeartRatePdsViewModel));
-            ApplicationContainer.RegisterType(() => new DataSummaryViewModel(null), typeof(DataSummaryViewModel));
-            ApplicationContainer.RegisterType(() => new HealthDataInfoViewModel(), typeof(HealthDataInfoViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionsLogViewModel(null), typeof(TransmissionsLogViewModel));
-            ApplicationContainer.RegisterType(() => new DataSummaryOnBoardingViewModel(), typeof(DataSummaryOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new ActiveMovementPdsOnBoardingViewModel(), typeof(ActiveMovementPdsOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new HeartRatePdsOnBoardingViewModel(), typeof(HeartRatePdsOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new TransmissionsLogOnBoardingViewModel(), typeof(TransmissionsLogOnBoardingViewModel));
-            ApplicationContainer.RegisterType(() => new AcknowledgementViewModel(), typeof(AcknowledgementViewModel));
-            ApplicationContainer.RegisterType(() => new ActiveMovementPdsViewModel(null, false), typeof(ActiveMovementPdsViewModel));
-            ApplicationContainer.RegisterType(() => new UnenrollViewModel(), typeof(UnenrollViewModel));
-        }
-
         private static void RegisterServices()
         {
             ApplicationContainer.RegisterTypeAsSingleInstance(() => new SecureStorage(), typeof(ISecureStorage));

@@ -17,6 +17,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Notifications;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.ForceQuit;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Home;
@@ -195,6 +196,18 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             ApplicationContainer.RegisterType(() => new MessageDetailViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailViewModel));
             ApplicationContainer.RegisterType(() => new MessagesInboxOnBoardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessagesInboxOnBoardingViewModel));
             ApplicationContainer.RegisterType(() => new MessageDetailOnboardingViewModel(ApplicationContainer.Resolve<IPatientMessageAggregateService>()), typeof(MessageDetailOnboardingViewModel));
+            // The false argument is fixed for every instance this factory produces.
+            ApplicationContainer.RegisterType(() => new HeartRatePdsViewModel(null, false), typeof(HeartRatePdsViewModel));
+            ApplicationContainer.RegisterType(() => new DataSummaryViewModel(null), typeof(DataSummaryViewModel));
+            ApplicationContainer.RegisterType(() => new HealthDataInfoViewModel(), typeof(HealthDataInfoViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionsLogViewModel(null), typeof(TransmissionsLogViewModel));
+            ApplicationContainer.RegisterType(() => new DataSummaryOnBoardingViewModel(), typeof(DataSummaryOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new ActiveMovementPdsOnBoardingViewModel(), typeof(ActiveMovementPdsOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new HeartRatePdsOnBoardingViewModel(), typeof(HeartRatePdsOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new TransmissionsLogOnBoardingViewModel(), typeof(TransmissionsLogOnBoardingViewModel));
+            ApplicationContainer.RegisterType(() => new AcknowledgementViewModel(), typeof(AcknowledgementViewModel));
+            ApplicationContainer.RegisterType(() => new ActiveMovementPdsViewModel(null, false), typeof(ActiveMovementPdsViewModel));
+            ApplicationContainer.RegisterType(() => new UnenrollViewModel(), typeof(UnenrollViewModel));
         }
 
         /// <summary>

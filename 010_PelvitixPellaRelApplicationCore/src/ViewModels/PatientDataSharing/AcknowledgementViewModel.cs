@@ -19,7 +19,7 @@ public class AcknowledgementViewModel : PageSheetViewModelBase
         v_PellaRelUser.UserAccountState.IsPatientDataAcknowledged = true;
         await v_PellaRelUser.UserAccountState.UpdatePatientDataAcknowledgment(true);
         v_NavigationService.CloseModal();
-        await v_NavigationService.NavigateToAsync<DataSummaryViewModel>(true, false, onboardingStatusProvider.GetOnboardingStatus(OnboardingProvider.OnboardingWorkflow.PatientDataSharing) != OnboardingProvider.OnboardingStatus.NotStarted);
+        await v_NavigationService.NavigateToAsync<DataSummaryViewModel>(true, false, onboardingStatusProvider.GetOnboardingStatus(OnboardingProvider.OnboardingWorkflow.Pds_DataSummary) != OnboardingProvider.OnboardingStatus.NotStarted);
     }
 
     public override void GoBack()
@@ -29,7 +29,7 @@ public class AcknowledgementViewModel : PageSheetViewModelBase
 
     public override void HandlePlatformEvent(PlatformEvents events)
     {
-        if (events == PlatformEvents.OnBackground)
+        if (events == PlatformEvents.AppBackGround)
         {
             v_NavigationService.CloseModalOnBackground();
         }

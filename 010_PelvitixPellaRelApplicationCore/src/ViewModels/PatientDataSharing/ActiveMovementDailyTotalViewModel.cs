@@ -7,7 +7,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
     using System.Linq;
     using Pelvitix.PellaRel.Application.Core.Services.PatientDataSharing.Model;
     using Pelvitix.PellaRel.Infrastructure.Utilities.Collections;
-    using MyMediLink.Properties;
 
     /// <summary>
     /// Represents a grouping for Activity Week Summary Data.
@@ -63,7 +62,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             set
             {
                 this.dailyTotalGroupName = value;
-                this.OnPropertyChanged(new PropertyChangedEventArgs(Resources.StringApostraphieMyVitalsWeeksHistory));
+                this.OnPropertyChanged(new PropertyChangedEventArgs(AppResources.StringApostraphieMyVitalsWeeksHistory));
             }
         }
 
@@ -87,7 +86,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 }
 
                 this.expanded = value;
-                this.OnPropertyChanged(new PropertyChangedEventArgs(Resources.StringMyVitalsWeekDataExpand));
+                this.OnPropertyChanged(new PropertyChangedEventArgs(AppResources.StringMyVitalsWeekDataExpand));
 
                 if (this.expanded)
                 {
@@ -103,21 +102,21 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         /// <summary>
         /// Gets HeaderAutomationId for the activity day.
         /// </summary>
-        public string HeaderAutomationId => this.AutomationId + Resources.TextAutomationHeaderAutomationId;
+        public string HeaderAutomationId => this.AutomationId + AppResources.TextAutomationHeaderAutomationId;
 
         /// <summary>
         /// Gets GroupButtonAutomationId for the activity day.
         /// </summary>
-        public string GroupButtonAutomationId => this.AutomationId + Resources.TextAutomationGroupButtonAutomationId;
+        public string GroupButtonAutomationId => this.AutomationId + AppResources.TextAutomationGroupButtonAutomationId;
 
         /// <summary>
         /// Gets ExpandImageAutomationId for the activity day.
         /// </summary>
-        public string ExpandImageAutomationId => this.AutomationId + Resources.TextAutomationExpandImageAutomationId;
+        public string ExpandImageAutomationId => this.AutomationId + AppResources.TextAutomationExpandImageAutomationId;
 
         /// <summary>
         /// Gets CollapseImageAutomationId for the activity day.
         /// </summary>
-        public string CollapseImageAutomationId => this.AutomationId + Resources.TextAutomationCollapseImageAutomationId;
+        public string CollapseImageAutomationId => this.AutomationId + AppResources.TextAutomationCollapseImageAutomationId;
     }
 }

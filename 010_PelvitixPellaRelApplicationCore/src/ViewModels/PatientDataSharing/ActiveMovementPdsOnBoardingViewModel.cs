@@ -1,21 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Pelvitix.PellaRel.Application.Core.HelperClass;
 using Pelvitix.PellaRel.Application.Core.Services.Common;
 using Pelvitix.PellaRel.Application.Core.Services.OnBoardingGuide;
 using Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService;
 using Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService.Model;
-using Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService.PdsInterface;
-using Pelvitix.PellaRel.Application.Core.Services.PdsSharingPatientData;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Models.HealthData.ActiveMovement.LinqII;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Response;
-using MVVMi18nService = Pelvitix.PellaRel.Application.Core.HelperClass.MVVMi18nHelper;
-using Pelvitix.PellaRel.Application.Core.Helpers;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
-using Pelvitix.PellaRel.Domain.UserManagement.Common;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Pelvitix.PellaRel.Infrastructure.Utilities;
 using Pelvitix.PellaRel.Infrastructure.Utilities.CrossPlatformService;
@@ -25,7 +19,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
     /// <summary>
     /// Page Navigation class for onboarding screens
     /// </summary>
-    public class ActiveMovementPdsOnBoardingViewModel : ActiveMovementPdsViewModel
+    public partial class ActiveMovementPdsOnBoardingViewModel : ActiveMovementPdsViewModel
     {
         private readonly IOnBoardingGuideService onBoardingGuideService;
 
@@ -91,7 +85,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 // Android holds off adding the sample week for 1.5 seconds, while iOS adds it at
                 // once; the constructor does not wait for this work, so the chart fills in after
                 // construction returns.
-                if (ApplicationContainer.ApplicationContainer.Resolve<ICrossPlatformService>().GetMobilePlatform() == MobilePlatform.Android)
+                if (ViewModelLocator.Resolve<ICrossPlatformService>().GetMobilePlatform() == MobilePlatform.Android)
                     await Task.Delay(1500);
 
 
@@ -114,7 +108,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         internal override void OnPageNavigated()
         {
             base.OnPageNavigated();
-            var platform = ApplicationContainer.ApplicationContainer.Resolve<ICrossPlatformService>().GetMobilePlatform();
+            var platform = ViewModelLocator.Resolve<ICrossPlatformService>().GetMobilePlatform();
 
             // This is a temporary fix due to a bug in MAUI. On iOS, the flyout icon will cease to exist after a navigation pop and push.
             if (platform == MobilePlatform.iOS)
@@ -137,7 +131,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 var currentPage = (ActiveMovementPdsOnBoardingView)v_NavigationService.GetCurrentPage();
                 // The highlight covers the information icon's area as measured on the current
                 // page, so that page must already be laid out.
-                var config = new OnBoardingConfig.PatientDataSharing.ActiveMovementConfig
+                var config = new Services.OnBoardingGuide.OnBoardingConfig.PatientDataSharing.ActiveMovementConfig
                 {
                     HighlightedViewBound = currentPage.GetInformationIconArea()
                 };
@@ -149,6 +143,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
 
                 v_OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
             }
+        }
+
+        /// <summary>
+        /// On Android the guide starts once the page has its size, over the information icon.
+        /// </summary>
+        internal void LinkLabelBounds()
+        {
+            ShowActiveMovementOnBoarding();
         }
 
         /// <summary>
@@ -170,7 +172,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             // Stop IGH onboarding
             onBoardingGuideService.CloseOnBoarding(isCompleted);
             // This overload marks the Sharing workflow as Complete, whatever isCompleted is.
-            ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Sharing, OnboardingStatus.Complete);
+            ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Pds_ActiveMovement, OnboardingStatus.Completed);
 
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
             // Returns to the regular activity screen by removing pages until
@@ -184,17 +186,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         public override void OnBoardingGotItCommandExecute()
         {
             OnBoardingCloseCommandExecute(true);
-        }
-        public override void OnBoardingCloseCommandExecute(bool isCompleted, int pageIndex)
-        {
-            // Stop IGH onboarding
-            onBoardingGuideService.CloseOnBoarding(isCompleted);
-            // Unlike the single-argument overload, this one records the pre-onboarding journey as
-            // handled by the carousel and ends on Page3; pageIndex is not used.
-            ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.PreOnboardingJourney, OnboardingStatus.HandledByCarousel);
-
-            OnboardingPageStatus = OnBoardingPageStatus.Page3;
-            v_NavigationService.RemoveUpToAsync<ActiveMovementPdsViewModel>();
         }
     }
 }

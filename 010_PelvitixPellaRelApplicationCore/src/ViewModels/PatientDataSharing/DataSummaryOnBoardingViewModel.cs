@@ -54,7 +54,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         public override void OnBoardingCloseCommandExecute(bool isCompleted = false)
         {
             _onBoardingGuideService.CloseOnBoarding(isCompleted);
-            ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.PatientDataSharing_DataSummary, OnboardingStatus.Completed);
+            ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Pds_DataSummary, OnboardingStatus.Completed);
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
             v_NavigationService.RemoveUpToAsync<DataSummaryViewModel>();
         }

@@ -386,10 +386,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             OnboardingStatus status = OnboardingStatus.NotStarted;
             if (onBoardingProvider != null)
             {
-                status = onBoardingProvider.GetOnboardingStatus(OnboardingWorkflow.PDS);
+                status = onBoardingProvider.GetOnboardingStatus(OnboardingWorkflow.Pds_DataSummary);
             }
 
-            if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.On && status == OnboardingStatus.NotStarted)
+            if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted && status == OnboardingStatus.NotStarted)
             {
                 v_CrossPlatformService.InvokeOnMainThread(NavigateToPSdOnBoarding);
             }

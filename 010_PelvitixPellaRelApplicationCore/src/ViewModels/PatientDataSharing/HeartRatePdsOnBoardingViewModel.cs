@@ -21,7 +21,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
     /// Heart Rate PDS onboarding
     /// </summary>
     /// <seealso cref="Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing.HeartRatePdsViewModel" />
-    public class HeartRatePdsOnBoardingViewModel : HeartRatePdsViewModel
+    public partial class HeartRatePdsOnBoardingViewModel : HeartRatePdsViewModel
     {
         private readonly IOnBoardingGuideService onBoardingGuideService;
 
@@ -125,7 +125,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         /// </summary>
         internal void CheckAndInitiateOnBoarding()
         {
-            if (this.OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted)
+            if (this.v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted)
             {
                 var currentPage = (HeartRatePdsOnBoardingView)this.NavigationService.GetCurrentPage();
                 var onBoardingConfig = new HeartRateConfig
@@ -134,7 +134,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 };
                 this.onBoardingGuideService.ShowOnBoarding(onBoardingConfig);
                 this.OnboardingPageStatus = OnBoardingPageStatus.Page1;
-                this.OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
+                this.v_OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
             }
         }
 
@@ -150,7 +150,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         {
             this.onBoardingGuideService.CloseOnBoarding(isCompleted);
             ViewModelLocator.Resolve<Domain.OnboardingProvider.OnboardingProvider.IOnboardingStatusProvider>().SetOnboardingStatus(
-                Domain.OnboardingProvider.OnboardingProvider.OnboardingWorkflow.PatientDataSharing,
+                Domain.OnboardingProvider.OnboardingProvider.OnboardingWorkflow.Pds_HeartRate,
                 Domain.OnboardingProvider.OnboardingProvider.OnboardingStatus.Completed);
             this.OnboardingPageStatus = OnBoardingPageStatus.PageClose;
             this.NavigationService.RemoveUpToAsync<HeartRatePdsViewModel>();
@@ -159,25 +159,6 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         public override void OnBoardingGotItCommandExecute()
         {
             this.OnBoardingCloseCommandExecute(true);
-        }
-
-        /// <summary>
-        /// Checks and initiates on boarding.
-        /// </summary>
-        /// <param name="unused">Not used.</param>
-        internal void CheckAndInitiateOnBoarding(int unused)
-        {
-            if (this.OnBoardingDisplayStatus != OnBoardingDisplayStatus.NotStarted)
-            {
-                var currentPage = (HeartRatePdsOnBoardingView)this.NavigationService.GetCurrentPage();
-                var onBoardingConfig = new HeartRateConfig
-                {
-                    HighlightedViewBound = currentPage.GetInformationIconArea(),
-                };
-                this.onBoardingGuideService.ShowOnBoarding(onBoardingConfig);
-                this.OnboardingPageStatus = OnBoardingPageStatus.Page3;
-                this.OnBoardingDisplayStatus = OnBoardingDisplayStatus.NotStarted;
-            }
         }
     }
 }

@@ -17,7 +17,6 @@ using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing;
 using Pelvitix.PellaRel.Infrastructure.Common.Configuration;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
-using Pelvitix.PellaRel.Infrastructure.Common.Logging;
 using Microsoft.Maui.Controls;
 using Serilog;
 
@@ -344,7 +343,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             OnboardingStatus onboardingStatus = OnboardingStatus.NotStarted;
             if (onboardingStatusProvider != null)
             {
-                onboardingStatus = onboardingStatusProvider.GetOnboardingStatus(OnboardingWorkflow.HeartRate);
+                onboardingStatus = onboardingStatusProvider.GetOnboardingStatus(OnboardingWorkflow.Pds_HeartRate);
             }
 
             if (v_OnBoardingDisplayStatus == default && onboardingStatus == OnboardingStatus.NotStarted)
@@ -536,7 +535,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             var result = await patientHealthDataProvider.GetHeartRateInfoForTimePeriod(
          weekStartDate, weekEndDate);
 
-            if (result.Status == ApiCallStatus.SUCCESS &&
+            if (result.Status == ApiCallStatus.Success &&
                 result.HttpStatusCode == HttpStatusCode.NoContent)
             {
                 logger.Debug("HeartRateViewModel 204 returned");
@@ -545,7 +544,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 await DisplayPDSUnenrollmentScreenAndCleanup(PdsFeatureId.Heartrate);
                 tcs.SetResult(false);
             }
-            else if (result.Status == ApiCallStatus.SUCCESS || (result.Status != ApiCallStatus.SUCCESS
+            else if (result.Status == ApiCallStatus.Success || (result.Status != ApiCallStatus.Success
                 && result.ResultData != null))
             {
                 HandleWeeklyHeartRateResult(listWeekData, result);
@@ -581,7 +580,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             var result = await patientHealthDataProvider.GetHeartRateInfoForTimePeriod(
       monthStartDate, monthEndDate);
 
-            if (result.Status == ApiCallStatus.SUCCESS &&
+            if (result.Status == ApiCallStatus.Success &&
                 result.HttpStatusCode == HttpStatusCode.NoContent)
             {
                 logger.Debug("HeartRateViewModel 204 returned");
@@ -590,7 +589,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 await DisplayPDSUnenrollmentScreenAndCleanup(PdsFeatureId.Heartrate);
                 tcs.SetResult(false);
             }
-            else if (result.Status == ApiCallStatus.SUCCESS || (result.Status != ApiCallStatus.SUCCESS
+            else if (result.Status == ApiCallStatus.Success || (result.Status != ApiCallStatus.Success
                 && result.ResultData != null))
             {
                 HandleMonthlyHeartRateResult(listMonthData, result);
@@ -637,7 +636,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                     InsertHeartRateData(
                         heartRateResultItems, heartRateResponse, weekStartDate, weekEndDate);
 
-                    if (result.Status == ApiCallStatus.SUCCESS)
+                    if (result.Status == ApiCallStatus.Success)
                     {
                         logger.Debug("Heart rate data received for the week");
                     }
@@ -674,7 +673,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                     InsertHeartRateData(
                         heartRateResultItems, heartRateResponse, monthStartDate, monthEndDate);
 
-                    if (result.Status == ApiCallStatus.SUCCESS)
+                    if (result.Status == ApiCallStatus.Success)
                     {
                         logger.Debug("Heart rate data received for the month");
                     }
@@ -850,6 +849,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         {
             GoToHealthInfo();
             base.GoBack();
+        }
+
+        /// <summary>
+        /// Closes the waiting popup that a period still being fetched has open.
+        /// </summary>
+        private void GoToHealthInfo()
+        {
+            v_PopUpService.ClosePopUp(PopUpNames.SignInWaitingPopUp);
         }
 
         /// <summary>

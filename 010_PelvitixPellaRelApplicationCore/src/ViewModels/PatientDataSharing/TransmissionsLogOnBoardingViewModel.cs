@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Input;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
-using Pelvitix.PellaRel.Domain.UserManagement.UserManager;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
@@ -82,7 +81,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             _onboardingGuideService.CloseOnBoarding(isCompleted);
             // Records the communication-list onboarding as completed on every close, whether
             // dismissed or finished via Got It, so the guide is not offered again.
-            ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.CommunicationListOnBoarding, OnboardingStatus.Completed);
+            ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Pds_TransmissionLog, OnboardingStatus.Completed);
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
             // Returns to the real transmissions log by removing the onboarding page from the
             // stack; this call is not awaited.
@@ -104,7 +103,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         {
             // Guard so the guide is shown once per page instance; after the first call the status
             // is InProgress and repeated navigation events do nothing.
-            if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotSeen)
+            if (v_OnBoardingDisplayStatus == OnBoardingDisplayStatus.NotStarted)
             {
                 // Assumes the current page is the onboarding view; any other page type makes this
                 // cast throw.
@@ -121,6 +120,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 OnboardingPageStatus = OnBoardingPageStatus.Page1;
                 v_OnBoardingDisplayStatus = OnBoardingDisplayStatus.InProgress;
             }
+        }
+
+        /// <summary>
+        /// On Android the guide starts once the page has its size, over the information icon.
+        /// </summary>
+        internal void EnableDisableInteraction()
+        {
+            ShowToolTip();
         }
 
         /// <summary>

@@ -1,10 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Net;
 using System.Windows.Input;
-using Pelvitix.PellaRel.Application.Core.Events;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
-using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.Session;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
 using Pelvitix.PellaRel.Domain.DataProvider.ConfigurationDataProvider.Models;
 using Pelvitix.PellaRel.Domain.OnboardingProvider;
@@ -16,7 +14,6 @@ using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Infrastructure.Common.Enums;
 using System.Diagnostics;
-using Pelvitix.PellaRel.Domain.ClinicProvider.DeviceGateway.Request;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
 {
@@ -98,14 +95,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             base.OnPageAppeared();
             
             var onboardingProvider = ViewModelLocator.Resolve<IOnboardingStatusProvider>();
-            var onBoardingStatus = OnboardingStatus.Uninitiated;
+            var onBoardingStatus = OnboardingStatus.NotStarted;
             if (onboardingProvider != null)
             {
-                onBoardingStatus = onboardingProvider.GetOnboardingStatus(OnboardingWorkflow.PdsOnboarding);
+                onBoardingStatus = onboardingProvider.GetOnboardingStatus(OnboardingWorkflow.Pds_TransmissionLog);
             }
             
             // Check onboarding status before displaying onboarding screen
-            if (v_OnBoardingDisplayStatus == 0 && onBoardingStatus == OnboardingStatus.Uninitiated && !(v_NavigationService.CurrentPageViewModel is TransmissionsLogOnBoardingViewModel))
+            if (v_OnBoardingDisplayStatus == 0 && onBoardingStatus == OnboardingStatus.NotStarted && !(v_NavigationService.CurrentPageViewModel is TransmissionsLogOnBoardingViewModel))
             {
                 v_CrossPlatformService.InvokeOnMainThread(DelayToLoadOnBoarding);
             }
@@ -122,7 +119,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         /// </summary>
         private async Task InfoButtonCommandExecute()
         {
-            await v_NavigationService.NavigateToAsync<HealthDataInfoViewModel>(PdsFeatureId.TransmissionsLog, useModalNavigation: true);
+            await v_NavigationService.NavigateToAsync<HealthDataInfoViewModel>(PdsFeatureId.TransmissionsLog, true, true);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DependencyService;
-using Pelvitix.PellaRel.Resx.Strings;
 using Microsoft.Maui.Controls;
 using System;
 using System.Threading.Tasks;
@@ -35,6 +34,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         /// <summary>
         /// GotItCommand Propert is a Command object for GotItCommand
         /// </summary>
+        public PageSheetViewData PageSheetViewData { get; }
+
         public ICommand GotItCommand => new Command(async () => await GotItCommandExecuteAsync());
 
         /// <summary>

@@ -8,6 +8,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PhysicalActivity;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
@@ -118,6 +119,9 @@ public class DashboardPageViewModel : ViewModelBase
                 return v_NavigationService.NavigateToAsync<MessagesInboxViewModel>();
             case FeatureIdentifier.Education:
                 return v_NavigationService.NavigateToAsync<EducationCategoryViewModel>();
+            case FeatureIdentifier.PatientDataSharing:
+                // Sharing is acknowledged once, on its page sheet, which then opens the data summary.
+                return v_PellaRelUser.UserAccountState.IsPatientDataAcknowledged ? v_NavigationService.NavigateToAsync<DataSummaryViewModel>() : v_NavigationService.NavigateToModalAsync<AcknowledgementViewModel>();
             case FeatureIdentifier.SendATransmission:
                 return SendATransmissionAsync();
             case FeatureIdentifier.SymptomMarkingOption:

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
-using Pelvitix.PellaRel.Application.CrossPlatform;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
+using Microsoft.Maui.Controls.Internals;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
 {

@@ -27,6 +27,9 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
 
         #endregion
 
-      
+        private sealed partial class rt
+        {
+            private object[] parentValues;
+        }
     }
 }

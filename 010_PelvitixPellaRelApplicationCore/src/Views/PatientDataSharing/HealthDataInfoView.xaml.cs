@@ -4,6 +4,7 @@ using Pelvitix.PellaRel.Application.Core.Controls.BarGraphControl;
 using Pelvitix.PellaRel.Application.Core.Controls.CalendarControl;
 using Pelvitix.PellaRel.Application.Core.Controls.LinearGraphControl;
 using Pelvitix.PellaRel.Application.Core.Localization;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -24,6 +25,11 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
         private Grid HealthDataLayout;
         private Grid HomeLayout;
 
+        public HealthDataInfoView()
+        {
+            InitializeComponent();
+        }
+
         private void InitializeComponent()
         {
             FlowDirection = Device.FlowDirection;
@@ -32,7 +38,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
             NavigationPage.SetHasNavigationBar(this, true);
             BackgroundColor = GetStaticResource<Color>("");
             iOSPage.SetModalPresentationStyle(
-                this,
+                this.On<Microsoft.Maui.Controls.PlatformConfiguration.iOS>(),
                 DeviceInfo.Idiom == DeviceIdiom.Tablet
                     ? UIModalPresentationStyle.Automatic
                     : UIModalPresentationStyle.PageSheet);
@@ -84,7 +90,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
             backButton.SetValue(NavigationBarButton.IsBackButtonProperty, true);
             backButton.NavigationText = (string)((IMarkupExtension)new TranslateExtension { Text = "" }).ProvideValue(null);
             backButton.SetValue(NavigationBarButton.NavigationAutomationIdProperty, "");
-            backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding { Path = "" });
+            backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding { Path = nameof(HealthDataInfoViewModel.BackButtonCommand) });
             backButton.BackTextColor = GetStaticResource<Color>("");
             HomeLayout.Children.Add(backButton);
             HealthDataLayout.Children.Add(HomeLayout);
@@ -132,7 +138,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
                 HeightRequest = 350d,
             };
             Grid.SetRow(barGraph, 0);
-            barGraph.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "" });
+            barGraph.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = nameof(HealthDataInfoViewModel.IsActiveMovementInfo) });
             barGraph.SetValue(BarGraph.IsToolTipOnBarAvailableProperty, true);
             barGraph.TextColor = GetStaticResource<Color>("");
             barGraph.SetValue(BarGraph.IsDummyScreenProperty, false);
@@ -148,7 +154,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
                 HeightRequest = 350d,
             };
             Grid.SetRow(linearGraph, 0);
-            linearGraph.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "" });
+            linearGraph.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = nameof(HealthDataInfoViewModel.IsHeartRateInfo) });
             linearGraph.TextColor = GetStaticResource<Color>("");
             linearGraph.LineColor = GetStaticResource<Color>("");
             linearGraph.FirstGraphColor = GetStaticResource<Color>("");
@@ -164,7 +170,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
                 HorizontalOptions = LayoutOptions.Fill,
             };
             Grid.SetRow(calendarLayout, 0);
-            calendarLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = "" });
+            calendarLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = nameof(HealthDataInfoViewModel.IsTransmissionsLogInfo) });
 
             var calendarView = new MclhCalendarView
             {

@@ -1,5 +1,6 @@
 using Pelvitix.PellaRel.Application.Core.Controls.LinearGraphControl;
 using Pelvitix.PellaRel.Infrastructure.Utilities.DomainConfiguration;
+using Pelvitix.PellaRel.Domain.Utils;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing;
 

@@ -10,7 +10,6 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing;
 /// HeartRatePdsOnBoardingView - Inherits from ContentPage.
 /// Page:Heart Data Sharing Onboarding Screen layout.
 /// </summary>
-[XamlFilePath("Views\\PatientDataSharing\\HeartRatePdsOnBoardingView.xaml")]
 public partial class HeartRatePdsOnBoardingView : ContentPage
 {
     /// <summary>
