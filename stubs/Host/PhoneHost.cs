@@ -138,6 +138,7 @@ public sealed class PhoneHost
                 if (item.List is CarouselView carousel)
                 {
                     // A tap on an item of a carousel swipes to it.
+                    carousel.CurrentItem = item.Item;
                     carousel.Position = carousel.ItemsSource.Cast<object>().ToList().IndexOf(item.Item);
                 }
                 else

@@ -60,7 +60,7 @@ public class MainScreenTests
     /// The phone started on the data folder with the patient signed in, the terms of use and the
     /// privacy statement agreed; the walkthroughs are seen unless asked for.
     /// </summary>
-    private static async Task<PhoneHost> StartSignedInAsync(ServerFixture server, string folder, bool walkthroughsSeen = true)
+    internal static async Task<PhoneHost> StartSignedInAsync(ServerFixture server, string folder, bool walkthroughsSeen = true)
     {
         var host = PhoneHost.Start(folder);
         if (CartridgeRepository.GetCarelinkCartridgeFromRepository()?.CareLinkIdentity?.MLifeBaseUrl != server.Url)

@@ -348,7 +348,7 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
     /// <summary>
     /// Lets the app and the monitor work until the condition holds.
     /// </summary>
-    private static void Until(PhoneHost host, Func<bool> condition)
+    internal static void Until(PhoneHost host, Func<bool> condition)
     {
         var end = DateTime.UtcNow.AddSeconds(20);
         while (!condition() && DateTime.UtcNow < end)

@@ -214,10 +214,11 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
 
         private T GetStaticResource<T>(string key)
         {
-            if (Resources.TryGetValue(key, out var value)
-                || (Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out value) ?? false))
+            // The page's resources keep its converter under the same emptied key as its colours.
+            if ((Resources.TryGetValue(key, out var value)
+                || (Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out value) ?? false)) && value is T resource)
             {
-                return (T)value;
+                return resource;
             }
 
             return default;
