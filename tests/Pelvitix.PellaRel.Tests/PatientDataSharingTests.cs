@@ -128,6 +128,12 @@ public class PatientDataSharingTests
         Tap(host, "(HeartRateMonthButton)");
         SymptomMarkingTests.Until(host, () => Count(host, "(HeartRatePeriod)") == 2 && !host.Screen().Contains("(popup"));
         Assert.Contains($"Label \"{(int)Math.Round(Enumerable.Range(1, 31).Where(day => day is < 15 or > 21).Average(DayRate))}\" (DayTimeAverage)", host.Screen());
+
+        Tap(host, "(HeartRateInfoButton)");
+        Assert.True(host.CurrentViewModel is HealthDataInfoViewModel { IsHeartRateInfo: true });
+        host.Back();
+        host.Settle();
+        Assert.IsType<HeartRatePdsViewModel>(host.CurrentViewModel);
     }
 
     [Fact]

@@ -152,8 +152,6 @@ public class NavigationService : INavigationService
                 await Navigation.PopAsync(false);
             }
 
-            // The screen is navigated to again (a walkthrough that it opened has closed).
-            OnNavigated(Navigation.NavigationStack.Last());
             SaveNavigationStack();
         });
     }

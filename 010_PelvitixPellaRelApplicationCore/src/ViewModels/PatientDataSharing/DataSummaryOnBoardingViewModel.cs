@@ -51,12 +51,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             CheckOnboardingStatus();
             base.OnPageNavigated();
         }
-        public override void OnBoardingCloseCommandExecute(bool isCompleted = false)
+        public override async void OnBoardingCloseCommandExecute(bool isCompleted = false)
         {
             _onBoardingGuideService.CloseOnBoarding(isCompleted);
             ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Pds_DataSummary, OnboardingStatus.Completed);
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
-            v_NavigationService.RemoveUpToAsync<DataSummaryViewModel>();
+            await v_NavigationService.RemoveUpToAsync<DataSummaryViewModel>();
+            // The summary under the walkthrough loads its tiles, now that its walkthrough is completed.
+            v_NavigationService.CurrentPageViewModel?.OnPageNavigated();
         }
         public override void OnBoardingGotItCommandExecute()
         {
