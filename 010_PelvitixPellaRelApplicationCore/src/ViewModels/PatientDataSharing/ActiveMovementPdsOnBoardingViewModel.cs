@@ -171,7 +171,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         {
             // Stop IGH onboarding
             onBoardingGuideService.CloseOnBoarding(isCompleted);
-            // This overload marks the Sharing workflow as Complete, whatever isCompleted is.
+            // This marks the active movement walkthrough as completed, whatever isCompleted is.
             ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Pds_ActiveMovement, OnboardingStatus.Completed);
 
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;

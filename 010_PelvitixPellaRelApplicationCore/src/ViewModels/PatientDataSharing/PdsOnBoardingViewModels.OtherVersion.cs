@@ -31,7 +31,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         /// <param name="unused">Not used.</param>
         internal void CheckAndInitiateOnBoarding(int unused)
         {
-            if (this.v_OnBoardingDisplayStatus != OnBoardingDisplayStatus.NotStarted)
+            if (this.OnBoardingDisplayStatus != OnBoardingDisplayStatus.NotStarted)
             {
                 var currentPage = (HeartRatePdsOnBoardingView)this.NavigationService.GetCurrentPage();
                 var onBoardingConfig = new HeartRateConfig
@@ -40,7 +40,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
                 };
                 this.onBoardingGuideService.ShowOnBoarding(onBoardingConfig);
                 this.OnboardingPageStatus = OnBoardingPageStatus.Page3;
-                this.v_OnBoardingDisplayStatus = OnBoardingDisplayStatus.NotStarted;
+                this.OnBoardingDisplayStatus = OnBoardingDisplayStatus.NotStarted;
             }
         }
     }

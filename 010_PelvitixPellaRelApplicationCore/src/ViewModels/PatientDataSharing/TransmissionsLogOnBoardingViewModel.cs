@@ -54,8 +54,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         {
             base.OnPageNavigated();
 
-            // The tooltip is shown only on iOS; every other platform gets the sample list without
-            // a highlighted overlay.
+            // The tooltip starts here on iOS only; on Android it starts once the page has its size
+            // (EnableDisableInteraction).
             if (
                 ApplicationContainer.Resolve<ICrossPlatformService>().GetMobilePlatform() != MobilePlatform.iOS
             )
@@ -79,7 +79,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         public override void OnBoardingCloseCommandExecute(bool isCompleted = false)
         {
             _onboardingGuideService.CloseOnBoarding(isCompleted);
-            // Records the communication-list onboarding as completed on every close, whether
+            // Records the transmissions log walkthrough as completed on every close, whether
             // dismissed or finished via Got It, so the guide is not offered again.
             ViewModelLocator.Resolve<IOnboardingStatusProvider>().SetOnboardingStatus(OnboardingWorkflow.Pds_TransmissionLog, OnboardingStatus.Completed);
             OnboardingPageStatus = OnBoardingPageStatus.PageClose;
