@@ -221,6 +221,7 @@ public class Patient
         MessageBoxId = (string)node["MessageBoxId"];
         TenantId = (string)node["TenantId"];
         TransmissionIntervalDays = (int?)node["TransmissionIntervalDays"] ?? 7;
+        DataSharingEnded = (bool?)node["DataSharingEnded"] ?? false;
         DeviceSerialNumber = (string)node["DeviceSerialNumber"];
         DeviceType = (string)node["DeviceType"];
         DeviceCommunicationId = Guid.TryParse((string)node["DeviceCommunicationId"], out var deviceCommunicationId) ? deviceCommunicationId : Guid.NewGuid();
