@@ -148,6 +148,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
             {
                 case SymptomMarkStatus.Finished:
                     _statusSubscription?.Dispose();
+                    v_ApplicationService.TapStopTimerAndCalculate(TouchEventWorkflow.SymptomMarkingStart);
                     SaveRecording();
                     v_PellaRelUser.StartDeviceCommunicationStatusCheckTimer(Identity);
                     v_CrossPlatformService.InvokeOnMainThread(() => v_NavigationService.NavigateToAsync<SymptomRecordingConfirmationViewModel>());
@@ -157,6 +158,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
                     break;
                 case SymptomMarkStatus.Failed:
                     _statusSubscription?.Dispose();
+                    v_ApplicationService.TapStopTimerAndCalculate(TouchEventWorkflow.SymptomMarkingStart, false);
                     LogSymptomMarkingEventsWithTimeElapsedToAnalytics(Constants.AnalyticsConstants.ANALYTICS_REFRESH_ACTION_RESULT_EVENT, true, status.ToString());
                     v_CrossPlatformService.InvokeOnMainThread(() => v_PopUpService.GeneratePopUp(PopUpNames.RecordingFailed));
                     break;

@@ -114,6 +114,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission
         {
             orionDeviceMonitorSubscription?.Dispose();
             orionDeviceMonitorSubscription = null;
+            v_ApplicationService.TapStopTimerAndCalculate(TouchEventWorkflow.ManualTransmissionStart, isAnyMessageReceived);
             OnStayCloseToTransmissionGotItCommandExecute();
         }
     }
