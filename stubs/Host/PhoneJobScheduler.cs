@@ -114,7 +114,7 @@ public sealed class PhoneJobScheduler : IBackgroundTaskSchedulerService
                     break;
                 case "messages":
                     // The head's TriggerEventSource.BackgroundTask is the enum's AppIsInBackground.
-                    await ((ApplicationService)ApplicationContainer.Resolve<IApplicationService>()).GetMessages(TriggerEventSource.AppIsInBackground);
+                    await ApplicationContainer.Resolve<IApplicationService>().GetMessages(TriggerEventSource.AppIsInBackground);
                     break;
             }
         }

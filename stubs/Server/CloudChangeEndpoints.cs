@@ -20,17 +20,12 @@ public static class CloudChangeEndpoints
 
         // The message is kept as sent, with an id and the date of now unless it has them.
         app.MapPost("/messageboxes/{messageBoxId}/messages", (string messageBoxId, string tenantId, JsonObject message) =>
-        {
-            var patient = state.Patients.Values.FirstOrDefault(p => p.MessageBoxId == messageBoxId && p.TenantId == tenantId);
-            if (patient == null)
+            StandInServer.WithMessageBox(state, messageBoxId, tenantId, patient =>
             {
-                return Results.NotFound();
-            }
-
-            message["Id"] ??= Guid.NewGuid().ToString();
-            message["Date"] ??= DateTime.UtcNow;
-            patient.Messages.Add(message);
-            return Results.Text(message.ToJsonString(), "application/json", statusCode: StatusCodes.Status201Created);
-        });
+                message["Id"] ??= Guid.NewGuid().ToString();
+                message["Date"] ??= DateTime.UtcNow;
+                patient.Messages.Add(message);
+                return Results.Text(message.ToJsonString(), "application/json", statusCode: StatusCodes.Status201Created);
+            }));
     }
 }

@@ -73,14 +73,8 @@ public static class StandInServer
     private static void MapPatientGateway(WebApplication app, ServerState state)
     {
         app.MapGet("/patients/{patientId}/heartrate", (string patientId, DateTime startDate, DateTime endDate) =>
-            WithPatient(state, patientId, patient =>
+            WithSharedData(state, patientId, patient =>
             {
-                // No content tells the app that the patient's data is no longer shared.
-                if (patient.DataSharingEnded)
-                {
-                    return Results.NoContent();
-                }
-
                 var days = patient.HeartRate.Where(day => day.Date >= startDate && day.Date <= endDate).OrderBy(day => day.Date).ToList();
 
                 return Results.Json(new
@@ -90,13 +84,8 @@ public static class StandInServer
                 });
             }));
         app.MapGet("/patients/{patientId}/activity", (string patientId, DateTime startDate, DateTime endDate) =>
-            WithPatient(state, patientId, patient =>
+            WithSharedData(state, patientId, patient =>
             {
-                if (patient.DataSharingEnded)
-                {
-                    return Results.NoContent();
-                }
-
                 var days = patient.Activity.Where(day => day.Date >= startDate && day.Date <= endDate).OrderBy(day => day.Date).ToList();
                 return Results.Json(new
                 {
@@ -105,11 +94,8 @@ public static class StandInServer
                 });
             }));
         app.MapGet("/patients/{patientId}/transmissionslog", (string patientId, DateTime startDate, DateTime endDate) =>
-            WithPatient(state, patientId, patient =>
-            {
-                var dates = patient.Transmissions.Where(date => date.Date >= startDate && date.Date <= endDate).OrderBy(date => date).ToList();
-                return patient.DataSharingEnded ? Results.NoContent() : Results.Json(new { TransmissionDates = dates });
-            }));
+            WithSharedData(state, patientId, patient =>
+                Results.Json(new { TransmissionDates = patient.Transmissions.Where(date => date.Date >= startDate && date.Date <= endDate).OrderBy(date => date).ToList() })));
         app.MapGet("/patients/{patientId}/transmissions", (string patientId) =>
             WithPatient(state, patientId, patient =>
             {
@@ -132,23 +118,32 @@ public static class StandInServer
                 return Results.Json(new { MissedTransmission = DateTime.UtcNow > last.AddDays(patient.TransmissionIntervalDays), IsUserAccountNameConfirmed = patient.Account?.EmailConfirmed ?? true, SymptomMarking = DeviceEndpoints.SymptomMarking(patient, request) });
             }));
         app.MapGet("/messageboxes/{messageBoxId}/messages", (string messageBoxId, string tenantId, string language, int pageNumber, int pageSize) =>
-        {
-            var patient = state.Patients.Values.FirstOrDefault(p => p.MessageBoxId == messageBoxId && p.TenantId == tenantId);
-            if (patient == null)
+            WithMessageBox(state, messageBoxId, tenantId, patient =>
             {
-                return Results.NotFound();
-            }
-
-            var page = patient.Messages.Where(message => (string)message["Language"] == language)
-                .OrderByDescending(message => (DateTime)message["Date"])
-                .Skip((Math.Max(pageNumber, 1) - 1) * pageSize).Take(pageSize);
-            return Results.Text(new JsonArray(page.Select(message => message.DeepClone()).ToArray()).ToJsonString(), "application/json");
-        });
+                var page = patient.Messages.Where(message => (string)message["Language"] == language)
+                    .OrderByDescending(message => (DateTime)message["Date"])
+                    .Skip((Math.Max(pageNumber, 1) - 1) * pageSize).Take(pageSize);
+                return Results.Text(new JsonArray(page.Select(message => message.DeepClone()).ToArray()).ToJsonString(), "application/json");
+            }));
     }
 
     internal static IResult WithPatient(ServerState state, string patientId, Func<Patient, IResult> answer)
     {
         return state.Patients.TryGetValue(patientId, out var patient) ? answer(patient) : Results.NotFound();
+    }
+
+    /// <summary>
+    /// The patient's shared health data; no content tells the app that it is no longer shared.
+    /// </summary>
+    private static IResult WithSharedData(ServerState state, string patientId, Func<Patient, IResult> answer)
+    {
+        return WithPatient(state, patientId, patient => patient.DataSharingEnded ? Results.NoContent() : answer(patient));
+    }
+
+    internal static IResult WithMessageBox(ServerState state, string messageBoxId, string tenantId, Func<Patient, IResult> answer)
+    {
+        var patient = state.Patients.Values.FirstOrDefault(p => p.MessageBoxId == messageBoxId && p.TenantId == tenantId);
+        return patient == null ? Results.NotFound() : answer(patient);
     }
 
     private static int? Average(IEnumerable<int?> values)

@@ -7,9 +7,6 @@ using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.About;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Help;
-using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice;
-using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
-using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Network;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Constants;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Model;
@@ -20,7 +17,6 @@ using Pelvitix.PellaRel.Infrastructure.Repository;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Pelvitix.Stubs.Host;
 using Prisatix.MAUI;
-using static Pelvitix.PellaRel.Tests.SymptomJournalTests;
 
 namespace Pelvitix.PellaRel.Tests;
 
@@ -60,17 +56,11 @@ public class AnalyticsTests : IClassFixture<AnalyticsServer>
     public void TheSignInPageIsTimedFromItsAppearingToTheSignIn()
     {
         var host = TestApp.StartPhone(TestApp.NewFolder());
-        host.Tap(4);
-        host.Settle();
-        Tap(host, "(FrameNA)");
-        Tap(host, "(AcknowledgeCheckBox)");
-        Tap(host, "(NavigateToLogin)");
+        SignUpSignInTests.ToSignIn(host);
         var agent = (PrisatixAgent)ApplicationContainer.Resolve<IPrisatix>();
         Assert.Empty(agent.CompletedActions);
 
-        Type(host, "(Email)", "ann@example.com");
-        Type(host, "(Password)", "Monitor2026");
-        Tap(host, "(SignIn)");
+        SignUpSignInTests.SignIn(host, "ann@example.com", "Monitor2026");
 
         Assert.Contains(agent.CompletedActions, action => action.Name == "SIGN_IN_PAGE_ACTION" && action.Duration > TimeSpan.Zero);
     }
@@ -98,7 +88,7 @@ public class AnalyticsTests : IClassFixture<AnalyticsServer>
     public async Task TheBluetoothEventsOfAManualTransmissionReachTheServersLogSink()
     {
         StartSignedIn();
-        var monitor = (LinqIIDeviceMonitor)ViewModelLocator.Resolve<ISymptomMarkingCommon>().GetDeviceMotitorByDeviceCommunicationId(ViewModelLocator.Resolve<IPellaRelUser>().CheckAndNotifyIfUserHasAnySavedCartridge().DeviceCommunicationId);
+        var monitor = SymptomMarkingTests.Monitor;
         var answered = monitor.TransmissionUplinkResponseReceived.FirstAsync().ToTask();
         monitor.InitiateManualTransmission();
         Assert.True(await answered.WaitAsync(TimeSpan.FromSeconds(20)));

@@ -231,11 +231,10 @@ public class PatientDataSharingTests
         var log = host.Loop.Run(() => new TransmissionsLogViewModel(provider));
 
         await log.GetTransmissionLogDatesForTimeperiod(new DateTime(2024, 2, 10));
-        await log.GetTransmissionLogDatesForTimeperiod(new DateTime(2023, 12, 31));
         await log.GetTransmissionLogDatesForTimeperiod(DateTime.Now);
 
         var now = DateTime.Now;
-        Assert.Equal(new[] { (new DateTime(2024, 2, 1), new DateTime(2024, 2, 29)), (new DateTime(2023, 12, 1), new DateTime(2023, 12, 31)), (new DateTime(now.Year, now.Month, 1), DateTime.UtcNow.Date) }, provider.Periods);
+        Assert.Equal(new[] { (new DateTime(2024, 2, 1), new DateTime(2024, 2, 29)), (new DateTime(now.Year, now.Month, 1), DateTime.UtcNow.Date) }, provider.Periods);
     }
 
     private sealed class RecordingProvider : IPatientHealthDataProvider

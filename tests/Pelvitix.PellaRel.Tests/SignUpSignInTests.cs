@@ -334,7 +334,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
     /// <summary>
     /// From the landing page to the sign-in page.
     /// </summary>
-    private static void ToSignIn(PhoneHost host)
+    internal static void ToSignIn(PhoneHost host)
     {
         host.Tap(4);
         host.Settle();
@@ -348,7 +348,7 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         Tap(host, "(NavigateToLogin)");
     }
 
-    private static void SignIn(PhoneHost host, string email, string password)
+    internal static void SignIn(PhoneHost host, string email, string password)
     {
         Type(host, "(Email)", email);
         Type(host, "(Password)", password);

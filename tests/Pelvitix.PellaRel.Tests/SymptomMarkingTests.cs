@@ -69,7 +69,7 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
 
     private static IPopUpService PopUps => ViewModelLocator.Resolve<IPopUpService>();
 
-    private static LinqIIDeviceMonitor Monitor => ViewModelLocator.Resolve<ISymptomMarkingCommon>().GetDeviceMotitorByDeviceCommunicationId(ViewModelLocator.Resolve<IPellaRelUser>().CheckAndNotifyIfUserHasAnySavedCartridge().DeviceCommunicationId);
+    internal static LinqIIDeviceMonitor Monitor => ViewModelLocator.Resolve<ISymptomMarkingCommon>().GetDeviceMotitorByDeviceCommunicationId(ViewModelLocator.Resolve<IPellaRelUser>().CheckAndNotifyIfUserHasAnySavedCartridge().DeviceCommunicationId);
 
     [Fact]
     public async Task WithoutNetworkThePhoneStaysNotPrimaryThenConfirmingMakesItPrimaryWithTheQuestionnaire()

@@ -12,6 +12,7 @@ using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
 using Pelvitix.PellaRel.Infrastructure.Network;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Model.AppCenterSchema;
+using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services;
 using Pelvitix.PellaRel.Infrastructure.Repository;
 using Pelvitix.PellaRel.Infrastructure.Utilities.ApplicationContainer;
 using Serilog;
@@ -27,7 +28,6 @@ namespace Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSi
     {
         private const string LastUploadedLogTimeKey = "LastUploadedLogTime";
         private const string UploadedLogLengthsKey = "UploadedLogLengths";
-        private const string InstallIdKey = "LogUploadInstallId";
         private const int LogBatchCount = 500;
 
         private static ILogger Logger => Log.Logger.ForContext("SourceContext", nameof(LogUploader));
@@ -92,7 +92,7 @@ namespace Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSi
                 Method = HttpMethod.Post,
                 ApiBaseUrl = PellaRelEnvironmentConfig.Current.DeviceGatewayBaseUrl,
                 ApiUrl = "logs",
-                Headers = new Dictionary<string, string> { { "Install-ID", InstallId() } },
+                Headers = new Dictionary<string, string> { { "Install-ID", ApplicationContainer.Resolve<IAppCenterDeviceInfo>().GetInstallId() } },
             };
             FireAndWaitCallResult answer = null;
             await ApplicationContainer.Resolve<INetworkService>().ExecuteAnonymousRequestFireAndWaitForCallBackAsync(apiInfo,
@@ -104,21 +104,6 @@ namespace Pelvitix.Infrastructure.Utilities.Logging.DeviceGatewaySink.DatabaseSi
             }
 
             return true;
-        }
-
-        /// <summary>
-        /// The installation's id, made at its first upload.
-        /// </summary>
-        private static string InstallId()
-        {
-            var installId = Storage.GetSecureValue<Guid>(InstallIdKey);
-            if (installId == Guid.Empty)
-            {
-                installId = Guid.NewGuid();
-                Storage.PutSecureValue(installId, InstallIdKey);
-            }
-
-            return installId.ToString();
         }
     }
 }

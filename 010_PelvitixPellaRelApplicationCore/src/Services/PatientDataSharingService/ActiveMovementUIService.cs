@@ -62,7 +62,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService
             }
         }
 
-        private List<string> GetWeekXAxisTexts(DateTime startDate, DateTime endDate)
+        internal static List<string> GetWeekXAxisTexts(DateTime startDate, DateTime endDate)
         {
             var XAxisPoints = new List<string>();
             DateTime date = startDate;
@@ -74,7 +74,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService
             return XAxisPoints;
         }
 
-        private List<string> GetMonthXAxisTexts(DateTime startDate, DateTime endDate)
+        internal static List<string> GetMonthXAxisTexts(DateTime startDate, DateTime endDate)
         {
             var XAxisPoints = new List<string>();
             DateTime date = startDate;

@@ -43,8 +43,6 @@ namespace Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService
 
         public LinearGraphData GetEmptyGraphData(ActivePdsSection pdsSection, DateTime startDate, DateTime endDate)
         {
-            var daysBetweenTexts = pdsSection == ActivePdsSection.WEEK ? 1 : 7;
-            var format = TranslateExtensionForViewModel.Localize(pdsSection == ActivePdsSection.WEEK ? ActiveMovementConstants.DateFormat : ActiveMovementConstants.DateAndMonthFormat);
             var graphData = new LinearGraphData
             {
                 XAxisMinDate = startDate.Date,
@@ -55,8 +53,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.PatientDataSharingService
                 FirstLinearGraphData = new List<GraphPointInfo>(),
                 SecondLinearGraphData = new List<GraphPointInfo>(),
             };
-            graphData.XAxisTexts = Enumerable.Range(0, graphData.XAxisMaxValue).Where(day => day % daysBetweenTexts == 0)
-                .Select(day => startDate.Date.AddDays(day).ToString(format, DateTimeExtension.ApplyCultureInfo())).ToList();
+            graphData.XAxisTexts = pdsSection == ActivePdsSection.WEEK ? ActiveMovementUiService.GetWeekXAxisTexts(startDate.Date, endDate.Date) : ActiveMovementUiService.GetMonthXAxisTexts(startDate.Date, endDate.Date);
             graphData.YAxisTexts = YAxisTexts(graphData.YAxisMinValue, graphData.YAxisMaxValue);
             return graphData;
         }
