@@ -39,7 +39,7 @@ public static class DeviceEndpoints
         app.MapPost("/patients/{patientId}/symptoms", (string patientId, JsonObject body) =>
             StandInServer.WithPatient(state, patientId, patient =>
             {
-                if (body["AnswerIds"] is not JsonArray { Count: > 0 })
+                if (body["AnswerIds"] is not JsonArray)
                 {
                     return Results.BadRequest();
                 }

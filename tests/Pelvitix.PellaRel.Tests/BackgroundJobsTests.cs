@@ -1,6 +1,8 @@
 using System.Net.Http.Json;
 using System.Reactive.Linq;
 using System.Text.Json.Nodes;
+using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
+using Pelvitix.PellaRel.Application.Core.Services.BackgroundTask;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
@@ -107,6 +109,42 @@ public class BackgroundJobsTests : IClassFixture<BackgroundJobsApp>
         File.AppendAllText(log, "third line\nfourth");
         RunJob("logupload");
         Assert.Equal(new[] { "first line", "second line", "third line" }, SentLines());
+    }
+
+    /// <summary>
+    /// The phone's scheduler counts from the universal time, as the Android head does: the first
+    /// upload is due at once in every time zone.
+    /// </summary>
+    [Fact]
+    public void TheFirstLogUploadIsDueFromTheUniversalTime()
+    {
+        var scheduler = new LogUploadDateRecorder();
+        new ApplicationService(null, null, new PlatformStateEvents(), scheduler).ScheduleBackgroundExecutionWorkers();
+        Assert.Equal(DateTimeKind.Utc, scheduler.LogUploadDate.Kind);
+        Assert.InRange(DateTime.UtcNow - scheduler.LogUploadDate, TimeSpan.Zero, TimeSpan.FromMinutes(1));
+    }
+
+    private sealed class LogUploadDateRecorder : IBackgroundTaskSchedulerService
+    {
+        public DateTime LogUploadDate { get; private set; }
+
+        public void ScheduleLogUploadTask(DateTime earliestDate, bool shouldReplaceExisting, Action<bool> completion) => LogUploadDate = earliestDate;
+
+        public void ScheduleMessagesDownloadTask(DateTime earliestDate, bool shouldReplaceExisting, Action<bool> completion) { }
+
+        public void ScheduleFlexDownloadTask(DateTime earliestDate, bool shouldReplaceExisting, Action<bool> completion) { }
+
+        public void ScheduleBackgroundFetchTask(DateTime earliestDate, bool shouldReplaceExisting, Action<bool> completion) { }
+
+        public void CancelNotificationDownloadTask() { }
+
+        public void CancelLogUploadTask() { }
+
+        public void CancelFlexDownloadTask() { }
+
+        public void CancelBackgroundFetchTask() { }
+
+        public void CancelAllScheduledTask() { }
     }
 
     private string[] SentLines() => _app.Server.State.AnalyticsLogs.Where(entry => (string)entry["name"] == "app.log").Select(entry => (string)entry["typedProperties"][0]["value"]).ToArray();

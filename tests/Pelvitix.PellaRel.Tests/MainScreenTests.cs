@@ -15,6 +15,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Application.Core.ViewModels.TellMeMorePage;
+using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Enums;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.Configuration.FeatureConfiguration;
 using Pelvitix.PellaRel.Domain.OnboardingProvider.OnboardingProvider;
@@ -263,6 +264,15 @@ public class MainScreenTests
         Assert.Equal(new[] { "tile_send_transmission", "tile_symptom", "tile_my_vitals", "tile_symptom_journal" }, Lines(host).Where(line => line.Contains("Label \"tile_")).Select(line => line.Split('"')[1]));
         Assert.Contains("(SecondaryDeviceBannerButton)", host.Screen());
 
+        // Made the phone that records symptoms, pending until the monitor is heard, it has no banner.
+        SymptomMarkingTests.Monitor.ScanTimeout = TimeSpan.FromSeconds(1);
+        Tap(host, "(SecondaryDeviceBannerButton)");
+        Tap(host, "(SymptomMarkingNotPrimaryDevicePrimaryButton)");
+        Tap(host, "(BtnExit)");
+        SymptomMarkingTests.Until(host, () => host.CurrentViewModel is DashboardPageViewModel);
+        Assert.Equal(SymptomMarkingStatus.Pending, Account.SymptomMarking);
+        Assert.DoesNotContain("(SecondaryDeviceBannerButton)", host.Screen());
+
         TapItem(host, "\"tile_my_vitals\"");
         Assert.IsType<MyVitalsMainPageViewModel>(host.CurrentViewModel);
         host.Back();
@@ -305,16 +315,30 @@ public class MainScreenTests
     }
 
     [Fact]
-    public async Task CardsClosedBeforeThePrivacyStatementIsAgreedLeadToTheTermsOfUse()
+    public async Task CardsWaitUntilTheTermsOfUseAndThePrivacyStatementAreAgreed()
     {
         await using var server = await StartServerAsync("[ { \"DaysAgo\": 1 } ]", Notifications("DismissibleCard"));
         var folder = TestApp.NewFolder();
         await StartSignedInAsync(server, folder);
         await Account.UpdatePrivacyStatementAgreedVersion(string.Empty);
         var host = await StartSignedInAsync(server, folder);
-        Tap(host, "(NotificationAcknowledged)");
-        Tap(host, "(NotificationAcknowledged)");
         Assert.IsType<TermsOfUseViewModel>(host.CurrentViewModel);
+        Tap(host, "(AgreeButton)");
+        Tap(host, "(AgreeButton)");
+        Assert.IsType<DismissibleNotificationCardViewModel>(host.CurrentViewModel);
+    }
+
+    [Fact]
+    public async Task ClosedCardsLeadAPatientWhomTheClinicHasNotEnrolledToWaitForIt()
+    {
+        await using var server = await StartServerAsync("[ { \"DaysAgo\": 1 } ]", Notifications("DismissibleCard"));
+        var folder = TestApp.NewFolder();
+        await StartSignedInAsync(server, folder);
+        await Account.UpdateIsPatientEnrolled(false);
+        var host = await StartSignedInAsync(server, folder);
+        Tap(host, "(NotificationAcknowledged)");
+        Tap(host, "(NotificationAcknowledged)");
+        Assert.IsType<SignUpWaitingForEnrollmentViewModel>(host.CurrentViewModel);
     }
 
     [Fact]

@@ -11,6 +11,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
 using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink;
 using Pelvitix.PellaRel.Domain.ClinicProvider.CareLink.PatientGateway.Request;
@@ -265,15 +266,20 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     }
 
     [Fact]
-    public void ForceQuitShowsMoreOrLessOfItsExplanation()
+    public void ForceQuitShowsMoreOrLessOfItsExplanationAndIUnderstandLeadsToTheMainTabs()
     {
-        var forceQuit = ViewModelLocator.Resolve<ForceQuitViewModel>();
+        Run(() => Navigation.NavigateToAsync<ForceQuitViewModel>());
+        var forceQuit = Assert.IsType<ForceQuitViewModel>(Host.CurrentViewModel);
         forceQuit.MoreButtonCommand.Execute(null);
         Assert.True(forceQuit.IsLessVisible);
         Assert.False(forceQuit.IsMoreVisible);
         forceQuit.LessButtonCommand.Execute(null);
         Assert.True(forceQuit.IsMoreVisible);
         Assert.False(forceQuit.IsLessVisible);
+
+        // The main screen, with the walkthrough of a first visit over it.
+        Tap(Index(Host.Screen(), "Button", -1));
+        Assert.IsType<MainTabbedPageOnboardingViewModel>(Host.CurrentViewModel);
     }
 
     private CareLinkIdentity Identity(string patientId) => TestApp.Patient(patientId, _app.Server.Url);

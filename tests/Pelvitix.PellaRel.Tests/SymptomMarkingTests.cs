@@ -15,6 +15,7 @@ using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Enums;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Common;
 using Pelvitix.PellaRel.Domain.PatientDeviceInteraction.SymptomMarkingContext.Services;
+using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory.Interfaces;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.MELVARIADeviceAndroid;
 using Pelvitix.Stubs.Host;
@@ -41,7 +42,7 @@ public sealed class MonitorServer : IAsyncLifetime
     {
         var questionnaire = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "featureconfiguration.json"));
         Server = await ServerFixture.StartAsync(
-            $$"""[ { "PatientId": "P-1001", "DeviceSerialNumber": "{{SerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 1 } ] }, { "PatientId": "P-1002", "DeviceSerialNumber": "{{OtherSerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 9 } ] } ]""",
+            $$"""[ { "PatientId": "P-1001", "DeviceSerialNumber": "{{SerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 1 } ] }, { "PatientId": "P-1002", "DeviceSerialNumber": "{{OtherSerialNumber}}", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 9 } ] }, { "PatientId": "P-1003", "DeviceSerialNumber": "RLA345678C", "DeviceType": "Boston_Scientific_LINQII", "Transmissions": [ { "DaysAgo": 1 } ] } ]""",
             ("featureconfiguration.json", questionnaire));
     }
 
@@ -133,6 +134,24 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
     }
 
     [Fact]
+    public void ARecordingWithNothingPickedIsKeptOnceAndTheNextSendsOnlyItsOwnAnswers()
+    {
+        var host = StartPhone(primary: true, patientId: "P-1003", serialNumber: "RLA345678C");
+        var marks = _server.Server.State.Patients["P-1003"].SymptomMarks;
+        var before = marks.Count;
+        Open<SymptomMarkingViewModel>(host);
+        Tap(host, NextButton, -2);
+        Tap(host, NextButton, -2);
+        Tap(host, "Submit");
+        Until(host, () => marks.Count == before + 1);
+        Record(host, new[] { 2 }, answer: 1);
+        Tap(host, "Submit");
+        Until(host, () => marks.Count == before + 2);
+
+        Assert.Equal(new[] { 0, 2 }, marks.Skip(before).Select(mark => mark["AnswerIds"].AsArray().Count));
+    }
+
+    [Fact]
     public void OutOfRangeTheRecordingTimesOutAndGivesUpOrRetriesOnceInRange()
     {
         var host = StartPhone(primary: true);
@@ -195,6 +214,8 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
         Assert.True(Monitor.CanPerformManualTransmission());
         Assert.False((await user.PerformDeviceCommunicationStatusCheck(identity)).DeviceCommunicationStatus.MissedTransmission);
         Assert.Contains(Transmissions("P-1002"), date => date.Date == DateTime.UtcNow.Date);
+        // The history that the send tile reads has it at once.
+        Assert.Contains(ViewModelLocator.Resolve<ITransmissionHistoryService>().GetTransmissions(), transmission => transmission.TransmissionDate.Date == DateTime.UtcNow.Date);
         var acknowledgement = Phone.Monitor.Acknowledgements.Last();
         Assert.Equal(0UL, BitConverter.ToUInt64(acknowledgement, 1));
     }

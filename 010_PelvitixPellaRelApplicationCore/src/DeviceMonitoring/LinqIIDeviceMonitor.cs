@@ -10,6 +10,8 @@ using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Enums;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.GalaxyDeviceBase;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.PromiscuousScan;
+using Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Enums;
+using Pelvitix.PellaRel.Domain.TransmissionHistoryProvider.TransmissionHistory.Interfaces;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Platform.AnalyticsService.Services;
@@ -139,6 +141,8 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
                     var cartridge = CartridgeRepository.GetCarelinkCartridgeFromRepository();
                     await ApplicationContainer.Resolve<ICommStateCallService>().SendUplink(cartridge?.CareLinkIdentity, uplink);
                     success = true;
+                    // The transmission history has the uplink's transmission before the session's end is told.
+                    await ApplicationContainer.Resolve<ITransmissionHistoryService>().GetTransmissionHistoryFromCloud(cartridge?.CareLinkIdentity, TriggerEventSource.AppMovedToForeground);
                 }
             }
             catch (OperationCanceledException)

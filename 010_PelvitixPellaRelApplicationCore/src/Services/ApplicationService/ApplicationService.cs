@@ -224,7 +224,7 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
                 return;
             }
 
-            var now = DateTime.Now;
+            var now = DateTime.UtcNow;
             scheduler.ScheduleMessagesDownloadTask(now, false, done => Logger.Debug("Messages download scheduled: {Done}", done));
             scheduler.ScheduleLogUploadTask(now, false, done => Logger.Debug("Log upload scheduled: {Done}", done));
             scheduler.ScheduleFlexDownloadTask(now, false, done => Logger.Debug("Feature configuration download scheduled: {Done}", done));

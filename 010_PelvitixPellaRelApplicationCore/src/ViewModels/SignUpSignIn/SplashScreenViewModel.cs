@@ -1,5 +1,6 @@
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
+using Pelvitix.PellaRel.Domain.UserManagement.Model;
 using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
@@ -8,8 +9,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
     /// The first screen, shown while the app starts; the result of the loading process decides
     /// the next screen. When the notification cards that the loading process showed are closed,
     /// the patient's state decides it: the terms of use for a signed-in patient who has not agreed
-    /// to them and the privacy statement of this version, the main screen for one who has, else
-    /// sign-up or sign-in.
+    /// to them and the privacy statement of this version, then the screen of the patient's
+    /// navigation action as at launch (the main screen for an enrolled patient), else sign-up or
+    /// sign-in.
     /// </summary>
     public class SplashScreenViewModel : ViewModelBase
     {
@@ -33,7 +35,18 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             }
             else if (v_PellaRelUser.HasUserLoggedIn())
             {
-                await v_NavigationService.ReInitializeAsync<MainTabbedPageViewModel>();
+                switch (v_PellaRelUser.DetermineNavigationAction(v_PellaRelUser.UserAccountState, true))
+                {
+                    case NavigationAction.CheckMyEmail:
+                        await v_NavigationService.ReInitializeAsync<RegisteredCheckEmailViewModel>();
+                        break;
+                    case NavigationAction.PendingSignUp:
+                        await v_NavigationService.ReInitializeAsync<SignUpWaitingForEnrollmentViewModel>();
+                        break;
+                    default:
+                        await v_NavigationService.ReInitializeAsync<MainTabbedPageViewModel>();
+                        break;
+                }
             }
             else
             {

@@ -100,7 +100,8 @@ public class DashboardPageViewModel : ViewModelBase
     {
         var items = v_FeatureConfigurationService.GetDashboardItems(v_FeatureConfigurationService.GetFeatureConfigurationParameters()) ?? new();
         DashboardButtons = new ObservableCollection<DashboardButtonInfo>(DashboardPageOnboardingViewModel.DashboardItemsToButtonInfos(items));
-        IsSecondaryDeviceBannerVisible = DashboardButtons.Any(button => button.Id == FeatureIdentifier.SymptomMarkingOption) && v_PellaRelUser.UserAccountState.SymptomMarking != SymptomMarkingStatus.Active;
+        var symptomMarking = v_PellaRelUser.UserAccountState.SymptomMarking;
+        IsSecondaryDeviceBannerVisible = DashboardButtons.Any(button => button.Id == FeatureIdentifier.SymptomMarkingOption) && symptomMarking != SymptomMarkingStatus.Active && symptomMarking != SymptomMarkingStatus.Pending;
         Logger.Information("Dashboard tiles: {Tiles}", string.Join(",", DashboardButtons.Select(button => button.Id)));
     }
 

@@ -1,3 +1,5 @@
+using Pelvitix.PellaRel.Application.Core.ViewModels.ForceQuit;
+
 namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
 {
     /// <summary>
@@ -14,6 +16,9 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
         public ForceQuitView()
         {
             InitializeComponent();
+
+            // The first commit hides these paths.
+            btnSubmit.SetBinding(Button.CommandProperty, nameof(ForceQuitViewModel.IUnderstandButtonCommand));
         }
     }
 }

@@ -42,19 +42,19 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
 
             ResourceDictionary resources = new ResourceDictionary();
             Resources = resources;
-            resources.Add(BorderFocusColorConverterKey, new BorderFocusColorConverter());
+            resources[BorderFocusColorConverterKey] = new BorderFocusColorConverter();
 
             Style frameStyle = new Style(typeof(Frame));
             frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.HasShadowProperty, Value = false });
             frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.CornerRadiusProperty, Value = 0f });
-            frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.BorderColorProperty, Value = FindResource(StyleBorderColorKey) });
-            resources.Add(FrameStyleKey, frameStyle);
+            frameStyle.Setters.Add(new Setter { Property = Microsoft.Maui.Controls.Frame.BorderColorProperty, Value = FindResource(StyleBorderColorKey) as Color });
+            resources[FrameStyleKey] = frameStyle;
 
             FlowDirection = Device.FlowDirection;
             Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
             NavigationPage.SetHasBackButton(this, false);
             NavigationPage.SetHasNavigationBar(this, false);
-            BackgroundColor = (Color)FindResource(PageBackgroundColorKey);
+            BackgroundColor = FindResource(PageBackgroundColorKey) as Color;
 
             RootGrid = new Grid
             {
@@ -73,7 +73,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
 
             Grid headerGrid = new Grid
             {
-                Style = (Style)FindResource(HeaderStyleKey)
+                Style = FindResource(HeaderStyleKey) as Style
             };
             Grid.SetRow(headerGrid, 0);
             pageGrid.Children.Add(headerGrid);
@@ -122,10 +122,10 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             Frame frame = new Frame
             {
                 Margin = new Thickness(32, 40, 31, 0),
-                Style = (Style)FindResource(FrameStyleKey),
+                Style = FindResource(FrameStyleKey) as Style,
                 HasShadow = false,
                 Padding = new Thickness(0),
-                BorderColor = (Color)FindResource(FrameBorderColorKey),
+                BorderColor = FindResource(FrameBorderColorKey) as Color,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
@@ -160,7 +160,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             };
             secondMessageLabel.FormattedText = (FormattedString)Translate(SecondMessageTextKey, secondMessageLabel, Label.FormattedTextProperty);
             secondMessageLabel.SetBinding(VisualElement.StyleProperty, CreateStyleBinding(MessageStyleParameter));
-            secondMessageLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(SecondOptionVisiblePath));
+            secondMessageLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = SecondOptionVisiblePath });
             stackLayout.Children.Add(secondMessageLabel);
 
             Button firstActionButton = new Button
@@ -172,7 +172,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             firstActionButton.SetBinding(Button.TextProperty, CreateTextBinding(FirstActionTextKey));
             firstActionButton.SetBinding(VisualElement.StyleProperty, CreateStyleBinding(LinkButtonStyleParameter));
             firstActionButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(FirstOptionVisiblePath));
-            firstActionButton.SetBinding(Button.CommandProperty, new Binding(FirstActionCommandPath, source: this));
+            firstActionButton.SetBinding(Button.CommandProperty, new Binding { Path = FirstActionCommandPath, Source = this });
             stackLayout.Children.Add(firstActionButton);
 
             Button secondActionButton = new Button
@@ -183,8 +183,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             };
             secondActionButton.SetBinding(Button.TextProperty, CreateTextBinding(SecondActionTextKey));
             secondActionButton.SetBinding(VisualElement.StyleProperty, CreateStyleBinding(LinkButtonStyleParameter));
-            secondActionButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(SecondOptionVisiblePath));
-            secondActionButton.SetBinding(Button.CommandProperty, new Binding(SecondActionCommandPath, source: this));
+            secondActionButton.SetBinding(VisualElement.IsVisibleProperty, new Binding { Path = SecondOptionVisiblePath });
+            secondActionButton.SetBinding(Button.CommandProperty, new Binding { Path = SecondActionCommandPath, Source = this });
             stackLayout.Children.Add(secondActionButton);
 
             frame.Content = stackLayout;
@@ -198,7 +198,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             Grid.SetRow(btnSubmit, 3);
             Grid.SetColumn(btnSubmit, 0);
             Grid.SetColumnSpan(btnSubmit, 3);
-            btnSubmit.SetBinding(Button.CommandProperty, new Binding(SubmitCommandPath));
+            btnSubmit.SetBinding(Button.CommandProperty, new Binding { Path = SubmitCommandPath });
             btnSubmit.Text = (string)Translate(SubmitTextKey, btnSubmit, Button.TextProperty);
             btnSubmit.SetBinding(VisualElement.StyleProperty, CreateStyleBinding(SubmitButtonStyleParameter));
             contentGrid.Children.Add(btnSubmit);
@@ -212,17 +212,19 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
 
         private Binding CreateStyleBinding(string converterParameter)
         {
-            return new Binding(
-                StyleBindingPath,
-                converter: (IValueConverter)FindResource(StyleConverterKey),
-                converterParameter: converterParameter);
+            return new Binding
+            {
+                Path = StyleBindingPath,
+                Converter = FindResource(StyleConverterKey) as IValueConverter,
+                ConverterParameter = converterParameter
+            };
         }
 
         private Binding CreateTextBinding(string textKey)
         {
             return new Binding(
                 ".",
-                converter: (IValueConverter)FindResource(ButtonTextConverterKey),
+                converter: FindResource(ButtonTextConverterKey) as IValueConverter,
                 source: Translate(textKey, null, null));
         }
 
@@ -239,7 +241,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
                 return value;
             }
 
-            return Microsoft.Maui.Controls.Application.Current?.Resources[key];
+            return Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out value) == true ? value : null;
         }
 
         private sealed class ValueTargetProvider : IServiceProvider, IProvideValueTarget

@@ -48,14 +48,18 @@ public abstract class Evaluator : IStatusEvaluator
     public abstract Task<LoadingEvaluationResult> EvaluateStatus(LoadingEvaluationResult evaluationResult, bool isLaunchNotResume);
 
     /// <summary>
-    /// Notification cards are looked for when a signed-in patient starts the app and nothing
-    /// earlier in the chain failed.
+    /// Notification cards are looked for when a signed-in patient who has agreed to the terms of
+    /// use and the privacy statement of this version starts the app and nothing earlier in the
+    /// chain failed.
     /// </summary>
     protected bool ShouldNotificationCardEvaluationContinuationCheckResult(LoadingEvaluationResult evaluationResult)
     {
+        var version = v_CrossPlatformService.GetAppVersionInfo();
         return evaluationResult.IsLaunchNotResume
                && evaluationResult.LoadingEvaluationStatus == LoadingEvaluationStatus.PassedSoFar
-               && v_PellaRelUser.HasUserLoggedIn();
+               && v_PellaRelUser.HasUserLoggedIn()
+               && v_PellaRelUser.UserAccountState.TermsOfServiceAgreedVersion == version
+               && v_PellaRelUser.UserAccountState.PrivacyStatementAgreedVersion == version;
     }
 
     /// <summary>
