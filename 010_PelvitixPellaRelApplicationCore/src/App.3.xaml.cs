@@ -61,6 +61,8 @@ namespace Pelvitix.PellaRel.Application.Core
         public App()
         {
             InitializeComponent();
+            // The missed-transmission sheet's icon colour, under the key that its view model looks up.
+            Resources.Add(rzyoila2.vysdv5xf("", 19550), Color.FromArgb("#C77700"));
 
             Task.Run<Task<bool>>(async () =>
             {

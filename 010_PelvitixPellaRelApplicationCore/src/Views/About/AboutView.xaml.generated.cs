@@ -167,7 +167,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 }
             };
             var firstItemTap = new TapGestureRecognizer();
-            firstItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ViewModels.About.AboutViewModel.ContactUsCommand)));
+            firstItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 54396)));
             firstItemTap.NumberOfTapsRequired = 8;
             firstItemGrid.GestureRecognizers.Add(firstItemTap);
             var firstItemLabel = new Label
@@ -214,7 +214,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 }
             };
             var secondItemTap = new TapGestureRecognizer();
-            secondItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ViewModels.About.AboutViewModel.LegalInformationCommand)));
+            secondItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 45458)));
             secondItemTap.NumberOfTapsRequired = 6;
             secondItemGrid.GestureRecognizers.Add(secondItemTap);
             var secondItemLabel = new Label
@@ -280,7 +280,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 }
             };
             var thirdItemTap = new TapGestureRecognizer();
-            thirdItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(nameof(ViewModels.About.AboutViewModel.PrivacyStatementCommand)));
+            thirdItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 37515)));
             thirdItemTap.NumberOfTapsRequired = 5;
             thirdItemGrid.GestureRecognizers.Add(thirdItemTap);
             var thirdItemLabel = new Label

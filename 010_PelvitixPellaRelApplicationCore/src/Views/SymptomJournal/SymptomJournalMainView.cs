@@ -1,3 +1,4 @@
+using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 using Pelvitix.PellaRel.Domain.PatientEngagement.SymptomJournalContext.Model;
 using Microsoft.Maui.Controls;
@@ -19,6 +20,16 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
         public SymptomJournalMainView()
         {
             InitializeComponent();
+
+            // The first commit hides these paths: the page joins its controls to the view model's members.
+            SymptomJournalLayout.Children.OfType<Grid>().SelectMany(grid => grid.Children).OfType<NavigationBarButton>().Single()
+                .SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(nameof(SymptomJournalMainViewModel.BackButtonCommand)));
+            SymptomListView.SetBinding(ItemsView.ItemsSourceProperty, new Binding(nameof(SymptomJournalMainViewModel.SymptomJournalEntries)));
+            ((Layout)SymptomListView.Header).GetVisualTreeDescendants().OfType<WordWrapButton>().Single()
+                .SetBinding(Button.CommandProperty, new Binding(nameof(SymptomJournalMainViewModel.AddSymptomCommand)));
+            NoSymptomLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SymptomJournalMainViewModel.IsNoSymptomVisible)));
+            LoadMoreButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SymptomJournalMainViewModel.IsLoadMoreVisible)));
+            LoadMoreButton.SetBinding(Button.CommandProperty, new Binding(nameof(SymptomJournalMainViewModel.LoadMoreCommand)));
         }
 
         /// <summary>

@@ -19,7 +19,6 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 	using global::Pelvitix.PellaRel.Application.Core.Controls;
 	using global::Pelvitix.PellaRel.Application.Core.Converters;
 	using global::Pelvitix.PellaRel.Application.Core.Localization;
-	using global::Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal;
 
 	/// <summary>
 	/// Symptom journal main view.
@@ -87,7 +86,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			backButton.NavigationText = (string)Translate(DecodeString("", 54780), backButton, NavigationBarButton.NavigationTextProperty, nameScope);
 			backButton.SetValue(NavigationBarButton.NavigationAutomationIdProperty, DecodeString("", 54780));
 			backButton.Margin = new Thickness(-4, 0, 0, 0);
-			backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(nameof(SymptomJournalMainViewModel.BackButtonCommand)));
+			backButton.SetBinding(NavigationBarButton.NavigationCommandProperty, new Binding(DecodeString("", 15257)));
 			backButton.SetValue(NavigationBarButton.IsBackButtonProperty, true);
 			navigationGrid.Children.Add(backButton);
 			SymptomJournalLayout.Children.Add(navigationGrid);
@@ -96,7 +95,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			Grid.SetRow(SymptomListView, 1);
 			SymptomListView.HorizontalOptions = LayoutOptions.Fill;
 			SymptomListView.VerticalOptions = LayoutOptions.Fill;
-			SymptomListView.SetBinding(ItemsView.ItemsSourceProperty, new Binding(nameof(SymptomJournalMainViewModel.SymptomJournalEntries)));
+			SymptomListView.SetBinding(ItemsView.ItemsSourceProperty, new Binding(DecodeString("", 26546)));
 			SymptomListView.SelectionMode = SelectionMode.Single;
 			SymptomListView.IsEnabled = true;
 			var listFlowDirection = new OnPlatform<global::Microsoft.Maui.FlowDirection>();
@@ -178,7 +177,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			var addSymptomTextBinding = new Binding(".", converter: (IValueConverter)GetResource(DecodeString("", 64295)));
 			addSymptomTextBinding.Source = Translate(DecodeString("", 26846), addSymptomTextBinding, typeof(Binding).GetProperty(nameof(Binding.Source)), nameScope);
 			addSymptomButton.SetBinding(Button.TextProperty, addSymptomTextBinding);
-			addSymptomButton.SetBinding(Button.CommandProperty, new Binding(nameof(SymptomJournalMainViewModel.AddSymptomCommand)));
+			addSymptomButton.SetBinding(Button.CommandProperty, new Binding(DecodeString("", 51936)));
 			introductionGrid.Children.Add(addSymptomButton);
 			introductionLayout.Children.Add(introductionGrid);
 			headerGrid.Children.Add(introductionLayout);
@@ -209,7 +208,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 			NoSymptomLabel.Margin = new Thickness(15, 13, 15, 13);
 			NoSymptomLabel.TextColor = (Color)GetResource(DecodeString("⢮⢟⢂⢎⣚⢛⢔⢞⣚⢳⢙⢕⢔⣕⢸⢖⢛⢙⢑⣚⢲⢓⢝⢒⣚⢿⢗⢊⢒⢛⢉⢓⢉", 10490));
 			NoSymptomLabel.Text = (string)Translate(DecodeString("", 14556), NoSymptomLabel, Label.TextProperty, nameScope);
-			NoSymptomLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SymptomJournalMainViewModel.IsNoSymptomVisible)));
+			NoSymptomLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(DecodeString("", 20781)));
 			header.Children.Add(NoSymptomLabel);
 			SymptomListView.Header = header;
 
@@ -227,14 +226,14 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomJournal
 				NumberStyles.Integer,
 				CultureInfo.InvariantCulture,
 				out var cornerRadius) ? cornerRadius : -1;
-			LoadMoreButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(SymptomJournalMainViewModel.IsLoadMoreVisible)));
+			LoadMoreButton.SetBinding(VisualElement.IsVisibleProperty, new Binding(DecodeString("ീ൬൵ൈൣ൹ൿ\u0D64൨ൾൟ൨൬൮\u0D65൨൩", 3341)));
 			LoadMoreButton.HorizontalOptions = LayoutOptions.Center;
 			var loadMoreTextBinding = new Binding(".");
 			loadMoreTextBinding.Source = Translate(DecodeString("", 64915), loadMoreTextBinding, typeof(Binding).GetProperty(nameof(Binding.Source)), nameScope);
 			LoadMoreButton.SetBinding(Button.TextProperty, loadMoreTextBinding);
 			LoadMoreButton.VerticalOptions = LayoutOptions.Fill;
 			LoadMoreButton.SetBinding(VisualElement.StyleProperty, new Binding(DecodeString("", 43920), converter: (IValueConverter)GetResource(DecodeString("", 30471)), converterParameter: nameof(LoadMoreButton)));
-			LoadMoreButton.SetBinding(Button.CommandProperty, new Binding(nameof(SymptomJournalMainViewModel.LoadMoreCommand)));
+			LoadMoreButton.SetBinding(Button.CommandProperty, new Binding(DecodeString("", 49784)));
 			footer.Children.Add(LoadMoreButton);
 			SymptomListView.Footer = footer;
 

@@ -48,8 +48,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
 
 			var tapGestureRecognizer = new TapGestureRecognizer();
-			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext." + nameof(VM.MakeCheckBoxVisibleCommand), source: root));
-			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(AnswerIdPath));
+			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(Decode("ڋڠڧڭڠڧڮڊڦڧڽڬڱڽۧڄڨڢڬڊڡڬڪڢڋڦڱڟڠںڠګڥڬڊڦڤڤڨڧڭ", 1737), source: FindReference(Decode("", 46605), nameScope)));
+			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("AriaDescriptionWithSelectedState"));
 			grid.GestureRecognizers.Add(tapGestureRecognizer);
 
 			var gridHeight = new OnPlatform<double>();
@@ -69,7 +69,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			var checkedTrigger = new Trigger(typeof(CustomRadioButton))
 			{
 				Property = CustomRadioButton.IsCheckedProperty,
-				Value = bool.TryParse(Decode("\uF0CD\uF0EB\uF0EC\uF0FC", 61593), out var isChecked) && isChecked
+				// Its value is a hidden text, which no converter reads as a value of IsChecked: the trigger keeps none.
 			};
 			checkedTrigger.Setters.Add(new Setter
 			{
@@ -88,7 +88,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			var uncheckedTrigger = new Trigger(typeof(CustomRadioButton))
 			{
 				Property = CustomRadioButton.IsCheckedProperty,
-				Value = bool.TryParse(Decode("", 32676), out var isUnchecked) && isUnchecked
+				// Its value is a hidden text, which no converter reads as a value of IsChecked: the trigger keeps none.
 			};
 			var uncheckedDescription = new OnPlatform<string>();
 			uncheckedDescription.Platforms.Add(CreateOn(platformA, Decode("", 64119)));
@@ -109,7 +109,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			label.HorizontalOptions = LayoutOptions.Fill;
 			label.HorizontalTextAlignment = TextAlignment.Start;
 			label.SetBinding(VisualElement.StyleProperty, new Binding("WidthRequest", converter: (IValueConverter)FindResource("ItemDescriptionStyle", label, grid), converterParameter: Decode("", 38241)));
-			label.SetBinding(Label.TextProperty, new Binding("Item1." + nameof(PatientSymptomsJournalAnswer.AnswerText)));
+			label.SetBinding(Label.TextProperty, new Binding(Decode("", 50565)));
 			label.TextColor = (Color)FindResource(Decode("ﰿﰝﰆﰂﰎﰝﰖﱏﰡﰊﰚﰛﰝﰎﰃﰜﱀﰬﰇﰎﰝﰌﰀﰎﰃﱏﰨﰝﰎﰖ", 64623), label, grid);
 			label.VerticalOptions = LayoutOptions.Center;
 			label.VerticalTextAlignment = TextAlignment.Center;
@@ -130,10 +130,18 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			toolTipImage.VerticalOptions = LayoutOptions.Center;
 
 			var toolTipBehaviour = new AddToolTipBehaviour();
-			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandProperty, new Binding("BindingContext." + nameof(VM.ToolTipCommand), source: root));
-			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandParameterProperty, new Binding(AnswerIdPath));
+			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandProperty, new Binding("BindableProperty", source: FindReference(Decode("", 46605), nameScope)));
+			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandParameterProperty, new Binding("AriaDescriptionWithSelectedState"));
 			toolTipImage.Behaviors.Add(toolTipBehaviour);
 			grid.Children.Add(toolTipImage);
+
+			// The first commit hides these paths, and names for the commands' parameter a member that a row has not:
+			// the row's tap and tool tip run the page's commands with the answer's id, and its label shows the answer.
+			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext." + nameof(VM.MakeCheckBoxVisibleCommand), source: root));
+			tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding(AnswerIdPath));
+			label.SetBinding(Label.TextProperty, new Binding("Item1." + nameof(PatientSymptomsJournalAnswer.AnswerText)));
+			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandProperty, new Binding("BindingContext." + nameof(VM.ToolTipCommand), source: root));
+			toolTipBehaviour.SetBinding(AddToolTipBehaviour.CommandParameterProperty, new Binding(AnswerIdPath));
 
 			cell.View = grid;
 			return cell;
