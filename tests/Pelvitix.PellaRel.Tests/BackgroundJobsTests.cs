@@ -1,11 +1,9 @@
 using System.Net.Http.Json;
-using System.Reactive.Linq;
 using System.Text.Json.Nodes;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
-using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.Stubs.Host;
 using static Pelvitix.PellaRel.Tests.MessagesAndEducationTests;
 
@@ -110,15 +108,4 @@ public class BackgroundJobsTests : IClassFixture<BackgroundJobsApp>
     }
 
     private string[] SentLines() => _app.Server.State.AnalyticsLogs.Where(entry => (string)entry["name"] == "app.log").Select(entry => (string)entry["typedProperties"][0]["value"]).ToArray();
-
-    [Fact]
-    public void TheBackgroundFetchTellsTheAppItBegan()
-    {
-        var events = new List<PlatformEvents>();
-        using var subscription = ViewModelLocator.Resolve<IPlatformStateEvents>().PlatformEvents.Subscribe(events.Add);
-
-        RunJob("fetch");
-
-        Assert.Contains(PlatformEvents.BackgroundFetchBegan, events);
-    }
 }

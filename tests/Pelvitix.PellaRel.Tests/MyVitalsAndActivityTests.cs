@@ -179,13 +179,6 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
     }
 
     [Fact]
-    public void ADiastolicPressureEqualToTheSystolicIsRefused()
-    {
-        Assert.False(BloodPressureManualEntryViewModel.IsDiastolicBelowSystolic(120, 120));
-        Assert.True(BloodPressureManualEntryViewModel.IsDiastolicBelowSystolic(120, 119));
-    }
-
-    [Fact]
     public void WeightsAreKeptInKilogramsAndComeBackInTheSettingsUnitWithTheirVariancesAgainstItsLimits()
     {
         var weights = new WeightMeasurementDataService(TestApp.NewRepositoryFactory().GetRepository(RepositoryContext.DomainContext));

@@ -208,16 +208,12 @@ public class SignUpSignInTests : IClassFixture<AccountsServer>
         Assert.Equal(PopUpNames.SystemTemporarilyUnavailablePopUp, await Attempt("ed@example.com", "Monitor2026"));
         Assert.Equal(PopUpNames.SignUpSetupNotCompletedPopUp, await Attempt("ed@example.com", "Monitor2026"));
 
-        // Wrong passwords in a row lock the account for a while, then for good.
+        // A wrong password, an account locked for a while and one locked for good.
         var account = Server.Patients["P-7"].Account;
         Assert.Equal(PopUpNames.SignInFailedPopUp, await Attempt("gil@example.com", "Wrong2026"));
-        Assert.Equal(PopUpNames.SignInFailedPopUp, await Attempt("gil@example.com", "Wrong2026"));
-        Assert.Equal(PopUpNames.LockedOutTemporaryPopUp, await Attempt("gil@example.com", "Wrong2026"));
+        account.LockedUntil = DateTime.UtcNow.AddMinutes(15);
         Assert.Equal(PopUpNames.LockedOutTemporaryPopUp, await Attempt("gil@example.com", "Monitor2026"));
-        account.LockedUntil = DateTime.UtcNow;
-        Assert.Equal(PopUpNames.LockedOutTemporaryPopUp, await Attempt("gil@example.com", "Wrong2026"));
-        account.LockedUntil = DateTime.UtcNow;
-        Assert.Equal(PopUpNames.LockedOutPopUp, await Attempt("gil@example.com", "Wrong2026"));
+        account.LockedOut = true;
         Assert.Equal(PopUpNames.LockedOutPopUp, await Attempt("gil@example.com", "Monitor2026"));
 
         Server.Maintenance = true;

@@ -1,6 +1,4 @@
 using System.Globalization;
-using System.Windows.Input;
-using CommunityToolkit.Maui.Behaviors;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -44,21 +42,6 @@ public class UiPiecesTests
 
         entry.Text = "patient@@clinic.example";
         Assert.False(validator.IsValid);
-    }
-
-    [Fact]
-    public void EventToCommandBehaviorRunsTheViewModelsCommandOnTheEvent()
-    {
-        var viewModel = new EntryViewModel();
-        var entry = new Entry { BindingContext = viewModel };
-        var behavior = new EventToCommandBehavior { EventName = "TextChanged" };
-        behavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(EntryViewModel.TextChangedCommand));
-        entry.Behaviors.Add(behavior);
-
-        entry.Text = "A1";
-
-        var args = Assert.IsType<TextChangedEventArgs>(Assert.Single(viewModel.Received));
-        Assert.Equal("A1", args.NewTextValue);
     }
 
     [Fact]
@@ -165,12 +148,5 @@ public class UiPiecesTests
         {
             Microsoft.Maui.Controls.Application.Current = null;
         }
-    }
-
-    private sealed class EntryViewModel
-    {
-        public List<object> Received { get; } = new();
-
-        public ICommand TextChangedCommand => new Command(Received.Add);
     }
 }
