@@ -155,7 +155,7 @@ namespace Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.LinqIIDevice
             ended(success);
             // The Bluetooth events of the session go to the analytics log sink.
             BluetoothAnalytics.SendLogsToAppCenter();
-            if (command[0] == MonitorProfile.SymptomMarkCommand && LatestSymptomMarkStatus is not (SymptomMarkStatus.TimeOut or SymptomMarkStatus.Failed))
+            if (command[0] == MonitorProfile.SymptomMarkCommand && LatestSymptomMarkStatus != SymptomMarkStatus.TimeOut && LatestSymptomMarkStatus != SymptomMarkStatus.Failed)
             {
                 UpdateSymptomMarkStatus(success ? SymptomMarkStatus.Finished : SymptomMarkStatus.TimeOut);
             }

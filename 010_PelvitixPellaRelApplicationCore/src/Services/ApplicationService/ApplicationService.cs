@@ -128,12 +128,15 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ApplicationService
 
         public PopUpNames HandleGenericError(BasicApiResult apiResult)
         {
-            return apiResult?.Status switch
+            switch (apiResult?.Status)
             {
-                ApiCallStatus.NetworkException => PopUpNames.NetworkConnectivityPopUp,
-                ApiCallStatus.ServerError => PopUpNames.CareLinkServerDownPopUp,
-                _ => PopUpNames.SystemTemporarilyUnavailablePopUp,
-            };
+                case ApiCallStatus.NetworkException:
+                    return PopUpNames.NetworkConnectivityPopUp;
+                case ApiCallStatus.ServerError:
+                    return PopUpNames.CareLinkServerDownPopUp;
+                default:
+                    return PopUpNames.SystemTemporarilyUnavailablePopUp;
+            }
         }
 
         /// <summary>

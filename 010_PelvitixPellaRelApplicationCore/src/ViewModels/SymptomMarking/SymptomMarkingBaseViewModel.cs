@@ -132,7 +132,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
 
         private void OnSymptomMarkStatusUpdate(SymptomMarkStatus status)
         {
-            if (status is not (SymptomMarkStatus.Finished or SymptomMarkStatus.TimeOut or SymptomMarkStatus.Failed))
+            if (status != SymptomMarkStatus.Finished && status != SymptomMarkStatus.TimeOut && status != SymptomMarkStatus.Failed)
             {
                 return;
             }

@@ -45,16 +45,28 @@ public class MainTabbedPageOnboardingViewModel : ViewModelBase
             return;
         }
 
-        Rect? area = OnboardingPageStatus switch
+        Rect? area = null;
+        switch (OnboardingPageStatus)
         {
-            OnBoardingPageStatus.Page1 => view.GetProfileMenuArea(),
-            OnBoardingPageStatus.Page2 => view.GetConnectionStatusArea(),
-            OnBoardingPageStatus.Page3 => view.GetRectangularAreaOfActiveLabelContent(),
-            OnBoardingPageStatus.Page4 => view.GetRectangularAreaOfLastCommunicationContent(),
-            OnBoardingPageStatus.Page5 => view.GetRectangularAreaOfTellMeMoreLabelContent(),
-            OnBoardingPageStatus.Page6 => view.GetTabNavigationArea(),
-            _ => null,
-        };
+            case OnBoardingPageStatus.Page1:
+                area = view.GetProfileMenuArea();
+                break;
+            case OnBoardingPageStatus.Page2:
+                area = view.GetConnectionStatusArea();
+                break;
+            case OnBoardingPageStatus.Page3:
+                area = view.GetRectangularAreaOfActiveLabelContent();
+                break;
+            case OnBoardingPageStatus.Page4:
+                area = view.GetRectangularAreaOfLastCommunicationContent();
+                break;
+            case OnBoardingPageStatus.Page5:
+                area = view.GetRectangularAreaOfTellMeMoreLabelContent();
+                break;
+            case OnBoardingPageStatus.Page6:
+                area = view.GetTabNavigationArea();
+                break;
+        }
         if (area.HasValue)
         {
             ViewModelLocator.Resolve<IOnBoardingGuideService>().ShowOnBoarding(new OnBoardingViewConfiguration { HighlightedViewBound = area.Value });
