@@ -2,7 +2,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
 {
     /// <summary>
     /// Force quit: why the app had to close, with more or less of it, and "I understand". The page
-    /// is built by the decompiled InitializeComponent of ForceQuitView.xaml.cs; ForceQuit is the
+    /// is built by the InitializeComponent of ForceQuitView.xaml.cs; ForceQuit is the
     /// page's own name in it.
     /// </summary>
     public partial class ForceQuitView
