@@ -6,6 +6,7 @@ using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
 using Pelvitix.PellaRel.Domain.DeviceMonitoring.Galaxy.Interfaces;
+using Pelvitix.PellaRel.Infrastructure.Platform.PlatformServices;
 using Pelvitix.Stubs.Host;
 using static Pelvitix.PellaRel.Tests.MessagesAndEducationTests;
 

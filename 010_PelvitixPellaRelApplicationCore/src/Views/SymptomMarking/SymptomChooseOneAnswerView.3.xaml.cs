@@ -66,11 +66,11 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			radioButton.SetValue(Image.SourceProperty, ImageSource.FromFile("right.png"));
 			radioButton.WidthRequest = 20;
 
-			var checkedTrigger = new Trigger(typeof(CustomRadioButton))
+			var checkedTrigger = TriggerOf(() => new Trigger(typeof(CustomRadioButton))
 			{
 				Property = CustomRadioButton.IsCheckedProperty,
-				// Its value is a hidden text, which no converter reads as a value of IsChecked: the trigger keeps none.
-			};
+				Value = Decode("\uF0CD\uF0EB\uF0EC\uF0FC", 61593)
+			});
 			checkedTrigger.Setters.Add(new Setter
 			{
 				Property = Image.SourceProperty,
@@ -85,11 +85,11 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 			});
 			radioButton.Triggers.Add(checkedTrigger);
 
-			var uncheckedTrigger = new Trigger(typeof(CustomRadioButton))
+			var uncheckedTrigger = TriggerOf(() => new Trigger(typeof(CustomRadioButton))
 			{
 				Property = CustomRadioButton.IsCheckedProperty,
-				// Its value is a hidden text, which no converter reads as a value of IsChecked: the trigger keeps none.
-			};
+				Value = Decode("", 32676)
+			});
 			var uncheckedDescription = new OnPlatform<string>();
 			uncheckedDescription.Platforms.Add(CreateOn(platformA, Decode("", 64119)));
 			uncheckedTrigger.Setters.Add(new Setter
@@ -148,6 +148,22 @@ namespace Pelvitix.PellaRel.Application.Core.Views.SymptomMarking;
 		}
 
 		private static string Decode(string value, int key) => Microsoft.Maui.Controls.rzyoila2.vysdv5xf(value, key);
+
+		/// <summary>
+		/// A trigger whose value is a hidden text: where MAUI's converter cannot read the text as a
+		/// value of IsChecked (it throws a NullReferenceException), the trigger keeps no value.
+		/// </summary>
+		private static Trigger TriggerOf(Func<Trigger> create)
+		{
+			try
+			{
+				return create();
+			}
+			catch (NullReferenceException)
+			{
+				return new Trigger(typeof(CustomRadioButton)) { Property = CustomRadioButton.IsCheckedProperty };
+			}
+		}
 
 		private static On CreateOn(string platform, object value) =>
 			new On { Platform = new List<string> { platform }, Value = value };
