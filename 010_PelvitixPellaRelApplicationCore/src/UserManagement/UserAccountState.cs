@@ -91,6 +91,11 @@ namespace Pelvitix.PellaRel.Domain.UserManagement
         /// </summary>
         public bool UserCompletedOnboarding => TermsOfServiceAgreedVersion.Length > 0 && PrivacyStatementAgreedVersion.Length > 0;
 
+        /// <summary>
+        /// The patient has agreed to the terms of use and the privacy statement of this version.
+        /// </summary>
+        public bool HasAgreedToTermsAndPrivacyStatementOf(string version) => TermsOfServiceAgreedVersion == version && PrivacyStatementAgreedVersion == version;
+
         public Guid MobileAppRegistrationId => Get<Guid>(nameof(MobileAppRegistrationId));
 
         public ClinicLocations ClinicLocation => Get<ClinicLocations>(nameof(ClinicLocation));

@@ -28,8 +28,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
 
         private async void ShowScreenForPatient()
         {
-            var version = v_CrossPlatformService.GetAppVersionInfo();
-            if (v_PellaRelUser.HasUserLoggedIn() && (v_PellaRelUser.UserAccountState.TermsOfServiceAgreedVersion != version || v_PellaRelUser.UserAccountState.PrivacyStatementAgreedVersion != version))
+            if (v_PellaRelUser.HasUserLoggedIn() && !v_PellaRelUser.UserAccountState.HasAgreedToTermsAndPrivacyStatementOf(v_CrossPlatformService.GetAppVersionInfo()))
             {
                 await v_NavigationService.ReInitializeAsync<TermsOfUseViewModel>();
             }

@@ -54,12 +54,10 @@ public abstract class Evaluator : IStatusEvaluator
     /// </summary>
     protected bool ShouldNotificationCardEvaluationContinuationCheckResult(LoadingEvaluationResult evaluationResult)
     {
-        var version = v_CrossPlatformService.GetAppVersionInfo();
         return evaluationResult.IsLaunchNotResume
                && evaluationResult.LoadingEvaluationStatus == LoadingEvaluationStatus.PassedSoFar
                && v_PellaRelUser.HasUserLoggedIn()
-               && v_PellaRelUser.UserAccountState.TermsOfServiceAgreedVersion == version
-               && v_PellaRelUser.UserAccountState.PrivacyStatementAgreedVersion == version;
+               && v_PellaRelUser.UserAccountState.HasAgreedToTermsAndPrivacyStatementOf(v_CrossPlatformService.GetAppVersionInfo());
     }
 
     /// <summary>
