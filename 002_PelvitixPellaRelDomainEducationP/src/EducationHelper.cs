@@ -43,8 +43,8 @@ namespace Pelvitix.PellaRel.Domain.EducationProvider.Education
             // the subscription callback runs.
             var completionSource = new TaskCompletionSource<List<EducationModel>>();
 
-            // Only the OnNext handler is given, so if the observable errors or completes without a
-            // value the returned task never completes.
+            // If the observable errors or completes without a value the returned task completes
+            // with null.
             educationService.GetEducationContent(language).Subscribe(educationResponse =>
             {
                 try
@@ -81,7 +81,13 @@ namespace Pelvitix.PellaRel.Domain.EducationProvider.Education
                     // task; a second OnNext would throw because the result is already set.
                     completionSource.SetResult(educationModel);
                 }
-            });
+            },
+            error =>
+            {
+                Logger.Error(error, "Fetch Education failed.");
+                completionSource.TrySetResult(null);
+            },
+            () => completionSource.TrySetResult(educationModel));
 
             return completionSource.Task;
         }
