@@ -84,11 +84,14 @@ namespace Pelvitix.PellaRel.Domain.MLifeInboxProvider.MLifeInbox
                     existingMessage.Body = incomingMessage.Body;
                     existingMessage.ActionType = incomingMessage.ActionType;
                     existingMessage.Action = incomingMessage.Action;
-                    // Read time, modify time and the dirty flag are taken from the cloud,
-                    // replacing what UpdateMessageStatusToRead set locally.
-                    existingMessage.ReadTime = incomingMessage.ReadTime;
-                    existingMessage.ModifyTime = incomingMessage.ModifyTime;
-                    existingMessage.IsDirty = incomingMessage.IsDirty;
+                    // Read time, modify time and the dirty flag are taken from the cloud
+                    // unless a local change set by UpdateMessageStatusToRead is still pending.
+                    if (!existingMessage.IsDirty)
+                    {
+                        existingMessage.ReadTime = incomingMessage.ReadTime;
+                        existingMessage.ModifyTime = incomingMessage.ModifyTime;
+                        existingMessage.IsDirty = incomingMessage.IsDirty;
+                    }
                     existingMessage.DslValues = incomingMessage.DslValues;
                     existingMessage.ActionParameter = incomingMessage.ActionParameter;
                     _repository.InsertOrUpdateEntry(existingMessage);
