@@ -30,10 +30,10 @@ namespace Pelvitix.PellaRel.Application.Droid.Handlers
         #region PROPERTY MAPPERS
 
         /// <summary>
-        /// Extends ViewMapper; each key reapplies the matching BorderEntry property whenever it
+        /// Extends EntryHandler.Mapper; each key reapplies the matching BorderEntry property whenever it
         /// changes.
         /// </summary>
-        private static readonly PropertyMapper<BorderEntry, BorderEntryHandler> BorderEntryMapper = new PropertyMapper<BorderEntry, BorderEntryHandler>(ViewMapper)
+        private static readonly PropertyMapper<BorderEntry, BorderEntryHandler> BorderEntryMapper = new PropertyMapper<BorderEntry, BorderEntryHandler>(EntryHandler.Mapper)
         {
             [nameof(BorderEntry.BorderColor)] = MapBorderColor,
             [nameof(BorderEntry.MaxLength)] = MapMaxLength,
@@ -75,8 +75,8 @@ namespace Pelvitix.PellaRel.Application.Droid.Handlers
             base.ConnectHandler(platformView);
             if (this.borderEntry != null)
             {
-                // Text color is set only at connect here, because BorderEntryMapper has no
-                // TextColor entry.
+                // Text color is also set at connect here; later changes go through the
+                // chained entry mapper.
                 platformView.SetTextColor(this.borderEntry.TextColor.ToAndroid());
             }
         }
