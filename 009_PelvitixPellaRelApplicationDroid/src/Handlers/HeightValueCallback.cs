@@ -49,8 +49,8 @@ namespace Pelvitix.PellaRel.Application.Droid.Handlers
                 }
 
                 float density = _handler.PlatformView.Context!.Resources!.DisplayMetrics!.Density;
-                // Divides by density. Example: 1200 with density 2.0 gives 600.
-                int scaledHeight = (int)(height / density);
+                // Multiplies by density. Example: 1200 with density 2.0 gives 2400.
+                int scaledHeight = (int)(height * density);
 
                 var layoutParams =
                     new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, scaledHeight);
