@@ -139,7 +139,10 @@ namespace Pelvitix.PellaRel.Application.Droid.Handlers
         {
             base.OnReceivedError(view, request, error);
             _logger.Error("Failed loading webview with error: Code {ErrorCode} {ErrorMessage}", error?.ErrorCode, error?.Description);
-            _customWebViewHandler?.VirtualView.ShowErrorPopup(new ErrorCodeContainer(ErrorCodes.ST3H01));
+            if (request?.IsForMainFrame ?? false)
+            {
+                _customWebViewHandler?.VirtualView.ShowErrorPopup(new ErrorCodeContainer(ErrorCodes.ST3H01));
+            }
         }
 
         private static string PreventHighlighting()
