@@ -107,7 +107,7 @@ namespace Pelvitix.PellaRel.Application.Droid.Renderers
             {
                 if ((int)Build.VERSION.SdkInt >= 30)
                 {
-                    currentWindow.DecorView.WindowInsetsController!.SetSystemBarsAppearance(SystemBarDarkColor, SystemBarDarkColor);
+                    currentWindow.DecorView.WindowInsetsController!.SetSystemBarsAppearance(SystemBarDarkColor, SystemBarLightColor);
                     return;
                 }
 
