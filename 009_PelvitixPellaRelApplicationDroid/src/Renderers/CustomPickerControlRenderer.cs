@@ -57,6 +57,10 @@ namespace Pelvitix.PellaRel.Application.Droid.Renderers
         private BitmapDrawable? GetDrawable(string imagePath)
         {
             var resID = Resources!.GetIdentifier(imagePath, "drawable", Context?.PackageName);
+            if (resID == 0)
+            {
+                return null;
+            }
             var imgDrawable = (BitmapDrawable?)ContextCompat.GetDrawable(Context!, resID);
             var bitmap = imgDrawable?.Bitmap;
             if (bitmap == null)
