@@ -183,7 +183,10 @@ namespace Pelvitix.PellaRel.Application.Droid.Renderers
             }
 
             // Runs on every layout but returns at once while descriptions are already set.
-            FindAndSetTabsContentDescription(_bottomNavigationView!);
+            if (_bottomNavigationView != null)
+            {
+                FindAndSetTabsContentDescription(_bottomNavigationView);
+            }
         }
 
         /// <summary>
