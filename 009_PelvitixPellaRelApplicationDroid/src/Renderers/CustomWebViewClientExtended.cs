@@ -89,6 +89,10 @@ namespace Pelvitix.PellaRel.Application.Droid.Renderers
         public override void OnReceivedError(WebView? view, IWebResourceRequest? request, WebResourceError? error)
         {
             base.OnReceivedError(view, request, error);
+            if (request != null && !request.IsForMainFrame)
+            {
+                return;
+            }
             ShowErrorPopup();
         }
         private void ShowErrorPopup()
