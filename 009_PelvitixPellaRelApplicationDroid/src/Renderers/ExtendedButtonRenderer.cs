@@ -41,15 +41,15 @@ namespace Pelvitix.PellaRel.Application.Droid.Renderers
 
                 case TextAlignment.End:
                     return Device.FlowDirection.Equals(FlowDirection.RightToLeft) ?
-                        global::Android.Views.GravityFlags.Right : global::Android.Views.GravityFlags.Left;
+                        global::Android.Views.GravityFlags.Left : global::Android.Views.GravityFlags.Right;
 
                 case TextAlignment.Start:
                     return Device.FlowDirection.Equals(FlowDirection.RightToLeft) ?
-                       global::Android.Views.GravityFlags.Left : global::Android.Views.GravityFlags.Right;
+                       global::Android.Views.GravityFlags.Right : global::Android.Views.GravityFlags.Left;
                 // Any other value is treated like Start.
                 default:
                     return Device.FlowDirection.Equals(FlowDirection.RightToLeft) ?
-                       global::Android.Views.GravityFlags.Left : global::Android.Views.GravityFlags.Right;
+                       global::Android.Views.GravityFlags.Right : global::Android.Views.GravityFlags.Left;
             }
         }
     }
