@@ -39,12 +39,12 @@ namespace Pelvitix.PellaRel.Application.Droid.Handlers
         {
             base.ConnectHandler(platformView);
             // ItemsSource must be a List<string>; any other type throws here. An empty list gives
-            // MaxValue of -1.
+            // MaxValue of 0 and no displayed values.
             var viewItems = (List<string>)VirtualView.ItemsSource;
             platformView.MinValue = 0;
             // Indices run from 0 to Count - 1 so each wheel position maps straight to an item in
             // the list.
-            platformView.MaxValue = viewItems.Count - 1;
+            platformView.MaxValue = Math.Max(0, viewItems.Count - 1);
             // Blocks the inner edit field from taking focus, so the wheel cannot be typed into and
             // no keyboard appears.
             platformView.DescendantFocusability = DescendantFocusability.BlockDescendants;
@@ -57,7 +57,7 @@ namespace Pelvitix.PellaRel.Application.Droid.Handlers
             };
             // Displayed values must be set after MaxValue; their count has to match the range or
             // NumberPicker throws.
-            platformView.SetDisplayedValues(viewItems.ToArray());
+            platformView.SetDisplayedValues(viewItems.Count > 0 ? viewItems.ToArray() : null);
             SetNumberPickerTextColorAndSize(platformView, VirtualView.TextColor.ToAndroid(), ComplexUnitType.Px,
                 VirtualView.FontName, VirtualView.FontSize, TypefaceStyle.Bold);
             // The divider keeps its platform colour when this resource key is absent or is not a

@@ -73,11 +73,11 @@ namespace Pelvitix.PellaRel.Application.Droid.Renderers
             v_PickerView = new NumberPicker(PelvitixApplicationAndroid.Instance)
             {
                 MinValue = 0,
-                MaxValue = (v_Elements?.Count ?? 0) - 1
+                MaxValue = Math.Max(0, (v_Elements?.Count ?? 0) - 1)
             };
             if (v_PickerView != null)
             {
-                v_PickerView.SetDisplayedValues(v_Elements?.ToArray());
+                v_PickerView.SetDisplayedValues(v_Elements?.Count > 0 ? v_Elements.ToArray() : null);
                 v_PickerView.SetOnValueChangedListener(this);
             }
 
