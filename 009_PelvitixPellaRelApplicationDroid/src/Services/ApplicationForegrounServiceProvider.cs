@@ -71,6 +71,7 @@ namespace Pelvitix.PellaRel.Application.Droid.Services
                 {
                     Serilog.Log.Logger.Error("Exception in starting the Foreround service with message {0} ", ex.Message);
                     serviceStarted = false;
+                    taskCompletionSource?.TrySetException(ex);
                 }
             }
         }
@@ -90,6 +91,10 @@ namespace Pelvitix.PellaRel.Application.Droid.Services
         /// </summary>
         public static async Task<Service> GetServiceAsync()
         {
+            if (Service != null && isServiceRunning())
+            {
+                return Service;
+            }
             // Returns null here when the service reports running but is not yet bound, so callers
             // must still check the result.
             if (Service == null && isServiceRunning())
