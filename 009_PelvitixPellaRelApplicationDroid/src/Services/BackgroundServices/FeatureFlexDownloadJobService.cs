@@ -27,7 +27,7 @@ namespace Pelvitix.PellaRel.Application.Droid.Services.BackgroundServices
             // Initializing the cancellation token
             _cancellationTokenSource = new CancellationTokenSource();
 
-            Task.Run(() =>
+            Task.Run(async () =>
             {
                 try
                 {
@@ -35,10 +35,9 @@ namespace Pelvitix.PellaRel.Application.Droid.Services.BackgroundServices
 
                     if (featureConfigurationService != null)
                     {
-                        // The returned task is not awaited, so the finally block disposes the
-                        // token source and finishes the job while the synchronization may still be
-                        // running.
-                        featureConfigurationService.SynchronizeFeatureConfigurationAsync(_cancellationTokenSource.Token, (result) => {
+                        // The returned task is awaited, so the finally block disposes the
+                        // token source and finishes the job only after the synchronization ends.
+                        await featureConfigurationService.SynchronizeFeatureConfigurationAsync(_cancellationTokenSource.Token, (result) => {
                             _logger.Debug("FlexDownload BackgroundTask callback is called with result: {Result}", result);
                         });
                     }
