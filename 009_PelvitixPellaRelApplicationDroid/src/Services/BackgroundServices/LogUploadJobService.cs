@@ -62,6 +62,7 @@ namespace Pelvitix.PellaRel.Application.Droid.Services.BackgroundServices
                 {
                     _logger.Warning("Couldn't get reference to LogUploader. Unable to run job right now");
                     JobFinished(parameters, false);
+                    ReScheduleLogUploadTask();
                 }
             });
 
