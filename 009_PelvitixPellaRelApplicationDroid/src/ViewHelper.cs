@@ -15,7 +15,7 @@ namespace Pelvitix.PellaRel.Application.Droid
 
         /// <summary>
         /// Returns a screen point in density-independent units: at density 2, a raw y of 400 on a
-        /// view 100 units high gives (400 + 50) / 2 = 225.
+        /// view 100 units high gives (400 + 100) / 2 = 250.
         /// </summary>
         public Xamarin.Forms.Point? GetCoordinates(VisualElement view)
         {
@@ -29,7 +29,7 @@ namespace Pelvitix.PellaRel.Application.Droid
                 // non-negative.
                 pos[0] = Math.Abs(pos[0] - renderer.View.MeasuredWidth / 2);
             }
-            pos[1] = pos[1] + (int)view.Height / 2;
+            pos[1] = pos[1] + (int)(view.Height * density / 2);
             return new Xamarin.Forms.Point(pos[0] / density, pos[1] / density);
         }
     }
