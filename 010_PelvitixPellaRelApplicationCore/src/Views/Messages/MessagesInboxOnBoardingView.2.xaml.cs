@@ -37,10 +37,10 @@ public partial class MessagesInboxOnBoardingView : ContentPage
         var isIos = DeviceInfo.Platform.Equals(DevicePlatform.iOS);
         if (!isIos)
         {
-            // Outside iOS only height and y are scaled; X and width stay as measured, so a 40-high
-            // button at y 100 yields height 640 at y 800.
-            height *= 16;
-            y *= 8;
+            // Outside iOS only height and y are padded; X and width stay as measured, so a 40-high
+            // button at y 100 yields height 56 at y 92.
+            height += 16;
+            y -= 8;
         }
         return new Microsoft.Maui.Graphics.Rect(absolutePosition.X, y, SendTransmissionButton.Width, height);
     }
