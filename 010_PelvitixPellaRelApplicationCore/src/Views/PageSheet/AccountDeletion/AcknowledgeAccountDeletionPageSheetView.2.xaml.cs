@@ -11,8 +11,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PageSheet.AccountDeletion
         protected override bool OnBackButtonPressed(int controlId)
         {
             // With a null BindingContext the conditional access yields null, which does not match
-            // false, so nothing executes.
-            if (((AcknowledgeAccountDeletionPageSheetViewModel)BindingContext)?.BackButtonCommand.CanExecute(null) is false)
+            // true, so nothing executes.
+            if (((AcknowledgeAccountDeletionPageSheetViewModel)BindingContext)?.BackButtonCommand.CanExecute(null) is true)
             {
                 ((AcknowledgeAccountDeletionPageSheetViewModel)BindingContext).BackButtonCommand.Execute(null);
             }
