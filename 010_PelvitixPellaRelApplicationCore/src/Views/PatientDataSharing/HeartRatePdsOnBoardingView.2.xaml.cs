@@ -7,7 +7,6 @@ using Microsoft.Maui.Graphics;
 
 namespace Pelvitix.PellaRel.Application.Core.Views.PatientDataSharing
 {
-    [XamlFilePath("Views\\PatientDataSharing\\HeartRatePdsOnBoardingView.xaml")]
     public partial class HeartRatePdsOnBoardingView : ContentPage
     {
    public Rect GetInformationIconArea(int a)
