@@ -12,14 +12,16 @@ namespace Pelvitix.PellaRel.Application.Core.Views.PhysicalActivity;
 [SuppressMessage("Style", "IDE0079:Remove unnecessary suppression", Justification = "OnboardingView.xaml.cs is implemented based on later version. Cannot revise for now.")]
 public partial class PhysicalActivityOnBoardingView : ContentPage
 {
+    private bool _androidStepSkipped;
+
     public PhysicalActivityOnBoardingView()
     {
         InitializeComponent();
     }
 
     /// <summary>
-    /// On Android every size allocation, including repeated ones during layout or rotation,
-    /// advances the tour by one step, so extra layout passes can skip more than one step.
+    /// On Android the first size allocation advances the tour by one step; repeated ones
+    /// during layout or rotation leave the tour where it is.
     /// </summary>
     protected override void OnSizeAllocated(double width, double height)
     {
@@ -27,8 +29,9 @@ public partial class PhysicalActivityOnBoardingView : ContentPage
 
         if (DeviceInfo.Platform == DevicePlatform.Android)
         {
-            if (BindingContext is PhysicalActivityOnBoardingViewModel viewModel)
+            if (!_androidStepSkipped && BindingContext is PhysicalActivityOnBoardingViewModel viewModel)
             {
+                _androidStepSkipped = true;
                 viewModel.SkipStepExecute();
             }
         }
