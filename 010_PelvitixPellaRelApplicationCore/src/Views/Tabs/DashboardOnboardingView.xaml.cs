@@ -80,9 +80,13 @@ namespace Pelvitix.PellaRel.Application.Core.Views.Tabs
                 {
                     if (viewCell.BindingContext != null)
                     {
-                        // Only the first cell with a binding context is searched; later cells are
-                        // never checked.
-                        return GetDashboardTileGridViewCell(viewCell as ViewCell, featureIdentifier);
+                        // Each cell with a binding context is searched until a matching tile is
+                        // found.
+                        var dashboardTile = GetDashboardTileGridViewCell(viewCell as ViewCell, featureIdentifier);
+                        if (dashboardTile != null)
+                        {
+                            return dashboardTile;
+                        }
                     }
                 }
             }
