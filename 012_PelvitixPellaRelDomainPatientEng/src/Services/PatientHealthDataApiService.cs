@@ -62,12 +62,12 @@ namespace Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services
                         .Subscribe(
                             heartRateResults =>
                             {
-                                // SetResult throws if the observable emits a second value. Errors
-                                // are not subscribed to, so a failing observable, or one that
-                                // completes without a value, leaves the task pending and the
-                                // awaiting caller waits forever.
+                                // SetResult throws if the observable emits a second value. A failing
+                                // observable, or one that completes without a value, faults the task.
                                 HeartRateTaskCompSrc.SetResult(heartRateResults);
-                            }
+                            },
+                            ex => HeartRateTaskCompSrc.TrySetException(ex),
+                            () => HeartRateTaskCompSrc.TrySetException(new InvalidOperationException("The sequence completed without a value."))
                        );
             return HeartRateTaskCompSrc.Task;
         }
@@ -87,13 +87,15 @@ namespace Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services
             var activeMovementTaskCompSrc = new TaskCompletionSource<ApiResult<LinqIIActiveMovementResponse>>();
 
             // The same single-value contract applies as for heart rate: an error or empty
-            // completion never completes the task.
+            // completion faults the task.
             v_CareLinkGateways.GetLinqIIActivityData(_careLinkIdentity, startDate, endDate)
                         .Subscribe(
                             activeMomentResult =>
                             {
                                 activeMovementTaskCompSrc.SetResult(activeMomentResult);
-                            }
+                            },
+                            ex => activeMovementTaskCompSrc.TrySetException(ex),
+                            () => activeMovementTaskCompSrc.TrySetException(new InvalidOperationException("The sequence completed without a value."))
                        );
             return activeMovementTaskCompSrc.Task;
         }
@@ -113,13 +115,15 @@ namespace Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services
             var transmissionLogTaskCompSrc = new TaskCompletionSource<ApiResult<TransmissionsLogResponse>>();
 
             // The same single-value contract applies as for heart rate: an error or empty
-            // completion never completes the task.
+            // completion faults the task.
             v_CareLinkGateways.GetTransmissionsLog(_careLinkIdentity, startDate, endDate)
                         .Subscribe(
                             transmissionLogResults =>
                             {
                                 transmissionLogTaskCompSrc.SetResult(transmissionLogResults);
-                            }
+                            },
+                            ex => transmissionLogTaskCompSrc.TrySetException(ex),
+                            () => transmissionLogTaskCompSrc.TrySetException(new InvalidOperationException("The sequence completed without a value."))
                        );
 
             return transmissionLogTaskCompSrc.Task;
