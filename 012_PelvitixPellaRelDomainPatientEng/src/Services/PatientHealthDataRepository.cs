@@ -85,7 +85,7 @@ namespace Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services
 
             // Reusing the existing Key turns the insert into an update, so each date range keeps
             // one row and is not stored twice.
-            var cachedHeartRateOverRange = GetAverageHeartRateOverRangeFromDatabase(startDate, endDate);
+            var cachedHeartRateOverRange = GetAverageHeartRateOverRangeFromDatabase(startDate.Date, endDate.Date);
             if (cachedHeartRateOverRange != null)
             {
                 averageHeartRateOverRange.Key = cachedHeartRateOverRange.Key;
@@ -188,7 +188,7 @@ namespace Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services
 
             // Reusing the Key of an existing row for the same range makes this an update, not a
             // second row.
-            var cachedActiveMovementOverRange = GetAverageActiveMovementOverRangeFromDatabase(startDate, endDate);
+            var cachedActiveMovementOverRange = GetAverageActiveMovementOverRangeFromDatabase(startDate.Date, endDate.Date);
             if (cachedActiveMovementOverRange != null)
             {
                 averageActiveMovementOverRange.Key = cachedActiveMovementOverRange.Key;
@@ -261,7 +261,7 @@ namespace Pelvitix.PellaRel.Domain.PatientEngagement.PatientDataSharing.Services
             };
 
             // An existing row for the range keeps its Key, so the write replaces it.
-            var cachedTransmissionLogOverRange = GetTransmissionLogsOverRangeFromDatabase(startDate, endDate);
+            var cachedTransmissionLogOverRange = GetTransmissionLogsOverRangeFromDatabase(startDate.Date, endDate.Date);
             if (cachedTransmissionLogOverRange != null)
             {
                 averageTransmissionLogOverRange.Key = cachedTransmissionLogOverRange.Key;
