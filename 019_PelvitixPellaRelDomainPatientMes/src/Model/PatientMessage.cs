@@ -221,7 +221,7 @@ namespace Pelvitix.PellaRel.Domain.PatientMessageProvider.PatientMessaging.Model
                 }
 
                 var tagContent = text.Substring(openTagIndex + 1, tagEndIndex - openTagIndex - 1).Trim().Split();
-                var tag = tagContent[0];
+                var tag = tagContent[0].TrimEnd('/');
                 var isSelfClosingTag = selfClosingElements.Split('|').Contains(tag);
 
                 if (!ContainsHtmlTag(tag, text, isSelfClosingTag) || !elementsList.Contains(tag))
