@@ -135,9 +135,9 @@ namespace Sdk.Alsato.IO
 
         private static ContentPage GetCurrentContentPage(this TabbedPage tabbed)
         {
-            // Only the selected tab is checked. A tab that is a NavigationPage gives null here
-            // instead of being unwrapped.
-            return tabbed.CurrentPage as ContentPage;
+            // Only the selected tab is checked. A tab that is a container is unwrapped to its
+            // visible leaf page.
+            return tabbed.CurrentPage?.GetCurrentContentPage() as ContentPage;
         }
 
         private static TemplatedPage GetCurrentContentPage(this Shell shell)
