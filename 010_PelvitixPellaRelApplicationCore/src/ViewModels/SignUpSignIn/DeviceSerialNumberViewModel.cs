@@ -560,28 +560,28 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
         /// <summary>
         /// Resets the border of a valid entry or puts the focus back on an invalid one
         /// </summary>
-        private void SetDsnEntryUnFocusedStatus(int z)
+        private void SetDsnEntryUnFocusedStatus(int entryNumber)
         {
-            if (SetInlineErrorMessageDisplayStatus(z))
+            if (SetInlineErrorMessageDisplayStatus(entryNumber))
             {
-                StateOfDsnTextEntry(z, BorderFocusColor.UnFocused);
+                StateOfDsnTextEntry(entryNumber, BorderFocusColor.UnFocused);
             }
             else
             {
-                SetInlineErrorMessageStatus(z);
+                SetInlineErrorMessageStatus(entryNumber);
             }
         }
 
         /// <summary>
         /// To set border state for DSN Text
         /// </summary>
-        private void StateOfDsnTextEntry(int t, BorderFocusColor borderError)
+        private void StateOfDsnTextEntry(int entryNumber, BorderFocusColor borderError)
         {
             if (borderError == BorderFocusColor.Focused)
             {
-                FocusOnEntryField(t);
+                FocusOnEntryField(entryNumber);
             }
-            switch (t)
+            switch (entryNumber)
             {
                 case 1:
                     Frame1BorderColor = borderError;
@@ -601,9 +601,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
         /// <summary>
         /// Used to clear focus on the other Entry fields
         /// </summary>
-        private void FocusOnEntryField(int z)
+        private void FocusOnEntryField(int entryNumber)
         {
-            switch (z)
+            switch (entryNumber)
             {
                 case 1:
                     FocusEntry2 = false;
@@ -628,9 +628,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             }
         }
 
-        internal void SetInlineErrorMessageStatus(int xt)
+        internal void SetInlineErrorMessageStatus(int entryNumber)
         {
-            switch (xt)
+            switch (entryNumber)
             {
                 case 1:
                     FocusEntry1 = true;
@@ -649,9 +649,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
             }
         }
 
-        private bool SetInlineErrorMessageDisplayStatus(int i)
+        private bool SetInlineErrorMessageDisplayStatus(int entryNumber)
         {
-            switch (i)
+            switch (entryNumber)
             {
                 case 1:
                     if (DsnTextThreeCharacterEntry == string.Empty)
@@ -723,9 +723,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
         /// <summary>
         /// Function for setting Entry controls' enabled and focus status 
         /// </summary>
-        private void TextEntryBoxActiveInActiveStatus(int a)
+        private void TextEntryBoxActiveInActiveStatus(int entryNumber)
         {
-            switch (a)
+            switch (entryNumber)
             {
                 case 1:
                     IsEnabledTextEntry1 = true;
@@ -733,7 +733,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                     IsEnabledTextEntry3 = false;
                     IsEnabledTextEntry4 = false;
                     FocusEntry1 = true;
-                    FocusOnEntryField(a);
+                    FocusOnEntryField(entryNumber);
                     break;
                 case 2:
                     IsEnabledTextEntry1 = false;
@@ -741,7 +741,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                     IsEnabledTextEntry3 = false;
                     IsEnabledTextEntry4 = false;
                     FocusEntry2 = true;
-                    FocusOnEntryField(a);
+                    FocusOnEntryField(entryNumber);
                     break;
                 case 3:
                     IsEnabledTextEntry1 = false;
@@ -749,7 +749,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                     IsEnabledTextEntry3 = true;
                     IsEnabledTextEntry4 = false;
                     FocusEntry3 = true;
-                    FocusOnEntryField(a);
+                    FocusOnEntryField(entryNumber);
                     break;
                 case 4:
                     IsEnabledTextEntry1 = false;
@@ -757,7 +757,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn
                     IsEnabledTextEntry3 = false;
                     IsEnabledTextEntry4 = true;
                     FocusEntry4 = true;
-                    FocusOnEntryField(a);
+                    FocusOnEntryField(entryNumber);
                     break;
             }
         }
