@@ -9,13 +9,13 @@ public partial class SignInView
         base.OnDisappearing();
 
         // Unfocus both entries so the soft keyboard closes after leaving the page.
-        nyb63mlt70.Unfocus();
-        ch4mpc17frkkr.Unfocus();
+        entryEmail.Unfocus();
+        entryPassword.Unfocus();
     }
 
     private void UsernameEntry_Completed(object sender, EventArgs e)
     {
         // Completing the user name entry moves input to the second field, the password entry.
-        ch4mpc17frkkr.Focus();
+        entryPassword.Focus();
     }
 }
