@@ -35,10 +35,8 @@ namespace Pelvitix.PellaRel.Application.Droid.Handlers
             {
                 if (platformView is DrawerLayout drawerLayout)
                 {
-                    // Parses the constant's string form to get its int value; the drawer is locked
-                    // closed so it cannot be swiped open.
-                    _ = int.TryParse(DrawerLayout.LockModeLockedClosed.ToString(), out int lockMode);
-                    drawerLayout.SetDrawerLockMode(lockMode);
+                    // The drawer is locked closed so it cannot be swiped open.
+                    drawerLayout.SetDrawerLockMode(DrawerLayout.LockModeLockedClosed);
                 }
 
                 // The flow direction is set opposite to the app's requested layout direction.
