@@ -23,7 +23,7 @@ namespace Pelvitix.PellaRel.Application.Core
 {
     /// <summary>
     /// Start flow of another version of the app (care-connect, force upgrade, urgent
-    /// notification). It is left out of the build; App.3.xaml.cs holds the start flow built.
+    /// notification). It is left out of the build; App.StartUp.xaml.cs holds the start flow built.
     /// </summary>
     public partial class App : Microsoft.Maui.Controls.Application
     {

@@ -19,7 +19,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Transmission;
 namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
 {
     // Members of another product version (pump-therapy features, a network service member this version lacks); kept out of the build.
-    // Also, from ViewModelBase.4/.5/.6: that version's copies of members the built pieces hold (ExecuteNotificationsRequiredPopupAction,
+    // Also, from ViewModelBase.PopupActions/.PushPermission/.DelayedRun: that version's copies of members the built pieces hold (ExecuteNotificationsRequiredPopupAction,
     // PerformPlatformStatusCheckAsync, HandlePlatformStatusCheckResult with its helpers, HandleFailedPlatformStatusList), and members
     // that call what this version lacks (the pump therapy release, a device manager registration, a timeout handler, a sign-in
     // timeout popup, a notification-preferences alert); nothing calls them.
@@ -83,7 +83,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             return !remoteErrorOccurred;
         }
 
-        // From ViewModelBase.4.cs
+        // From ViewModelBase.PopupActions.cs
 
         /// <summary>
         /// Shows the system notifications pop-up and completes once it is dismissed.
@@ -319,7 +319,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             });
         }
 
-        // From ViewModelBase.5.cs
+        // From ViewModelBase.PushPermission.cs
 
         #region Private Properties
 
@@ -452,7 +452,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             await v_PellaRelUser.UserAccountState.UpdateIsAppLaunchedAfterAppUpdate(false);
         }
 
-        // From ViewModelBase.6.cs
+        // From ViewModelBase.DelayedRun.cs
 
         /// <summary>
         /// Asks a signed-in patient with push notifications on, and not linked to the clinic portal, to
