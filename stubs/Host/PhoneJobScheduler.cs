@@ -1,4 +1,4 @@
-// Stand-in for the Android head's job scheduler (009 Services/BackgroundServices): the app's four
+// Stand-in for the Android head's job scheduler (Pelvitix.PellaRel.Application.Droid/src/Services/BackgroundServices): the app's four
 // background jobs, scheduled as the head schedules them (periodic, or once after a delay), each run
 // on its period doing what the head's job service does for the shared code. `job NAME` runs a
 // scheduled job now, as the phone's scheduler may.
