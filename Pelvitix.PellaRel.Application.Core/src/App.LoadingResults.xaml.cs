@@ -167,7 +167,7 @@ namespace Pelvitix.PellaRel.Application.Core
             {
                 Logger.Error("UpdateUIForLoadingError evaluationResult.ApiCallResult.Status: {Status}", evaluationResult.ApiCallResult?.Status);
 
-                if (evaluationResult.AppNotification.PlatformStatusCheckResult != null)
+                if (evaluationResult.AppNotification?.PlatformStatusCheckResult != null)
                 {
                     evaluationResult.AppNotification.PlatformStatusCheckResult.UpdateIsNetworkAvailable();
                 }
@@ -176,7 +176,7 @@ namespace Pelvitix.PellaRel.Application.Core
                     var platformStatus = await ViewModelLocator.Resolve<IPlatformStateService>().PerformPlatformStateCheck();
                     platformStatus.UpdateIsNetworkAvailable();
 
-                    evaluationResult.AppNotification.PlatformStatusCheckResult = platformStatus;
+                    (evaluationResult.AppNotification ??= new AppNotification()).PlatformStatusCheckResult = platformStatus;
                 }
             }
         }

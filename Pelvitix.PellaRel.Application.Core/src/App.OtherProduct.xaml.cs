@@ -107,7 +107,7 @@ namespace Pelvitix.PellaRel.Application.Core
                     else
                     {
                         var serverLanguages = await LanguageLocalizationHelper.GetSupportedLanguagesFromServer(Constants.JsonHeaderOffline);
-                        languageFiles = serverLanguages?.FirstOrDefault(x => x.LanguageCode.Equals(Constants.JsonHeader, StringComparison.OrdinalIgnoreCase));
+                        languageFiles = serverLanguages?.FirstOrDefault(x => x.LanguageCode.Equals(Constants.JsonHeader, StringComparison.OrdinalIgnoreCase)) ?? HCPSettings.Instance.DefaultLanguageFiles;
                         defaultFiles = serverLanguages?.FirstOrDefault(x => x.LanguageCode.Equals(Constants.JsonHeaderOffline, StringComparison.OrdinalIgnoreCase));
                         
                         var shouldDownloadFiles = LanguageLocalizationHelper.GetIfFileExistAndNotModified(languageFiles);

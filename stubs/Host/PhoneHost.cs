@@ -124,7 +124,8 @@ public sealed class PhoneHost
             }
             else if (element is View view)
             {
-                foreach (var recognizer in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                // One tap fires the recognizers that ask for one tap.
+                foreach (var recognizer in view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(recognizer => recognizer.NumberOfTapsRequired == 1))
                 {
                     s_SendTapped.Invoke(recognizer, new object[] { view, null });
                 }

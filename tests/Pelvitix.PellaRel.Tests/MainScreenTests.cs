@@ -182,6 +182,7 @@ public class MainScreenTests
         var missed = await Evaluate(new SyncTimeoutConfig(null));
         Assert.Equal(DashboardConnectionStatus.SyncTimeout, missed.DashBoardStatus);
         Assert.Equal(PellaRelHelpFile.CompleteTransmission, missed.HelpFileName);
+        Assert.Equal(DashboardConnectionStatus.SyncTimeout, (await new ConnectionStatusService().EvaluateAppConnectionStatus(new Status { Config = new SyncTimeoutConfig(null), IsAppOpen = true }, 0)).DashBoardStatus);
 
         // With nothing wrong, a monitor that has not transmitted yet is waiting for its first transmission.
         await Account.UpdateIsFirstTransmissionDone(false);
@@ -194,6 +195,8 @@ public class MainScreenTests
         try
         {
             Assert.Equal(DashboardConnectionStatus.NoNetwork, (await Evaluate(new SyncTimeoutConfig(null))).DashBoardStatus);
+            PellaRelEnvironmentConfig.Current = PellaRelEnvironmentConfig.ForServer("gateway");
+            Assert.Equal(DashboardConnectionStatus.NoNetwork, (await Evaluate(new SyncTimeoutConfig(null)).WaitAsync(TimeSpan.FromSeconds(30))).DashBoardStatus);
         }
         finally
         {
@@ -370,8 +373,14 @@ public class MainScreenTests
         Assert.IsType<HomePageViewModel>(host.CurrentViewModel);
 
         Tap(host, "Tab DashboardPage");
-        Assert.IsType<DashboardPageOnboardingViewModel>(host.CurrentViewModel);
+        var dashboardGuide = Assert.IsType<DashboardPageOnboardingViewModel>(host.CurrentViewModel);
         Assert.Contains("(popup OnBoarding)", host.Screen());
+        host.Loop.Run(() =>
+        {
+            dashboardGuide.OnBoardingGotItCommandExecute((int)OnBoardingPageStatus.Page1);
+            return true;
+        });
+        Assert.Equal(OnBoardingPageStatus.Page1, dashboardGuide.OnboardingPageStatus);
         TapOnboardingGuide(host, 2);
         Assert.IsType<DashboardPageViewModel>(host.CurrentViewModel);
 

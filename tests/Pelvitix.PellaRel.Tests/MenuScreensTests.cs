@@ -9,6 +9,7 @@ using Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile;
 using Pelvitix.PellaRel.Application.Core.ViewModels.MyVitals;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.AccountDeletion;
 using Pelvitix.PellaRel.Application.Core.ViewModels.PageSheet.Help;
+using Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.PlatformStatusCheck;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Settings;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Tabs;
@@ -263,6 +264,16 @@ public class MenuScreensTests : IClassFixture<MenuApp>
 
         TapOn("Close");
         Assert.IsType<HelpViewModel>(Host.CurrentViewModel);
+
+        // The low data mode popup's help opens the help of low data mode.
+        Host.Loop.Run(() =>
+        {
+            new LowDataModePopUpViewModel().HelpCommand.Execute(null);
+            return true;
+        });
+        Host.Settle(5);
+        Assert.EndsWith(Path.Combine("Help", "LowDataModePopUpHelpPageTitle"), Assert.IsType<HelpPageSheetViewModel>(Host.CurrentViewModel).HelpUrl);
+        TapOn("Close");
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.Services.Navigation;
+using Pelvitix.PellaRel.Application.Core.Views.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Education;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Messages;
@@ -208,6 +209,8 @@ public class MessagesAndEducationTests
 
         Open<EducationCategoryViewModel>(host);
         Assert.Equal(new[] { "Monitor", "Symptoms" }, Titles(host, "Monitor", "Symptoms", "Hearts"));
+        var categories = (EducationCategoryView)ViewModelLocator.Resolve<INavigationService>().GetCurrentPage();
+        Assert.Equal(host.Loop.Run(() => categories.GetEducationCategoryDrawableArea()), host.Loop.Run(() => categories.GetEducationCategoryDrawableArea(12)));
 
         TapItem(host, "\"Monitor\"");
         Assert.IsType<EducationArticleListViewModel>(host.CurrentViewModel);

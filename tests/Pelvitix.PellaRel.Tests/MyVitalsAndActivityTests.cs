@@ -70,6 +70,9 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
         Run(() => Navigation.NavigateToAsync<MyVitalsMainPageViewModel>());
         Tap(Buttons()[4]);
         Assert.IsType<WeightManualEntryViewModel>(_app.Host.CurrentViewModel);
+        // The entry scrolls in the row below the navigation bar.
+        var page = (Microsoft.Maui.Controls.ContentPage)ViewModelLocator.Resolve<INavigationService>().GetCurrentPage();
+        Assert.Equal(1, Microsoft.Maui.Controls.Grid.GetRow(page.GetVisualTreeDescendants().OfType<Microsoft.Maui.Controls.ScrollView>().First()));
         var pickers = Pickers();
         _app.Host.Type(pickers[0], "5");
         Tap(Buttons()[1]);

@@ -72,6 +72,21 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
     }
 
     [Fact]
+    public void ACheckWaitingOnItsPopupHandsItsStatusToTheCallerWhenTheAppComesBackWithTheSettingFixed()
+    {
+        _host.Set("battery-optimization", false);
+        var statuses = new List<PlatformCheckStatus>();
+        var page = _host.CurrentViewModel;
+        _host.Loop.Run(() => page.PerformPlatformStatusCheckAsync(statuses.Add, new List<PlatformCheckStatus>()));
+        _host.Settle();
+        Assert.Equal(PopUpNames.IgnoreBatteryOptimizationPopUp, PopUp);
+
+        _host.Set("battery-optimization", true);
+        Resume();
+        Assert.Equal(new[] { PlatformCheckStatus.PLATFORM_CHECK_STATUS_SUCCESS }, statuses);
+    }
+
+    [Fact]
     public void BluetoothOffShowsItsPopupWhoseButtonOpensTheSettingsAndADeniedPermissionIsAskedForOnce()
     {
         _host.Set("bluetooth", false);

@@ -1,3 +1,4 @@
+using Pelvitix.PellaRel.Application.Core.Services.ApplicationService;
 using Pelvitix.PellaRel.Application.Core.Services.Loading;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Interfaces;
 using Pelvitix.PellaRel.Application.Core.Services.Loading.Strategy;
@@ -5,6 +6,7 @@ using Pelvitix.PellaRel.Application.Core.Services.Navigation;
 using Pelvitix.PellaRel.Application.Core.Services.PopUpService;
 using Pelvitix.PellaRel.Application.Core.ViewModels.Common;
 using Pelvitix.PellaRel.Application.Core.ViewModels.SignUpSignIn;
+using Pelvitix.PellaRel.Domain.ClinicProvider.ApiResult;
 using Pelvitix.PellaRel.Domain.Configuration.AppConfiguration;
 using Pelvitix.PellaRel.Domain.UserManagement;
 using Pelvitix.PellaRel.Domain.UserManagement.Model;
@@ -120,6 +122,26 @@ public class StartTests : IClassFixture<StartedApp>
         }
 
         PellaRelEnvironmentConfig.Current = PellaRelEnvironmentConfig.ForServer(_app.Server.Url);
+    }
+
+    [Fact]
+    public void ALoadingErrorWithADeviceAndNoNotificationKeepsThePlatformStatus()
+    {
+        var host = _app.Host;
+        var result = new LoadingEvaluationResult
+        {
+            LoadingEvaluationStatus = LoadingEvaluationStatus.PassedSoFarWithError,
+            CareLinkCartridge = new CareLinkCartridge(),
+            ApiCallResult = new BasicApiResult { Status = ApiCallStatus.ServiceException },
+            AreNavigationActionSame = true,
+        };
+        host.Loop.Run(() =>
+        {
+            ViewModelLocator.Resolve<IApplicationService>().LoadingProcessCompleted.OnNext(result);
+            return true;
+        });
+        host.Settle(5);
+        Assert.NotNull(result.AppNotification?.PlatformStatusCheckResult);
     }
 
     private static Task<LoadingEvaluationResult> Evaluate() => ViewModelLocator.Resolve<ILoadingService>().EvaluateAppStatus(new FullLoadingStrategy(), true);

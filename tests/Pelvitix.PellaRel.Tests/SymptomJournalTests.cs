@@ -102,7 +102,8 @@ public class SymptomJournalTests : IClassFixture<StartedApp>
         PickSymptom(host, "Nausea");
         Tap(host, NoButtonText, -1);
         Tap(host, NoButtonText, -1);
-        Assert.IsType<AddSymptomDetailViewModel>(host.CurrentViewModel);
+        var detail = Assert.IsType<AddSymptomDetailViewModel>(host.CurrentViewModel);
+        Assert.All(detail.SymptomTimeOptions.Skip(2), option => Assert.Equal("TodString", option.Value));
         Tap(host, "MyVitals_discard_And_Return_Button");
 
         Assert.IsType<SymptomJournalMainViewModel>(host.CurrentViewModel);

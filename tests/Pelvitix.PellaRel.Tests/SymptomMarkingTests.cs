@@ -290,6 +290,7 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
         manager.AddUplinkData(new byte[] { 0, 1 });
         manager.AddUplinkData(new byte[] { 2, 3 });
         Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0x80 }, manager.AcknowledgementCommand);
+        Assert.Equal(new byte[] { 2, 0, 0, 0, 0, 0, 0, 0, 0x80 }, manager.CalculateAckCommand(2));
 
         // Indexes that run past 255 start a new frame of the payload.
         manager.Reset();

@@ -5,6 +5,7 @@ using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using Pelvitix.PellaRel.Application.Core;
 using Pelvitix.PellaRel.Application.Core.Behaviors;
+using Pelvitix.PellaRel.Application.Core.Controls;
 using Pelvitix.PellaRel.Application.Core.Controls.BarGraphControl;
 using Pelvitix.PellaRel.Application.Core.Controls.LinearGraphControl;
 using Pelvitix.PellaRel.Application.Core.Converters;
@@ -102,6 +103,29 @@ public class UiPiecesTests
         Assert.Equal(2, bars.Count);
         Assert.True(bars[1].Item1.X > bars[0].Item1.X, "a later day lies further right");
         Assert.Equal(bars[0].Item1.Height / 2d, bars[1].Item1.Height, 3);
+    }
+
+    [Fact]
+    public void TheExpandableViewShowsAGroupsItemsUpToItsMostAndAGraphKeepsItsFontName()
+    {
+        var shown = TestApp.StartPhone(TestApp.NewFolder()).Loop.Run(() =>
+        {
+            var expandable = new CustomExpandableView
+            {
+                ItemTemplate = new DataTemplate(() => new Label()),
+                GroupHeaderTemplate = new DataTemplate(() => new Label()),
+                MaxNumberOfItems = 2,
+            };
+            expandable.ItemsSource = new List<object> { new List<string> { "a", "b", "c" } };
+            var items = expandable.FindByName<VerticalStackLayout>("content").Children.Cast<View>();
+            return items.Where(item => item.IsVisible).Select(item => item.BindingContext).ToList();
+        });
+        Assert.Equal(new object[] { "a", "b" }, shown);
+
+        // The font name that a binding sets is the graph's font name.
+        var graph = new GraphicsBindableView();
+        graph.SetValue(GraphicsBindableView.FontNameProperty, "OpenSans");
+        Assert.Equal("OpenSans", (object)graph.FontName);
     }
 
     [Fact]

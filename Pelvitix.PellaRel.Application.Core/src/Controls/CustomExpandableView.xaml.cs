@@ -184,7 +184,7 @@ public partial class CustomExpandableView
             this.ItemExpander.InputTransparent = false;
         }
         var index = 0;
-        foreach (var items in item)
+        foreach (var items in item.Cast<object>().Take(MaxNumberOfItems))
         {
             ((View)content.Children.ElementAt(index)).BindingContext = items;
             ((View)content.Children.ElementAt(index)).IsVisible = true;

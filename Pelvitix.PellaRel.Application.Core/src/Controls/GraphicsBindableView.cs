@@ -190,9 +190,9 @@ namespace Pelvitix.PellaRel.Application.Core.Controls
         /// <summary>
         /// FontName
         /// </summary>
-        public Microsoft.Maui.Font FontName
+        public string FontName
         {
-            get { return (Microsoft.Maui.Font)GetValue(FontNameProperty); }
+            get { return (string)GetValue(FontNameProperty); }
             set { SetValue(FontNameProperty, value); }
         }
 

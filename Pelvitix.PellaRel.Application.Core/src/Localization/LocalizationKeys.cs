@@ -17,6 +17,8 @@ namespace Pelvitix.PellaRel.Application.Core.Localization
 
         public string AndroidLowPowerModePopUpHelpPageTitle => nameof(AndroidLowPowerModePopUpHelpPageTitle);
 
+        public string LowDataModePopUpHelpPageTitle => nameof(LowDataModePopUpHelpPageTitle);
+
         public string LowPowerModePopUpTitle => nameof(LowPowerModePopUpTitle);
 
         public string AndroidLowPowerModePopUpTitle => nameof(AndroidLowPowerModePopUpTitle);

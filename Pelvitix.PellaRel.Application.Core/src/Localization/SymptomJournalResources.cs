@@ -28,7 +28,7 @@ namespace Pelvitix.PellaRel.Application.Core.Localization
             SystemDateTimeOptions.Add(new KeyValuePair<int, string>(index++, TranslateExtensionForViewModel.GetPluralStringForKey("TodString", 5)));
             SystemDateTimeOptions.Add(new KeyValuePair<int, string>(index++, TranslateExtensionForViewModel.GetPluralStringForKey("TodString", 6)));
             SystemDateTimeOptions.Add(new KeyValuePair<int, string>(index++, TranslateExtensionForViewModel.GetPluralStringForKey("TodString", 7)));
-            SystemDateTimeOptions.Add(new KeyValuePair<int, string>(index, TranslateExtensionForViewModel.GetPluralStringForKey("Common.MedicationNotAddedCount", 8)));
+            SystemDateTimeOptions.Add(new KeyValuePair<int, string>(index, TranslateExtensionForViewModel.GetPluralStringForKey("TodString", 8)));
 
             return SystemDateTimeOptions;
         }

@@ -194,10 +194,10 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.MELVARIADevi
             byte[] ackCommand = new byte[9];
 
             byte[] packetReceiptBytes = BitConverter.GetBytes(PacketReceipt);
-            ackCommand = new byte[packetReceiptBytes.Length % 7];
+            ackCommand = new byte[packetReceiptBytes.Length + 1];
 
-            packetReceiptBytes.CopyTo(ackCommand, 2);
-            ackCommand[3] = PacketIndex;
+            packetReceiptBytes.CopyTo(ackCommand, 1);
+            ackCommand[0] = (byte)packetIndex;
 
             ConsecutivePackets = 2;
             return ackCommand;

@@ -38,10 +38,10 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService
             secondaryPriorityConfig = new ConnectionStatus.FirstTransmissionConfig(),
             tertiaryPriorityConfig = new ConnectionStatus.KeepAppOpenConfig();
 
-            higherPriorityConfig.SetSuccessor(tertiaryPriorityConfig = new ConnectionStatus.ConnectedConfig());
+            higherPriorityConfig.SetSuccessor(tertiaryPriorityConfig);
             tertiaryPriorityConfig.SetSuccessor(interimPriorityConfig);
-            interimPriorityConfig.SetSuccessor(tertiaryPriorityConfig);
-            tertiaryPriorityConfig.SetSuccessor(tertiaryPriorityConfig);
+            interimPriorityConfig.SetSuccessor(secondaryPriorityConfig);
+            secondaryPriorityConfig.SetSuccessor(new ConnectionStatus.ConnectedConfig());
 
             var connectionStatusConfigurationCompletionSource = new TaskCompletionSource<ConnectionStatusConfiguration>();
 

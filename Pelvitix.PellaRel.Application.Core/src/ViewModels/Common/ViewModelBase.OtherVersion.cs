@@ -471,11 +471,14 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             {
                 Action<PopupButtonId> executeSuccess = (popUpButtonId) =>
                 {
-                    // Only the secondary button hands the completion source on; other button ids leave
-                    // it untouched.
+                    // The secondary button hands the completion source on; any other button answers no.
                     if (popUpButtonId == PopupButtonId.SecondaryButton)
                     {
                         PerformSuccessAction(completionSource);
+                    }
+                    else
+                    {
+                        completionSource.SetResult(false);
                     }
                 };
 

@@ -153,10 +153,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.Common
             }
 
             isPlatformCheckFinish = false;
-            HandleFailedPlatformStatusList(appNotification, action: action =>
-                {
-                    platformStateCheckAction?.Invoke(action);
-                }, new List<PlatformCheckStatus>(), true);
+            HandleFailedPlatformStatusList(appNotification, action: platformStateCheckAction, new List<PlatformCheckStatus>(), true);
         }
 
         private async Task IsPushNotificationRegistered()

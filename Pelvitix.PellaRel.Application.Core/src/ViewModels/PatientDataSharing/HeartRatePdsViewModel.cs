@@ -63,6 +63,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
         private HeartRateData currentWeeklyHeartRateData;
         private HeartRateData currentMonthHeartRateData;
 
+        // The loads of earlier periods, one at a time
+        private System.Threading.Tasks.Task previousWeekLoad = System.Threading.Tasks.Task.CompletedTask;
+        private System.Threading.Tasks.Task previousMonthLoad = System.Threading.Tasks.Task.CompletedTask;
+
         // Dates of the period being fetched and of the last fetched period
         internal DateTime weekStartDate;
         internal DateTime weekEndDate;
@@ -494,9 +498,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             DateTime oldestFetchedDate = pdsConfiguration == null
                 ? new PdsConfiguration().OldestFetchedDate
                 : Convert.ToDateTime(pdsConfiguration.OldestFetchedDate);
-            if (weekEndDate >= oldestFetchedDate)
+            if (weekEndDate >= oldestFetchedDate && previousWeekLoad.IsCompleted)
             {
-                System.Threading.Tasks.Task.Run(LoadPreviousWeekData);
+                previousWeekLoad = LoadPreviousWeekData();
             }
         }
 
@@ -505,9 +509,9 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             DateTime oldestFetchedDate = pdsConfiguration == null
                 ? new PdsConfiguration().OldestFetchedDate
                 : Convert.ToDateTime(pdsConfiguration.OldestFetchedDate);
-            if (monthEndDate >= oldestFetchedDate)
+            if (monthEndDate >= oldestFetchedDate && previousMonthLoad.IsCompleted)
             {
-                System.Threading.Tasks.Task.Run(LoadPreviousMonthData);
+                previousMonthLoad = LoadPreviousMonthData();
             }
         }
 

@@ -217,12 +217,12 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomJournal
                 if (System.Globalization.CultureInfo.CurrentCulture.ToString().Contains(DomainAppConstants.CultureInfoForArabic))
                 {
                     return string.Format(System.Globalization.CultureInfo.InvariantCulture, logFormat, symptomJournalEntry.ApproximateSymptomTime.ToLocalTime(), TranslateExtensionForViewModel.ToUpper(ConvertDateToFormatString
-                                     (symptomJournalEntry.ApproximateSymptomTime)));
+                                     (symptomJournalEntry.ApproximateSymptomTime.ToLocalTime())));
                 }
                 else 
                 {
                     return string.Format(ApplyCultureInfo(), logFormat, symptomJournalEntry.ApproximateSymptomTime.ToLocalTime(), TranslateExtensionForViewModel.ToUpper(ConvertDateToFormatString
-                                     (symptomJournalEntry.ApproximateSymptomTime)));
+                                     (symptomJournalEntry.ApproximateSymptomTime.ToLocalTime())));
                 }
             }
             else

@@ -39,7 +39,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.SymptomMarking
         public override void GoBack(int stackPosition)
         {
             accountStateChangeUpdateSubscription?.Dispose();
-            base.GoBack();
+            base.GoBack(stackPosition);
         }
     }
 }

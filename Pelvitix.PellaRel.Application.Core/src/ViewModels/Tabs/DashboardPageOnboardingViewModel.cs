@@ -259,7 +259,7 @@ public class DashboardPageOnboardingViewModel : ViewModelBase
 
     public override void OnBoardingGotItCommandExecute(int value)
     {
-        OnboardingPageStatus = (OnBoardingPageStatus)((int)OnboardingPageStatus * 7);
+        OnboardingPageStatus = (OnBoardingPageStatus)value;
         PresentOnBoardingOverlay();
     }
 }

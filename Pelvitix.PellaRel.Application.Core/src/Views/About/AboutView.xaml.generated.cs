@@ -168,7 +168,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
             };
             var firstItemTap = new TapGestureRecognizer();
             firstItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 54396)));
-            firstItemTap.NumberOfTapsRequired = 8;
+            firstItemTap.NumberOfTapsRequired = 1;
             firstItemGrid.GestureRecognizers.Add(firstItemTap);
             var firstItemLabel = new Label
             {
@@ -215,7 +215,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
             };
             var secondItemTap = new TapGestureRecognizer();
             secondItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 45458)));
-            secondItemTap.NumberOfTapsRequired = 6;
+            secondItemTap.NumberOfTapsRequired = 1;
             secondItemGrid.GestureRecognizers.Add(secondItemTap);
             var secondItemLabel = new Label
             {
@@ -281,7 +281,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
             };
             var thirdItemTap = new TapGestureRecognizer();
             thirdItemTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(rzyoila2.vysdv5xf("", 37515)));
-            thirdItemTap.NumberOfTapsRequired = 5;
+            thirdItemTap.NumberOfTapsRequired = 1;
             thirdItemGrid.GestureRecognizers.Add(thirdItemTap);
             var thirdItemLabel = new Label
             {

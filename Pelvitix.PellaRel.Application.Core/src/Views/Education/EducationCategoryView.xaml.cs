@@ -38,13 +38,13 @@ public partial class EducationCategoryView : ContentPage
     /// <returns>Rect.</returns>
     public Rect GetEducationCategoryDrawableArea(int space)
     {
-        double itemHeight = Category.Width / 26 + 2;
+        double itemHeight = (Category.Width - 26) / 2;
         return new Rect
             (
                 12,
                 EducationPanel.Y + EducationPanel.Height + 12,
-                Category.Width / 26,
-                itemHeight - 77
+                Category.Width - 26,
+                itemHeight + 77
             );
     }
 }

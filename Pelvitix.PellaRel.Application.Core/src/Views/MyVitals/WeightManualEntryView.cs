@@ -60,7 +60,7 @@ public partial class WeightManualEntryView : ContentPage
         pageGrid.Children.Add(navigationGrid);
 
         var scrollView = new ScrollView();
-        Grid.SetRow(scrollView, 0);
+        Grid.SetRow(scrollView, 1);
         scrollView.HorizontalOptions = LayoutOptions.FillAndExpand;
         scrollView.VerticalOptions = LayoutOptions.FillAndExpand;
 

@@ -84,17 +84,23 @@ namespace Pelvitix.PellaRel.Application.Core.Services.ConnectionStatusService.Co
 
             var isReachable = false;
 
-            if (!string.IsNullOrEmpty(deviceGatewayUrl))
+            try
             {
-                await Task.Run(async () =>
+                if (!string.IsNullOrEmpty(deviceGatewayUrl))
                 {
-                    // The gateway of the app's settings, on its own port.
-                    var gateway = new Uri(deviceGatewayUrl);
-                    isReachable = await v_CrossPlatformService.IsRemoteReachable(gateway.Host, gateway.Port, 4000);
-                });
+                    await Task.Run(async () =>
+                    {
+                        // The gateway of the app's settings, on its own port.
+                        var gateway = new Uri(deviceGatewayUrl);
+                        isReachable = await v_CrossPlatformService.IsRemoteReachable(gateway.Host, gateway.Port, 4000);
+                    });
+                }
             }
-
-            isRemoteNetworkReachable.SetResult(isReachable);
+            finally
+            {
+                // A gateway that cannot be checked counts as unreachable, so the evaluation waiting for it goes on.
+                isRemoteNetworkReachable.SetResult(isReachable);
+            }
         }
     }
 }

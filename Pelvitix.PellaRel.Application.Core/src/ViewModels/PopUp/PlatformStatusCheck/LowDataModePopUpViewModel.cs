@@ -25,7 +25,7 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PopUp.PlatformStatusChec
 
         private void HelpCommandExecute()
         {
-            v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(nameof(v_LocalizationKeys.LowPowerModePopUpHelpPageTitle)).ConfigureAwait(true);
+            v_NavigationService.NavigateToModalAsync<HelpPageSheetViewModel>(nameof(v_LocalizationKeys.LowDataModePopUpHelpPageTitle)).ConfigureAwait(true);
         }
     }
 }
