@@ -71,7 +71,7 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
         Tap(Buttons()[4]);
         Assert.IsType<WeightManualEntryViewModel>(_app.Host.CurrentViewModel);
         // The entry scrolls in the row below the navigation bar.
-        var page = (Microsoft.Maui.Controls.ContentPage)ViewModelLocator.Resolve<INavigationService>().GetCurrentPage();
+        var page = (Microsoft.Maui.Controls.ContentPage)Navigation.GetCurrentPage();
         Assert.Equal(1, Microsoft.Maui.Controls.Grid.GetRow(page.GetVisualTreeDescendants().OfType<Microsoft.Maui.Controls.ScrollView>().First()));
         var pickers = Pickers();
         _app.Host.Type(pickers[0], "5");

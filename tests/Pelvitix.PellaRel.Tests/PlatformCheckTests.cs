@@ -62,10 +62,7 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
     public void AFailureWithoutAPopupOfItsOwnIsHandedToTheCaller()
     {
         _host.Set("location", false);
-        var statuses = new List<PlatformCheckStatus>();
-        var page = _host.CurrentViewModel;
-        _host.Loop.Run(() => page.PerformPlatformStatusCheckAsync(statuses.Add, new List<PlatformCheckStatus>()));
-        _host.Settle();
+        var statuses = CheckForTheCaller();
 
         Assert.Equal(new[] { PlatformCheckStatus.PLATFORM_CHECK_STATUS_LOCATION_DISABLED }, statuses);
         Assert.Equal(PopUpNames.None, PopUp);
@@ -75,10 +72,7 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
     public void ACheckWaitingOnItsPopupHandsItsStatusToTheCallerWhenTheAppComesBackWithTheSettingFixed()
     {
         _host.Set("battery-optimization", false);
-        var statuses = new List<PlatformCheckStatus>();
-        var page = _host.CurrentViewModel;
-        _host.Loop.Run(() => page.PerformPlatformStatusCheckAsync(statuses.Add, new List<PlatformCheckStatus>()));
-        _host.Settle();
+        var statuses = CheckForTheCaller();
         Assert.Equal(PopUpNames.IgnoreBatteryOptimizationPopUp, PopUp);
 
         _host.Set("battery-optimization", true);
@@ -160,6 +154,18 @@ public class PlatformCheckTests : IClassFixture<StartedApp>
     {
         _host.Resume();
         _host.Settle(5);
+    }
+
+    /// <summary>
+    /// The current page checks the settings for a caller; the list collects what the check hands back.
+    /// </summary>
+    private List<PlatformCheckStatus> CheckForTheCaller()
+    {
+        var statuses = new List<PlatformCheckStatus>();
+        var page = _host.CurrentViewModel;
+        _host.Loop.Run(() => page.PerformPlatformStatusCheckAsync(statuses.Add, new List<PlatformCheckStatus>()));
+        _host.Settle();
+        return statuses;
     }
 
     private void CheckAsAfterALaunch(bool isResume)
