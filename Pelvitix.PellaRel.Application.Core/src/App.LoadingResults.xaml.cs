@@ -157,7 +157,7 @@ namespace Pelvitix.PellaRel.Application.Core
                 }
                 else
                 {
-                    var maskedErrorCode = ErrorCodeContainer.GetMaskedErrorCode((int)evaluationResult.ApiCallResult.HttpStatusCode, evaluationResult.ApiCallResult.ErrorMessage);
+                    var maskedErrorCode = ErrorCodeContainer.GetMaskedErrorCode((int)(evaluationResult.ApiCallResult?.HttpStatusCode ?? 0), evaluationResult.ApiCallResult?.ErrorMessage);
                     var errorCode = new ErrorCodeContainer(ErrorCodes.HttpErrorAvailable, maskedErrorCode);
 
                     popUpService.GeneratePopUp(PopUpNames.SystemTemporarilyUnavailablePopUp, errorCode: errorCode);

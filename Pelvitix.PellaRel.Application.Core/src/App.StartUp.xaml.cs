@@ -227,10 +227,10 @@ namespace Pelvitix.PellaRel.Application.Core
                         await navigationService.ReInitializeAsync<TermsOfUseViewModel>();
                         break;
                     case NavigationAction.Privacy:
-                        await navigationService.ReInitializeAsync<TermsOfUseViewModel>();
+                        await navigationService.ReInitializeAsync<PrivacyStatementViewModel>(true);
                         break;
                     case NavigationAction.UserDeletedAccount:
-                        await navigationService.ReInitializeAsync<PrivacyStatementViewModel>();
+                        await navigationService.ReInitializeAsync<SignUpSignInViewModel>();
                         break;
                     case NavigationAction.LoggedOut:
                         await navigationService.ReInitializeAsync<SignUpSignInViewModel>();

@@ -329,6 +329,11 @@ public class MainScreenTests
         Tap(host, "(AgreeButton)");
         Tap(host, "(AgreeButton)");
         Assert.IsType<DismissibleNotificationCardViewModel>(host.CurrentViewModel);
+
+        // A privacy statement agreed in another version is asked again, alone.
+        await Account.UpdatePrivacyStatementAgreedVersion("0.9");
+        host = await StartSignedInAsync(server, folder);
+        Assert.IsType<PrivacyStatementViewModel>(host.CurrentViewModel);
     }
 
     [Fact]

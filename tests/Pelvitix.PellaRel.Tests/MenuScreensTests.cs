@@ -237,6 +237,9 @@ public class MenuScreensTests : IClassFixture<MenuApp>
     public void AboutOpensContactUsAndTheLegalInformationInTheBrowserAndShowsThePrivacyStatement()
     {
         OpenFromMenu("menu_about");
+        // Each row's label is on the left, and its arrow on the right.
+        var rows = ((Microsoft.Maui.Controls.Page)Navigation.GetCurrentPage()).GetVisualTreeDescendants().OfType<Microsoft.Maui.Controls.Grid>().Where(grid => grid.GestureRecognizers.Count > 0);
+        Assert.All(rows, row => Assert.Equal(new[] { 0, 1 }, row.Children.Select(child => Microsoft.Maui.Controls.Grid.GetColumn((Microsoft.Maui.Controls.BindableObject)child))));
         var items = Numbers(Host.Screen(), "Grid (tap)");
         Assert.Contains($"(the phone opens {_app.Server.Url}contactus)", PlatformCheckTests.Printed(() => Tap(items[0])));
         Assert.Contains($"(the phone opens {_app.Server.Url}legal)", PlatformCheckTests.Printed(() => Tap(items[1])));

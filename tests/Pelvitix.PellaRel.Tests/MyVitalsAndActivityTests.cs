@@ -72,7 +72,11 @@ public class MyVitalsAndActivityTests : IClassFixture<StartedApp>
         Assert.IsType<WeightManualEntryViewModel>(_app.Host.CurrentViewModel);
         // The entry scrolls in the row below the navigation bar.
         var page = (Microsoft.Maui.Controls.ContentPage)Navigation.GetCurrentPage();
-        Assert.Equal(1, Microsoft.Maui.Controls.Grid.GetRow(page.GetVisualTreeDescendants().OfType<Microsoft.Maui.Controls.ScrollView>().First()));
+        var scrollView = page.GetVisualTreeDescendants().OfType<Microsoft.Maui.Controls.ScrollView>().First();
+        Assert.Equal(1, Microsoft.Maui.Controls.Grid.GetRow(scrollView));
+        // The header, the entry, the separator and the footer each have their row, and the two pickers their column.
+        Assert.Equal(new[] { 0, 2, 3, 1 }, ((Microsoft.Maui.Controls.Grid)scrollView.Content).Children.Select(child => Microsoft.Maui.Controls.Grid.GetRow((Microsoft.Maui.Controls.BindableObject)child)));
+        Assert.Equal(new[] { 0, 1 }, page.GetVisualTreeDescendants().OfType<Application.Core.Controls.PickerControl>().Select(picker => Microsoft.Maui.Controls.Grid.GetColumn(picker.Parent)));
         var pickers = Pickers();
         _app.Host.Type(pickers[0], "5");
         Tap(Buttons()[1]);

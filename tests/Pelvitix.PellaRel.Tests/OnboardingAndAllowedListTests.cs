@@ -31,11 +31,11 @@ public class OnboardingAndAllowedListTests
     [Fact]
     public async Task TheAllowedDeviceListIsRead()
     {
-        await using var server = await ServerFixture.StartAsync(("allowedlist.json", """{ "SupportedDevices": [ { "Model": "Pixel 8", "MinOS": "13" }, { "Model": "Pixel 7", "MinOS": "12.1" } ] }"""));
+        await using var server = await ServerFixture.StartAsync(("allowedlist.json", """{ "SupportedDevices": [ { "Model": "Pixel 8", "MinOS": "13" }, { "Model": "Pixel 7", "MinOS": "12.1" }, { "Model": "Pixel 6", "MinOS": null } ] }"""));
 
         var result = await new TormeVias(new NetworkService()).GetAllowedListedDevices();
 
         Assert.Equal(ApiCallStatus.Success, result.Status);
-        Assert.Equal(new[] { "Pixel 8:13.0", "Pixel 7:12.1" }, result.ResultData.SupportedDevices.Select(d => d.Model + ":" + d.MinimumOSVersion));
+        Assert.Equal(new[] { "Pixel 8:13.0", "Pixel 7:12.1", "Pixel 6:" }, result.ResultData.SupportedDevices.Select(d => d.Model + ":" + d.MinimumOSVersion));
     }
 }

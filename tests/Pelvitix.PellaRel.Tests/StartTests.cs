@@ -142,6 +142,21 @@ public class StartTests : IClassFixture<StartedApp>
         });
         host.Settle(5);
         Assert.NotNull(result.AppNotification?.PlatformStatusCheckResult);
+
+        // Without a device and without an answer, the system is not available.
+        Run(() => Navigation.ReInitializeAsync<SignUpSignInViewModel>());
+        host.Loop.Run(() =>
+        {
+            ViewModelLocator.Resolve<IApplicationService>().LoadingProcessCompleted.OnNext(new LoadingEvaluationResult { LoadingEvaluationStatus = LoadingEvaluationStatus.PassedSoFarWithError, AreNavigationActionSame = true });
+            return true;
+        });
+        host.Settle(5);
+        Assert.Equal(PopUpNames.SystemTemporarilyUnavailablePopUp, host.Loop.Run(() => ViewModelLocator.Resolve<IPopUpService>().GetCurrentPopup()));
+        host.Loop.Run(() =>
+        {
+            ViewModelLocator.Resolve<IPopUpService>().RemoveAllPopup();
+            return true;
+        });
     }
 
     private static Task<LoadingEvaluationResult> Evaluate() => ViewModelLocator.Resolve<ILoadingService>().EvaluateAppStatus(new FullLoadingStrategy(), true);

@@ -302,6 +302,23 @@ public class SymptomMarkingTests : IClassFixture<MonitorServer>
         }
 
         Assert.Equal(expected, manager.AssembledUplinkData);
+
+        // A packet that skips one past 255 is marked at its distance from the expected index.
+        manager.Reset();
+        for (var packet = 0; packet < 250; packet++)
+        {
+            manager.AddUplinkData(new[] { (byte)packet, (byte)1 });
+        }
+
+        manager.AddUplinkData(new byte[] { 2, 1 });
+        Assert.Equal(new byte[] { 250, 0, 0, 0, 0, 0, 0, 0, 1 }, manager.AcknowledgementCommand);
+
+        // The packets of an indication are kept in the payload.
+        var payload = new UplinkPayload();
+        payload.AddPacket(0, new byte[] { 1 });
+        payload.StartIndication();
+        payload.AddPacket(0, new byte[] { 2 });
+        Assert.Equal(new byte[] { 1, 2 }, payload.Bytes);
         Assert.Throws<ArgumentNullException>(() => manager.AddUplinkData(null));
         Assert.Throws<ArgumentOutOfRangeException>(() => manager.AddUplinkData(new byte[] { 0 }));
         Assert.Throws<ArgumentOutOfRangeException>(() => manager.AddUplinkData(new byte[21]));

@@ -110,17 +110,20 @@ public class UiPiecesTests
     {
         var shown = TestApp.StartPhone(TestApp.NewFolder()).Loop.Run(() =>
         {
-            var expandable = new CustomExpandableView
+            // MaxNumberOfItems is set after the templates or before them.
+            var expandables = new[]
             {
-                ItemTemplate = new DataTemplate(() => new Label()),
-                GroupHeaderTemplate = new DataTemplate(() => new Label()),
-                MaxNumberOfItems = 2,
+                new CustomExpandableView { ItemTemplate = new DataTemplate(() => new Label()), GroupHeaderTemplate = new DataTemplate(() => new Label()), MaxNumberOfItems = 2 },
+                new CustomExpandableView { MaxNumberOfItems = 2, ItemTemplate = new DataTemplate(() => new Label()), GroupHeaderTemplate = new DataTemplate(() => new Label()) },
             };
-            expandable.ItemsSource = new List<object> { new List<string> { "a", "b", "c" } };
-            var items = expandable.FindByName<VerticalStackLayout>("content").Children.Cast<View>();
-            return items.Where(item => item.IsVisible).Select(item => item.BindingContext).ToList();
+            return expandables.Select(expandable =>
+            {
+                expandable.ItemsSource = new List<object> { new List<string> { "a", "b", "c" } };
+                var items = expandable.FindByName<VerticalStackLayout>("content").Children.Cast<View>();
+                return items.Where(item => item.IsVisible).Select(item => item.BindingContext).ToList();
+            }).ToList();
         });
-        Assert.Equal(new object[] { "a", "b" }, shown);
+        Assert.All(shown, items => Assert.Equal(new object[] { "a", "b" }, items));
 
         // The font name that a binding sets is the graph's font name.
         var graph = new GraphicsBindableView();

@@ -16,7 +16,7 @@ public partial class CustomExpandableView
                return;
            }
 
-           if (bindable is CustomExpandableView ux && oldValue != null)
+           if (bindable is CustomExpandableView ux && oldValue != null && ux.ItemTemplate != null)
            {
                ux.content.Clear();
                for (var i = 0; i < ux.MaxNumberOfItems; i++)
@@ -54,7 +54,20 @@ public partial class CustomExpandableView
         typeof(DataTemplate),
         typeof(CustomExpandableView),
         null,
-        BindingMode.OneWay);
+        BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
+        {
+            // The item views for a MaxNumberOfItems that was set before the template.
+            if (bindable is CustomExpandableView ux && oldValue == null && newValue != null && ux.content.Children.Count == 0)
+            {
+                for (var i = 0; i < ux.MaxNumberOfItems; i++)
+                {
+                    var templateobject = ux.ItemTemplate.CreateContent();
+                    View itemView = templateobject is View ? (templateobject as View) : ((ViewCell)templateobject).View;
+                    itemView.IsVisible = false;
+                    ux.content.Children.Add(itemView);
+                }
+            }
+        });
 
     public static readonly BindableProperty GroupHeaderTemplateProperty = BindableProperty.Create(
         nameof(GroupHeaderTemplate),

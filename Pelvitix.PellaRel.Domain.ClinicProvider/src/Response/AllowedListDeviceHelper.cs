@@ -14,14 +14,14 @@ namespace Pelvitix.PellaRel.Domain.ClinicProvider.TormeVia.Response
         [JsonProperty]
         public string MinOS
         {
-            get { return MinimumOSVersion.ToString(); }
+            get { return MinimumOSVersion?.ToString(); }
             set 
             {
                 if(value != null && !value.Contains("."))
                 {
                     value = value + ".0";
                 }
-                MinimumOSVersion = new Version(value);
+                MinimumOSVersion = value == null ? null : new Version(value);
             }
         }
         [JsonIgnore]

@@ -17,7 +17,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.Callbacks
         {
             foreach (ScanResult result in results)
 			{
-				m_AndroidPromiscuousScanner.ReportScanResult(result.Device, result.ScanRecord.ServiceUuids);
+				m_AndroidPromiscuousScanner.ReportScanResult(result.Device, result.ScanRecord?.ServiceUuids);
 			}
 
         }
@@ -29,7 +29,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.Callbacks
 
         public override void OnScanResult(ScanCallbackType callbackType, ScanResult result)
         {
-            m_AndroidPromiscuousScanner.ReportScanResult(result.Device, result.ScanRecord.ServiceUuids);
+            m_AndroidPromiscuousScanner.ReportScanResult(result.Device, result.ScanRecord?.ServiceUuids);
         }
     }
 }

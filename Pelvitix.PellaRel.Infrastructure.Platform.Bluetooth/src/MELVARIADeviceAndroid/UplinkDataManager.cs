@@ -146,7 +146,7 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.MELVARIADevi
                 }
                 else
                 {
-                    packetIndexDelta = (byte)(64 + packetIndex - PacketIndex);
+                    packetIndexDelta = (byte)(256 + packetIndex - PacketIndex);
                 }
 
                 if (packetIndexDelta < 64)

@@ -153,11 +153,13 @@ namespace Pelvitix.PellaRel.Infrastructure.Platform.Bluetooth.Droid.MELVARIADevi
         public void StartIndication()
         {
             ActiveFrame = new Frame();
+            Frames.Add(ActiveFrame);
         }
 
         public void StartIndication(int frameIndex)
         {
             ActiveFrame = new Frame();
+            Frames.Add(ActiveFrame);
         }
 
         public void EndIndication()

@@ -3,7 +3,7 @@ namespace CommunityToolkit.Maui.Core
 {
     /// <summary>
     /// How the status bar's text and icons are drawn. Only the member the app names is declared;
-    /// 0 is the unset value, and other values an app casts to (such as (StatusBarStyle)6) are kept as given.
+    /// 0 is the unset value.
     /// </summary>
     public enum StatusBarStyle
     {

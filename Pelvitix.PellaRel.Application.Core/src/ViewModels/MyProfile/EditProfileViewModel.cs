@@ -653,6 +653,8 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.MyProfile
             if (result.HttpStatusCode == HttpStatusCode.OK)
             {
                 this.v_PellaRelUser.UserAccountState.UserProfile.EmailAddress = this.Email;
+                this.v_PellaRelUser.UserAccountState.UserProfile.MobilePhone = updatedProfile.MobilePhone;
+                this.v_PellaRelUser.UserAccountState.UserProfile.MobilePhoneCountryCode = updatedProfile.MobilePhoneCountryCode;
                 await this.v_PellaRelUser.UserAccountState.UpdateUserProfile(this.v_PellaRelUser.UserAccountState.UserProfile);
                 this.IsBusy = false;
                 if (this.IsEmailUpdated() && this.IsPhoneNumberUpdated())

@@ -122,7 +122,10 @@ namespace Pelvitix.PellaRel.Application.Core.ViewModels.PatientDataSharing
             set
             {
                 SetProperty(ref currentMonthHeartRateData, value);
-                GetCurrentActiveDailyData(value);
+                if (value != null)
+                {
+                    GetCurrentActiveDailyData(value);
+                }
             }
         }
 

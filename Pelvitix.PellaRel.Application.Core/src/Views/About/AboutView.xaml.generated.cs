@@ -34,7 +34,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
             var statusBarBehavior = new StatusBarBehavior
             {
                 StatusBarColor = (Color)FindResource(rzyoila2.vysdv5xf("", 33263)),
-                StatusBarStyle = (CommunityToolkit.Maui.Core.StatusBarStyle)6
+                StatusBarStyle = CommunityToolkit.Maui.Core.StatusBarStyle.DarkContent
             };
             Behaviors.Add(statusBarBehavior);
 
@@ -180,7 +180,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(16, 0)
             };
-            Grid.SetColumn(firstItemLabel, 8);
+            Grid.SetColumn(firstItemLabel, 0);
             firstItemGrid.Children.Add(firstItemLabel);
             var firstItemImage = new Image
             {
@@ -191,7 +191,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(21, 0)
             };
-            Grid.SetColumn(firstItemImage, 0);
+            Grid.SetColumn(firstItemImage, 1);
             firstItemGrid.Children.Add(firstItemImage);
             menuStack.Children.Add(firstItemGrid);
 
@@ -227,7 +227,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(16, 0)
             };
-            Grid.SetColumn(secondItemLabel, 5);
+            Grid.SetColumn(secondItemLabel, 0);
             secondItemGrid.Children.Add(secondItemLabel);
             var secondItemImage = new Image
             {
@@ -237,7 +237,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(22, 0)
             };
-            Grid.SetColumn(secondItemImage, 4);
+            Grid.SetColumn(secondItemImage, 1);
             secondItemImage.SetBinding(Image.SourceProperty, new Binding(
                 rzyoila2.vysdv5xf("", 30892),
                 converter: (IValueConverter)FindResource(rzyoila2.vysdv5xf("", 60855))));
@@ -293,7 +293,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(16, 0)
             };
-            Grid.SetColumn(thirdItemLabel, 8);
+            Grid.SetColumn(thirdItemLabel, 0);
             thirdItemGrid.Children.Add(thirdItemLabel);
             var thirdItemImage = new Image
             {
@@ -304,7 +304,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.About
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(21, 0)
             };
-            Grid.SetColumn(thirdItemImage, 8);
+            Grid.SetColumn(thirdItemImage, 1);
             thirdItemGrid.Children.Add(thirdItemImage);
             menuStack.Children.Add(thirdItemGrid);
 

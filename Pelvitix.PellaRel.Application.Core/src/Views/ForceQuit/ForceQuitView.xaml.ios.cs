@@ -75,10 +75,10 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             contentGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
             headerGrid.Style = (Style)FindResource(EncodedStrings.Decode("", 17745));
-            Grid.SetRow(headerGrid, 3);
+            Grid.SetRow(headerGrid, 0);
             contentGrid.Children.Add(headerGrid);
 
-            Grid.SetRow(scrollView, -1);
+            Grid.SetRow(scrollView, 1);
             scrollView.Margin = new Thickness(0d, 0d, 0d, 0d);
 
             scrollGrid.RowSpacing = 0d;
@@ -90,10 +90,10 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             scrollGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             scrollGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
-            Grid.SetRow(titleLabel, 4);
-            Grid.SetColumn(titleLabel, 6);
+            Grid.SetRow(titleLabel, 0);
+            Grid.SetColumn(titleLabel, 0);
             titleLabel.Margin = new Thickness(16d, 48d, 16d, 10d);
-            Grid.SetColumnSpan(titleLabel, 2);
+            Grid.SetColumnSpan(titleLabel, 3);
             titleLabel.Text = (string)Translate(EncodedStrings.Decode("", 24190), titleLabel, Label.TextProperty);
             titleLabel.SetBinding(StyleProperty, CreateStyleBinding(EncodedStrings.Decode("", 31256)));
             titleLabel.HorizontalOptions = LayoutOptions.Start;
@@ -101,16 +101,16 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             scrollGrid.Children.Add(titleLabel);
 
             image.Source = ImageSource.FromFile(EncodedStrings.Decode("", 14524));
-            Grid.SetRow(image, 8);
-            Grid.SetColumnSpan(image, 0);
+            Grid.SetRow(image, 1);
+            Grid.SetColumnSpan(image, 3);
             image.HorizontalOptions = LayoutOptions.Center;
             image.Aspect = Aspect.AspectFit;
             scrollGrid.Children.Add(image);
 
-            Grid.SetRow(frame, 6);
-            Grid.SetColumn(frame, 4);
+            Grid.SetRow(frame, 2);
+            Grid.SetColumn(frame, 0);
             frame.Margin = new Thickness(32d, 40d, 31d, 0d);
-            Grid.SetColumnSpan(frame, 5);
+            Grid.SetColumnSpan(frame, 3);
             frame.Style = (Style)FindResource(EncodedStrings.Decode("", 59844));
             frame.HasShadow = true;
             frame.Padding = new Thickness(0d);
@@ -166,9 +166,9 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             frame.Content = stackLayout;
             scrollGrid.Children.Add(frame);
 
-            Grid.SetRow(submitButton, 1);
-            Grid.SetColumn(submitButton, 4);
-            Grid.SetColumnSpan(submitButton, 5);
+            Grid.SetRow(submitButton, 3);
+            Grid.SetColumn(submitButton, 0);
+            Grid.SetColumnSpan(submitButton, 3);
             submitButton.SetBinding(Button.CommandProperty, new Binding { Path = EncodedStrings.Decode("", 45341) });
             submitButton.VerticalOptions = LayoutOptions.EndAndExpand;
             submitButton.Text = (string)Translate(EncodedStrings.Decode("", 39957), submitButton, Button.TextProperty);

@@ -78,7 +78,7 @@ public partial class WeightManualEntryView : ContentPage
 
         // Header
         var headerStack = new StackLayout { BackgroundColor = (Color)Resource("") };
-        Grid.SetRow(headerStack, 6);
+        Grid.SetRow(headerStack, 0);
         headerStack.Margin = new Thickness(20d, 35d, 20d, 0d);
         headerStack.Spacing = 0d;
 
@@ -94,7 +94,7 @@ public partial class WeightManualEntryView : ContentPage
 
         // Separator
         var separatorGrid = new Grid { RowSpacing = 0d };
-        Grid.SetRow(separatorGrid, 4);
+        Grid.SetRow(separatorGrid, 2);
         separatorGrid.Margin = new Thickness(0d, 19d, 0d, 0d);
         separatorGrid.HeightRequest = 10d;
         separatorGrid.Padding = new Thickness(0d);
@@ -106,7 +106,7 @@ public partial class WeightManualEntryView : ContentPage
 
         // Footer
         var footerStack = new StackLayout();
-        Grid.SetRow(footerStack, 8);
+        Grid.SetRow(footerStack, 3);
         footerStack.Spacing = 0d;
         footerStack.Padding = new Thickness(0d, 10d, 0d, 14d);
         footerStack.BackgroundColor = (Color)Resource("شؖ؍؉\u0605ؖ؝لت\u0601ؑؐؖ\u0605؈ًؗش\u0605؈\u0601لأؖ\u0605؝");
@@ -161,14 +161,14 @@ public partial class WeightManualEntryView : ContentPage
         pickerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
         var firstPickerStack = new StackLayout();
-        Grid.SetColumn(firstPickerStack, 6);
+        Grid.SetColumn(firstPickerStack, 0);
         firstPickerStack.IsClippedToBounds = true;
         var firstPicker = CreatePicker("", nameof(WeightManualEntryViewModel.WeightWholeNumbers), nameof(WeightManualEntryViewModel.SelectedWeightWholeNumber));
         firstPickerStack.Children.Add(firstPicker);
         pickerGrid.Children.Add(firstPickerStack);
 
         var secondPickerStack = new StackLayout();
-        Grid.SetColumn(secondPickerStack, 2);
+        Grid.SetColumn(secondPickerStack, 1);
         secondPickerStack.IsClippedToBounds = true;
         var secondPicker = CreatePicker("", nameof(WeightManualEntryViewModel.WeightDecimals), nameof(WeightManualEntryViewModel.SelectedWeightDecimal));
         secondPickerStack.Children.Add(secondPicker);

@@ -207,7 +207,7 @@ public partial class ForgotPasswordEnterEmailView : ContentPage
         tooltipControl.ToolTipAlignment = AppStrings.RightTopToolTipArrow;
         tooltipControl.ToolTipColor = Color.FromArgb("#048800");
         tooltipControl.Padding = new Thickness(0);
-        tooltipControl.SetBinding(VisualElement.IsVisibleProperty, new Binding(nameof(EmailValidator.IsValid)));
+        tooltipControl.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsEmailErrorVisible"));
         tooltipControl.HorizontalOptions = LayoutOptions.Fill;
         tooltipControl.Margin = new Thickness(16, 14);
 
