@@ -61,8 +61,8 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
 
             SetValue(FlowDirectionProperty, Device.FlowDirection);
             SetValue(Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
-            NavigationPage.SetHasBackButton(this, true);
-            NavigationPage.SetHasNavigationBar(this, true);
+            NavigationPage.SetHasBackButton(this, false);
+            NavigationPage.SetHasNavigationBar(this, false);
             BackgroundColor = (Color)FindResource(EncodedStrings.Decode("", 33263));
 
             rootGrid.HorizontalOptions = LayoutOptions.FillAndExpand;
@@ -126,7 +126,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             firstMessageLabel.FormattedText = (FormattedString)Translate(EncodedStrings.Decode("", 60700), firstMessageLabel, Label.FormattedTextProperty);
             firstMessageLabel.Margin = new Thickness(17d, 16d, 17d, 0d);
             firstMessageLabel.SetBinding(StyleProperty, CreateStyleBinding(EncodedStrings.Decode("", 61465)));
-            firstMessageLabel.LineBreakMode = LineBreakMode.NoWrap;
+            firstMessageLabel.LineBreakMode = LineBreakMode.WordWrap;
             firstMessageLabel.VerticalTextAlignment = TextAlignment.End;
             firstMessageLabel.SetBinding(IsVisibleProperty, new Binding { Path = EncodedStrings.Decode("⧴⧎⧰⧒⧏⧘⧫⧔⧎⧔⧟⧑⧘", 10685) });
             stackLayout.Children.Add(firstMessageLabel);
@@ -134,7 +134,7 @@ namespace Pelvitix.PellaRel.Application.Core.Views.ForceQuit
             secondMessageLabel.FormattedText = (FormattedString)Translate(EncodedStrings.Decode("ɹɰɭɼɺɀɮɪɶɫɀɲɺɬɬɾɸɺɀɹɪɳɳ", 543), secondMessageLabel, Label.FormattedTextProperty);
             secondMessageLabel.Margin = new Thickness(17d, 16d, 17d, 0d);
             secondMessageLabel.SetBinding(StyleProperty, CreateStyleBinding(EncodedStrings.Decode("", 61465)));
-            secondMessageLabel.LineBreakMode = LineBreakMode.HeadTruncation;
+            secondMessageLabel.LineBreakMode = LineBreakMode.WordWrap;
             secondMessageLabel.VerticalTextAlignment = TextAlignment.Center;
             secondMessageLabel.SetBinding(IsVisibleProperty, new Binding { Path = EncodedStrings.Decode("", 64354) });
             stackLayout.Children.Add(secondMessageLabel);
