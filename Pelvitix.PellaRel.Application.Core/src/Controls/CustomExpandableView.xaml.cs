@@ -18,14 +18,7 @@ public partial class CustomExpandableView
 
            if (bindable is CustomExpandableView ux && oldValue != null && ux.ItemTemplate != null)
            {
-               ux.content.Clear();
-               for (var i = 0; i < ux.MaxNumberOfItems; i++)
-               {
-                   var templateobject = ux.ItemTemplate.CreateContent();
-                   View itemView = templateobject is View ? (templateobject as View) : ((ViewCell)templateobject).View;
-                   itemView.IsVisible = false;
-                   ux.content.Children.Add(itemView);
-               }
+               ux.CreateItemViews();
            }
        });
 
@@ -59,13 +52,7 @@ public partial class CustomExpandableView
             // The item views for a MaxNumberOfItems that was set before the template.
             if (bindable is CustomExpandableView ux && oldValue == null && newValue != null && ux.content.Children.Count == 0)
             {
-                for (var i = 0; i < ux.MaxNumberOfItems; i++)
-                {
-                    var templateobject = ux.ItemTemplate.CreateContent();
-                    View itemView = templateobject is View ? (templateobject as View) : ((ViewCell)templateobject).View;
-                    itemView.IsVisible = false;
-                    ux.content.Children.Add(itemView);
-                }
+                ux.CreateItemViews();
             }
         });
 
@@ -168,6 +155,18 @@ public partial class CustomExpandableView
             }
             SetHeaderBindingContext(item);
             SetItemsBindingContext(item);
+        }
+    }
+
+    private void CreateItemViews()
+    {
+        content.Clear();
+        for (var i = 0; i < MaxNumberOfItems; i++)
+        {
+            var templateobject = ItemTemplate.CreateContent();
+            View itemView = templateobject is View ? (templateobject as View) : ((ViewCell)templateobject).View;
+            itemView.IsVisible = false;
+            content.Children.Add(itemView);
         }
     }
 
